@@ -1,0 +1,1036 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+
+/// <summary>
+/// Draws a list of editable text items into one off-screen buffer and handles caret, selection,
+/// focus, typing and deletion for the focused item. Text widths are always measured with the same
+/// typographic StringFormat, so caret and selection pixels match the drawn text.
+/// </summary>
+public class EditableListControl : UserControl
+{
+    /// <summary> Коллекция объектов </summary>
+    protected List<EditableItem> Items;
+    /// <summary> Каретка ввода </summary>
+    private InputCaret caret;
+    /// <summary> Контекст создания буферизированного графического объекта </summary>
+    private BufferedGraphicsContext bufferContext;
+    /// <summary> Буфер элемента </summary>
+    private  BufferedGraphics buffer;
+    /// <summary> Атрибуты форматирования строки </summary>
+    private  StringFormat stringFormat;
+    /// <summary> Объект, над которым производились действия мышкой </summary>
+    private EditableItem mouseItem;
+    /// <summary> Хранит логический признак того, что была нажата клавиша мыши </summary>
+    private  bool mousePressed;
+    /// <summary> Хранит логический признак того, что действие начато с нажатой клавишей Shift </summary>
+    private bool shiftSelecting;
+    /// <summary> Контейнер компонентов </summary>
+    private System.ComponentModel.IContainer components;
+
+    /// <summary>
+    /// Конструктор класса
+    /// </summary>
+    public EditableListControl()
+    {
+        InitializeComponent();
+        // 24 only sets the starting capacity; Items grows as AddItem is called.
+        Items = new List<EditableItem>(24);
+        Initialize();
+    }
+
+    /// <summary>
+    /// Конструктор класса
+    /// </summary>
+    /// <param name="initCapacity">Начальная емкость хранилища объектов</param>
+    public EditableListControl(int initCapacity)
+    {
+        InitializeComponent();
+        Items = new List<EditableItem>(initCapacity);
+        Initialize();
+    }
+
+    /// <summary>
+    /// Метод инициализации элемента
+    /// </summary>
+    private void Initialize()
+    {
+        stringFormat = new StringFormat(StringFormat.GenericTypographic);
+        // Without this flag, trailing spaces measure as zero width, and the caret would not move
+        // after a typed space.
+        stringFormat.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+
+        // необходимо для своевременной очистки ресурсов при закрытии программы
+        Application.ApplicationExit += new EventHandler(OnApplicationExit);
+
+        // включаем двойную буферизацию (на всякий случай, если наследники будут перерисовываться
+        // сами).
+        this.SetStyle(ControlStyles.UserPaint, true);
+        // Works together with the empty OnPaintBackground: Draw fills the whole buffer with
+        // BackColor itself, so a separate erase would only cause flicker.
+        this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+
+        // устанавливаем параметры буфера и выделяем под него память
+        bufferContext = BufferedGraphicsManager.Current;
+        // InitializeComponent has already set Size to 175x185, so this asks for 176x186. A
+        // requested buffer larger than MaximumBuffer would not be kept in the context.
+        bufferContext.MaximumBuffer = new Size(this.Width + 1, this.Height + 1);
+        // The buffer is sized to the current ClientRectangle, so OnResize has to allocate it
+        // again.
+        buffer = bufferContext.Allocate(this.CreateGraphics(), this.ClientRectangle);
+    }
+
+    /// <summary>
+    /// Добавление объекта в элемент
+    /// </summary>
+    /// <param name="obj">Объект добавления</param>
+    /// <returns>Результат операции</returns>
+    public bool AddItem(EditableItem obj)
+    {
+        // A null item returns false. The same item can be added twice, and adding an item does not
+        // redraw.
+        if (obj != null)
+        {
+            Items.Add(obj);
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Установка фокуса на объект
+    /// </summary>
+    /// <param name="index">Контекст объекта, на котором необходимо установить фокус</param>
+    public void SelectItem(int index)
+    {
+        // An out-of-range index is ignored and focus stays where it was.
+        if ((index < 0) || (index >= Items.Count)) { return; }
+        // убираем фокус с ранее активного объекта
+        EditableItem active = GetFocusedItem();
+        if (active != null)
+        {
+            active.aix(false);
+        }
+
+        EditableItem obj = Items[index];
+        obj.aix(true);          // устанавливаем фокус на этот объект
+        #region вызов метода, который перерасчитывает каретку
+        // Must run before SelectCharacters, which takes the caret's X as its position.
+        UpdateCaret(obj);
+        #endregion
+        #region меняем выделение
+        SelectCharacters(obj, (float)caret.kbs().X);
+        #endregion
+
+        this.Refresh();
+    }
+    #region Windows-овские методы
+    protected override void OnPaint(PaintEventArgs e)
+    {
+        // устанавливаем параметры рендеринга на будущее
+        buffer.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+        // 12 is the top of the GDI+ TextContrast range of 0 to 12.
+        buffer.Graphics.TextContrast = 12;
+        // перерисовываем графические объекты
+        Draw(buffer.Graphics);
+        // выводим дополнительную графику наследников
+        OnDraw(buffer.Graphics);
+        // рендеринг
+        buffer.Render(e.Graphics);
+    }
+
+    /// <summary>
+    /// Left empty on purpose; see the AllPaintingInWmPaint style in Initialize.
+    /// </summary>
+    protected override void OnPaintBackground(PaintEventArgs e) { }
+    #endregion
+    #region Методы перерисовки
+    /// <summary>
+    /// Метод перерисовки элемента контекстом Graphics
+    /// </summary>
+    /// <param name="Graph">Контекст Graphics</param>
+    private void Draw(System.Drawing.Graphics Graph)
+    {
+        // очищаем фон
+        Graph.FillRectangle(new SolidBrush(this.BackColor), Graph.ClipBounds);
+        EditableItem x;
+        // Items are painted in list order, so a later item covers an earlier one where they
+        // overlap.
+        for (int i = 0, j = Items.Count; i < j; i++)
+        {
+            x = Items[i];
+            Draw(Graph, x);
+        }
+    }
+
+    /// <summary>
+    /// Метод перерисовки элемента
+    /// </summary>
+    /// <param name="Graph"> Контекст Graphics</param>
+    /// <param name="Obj"> Объект</param>
+    private void Draw(System.Drawing.Graphics Graph, EditableItem Obj)
+    {
+        if(Graph == null || Obj == null) { return;}
+        Pen pen;
+        float start, end;
+        PointF point;
+        Rectangle RECTANGLE = Obj.jhw();
+        // An item with zero or negative width or height is not drawn at all.
+        if (RECTANGLE.Width <= 0) { return; }
+        else if (Obj.jhw().Height <= 0) { return; }
+        // рисуем объект, сразу будет нарисован и фон
+        Graph.FillRectangle(new SolidBrush(Obj.aiz()), Obj.jhw());
+        // если есть граница, то рисуем и её
+        if (Obj.ajb() > 0)
+        {
+            pen = new Pen(Obj.aja(), Obj.ajb());
+            Graph.DrawRectangle(pen, Obj.jhw());
+        }
+        // рисуем выделение
+        if (Obj.jhs())
+        {
+            // jhq() and aiy() can come in either order. Ordering them keeps the fill width
+            // non-negative.
+            if (Obj.jhq() != Obj.aiy())
+            {
+                if (Obj.jhq() < Obj.aiy())
+                {
+                    start = Obj.jhq();
+                    end = Obj.aiy();
+                }
+                else
+                {
+                    start = Obj.aiy();
+                    end = Obj.jhq();
+                }
+                Graph.FillRectangle(new SolidBrush(Obj.jia()),
+                    new RectangleF(start, GetTextOrigin(Obj).Y, end - start, (float)Obj.aix().Height));
+            }
+        }
+        // выводим текст объекта, нельзя выводить, пока объект не получит метод FillRectangle
+        // иначе объект будет закрашен поверх текста
+        if (Obj.__n261196dfec4c7ff132f7059e() != null)
+        {
+            if (Obj.__n261196dfec4c7ff132f7059e().Length > 0)
+            {
+                point = GetTextOrigin(Obj);
+                Graph.DrawString(Obj.__n261196dfec4c7ff132f7059e(), Obj.aix(),
+                    new SolidBrush(Obj.jht()), point, stringFormat);
+            }
+        }
+
+    }
+
+    /// <summary>
+    /// Метод перерисовки элемента
+    /// </summary>
+    /// <param name="Graph"> Контекст Graphics </param>
+    protected virtual void OnDraw(System.Drawing.Graphics Graph) { }
+    #endregion
+    #region Методы, отвечающие за работу клавиатуры
+    /// <summary>
+    /// Обработка двойного клика
+    /// </summary>
+    /// <param name="e">Параметры мыши</param>
+    protected override void OnDoubleClick(EventArgs e)
+    {
+        base.OnDoubleClick(e);
+        Point point = new Point(((MouseEventArgs)e).X, ((MouseEventArgs)e).Y);
+        // A double click outside every item gives null, and SelectAll and UpdateCaret both return
+        // on null.
+        EditableItem obj = FindItemAt(point);
+        SelectAll(obj);
+        UpdateCaret(obj);
+        this.Refresh();
+    }
+
+    /// <summary>
+    /// Предварительная обработка клавиатуры
+    /// </summary>
+    /// <param name="e">Параметры клавиатуры</param>
+    protected override void OnPreviewKeyDown(PreviewKeyDownEventArgs e)
+    {
+        // позволяем обрабатывать KeyDown
+        switch (e.KeyCode)
+        {
+            // Tab and the arrow keys normally move focus between controls. Marking them as input
+            // keys sends them to OnKeyDown.
+            case (Keys.Tab): { e.IsInputKey = true; break; }
+            case (Keys.Left): { e.IsInputKey = true; break; }
+            case (Keys.Up): { e.IsInputKey = true; break; }
+            case (Keys.Right): { e.IsInputKey = true; break; }
+            case (Keys.Down): { e.IsInputKey = true; break; }
+        }
+    }
+
+    /// <summary>
+    /// Изменение посимвольно
+    /// </summary>
+    /// <param name="e">Параметры клавиатуры</param>
+    protected override void OnKeyDown(KeyEventArgs e)
+    {
+        EditableItem obj = GetFocusedItem();
+        if (obj == null) { return; }
+        switch (e.KeyCode)
+        {
+            case (Keys.Tab):
+                // Focus wraps around. With 3 items, Tab on index 2 goes to 0 and Shift+Tab on
+                // index 0 goes to 2.
+                if (e.Shift) { obj = FocusPrevious(); }
+                else { obj = FocusNext(); }
+                break;
+            case (Keys.Left):
+            {
+                if (obj.jhr() > 0)
+                {
+                    #region установка каретки в позицию >
+                    // Ctrl+Left goes straight to index 0, not one word back. Ctrl+Right goes to
+                    // the end in the same way.
+                    if (e.Control) { obj.aix(0); }
+                    else { obj.aix(obj.jhr() - 1); }
+                    #endregion
+                    #region выделение
+                    // shiftSelecting has to be set before the SelectCharacters call at the end of
+                    // this method, which reads it.
+                    if (e.Shift) { shiftSelecting = true; }
+                    else { shiftSelecting = false; }
+                    #endregion
+                }
+                break;
+            }
+            case (Keys.Right):
+            {
+                if (obj.jhr() < obj.__n261196dfec4c7ff132f7059e().Length)
+                {
+                    #region установка каретки в позицию <
+                    if (e.Control) { obj.aix(obj.__n261196dfec4c7ff132f7059e().Length); }
+                    else { obj.aix(obj.jhr() + 1); }
+                    #endregion
+                    #region выделение
+                    if (e.Shift) { shiftSelecting = true; }
+                    else { shiftSelecting = false; }
+                    #endregion
+                }
+                break;
+            }
+            case (Keys.Home):
+            {
+                #region установка каретки в позицию |<
+                // Home and End set the index without a range check, because 0 and Length are
+                // always valid.
+                obj.aix(0);
+                #endregion
+                #region выделение
+                if (e.Shift) { shiftSelecting = true; }
+                else { shiftSelecting = false; }
+                #endregion
+                break;
+            }
+            case (Keys.End):
+            {
+                #region установка каретки в позицию >|
+                obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+                #endregion
+                #region выделение
+                if (e.Shift) { shiftSelecting = true; }
+                else { shiftSelecting = false; }
+                #endregion
+                break;
+            }
+            case (Keys.Delete):
+            {
+                if (obj.jhr() != obj.jhz())
+                {
+                    #region удаление выделенной последовательности
+                    // With a selection, Delete reuses the backspace path in OnKeyPress, which
+                    // removes the selected range.
+                    OnKeyPress(new KeyPressEventArgs((char)8));
+                    #endregion
+                }
+                else if (obj.jhr() < obj.__n261196dfec4c7ff132f7059e().Length)
+                {
+                    #region установка каретки в позицию >
+                    // Delete with no selection calls aix with jhr() + 1 and then sends backspace,
+                    // which cuts the character before jhr(). Nothing happens at the end of the
+                    // text.
+                    obj.aix(obj.jhr() + 1);
+                    #endregion
+                    #region удаление
+                    OnKeyPress(new KeyPressEventArgs((char)8));
+                    #endregion
+                }
+                break;
+            }
+            // Every other key returns before the caret update and redraw. Typed characters are
+            // handled in OnKeyPress.
+            default: { return; }
+        }
+        #region перерасчет каретки
+        UpdateCaret(obj);
+        #endregion
+        #region меняем выделение
+        // The caret's X is passed as if it were a mouse position, so keyboard moves go through the
+        // same selection code as the mouse.
+        SelectCharacters(obj, (float)caret.kbs().X);
+        #endregion
+        this.Refresh();
+    }
+
+    /// <summary>
+    /// Ввод символов
+    /// </summary>
+    /// <param name="e">Действия клавиатуры</param>
+    protected override void OnKeyPress(KeyPressEventArgs e)
+    {
+        EditableItem obj = GetFocusedItem();
+        if (obj == null) { return; }
+        if (caret == null) { return; }
+        // убираем каретку
+        caret.ese();
+        // выполняем операцию
+        switch (e.KeyChar)
+        {
+            #region Удаление
+            // 8 is backspace.
+            case (char)8:
+            {
+                if (obj.jhr() != obj.jhz())
+                {
+                    #region Удаляем последовательность
+                    DeleteSelection(obj);
+                    #endregion
+                }
+                else if (obj.jhr() > 0)
+                {
+                    #region обычное удаление
+                    // Removes the one character before jhr(); at index 0 the branch is skipped and
+                    // the text stays unchanged.
+                    obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr() - 1) + obj.__n261196dfec4c7ff132f7059e().Substring(obj.jhr()));
+                    #endregion
+                    #region установка каретки влево
+                    obj.aix(obj.jhr() - 1);
+                    #endregion
+                }
+                break;
+            }
+            #endregion
+
+            // Tab, line feed and carriage return are swallowed so they never get inserted into the
+            // text.
+            case ((char)9): { break; }
+            case ((char)10): { break; }
+            case ((char)13): { break; }
+
+            #region Печать, а также другие действия
+            default:
+            {
+                // действия в следующих случаях:
+                // a) контрол, зажатый по отдельности
+                // б) контрол, шифт вместе по отдельности не входит в эти случаи
+                if (Control.ModifierKeys != (Keys.Shift | Keys.Control))
+                {
+                    if (Control.ModifierKeys == Keys.Control)
+                    {
+                        // Control + (Char)1 - это выделение всего текста
+                        if (e.KeyChar == (char)1)
+                        {
+                            #region расчет начальной позиции каретки
+                            SelectAll(obj);
+                            #endregion
+                            #region перерасчет каретки
+                            UpdateCaret(obj);
+                            this.Refresh();
+                            #endregion
+                            caret.kbu();              // ставим каретку
+                            // Returning here skips the SelectCharacters call at the end. With
+                            // neither mousePressed nor shiftSelecting set, that call passes the
+                            // same values to aiy and aix and would cancel the select-all.
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        #region удаляем выделение, если есть
+                        // A typed character replaces the selection before it is inserted.
+                        if (obj.jhr() != obj.jhz()) { DeleteSelection(obj); }
+                        #endregion
+                        #region добавление символа
+                        // если каретка в конце текста
+                        if (obj.jhr() == obj.__n261196dfec4c7ff132f7059e().Length)
+                            // просто добавляем символы
+                            obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e() + e.KeyChar);
+                        // если каретка в любом другом случае
+                        else
+                        {
+                            // добавляем символ
+                            obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr()) + e.KeyChar + obj.__n261196dfec4c7ff132f7059e().Substring(obj.jhr()));
+                        }
+                        // The character goes in at index jhr(). For "ac" at index 1, typing b
+                        // gives "abc", then aix is called with 2.
+                        obj.aix(obj.jhr() + 1);
+                        #endregion
+                    }
+                }
+                break;
+            }
+            #endregion
+        }
+        // перерасчет каретки
+        UpdateCaret(obj);
+        // изменяем выделение
+        SelectCharacters(obj, (float)caret.kbs().X);
+        this.Refresh();
+        caret.kbu();              // ставим каретку
+    }
+
+    /// <summary>
+    /// Обработка отжатой клавиши
+    /// </summary>
+    /// <param name="e">Действия клавиатуры</param>
+    protected override void OnKeyUp(KeyEventArgs e)
+    {
+        // Releasing Shift ends keyboard extension, so the next plain arrow collapses the
+        // selection.
+        if (e.KeyCode == Keys.ShiftKey) { shiftSelecting = false; }
+    }
+    #endregion 
+    #region Методы взаимодействия в изменении размеров окна
+    /// <summary>
+    /// Метод обрабатывает изменения в размере элемента
+    /// </summary>
+    /// <param name="e">Параметры того, что это событие вызвано</param>
+    protected override void OnResize(EventArgs e)
+    {
+        base.OnResize(e);
+        // InitializeComponent sets Size before Initialize has run, which calls this while
+        // bufferContext is still null.
+        if (bufferContext != null)
+        {
+            bufferContext.MaximumBuffer = new Size(this.Width + 1, this.Height + 1);
+            // The old buffer is released before a new one is allocated at the new client size.
+            if (buffer != null) { buffer.Dispose(); }
+            buffer = bufferContext.Allocate(this.CreateGraphics(), this.ClientRectangle);
+            this.Refresh();
+        }
+    }
+    #endregion
+    #region Методы, отвечающие за выделение объекта
+    /// <summary>
+    /// Метод обрабатывает нажатие клавиши мыши
+    /// </summary>
+    /// <param name="e">Аргументы действия мыши</param>
+    protected override void OnMouseDown(MouseEventArgs e)
+    {
+        base.OnMouseDown(e);
+        Point point = new Point(e.X, e.Y);
+        mouseItem = FindItemAt(point);
+        if (mouseItem != null)
+        {
+            // The caret is created on the first click on an item: 1 pixel wide and as tall as that
+            // item's aix() font.
+            if (caret == null)
+            {
+                caret = new InputCaret(this);
+                caret.esd(new Size(1, mouseItem.aix().Height));
+                caret.esd(new Point(0, 0));
+            }
+            ClearFocus();          // убираем выделение с активных объектов
+            mouseItem.aix(true);
+            // This runs while mousePressed is still false, so the click itself sets both ends at
+            // the click point. A later drag then moves only one end.
+            SelectCharacters(mouseItem, (float)e.X);
+            #region перерасчет каретки
+            UpdateCaret(mouseItem);
+            #endregion
+            this.Refresh();
+            if (e.Button == MouseButtons.Left)
+            {
+                // Only a left-button press turns on drag selection in OnMouseMove.
+                mousePressed = true;
+            }
+        }
+        else
+        {
+            // A click outside every item destroys the caret. OnKeyPress then returns early until
+            // an item is clicked again.
+            if (caret != null)
+            {
+                caret.esf();
+                caret = null;
+            }
+            ClearFocus();          // убираем выделение с активных объектов
+            this.Refresh();
+        }
+    }
+
+    /// <summary>
+    /// Метод обрабатывает отжатие клавиши мыши
+    /// </summary>
+    /// <param name="e">Аргументы действия мыши</param>
+    protected override void OnMouseUp(MouseEventArgs e)
+    {
+        base.OnMouseUp(e);
+        if (e.Button == MouseButtons.Left)
+        {
+            // Only releasing the left button ends the drag; other buttons leave it active.
+            mousePressed = false;
+            mouseItem = null;
+        }
+    }
+
+    /// <summary>
+    /// Метод обрабатывает перемещение мышки
+    /// </summary>
+    /// <param name="e">Аргументы действия мыши</param>
+    protected override void OnMouseMove(MouseEventArgs e)
+    {
+        base.OnMouseMove(e);
+        if (mousePressed == true)
+        {
+            if (mouseItem != null)
+            {
+                SelectCharacters(mouseItem, (float)e.X);
+                #region перерасчет каретки
+                UpdateCaret(mouseItem);
+                #endregion
+                this.Refresh();
+            }
+        }
+        //смена курсора
+        {
+            Point point = new Point(e.X, e.Y);
+            EditableItem obj;
+            obj = FindItemAt(point);
+            // перевод курсора
+            if (obj != null)
+            {
+                // Only Default and IBeam are swapped, so any other cursor set on the control is
+                // left alone.
+                if (this.Cursor == Cursors.Default) { this.Cursor = Cursors.IBeam; }
+            }
+            else
+            {
+                if (this.Cursor == Cursors.IBeam) { this.Cursor = Cursors.Default; }
+            }
+        }
+    }
+    #endregion
+    #region Вспомогательные методы
+    /// <summary>
+    /// Метод вычисляет точку начала вывода текста
+    /// </summary>
+    /// <param name="obj">Объект для прорисовки</param>
+    private Point GetTextOrigin(EditableItem obj)
+    {
+        RectangleF RECTANGLE = obj.jhy();
+        System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
+        SizeF COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(), PointF.Empty);
+        Graph.Dispose();
+        #region задание коорд.
+        float X = RECTANGLE.X, Y = RECTANGLE.Y;
+        // по X
+        if ((int)obj.jhx().Alignment == (int)StringAlignment.Near) { X = RECTANGLE.X; }
+        else if (obj.jhx().Alignment == StringAlignment.Far)
+        {
+            float x = RECTANGLE.X + RECTANGLE.Width - COORD.Width;
+            // Text wider than the rectangle stays on the left edge. With X 10, width 100 and text
+            // 120 wide, x would be -10, so X stays 10.
+            if (x > RECTANGLE.X) { X = x; }
+        }
+        else if (obj.jhx().Alignment == StringAlignment.Center)
+        {
+            // With X 10, width 100 and text 40 wide: Far gives 70 and Center gives 40.
+            float x = RECTANGLE.X + (RECTANGLE.Width - COORD.Width) / 2;
+            if (x > RECTANGLE.X) { X = x; }
+        }
+        // по Y
+        if ((int)obj.jhx().LineAlignment == (int)StringAlignment.Near) { Y = RECTANGLE.Y; }
+        else if (obj.jhx().LineAlignment == StringAlignment.Far)
+        {
+            // Empty text measures zero height, so the font height is used instead. This keeps the
+            // caret of an empty field at the same vertical spot as typed text.
+            if (COORD.Height == 0) { COORD.Height = (float)obj.aix().Height; }
+            float y = RECTANGLE.Y + RECTANGLE.Height - COORD.Height;
+            if (y > RECTANGLE.Y) { Y = y; }
+        }
+        else if (obj.jhx().LineAlignment == StringAlignment.Center)
+        {
+            if (COORD.Height == 0) { COORD.Height = (float)obj.aix().Height; }
+            float y = RECTANGLE.Y + (RECTANGLE.Height - COORD.Height) / 2;
+            if (y > RECTANGLE.Y) { Y = y; }
+        }
+        #endregion
+        // Coordinates are rounded to whole pixels, so the caret and selection snap to integers.
+        return new Point((int)Math.Round(X), (int)Math.Round(Y));
+    }
+
+    /// <summary>
+    /// Метод выделяет все буквы обьекта
+    /// </summary>
+    /// <param name="obj">Объект соответств. типа</param>
+    private void SelectAll(EditableItem obj)
+    {
+        if (obj == null) { return; }
+        if (obj.__n261196dfec4c7ff132f7059e() == null) { return; }
+        if (obj.__n261196dfec4c7ff132f7059e().Length <= 0) { return; }
+        // выделяем все
+        System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
+        SizeF COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(),
+            (PointF)GetTextOrigin(obj));
+        Graph.Dispose();
+        // The float calls get pixel positions: the text origin X, and origin plus the full text
+        // width. The int calls get character indexes 0 and Length.
+        obj.aix((float)GetTextOrigin(obj).X);
+        obj.aiy(obj.jhq() + COORD.Width);
+        // начало выделения в позицию |<
+        obj.aiy(0);
+        // каретка в позицию >|
+        obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+    }
+    #region вспомогательные методы для работы с кареткой
+    /// <summary>
+    /// Метод высчитывает новые координаты каретки
+    /// </summary>
+    /// <param name="obj">Объект для пересчитывания каретки</param>
+    private void UpdateCaret(EditableItem obj)
+    {
+        if ((caret == null) || (obj == null)) { return; }
+        Point pointOnStart = GetTextOrigin(obj);
+        if (obj.__n261196dfec4c7ff132f7059e() != null)
+        {
+            if (obj.__n261196dfec4c7ff132f7059e().Length > 0)
+            {
+                // jhr() must lie between 0 and Length, or Substring throws.
+                string str = obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr());
+                System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
+                SizeF COORD = MeasureText(Graph, obj.aix(), str, (PointF)GetTextOrigin(obj));
+                Graph.Dispose();
+                // With origin X 10 and the prefix measuring 23.6 wide, the caret goes to
+                // Math.Round(33.6) = 34.
+                caret.esd(new Point((int)Math.Round(pointOnStart.X + COORD.Width),
+                    pointOnStart.Y));
+                return;
+            }
+        }
+        // Null or empty text puts the caret at the text origin.
+        caret.esd(new Point(pointOnStart.X, pointOnStart.Y));
+    }
+    #endregion
+
+    /// <summary>
+    /// обработка события ApplicationExit (при выходе из приложения)
+    /// </summary>
+    /// <param name="sender">AppDomain</param>
+    /// <param name="e">аргументы</param>
+    private void OnApplicationExit(object sender, EventArgs e)
+    {
+        // утилизация ресурсов
+        if (buffer != null) { buffer.Dispose(); }
+    }
+
+    /// <summary>
+    /// Метод выделяет необходимые буквы обьекта
+    /// </summary>
+    /// <param name="obj">Объект для выделения</param>
+    /// <param name="mouse">Положение курсора</param>
+    private  void SelectCharacters(EditableItem obj, float mouse)
+    {
+        // Turns a pixel X into a character boundary. A position left of the text gives index 0,
+        // and a position past its end gives Length.
+        int start = GetTextOrigin(obj).X;
+        System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
+        // каретка с левой позиции
+        if (mouse <= start)
+        {
+            // While dragging or extending with Shift, only aiy(float) and aix(int) are called. The
+            // aix(float) and aiy(int) values from before are left untouched.
+            if ((mousePressed == true) || (shiftSelecting == true))
+            {
+                obj.aiy((float)start);     // начало выделения
+                obj.aix(0);           // каретка в позицию |<
+            }
+            else
+            {
+                // Otherwise the float and int forms of aiy and aix all get the same values, which
+                // leaves no range between them.
+                obj.aiy((float)start);     // начало выделения
+                obj.aix((float)start);
+                obj.aiy(0);           // каретка в позицию |<
+                obj.aix(0);
+            }
+        }
+        else
+        {
+            SizeF COORD;
+            COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(), (PointF)GetTextOrigin(obj));
+            #region каретка с правой позиции
+            if (mouse > start + COORD.Width)
+            {
+                if ((mousePressed == true) || (shiftSelecting == true))
+                {
+                    obj.aiy(start + COORD.Width);       // начало выделения
+                    obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);               // каретка в позицию >|
+                }
+                else
+                {
+                    obj.aiy(start + COORD.Width); // начало выделения
+                    obj.aix(start + COORD.Width);
+                    obj.aiy(obj.__n261196dfec4c7ff132f7059e().Length);   // каретка в позицию >|
+                    obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+                }
+            }
+            #endregion
+            #region каретка внутри
+            else
+            {
+                float position = start;         // начало полоски выделения
+                float end = 0;                  // конец полоски выделения
+                // Widens the prefix one character at a time until it reaches the mouse, then takes
+                // the nearer boundary. Example: start 10, "a" ends at 17, "ab" at 25, mouse at 20.
+                // Left is 3 and right is 5, so index 1 is chosen.
+                for (int i = 1, j = obj.__n261196dfec4c7ff132f7059e().Length; i <= j; i++)
+                {
+                    string str = obj.__n261196dfec4c7ff132f7059e().Substring(0, i);
+                    COORD = MeasureText(Graph, obj.aix(), str, (PointF)GetTextOrigin(obj));
+                    end = start + COORD.Width;
+                    if (end < mouse)  { position = end; }
+                    else
+                    {
+                        float left = mouse - position;   // отрезок от начала к курсору
+                        float right = end - mouse;              // отрезок от курсора к концу
+                        // On an exact tie, the result depends on direction. To the right of jhq(),
+                        // the earlier boundary wins. Otherwise, and when not dragging, the later
+                        // one wins.
+                        if ((mousePressed == true) || (shiftSelecting == true))            // если нажата левая клавиша
+                        {
+                            // если мышь спереди, а не сзади выделяемого объекта
+                            if (mouse > obj.jhq())
+                            {
+                                if (left > right)
+                                {
+                                    obj.aiy(end);     // начало выделения
+                                    obj.aix(i);           // каретка в позиции >
+                                    break;
+                                }
+                                else
+                                {
+                                    obj.aiy(position);     // начало выделения
+                                    obj.aix(i - 1);           // каретка в позиции >
+                                    break;
+                                }
+                            }
+                            else
+                            {
+                                if (right > left)
+                                {
+                                    obj.aiy(position);     // начало выделения
+                                    obj.aix(i - 1);           // каретка в позиции >
+                                    break;
+                                }
+                                else
+                                {
+                                    obj.aiy(end);     // начало выделения
+                                    obj.aix(i);           // каретка в позиции >
+                                    break;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (left < right)
+                            {
+                                obj.aiy(position);     // начало выделения
+                                obj.aix(position);
+                                obj.aiy(i - 1);           // каретка в позиции >
+                                obj.aix(i - 1);
+                                break;
+                            }
+                            else
+                            {
+                                obj.aiy(end);     // начало выделения
+                                obj.aix(end);
+                                obj.aiy(i);           // каретка в позиции >
+                                obj.aix(i);
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            #endregion
+        }
+        Graph.Dispose();
+    }
+
+    /// <summary>
+    /// Метод, который удаляет выделение
+    /// </summary>
+    /// <param name="obj">Объект</param>
+    private void DeleteSelection(EditableItem obj)
+    {
+        // узнаем точки пересечения
+        int start;
+        int end;
+        // jhz() and jhr() can come in either order. Ordering them keeps both Substring calls
+        // valid.
+        if (obj.jhz() < obj.jhr())
+        {
+            start = obj.jhz();
+            end = obj.jhr();
+        }
+        else
+        {
+            start = obj.jhr();
+            end = obj.jhz();
+        }
+        // For "hello" with 1 and 4 this keeps "h" + "o" = "ho", then calls aix with 1.
+        string str1 = obj.__n261196dfec4c7ff132f7059e().Substring(0, start);
+        string str2 = obj.__n261196dfec4c7ff132f7059e().Substring(end);
+        obj.__n261196dfec4c7ff132f7059e(str1 + str2);
+        // перемещаем каретку в ее новое положение
+        obj.aix(start);
+        // убираем выделение
+        obj.aiy(0f);
+        obj.aix(0f);
+    }
+
+    /// <summary>
+    /// Метод, который возвращает актуальный объект, над которым нажата клавиша мыши
+    /// </summary>
+    /// <param name="point">Точка, которую необходимо найти</param>
+    /// <returns>Объект</returns>
+    private EditableItem FindItemAt(Point point)
+    {
+        int count = Items.Count;
+        for (int i = 0; i < count; i++)
+        {
+            // When items overlap, the first match in list order wins, which is the one painted
+            // underneath.
+            if (Items[i].jid(point)) { return Items[i]; }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Метод, который возвращает активный объект, над которым нажата клавиша мыши
+    /// </summary>
+    /// <returns>Объект</returns>
+    private EditableItem GetFocusedItem()
+    {
+        int count = Items.Count;
+        for (int i = 0; i < count; i++)
+        {
+            // Only the first item with jhs() true counts, even if several report it.
+            if (Items[i].jhs()) { return Items[i]; }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Убрать выделение с объектов
+    /// </summary>
+    private void ClearFocus()
+    {
+        int count = Items.Count;
+        for (int i = 0; i < count; i++)
+        {
+            Items[i].aix(false);                                         // объект без фокуса
+        }
+    }
+
+    /// <summary>
+    /// Перевести фокус
+    /// </summary>
+    /// <returns>Сфокусированный объект</returns>
+    private EditableItem FocusNext()
+    {
+        #region ищем индекс
+        // A negative index means the list is empty; no focus moves and null is returned.
+        int index = GetFocusedIndex();
+        if (index < 0) { return null; }
+        #endregion
+        Items[index].aix(false);
+        if (index < Items.Count - 1) { index++; }
+        else { index = 0; }
+        #region выделяем нужный объект
+        Items[index].aix(true);
+        #endregion
+        return Items[index];
+    }
+    /// <summary>
+    /// Перевести фокус
+    /// </summary>
+    /// <returns>Сфокусированный объект</returns>
+    private EditableItem FocusPrevious()
+    {
+        #region ищем индекс
+        int index = GetFocusedIndex();
+        if (index < 0) { return null; }
+        #endregion
+        Items[index].aix(false);
+        if (index > 0) { index--; }
+        else { index = Items.Count - 1; }
+        #region выделяем нужный объект
+        Items[index].aix(true);
+        #endregion
+        return Items[index];
+    }
+
+    /// <summary>
+    /// Метод, который возвращает индекс объекта, на котором установлен фокус
+    /// </summary>
+    /// <returns>Индекс</returns>
+    private int GetFocusedIndex()
+    {
+        if (Items.Count < 1) { return -1; }
+        int count = Items.Count;
+        for (int i = 0; i < count; i++)
+        {
+            if (Items[i].jhs()) { return i; }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// Метод определения размеров текста
+    /// </summary>
+    /// <param name="Graph">Контекст Graphics</param>
+    /// <param name="font">Шрифт текста</param>
+    /// <param name="s">Текст</param>
+    /// <param name="point">Точка вывода</param>
+    /// <returns>Размеры текста</returns>
+    private SizeF MeasureText(
+    System.Drawing.Graphics Graph, Font font, string s,
+    PointF point)
+    {
+        // Always uses the shared stringFormat so measurements agree with how Draw renders the
+        // text.
+        return Graph.MeasureString(s, font, point, stringFormat);
+    }
+    #endregion
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
+    /// <summary>
+    /// The 175x185 size set here is what Initialize uses to size the first buffer. Setting it also
+    /// triggers OnResize before bufferContext exists.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        this.SuspendLayout();
+        this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 16F);
+        this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        this.Font = new System.Drawing.Font(StringResources.esp(563558342), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+        this.Name = StringResources.esp(563406346);
+        this.Size = new System.Drawing.Size(175, 185);
+        this.ResumeLayout(false);
+    }
+}

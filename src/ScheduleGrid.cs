@@ -1,0 +1,192 @@
+using System;
+using System.Drawing;
+
+class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string[] {
+      StringResources.esp(563594028),
+      StringResources.esp(563594013),
+      StringResources.esp(563417332),
+      StringResources.esp(563525338),
+      StringResources.esp(563420199)
+  };
+
+  private ChangeHandler2 changeHandler;
+
+	public ScheduleGrid(String name, CalendarData data, Calendar calendar, String[] labels) : base(name, data, calendar, labels) { }
+
+  public ScheduleGrid(ScheduleBuilder2 source) : base(source) { }
+
+	public ScheduleGrid(ScheduleControl source) : base(source) { }
+
+	// Methods
+	public override object Clone()
+	{
+		return new ScheduleGrid(this);
+	}
+
+  public override void AddChangeHandler(ChangeHandler2 handler)
+  {
+    ChangeHandler2 old = changeHandler;
+    ChangeHandler2 combined;
+    do
+    {
+      combined = old;
+      ChangeHandler2 delegate2 = (ChangeHandler2)Delegate.Combine(combined, handler);
+      // CompareExchange stores the new delegate only if the field still holds the value read;
+      // otherwise the loop retries with the newer value, so a handler added at the same time on
+      // another thread is not lost.
+      old = System.Threading.Interlocked.CompareExchange<ChangeHandler2>(ref changeHandler, delegate2, combined);
+    }
+    while ((object)old != (object)combined);
+  }
+
+	public override void RemoveChangeHandler(ChangeHandler2 handler)
+	{
+    ChangeHandler2 old = changeHandler;
+    ChangeHandler2 combined;
+    do
+    {
+      combined = old;
+      ChangeHandler2 delegate2 = (ChangeHandler2)Delegate.Remove(combined, handler);
+      // Same retry loop as AddChangeHandler; removing a handler that was never added leaves the
+      // list unchanged.
+      old = System.Threading.Interlocked.CompareExchange<ChangeHandler2>(ref changeHandler, delegate2, combined);
+    }
+    while ((object)old != (object)combined);
+  }
+
+  //rysowanie godzin
+  protected override void RefreshDayCells(int row, ScheduleEntry2 entry)
+  {
+    // Saturday and Sunday days off, and WYLOT with zero weight, show only the code; the start and
+    // end cells keep their old text.
+    if (entry.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (entry.Detail.csh() == AbsenceKind.WYLOT && entry.Weight == 0))
+    {
+      // Each header block spans jha() + 2 columns (label, jha() hour cells, trailing cell) after
+      // an offset of 3, and Priority counts from 1. Block 0 is start, 1 is end and 2 is code. With
+      // jha() = 7 and Priority 1: start 3, end 12, code 21.
+      int clm = 3 + (2 * (schedule.jha() + 2)) + entry.Priority - 1;
+      fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+    }
+    else
+    {
+      for (int i = 0; i < 3; i++)
+      {
+        int lrs = 3 + i * (schedule.jha() + 2) + entry.Priority - 1;
+        if (i == 0)
+          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.Start.Ticks).ToShortTimeString());
+        else if (i == 1)
+          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
+        else
+          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+      }
+    }
+    __n9136da7627fed2fbfff03820();
+    Invalidate();
+  }
+
+  /// <summary>
+  /// Rysowanie sta³ych elementów 
+  /// </summary>
+	protected override void BuildHeaderRows(byte row, ref int column)
+	{
+    int startX = fnl;
+
+    for (int i = 0; i < 5; i++)
+    {
+			//Opis kolumny
+      GridCell cell = foi(headerLabels[i], fnn[2], fnr, new Point(fnl, fnm), false, fnx);
+      fnu.eqg(row, column++, cell);
+      //Posuniêcie w prawo
+      fnl += cell.kal() + 2;
+
+      //Rysowanie godzin natywnie
+      for (int j = 1; j <= schedule.jha(); j++)
+			{
+        if (i < 2)
+        {
+          cell = foi(new TimeSpan(-1000), fnn[3], fnr, new Point(fnl, fnm), true, null, 0, (int)row, j, i + 1);
+        }
+        else if (i == 2)
+        {
+          cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, (int)row, j, i + 1);
+        }
+        else
+        {
+          cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), false, null, 0, (int)row, j, i + 1);
+        }
+
+        fnu.eqg(row, column++, cell);
+
+        fnl += cell.kal() + 1;
+			}
+      //Odstêp pomiêdzy komórkami z danych
+      fnl += 1;
+
+      string czyWolne = String.Empty;
+      if (i == 0)
+      {
+        czyWolne = StringResources.esp(563559626);
+      }
+			else if (i == 1)
+      {
+        czyWolne = StringResources.esp(563420202);
+      }
+      else if (i == 2)
+      {
+        czyWolne = StringResources.esp(563420615);
+      }
+
+      ///Uzupe³niona kolumna bez warto¶ci
+      cell = foi(null, fnn[4], fnr, new Point(fnl, fnm), false, null, 0, czyWolne);
+      cell.eop(fng);
+      fnu.eqg(row, column++, cell);
+
+      // Each block returns to the left edge and moves down by the cell height plus one, so the
+      // five blocks stack vertically.
+      fnl = startX;
+      fnm += cell.enk() + 1;
+    }
+	}
+
+  //Nadpisuje dane u¿ytkownika, do widoku gridu
+  protected override void FillEntryCells(int row, byte slot)
+  {
+    // With no entry for this row and slot, the cells are left untouched.
+    ScheduleEntry2 entry = fqd(row, slot);
+    if (entry != null)
+    {
+      int clm;
+      int snm = schedule.jha();
+      if (entry.Detail.csh() == AbsenceKind.WYLOT && entry.Weight == 0 || (entry.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE))
+      {
+        clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
+        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+      }
+      else
+      {
+        // Start is written only for a non-zero weight, and end only when the entry also has a
+        // duration; the code is always written.
+        if (entry.Weight != 0)
+        {
+          clm = 3 + entry.Priority - 1;
+          fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.Start.Ticks).ToShortTimeString());
+        }
+        if (entry.Weight != 0 && entry.HasDuration())
+        {
+          clm = 3 + (snm + 2) + entry.Priority - 1;
+          fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
+        }
+        clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
+        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+      }
+    }
+  }
+
+	protected override void RaiseChanged(object sender, ChangeArgs args)
+	{
+    if (changeHandler != null)
+    {
+      changeHandler(sender, args);
+    }
+  }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.Windows.Forms;
+
+///////////////////////////////////////////////////////////////////////////////////////////////
+/// Implementacja klasy StationDocument.
+
+public sealed class StationDocument
+{
+	//------------------------------------------------------------------------------------------
+
+	public StationDocument
+		(string name, int idt, int icl, Control parent)
+	{
+		Initialize(name, idt, icl, parent);
+	}
+
+	//------------------------------------------------------------------------------------------
+	/// Sk³adowe publiczne.
+
+	//----------------------------------------------------------------
+
+	private void Initialize
+		(string name, int idt, int icl, Control parent)
+	{
+		this.name = name;
+		this.idt = idt;
+		// idt is later cast to short and icl to byte. In an unchecked context an icl of 300
+		// becomes 44, so both values must fit those types.
+		this.icl = icl;
+		this.parent = parent;
+
+		string error = null;
+		// If the lookup fails the record counts as missing, so a later CreateRecord opens the
+		// create dialog.
+		if (!EmployeeDataAccess.ggv(name, (short)idt, (byte)icl, out this.exists, out error))
+		{
+			MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+			this.exists = false;
+		}
+	}
+
+	//----------------------------------------------------------------
+
+	public bool IsLoaded()
+	{
+		return this.exists;
+	}
+
+	//----------------------------------------------------------------
+
+	public string GetFilePath()
+	{
+		return this.name;
+	}
+
+	public void SetFilePath(string value)
+	{
+		// A null or empty value is ignored, and the current name is kept.
+		if (!String.IsNullOrEmpty(value))
+		{
+			this.name = value;
+		}
+	}
+
+	//------------------------------------------------------------------------------------------
+	/// Sk³adowe prywatne.
+
+	private bool exists;
+	private string name;
+	private int idt;
+	private int icl;
+	private System.Windows.Forms.Control parent;
+
+	//----------------------------------------------------------------
+
+	public bool CreateRecord()
+	{
+		bool ret = false;
+
+		// CreateRecord and EditRecord redirect to each other by the opposite test of exists, so
+		// they never loop.
+		if (this.exists)
+		{
+			return this.EditRecord();
+		}
+
+		using (sm dialog = new sm())
+		{
+			// Cancelling the dialog writes nothing and returns false. The using block disposes the
+			// dialog either way.
+			if (dialog.ShowDialog(this.parent) == DialogResult.OK)
+			{
+				string error = null;
+				if (EmployeeDataAccess.ggu(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+				{
+					this.exists = true;
+					ret = true;
+				}
+				else
+				{
+					MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+				}
+			}
+		}
+
+		return ret;
+	}
+
+	//----------------------------------------------------------------
+
+	public bool EditRecord()
+	{
+		bool ret = false;
+
+		if (!this.exists)
+		{
+			return this.CreateRecord();
+		}
+
+		using (sm dialog = new sm())
+		{
+			string value;
+			string error = null;
+			// The stored value is loaded into the dialog first. If loading fails, the error is
+			// shown and the dialog never opens.
+			if (EmployeeDataAccess.ggu(this.name, (short)this.idt, (byte)this.icl, out value, out error))
+			{
+				dialog.gsd(value);
+				if (dialog.ShowDialog(this.parent) == DialogResult.OK)
+				{
+					error = null;
+					if (EmployeeDataAccess.ggv(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+					{
+						ret = true;
+					}
+					else
+					{
+						MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+					}
+				}
+			}
+			else
+			{
+				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+			}
+		}
+
+		return ret;
+	}
+
+	//----------------------------------------------------------------
+
+	public bool DeleteRecord()
+	{
+		bool ret = false;
+
+		// A record that does not exist counts as deleted.
+		if (!this.exists)
+		{
+			return true;
+		}
+
+		// Deletion needs confirmation, and Cancel returns false without touching the database.
+		DialogResult mb = MessageBoxHelper.jwi("Czy na pewno usun¹æ wszystkie wyst¹pienia w grafiku?" + System.Environment.NewLine
+			+ "Usuniêcie jest bezpowrotne.", StringResources.esp(563549708), MessageButtons.OKCancel, MessageIcon.Question);
+		if (mb == DialogResult.OK)
+		{
+			string error = null;
+			if (EmployeeDataAccess.kiv(this.name, (short)this.idt, (byte)this.icl, out error))
+			{
+				this.exists = false;
+				ret = true;
+			}
+			else
+			{
+				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+			}
+		}
+
+		return ret;
+	}
+}
