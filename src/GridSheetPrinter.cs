@@ -34,8 +34,8 @@ internal sealed class GridSheetPrinter : PrintingBase
         Pen rowPen = null;
         Pen columnPen = null;
 
-        Font largeFont = new Font(li.esp(563558342), 40.0f, FontStyle.Regular);
-        Font smallFont = new Font(li.esp(563558342), 25.0f, FontStyle.Regular);
+        Font largeFont = new Font(StringResources.esp(563558342), 40.0f, FontStyle.Regular);
+        Font smallFont = new Font(StringResources.esp(563558342), 25.0f, FontStyle.Regular);
 
         float marginX = 0.0f;
         float marginY = 0.0f;
@@ -95,8 +95,8 @@ internal sealed class GridSheetPrinter : PrintingBase
                 rowPen = new Pen(Color.Black, thinX);
                 columnPen = new Pen(Color.Black, thinY);
 
-                largeFont = new Font(li.esp(563558342), 40.0f, FontStyle.Regular);
-                smallFont = new Font(li.esp(563558342), 25.0f, FontStyle.Regular);
+                largeFont = new Font(StringResources.esp(563558342), 40.0f, FontStyle.Regular);
+                smallFont = new Font(StringResources.esp(563558342), 25.0f, FontStyle.Regular);
 
                 // Layout values are multiples of unitX/unitY. A 10-unit margin is about 118 px,
                 // and the page is about 2480 / 11.81 = 210 units wide, leaving 190 units between
@@ -130,18 +130,18 @@ internal sealed class GridSheetPrinter : PrintingBase
             horizontalPen.DashStyle = DashStyle.Dot;
             graphics.DrawLine(horizontalPen, x, y, x2, y);
 
-            String pageText = li.esp(563558346) + (page + 1).ToString() + li.esp(563558335) + pageCount.ToString();
+            String pageText = StringResources.esp(563558346) + (page + 1).ToString() + StringResources.esp(563558335) + pageCount.ToString();
 
             PointF pageTextPosition = new PointF(x2 + columnWidths[0], y - (smallFont.GetHeight(graphics) / 2.0f));
 
             graphics.DrawString(pageText, smallFont, Brushes.Black, pageTextPosition);
-            graphics.DrawString(li.esp(563558311), smallFont, Brushes.Black, x + (70.0f * unitY), y);
+            graphics.DrawString(StringResources.esp(563558311), smallFont, Brushes.Black, x + (70.0f * unitY), y);
 
             y += (4.0f * unitY);
 
             RectangleF titleRect = new RectangleF(x, y, pages[pageIndex].Width - (2 * marginX), largeFont.GetHeight(graphics));
 
-            graphics.DrawString(li.esp(563558274), largeFont, Brushes.Black, titleRect, leftFormat);
+            graphics.DrawString(StringResources.esp(563558274), largeFont, Brushes.Black, titleRect, leftFormat);
             graphics.DrawString(document.__n6c8bceb9c9537e6ddc5c25ba(), largeFont, Brushes.Black, titleRect, rightFormat);
 
             y += (6.0f * unitY);
@@ -242,9 +242,9 @@ internal sealed class GridSheetPrinter : PrintingBase
             x = topLeft.X + (columnWidths[0] / 2.0f);
             y += (1.0f * unitY);
 
-            graphics.DrawString(li.esp(563558253), smallFont, Brushes.Black, x, y);
+            graphics.DrawString(StringResources.esp(563558253), smallFont, Brushes.Black, x, y);
 
-            String headerText = document.GetSchedule().jhk() + li.esp(563569888) + document.fqi();
+            String headerText = document.GetSchedule().jhk() + StringResources.esp(563569888) + document.fqi();
 
             RectangleF headerRect = new RectangleF(topLeft, new SizeF(columnWidths[0], rowHeights[0]));
             SizeF headerSize = graphics.MeasureString(headerText, smallFont, (int) headerRect.Height, measureFormat);
@@ -321,7 +321,7 @@ internal sealed class GridSheetPrinter : PrintingBase
 
             StringBuilder footer = new StringBuilder(512);
 
-            footer.Append(li.esp(563558225) + printedAt.ToString());
+            footer.Append(StringResources.esp(563558225) + printedAt.ToString());
 
             RectangleF footerRect = new RectangleF(topLeft.X, bottomRight.Y, bottomRight.X - topLeft.X, rowHeights[1]);
 
@@ -329,7 +329,7 @@ internal sealed class GridSheetPrinter : PrintingBase
             // the product version is added to the footer.
             if (String.IsNullOrEmpty(SettingsHub.GetOwner()) || (SettingsHub.GetExpiry() < DateTime.Now))
             {
-                footer.Append(li.esp(563558200) + Application.ProductVersion + li.esp(563558163));
+                footer.Append(StringResources.esp(563558200) + Application.ProductVersion + StringResources.esp(563558163));
             }
 
             graphics.DrawString(footer.ToString(), smallFont, Brushes.Black, footerRect, rightFormat);

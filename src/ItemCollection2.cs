@@ -22,7 +22,7 @@ internal sealed class ItemCollection2
         // An out-of-range index throws a plain Exception.
         if ((index < 0) || (index >= items.Count))
         {
-            throw new Exception(li.esp(563432695));
+            throw new Exception(StringResources.esp(563432695));
         }
 
         return items[index];

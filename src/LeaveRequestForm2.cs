@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using Grafik;
 
 /// <summary>
 /// Tool window that edits the schedule shown by its owner. Owner must be set, because most handlers

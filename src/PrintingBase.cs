@@ -49,7 +49,7 @@ internal abstract class PrintingBase : ComponentBase
 
                     if (!IsA4Portrait())
                     {
-                        MessageBoxHelper.jwi(li.esp(563547185), li.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
+                        MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
                     }
 
                     PreviewDialog.ShowDialog();
@@ -57,7 +57,7 @@ internal abstract class PrintingBase : ComponentBase
             }
             else
             {
-                MessageBoxHelper.jwi(li.esp(563545114), li.esp(563547474), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Information);
             }
         }
         else
@@ -72,14 +72,14 @@ internal abstract class PrintingBase : ComponentBase
 
                 if (!IsA4Portrait())
                 {
-                    MessageBoxHelper.jwi(li.esp(563547185), li.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
                 }
 
                 PreviewDialog.ShowDialog();
             }
             else
             {
-                MessageBoxHelper.jwi(li.esp(563545114), li.esp(563547474), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Information);
             }
         }
     }
@@ -96,7 +96,7 @@ internal abstract class PrintingBase : ComponentBase
 
                 if (!IsA4Portrait())
                 {
-                    MessageBoxHelper.jwi(li.esp(563547185), li.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Exclamation);
                 }
 
                 PrintDocument2.Print();
@@ -104,7 +104,7 @@ internal abstract class PrintingBase : ComponentBase
         }
         else
         {
-            MessageBoxHelper.jwi(li.esp(563545114), li.esp(563547474), MessageButtons.OK, MessageIcon.Information);
+            MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageButtons.OK, MessageIcon.Information);
         }
     }
 
@@ -191,13 +191,13 @@ internal abstract class PrintingBase : ComponentBase
     {
         StringBuilder name = new StringBuilder(128);
 
-        name.Append(li.esp(563547435));
+        name.Append(StringResources.esp(563547435));
         name.Append(this.document.__n6c8bceb9c9537e6ddc5c25ba());
-        name.Append(li.esp(563570096));
+        name.Append(StringResources.esp(563570096));
         name.Append(this.document.GetScheduleName().ToLower());
         name.Append(' ');
         name.Append(this.document.fqi());
-        name.Append(li.esp(563556449));
+        name.Append(StringResources.esp(563556449));
 
         return name.ToString();
     }

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Web;
 using System.Windows.Forms;
 
-using Grafik.DSGrafik;
+using static Grafik.DSGrafik;
 
 /// <summary>
 /// Edit dialog for one recipient. It keeps the values it was opened with so the update can be sent

@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Grafik.DSGrafik;
+using static Grafik.DSGrafik;
 
 /// <summary>
 /// Recipient list form. The details pane reads from the recipients table, and each reload from the

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
+using Grafik;
 
 internal class ScheduleControl : System.Windows.Forms.UserControl, ICloneable
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Grafik.DSGrafik;
+using static Grafik.DSGrafik;
 
 /// <summary>
 /// Lookup of one month's schedule cells, grouped by row id; each row holds its list of day entries.

@@ -1,4 +1,5 @@
 using System;
+using Grafik;
 
 public class ScheduleEntry2 : ShiftSlot
 {
@@ -51,7 +52,7 @@ public class ScheduleEntry2 : ShiftSlot
 
     public override string ToString()
     {
-        return base.ToString() + li.esp(563577272) + this.Weight.ToString() + li.esp(563577232) + Priority.ToString();
+        return base.ToString() + StringResources.esp(563577272) + this.Weight.ToString() + StringResources.esp(563577232) + Priority.ToString();
     }
 
     public override int GetHashCode()

@@ -1,6 +1,7 @@
 using System;
 
-using Grafik.DSGrafik;
+using static Grafik.DSGrafik;
+using Grafik;
 
 ///////////////////////////////////////////////////////////////////////////////////////////////
 /// Implementacja klasy ScheduleValidator.

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Grafik;
 
 
 internal sealed class ScheduleView : CustomPanelBase

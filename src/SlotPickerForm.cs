@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using Grafik;
 
 /// <summary>
 /// Dialog that turns employee numbers or ranges and a shift choice for each of 24 slots into one

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Web;
+using Grafik;
 
 public sealed class TimeWindowEntry : ShiftSlot
 {

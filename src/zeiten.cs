@@ -41,7 +41,7 @@ internal sealed class DurationFormatter
             hours = System.Math.Abs((int) time_span.TotalHours);
             minutes = System.Math.Abs(time_span.Minutes);
 
-            sh = String.Format("{0:0.00}", hours).Trim();
+            sh = String.Format("{0:00}", hours).Trim();
             // Minutes are padded to two digits, so 5 becomes "05".
             sm = (minutes > 9 ? minutes.ToString() : "0" + minutes.ToString());
 

@@ -9,6 +9,8 @@ namespace Grafik
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // PDFsharp finds no system fonts by itself under Mono.
+            PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
 
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(MainForm3.OnUnhandledException);
             // Must be set before the first form is created; it sends UI-thread exceptions to the
