@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-internal sealed class CalendarGrid : CalendarItem
+internal sealed class CalendarGrid : ScheduleControl
 {
 	private ChangeHandler2 changed;
 
@@ -30,7 +30,7 @@ internal sealed class CalendarGrid : CalendarItem
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override void AddHandler(ChangeHandler2 value)
+	public override void AddChangeHandler(ChangeHandler2 value)
 	{
 		// Retries until no other thread has swapped the delegate between the read and the
 		// exchange, so no concurrent subscription is lost.
@@ -46,7 +46,7 @@ internal sealed class CalendarGrid : CalendarItem
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override void RemoveHandler(ChangeHandler2 value)
+	public override void RemoveChangeHandler(ChangeHandler2 value)
 	{
 		ChangeHandler2 current = changed;
 		ChangeHandler2 original;
@@ -65,14 +65,14 @@ internal sealed class CalendarGrid : CalendarItem
 		return new CalendarGrid((ScheduleControl)this);
 	}
 
-	protected override void FillDayCells(int screenIndex, ScheduleEntry2 kom)
+	protected override void RefreshDayCells(int screenIndex, ScheduleEntry2 kom)
 	{
-		if (kom.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (kom.Detail.csh() == AbsenceKind.WYLOT && kom.Weight == 0))
+		if (kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (kom.Detail.GetKind() == AbsenceKind.WYLOT && kom.Weight == 0))
 		{
 			// Only the description row is filled here. With rows spaced jha() + 2 cells apart and
 			// jha() = 4, Priority 1 lands at 3 + 2 * 6 + 0 = 15.
 			int idx = 3 + 2 * (schedule.jha() + 2) + kom.Priority - 1;
-			fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.jsr());
+			fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
 		}
 		else
 		{
@@ -92,7 +92,7 @@ internal sealed class CalendarGrid : CalendarItem
 					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(new DateTime(kom.Duration.Ticks).ToShortTimeString());
 					break;
 				default:
-					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.jsr());
+					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
 					break;
 				}
 			}
@@ -101,7 +101,7 @@ internal sealed class CalendarGrid : CalendarItem
 		Invalidate();
 	}
 
-	protected override void PaintGrid(byte key, ref int wid)
+	protected override void BuildHeaderRows(byte key, ref int wid)
 	{
 		int startX = fnl;
 		// Five rows, one per entry in Labels; both must change together.
@@ -153,17 +153,17 @@ internal sealed class CalendarGrid : CalendarItem
 		}
 	}
 
-	protected override void PaintEntry(int rowIndex, byte koll)
+	protected override void FillEntryCells(int rowIndex, byte koll)
 	{
 		ScheduleEntry2 kom = fqd(rowIndex, koll);
 		int idx;
 		int count = schedule.jha();
 		if (kom != null)
 		{
-			if ((kom.Detail.csh() == AbsenceKind.WYLOT && kom.Weight == 0) || kom.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE)
+			if ((kom.Detail.GetKind() == AbsenceKind.WYLOT && kom.Weight == 0) || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE)
 			{
 				idx = 3 + 2 * (count + 2) + kom.Priority - 1;
-				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.jsr());
+				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
 			}
 			else
 			{
@@ -180,12 +180,12 @@ internal sealed class CalendarGrid : CalendarItem
 					fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(new DateTime(kom.Duration.Ticks).ToShortTimeString());
 				}
 				idx = 3 + 2 * (count + 2) + kom.Priority - 1;
-				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.jsr());
+				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
 			}
 		}
 	}
 
-	protected override void OnChanged(object sender, ChangeArgs e)
+	protected override void RaiseChanged(object sender, ChangeArgs e)
 	{
 		if (changed != null)
 		{

@@ -4,9 +4,9 @@ internal sealed class ScheduleLoader : ScheduleBuilder2 {
     public ScheduleLoader(string name, Calendar calendar) : base(name, calendar) {
     }
 
-    protected override bool LoadEmployees(out string error) {
+    protected override bool wczytajPracownikow(out string error) {
         string[] names = this.source.GetEmployeeNames();
-        this.table = new SlotCollection();
+        this.table = new Roster();
         error = null;
 
         // With no names, the table stays empty and loading still succeeds with a null error.

@@ -18,7 +18,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	private string scheduleName;
 	private string[] selectedCodes;
 	private CalendarData calendarData;
-	private CalendarItem currentRequest;
+	private ScheduleControl currentRequest;
 	private ArrayList requests;
 	private ScheduleSettingsPanel settingsPanel;
 	private EmployeeStep employeeStep;
@@ -226,14 +226,14 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		return sign + widePadding + value.ToString();
 	}
 
-	public CalendarItem GetCurrentRequest()
+	public ScheduleControl GetCurrentRequest()
 	{
 		return currentRequest;
 	}
 
-	public CalendarItem[] GetRequestArray()
+	public ScheduleControl[] GetRequestArray()
 	{
-		return (CalendarItem[]) (requests.ToArray(typeof(CalendarItem)));
+		return (ScheduleControl[]) (requests.ToArray(typeof(ScheduleControl)));
 	}
 
 	public bool GetDisplayFlag()
@@ -250,7 +250,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	/// Licencja takes precedence over the activity mode. Any other mode yields null, which step 2
 	/// handles by going back.
 	/// </summary>
-	private CalendarItem CreateCalendarItem(string name, CalendarData data, Calendar period, string[] codes)
+	private ScheduleControl CreateCalendarItem(string name, CalendarData data, Calendar period, string[] codes)
 	{
 		if (department == Department.Licencja)
 		{
@@ -352,11 +352,11 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				return (true);
 			}
 
-			// Every entry is cast to both CalendarItem and ScheduleControl, so whatever goes into
+			// Every entry is cast to both ScheduleControl and ScheduleControl, so whatever goes into
 			// requests, whether passed in or added at step 2, must be both.
 			for (int count = requests.Count, index = 0; index < count; index++)
 			{
-				CalendarItem item = (CalendarItem) (requests[index]);
+				ScheduleControl item = (ScheduleControl) (requests[index]);
 				if (((ScheduleControl) item).__n6c8bceb9c9537e6ddc5c25ba() == name && item.fqi() == year && item.fqj() == month)
 				{
 					return (true);

@@ -36,7 +36,7 @@ internal sealed class LeaveRequestForm2 : Form
     /// <summary>
     /// Aktualnie wyświetlany grafik.
     /// </summary>
-    private CalendarItem layout;
+    private ScheduleControl layout;
 
     /// <summary>
     /// Dostępne grafiki.
@@ -114,7 +114,7 @@ internal sealed class LeaveRequestForm2 : Form
     /// given cell. created stays false until loading ends, so the change events raised here do no
     /// work.
     /// </summary>
-    public LeaveRequestForm2(CalendarItem l, GridCell d, ScheduleControl[] layouts)
+    public LeaveRequestForm2(ScheduleControl l, GridCell d, ScheduleControl[] layouts)
     {
         InitializeComponent();
         this.layout = l;
@@ -200,17 +200,17 @@ internal sealed class LeaveRequestForm2 : Form
         return this.employeeIndex;
     }
 
-    public CalendarItem GetSchedule()
+    public ScheduleControl GetSchedule()
     {
         return layout;
     }
 
-    public void ChangeSchedule(CalendarItem layout)
+    public void ChangeSchedule(ScheduleControl layout)
     {
         SwitchSchedule(layout);
     }
 
-    public void ChangeScheduleList(CalendarItem layout, ScheduleControl[] layouts)
+    public void ChangeScheduleList(ScheduleControl layout, ScheduleControl[] layouts)
     {
         SwitchScheduleList(layout, layouts);
     }
@@ -1089,7 +1089,7 @@ internal sealed class LeaveRequestForm2 : Form
         }
 
         string text = (string)grafikCmb.SelectedItem;
-        CalendarItem found = FindSchedule(text);
+        ScheduleControl found = FindSchedule(text);
 
         if (found == null)
         {
@@ -1427,7 +1427,7 @@ internal sealed class LeaveRequestForm2 : Form
     /// <summary>
     /// Returns the first schedule whose description equals the text, or null.
     /// </summary>
-    private CalendarItem FindSchedule(string text)
+    private ScheduleControl FindSchedule(string text)
     {
         for (int i = 0; i < layouts.Length; i++)
         {
@@ -1435,7 +1435,7 @@ internal sealed class LeaveRequestForm2 : Form
 
             if (t == text)
             {
-                return (CalendarItem)layouts[i];
+                return (ScheduleControl)layouts[i];
             }
         }
 
@@ -1446,7 +1446,7 @@ internal sealed class LeaveRequestForm2 : Form
     /// Zmienia bieżący grafik na podany argumentem.
     /// </summary>
     /// <param name="model">Nowy grafik.</param>
-    private void SwitchSchedule(CalendarItem model)
+    private void SwitchSchedule(ScheduleControl model)
     {
         // Name, range and day are read before anything is cleared, because rebuilding the combo
         // boxes below wipes them. The employee is then matched again by name in the new roster.
@@ -1668,7 +1668,7 @@ internal sealed class LeaveRequestForm2 : Form
     /// </summary>
     /// <param name="model">Nowy grafik.</param>
     /// <param name="models">Dostępne grafiki.</param>
-    private void SwitchScheduleList(CalendarItem model, ScheduleControl[] models)
+    private void SwitchScheduleList(ScheduleControl model, ScheduleControl[] models)
     {
         // Both fields are replaced before the check, so with a null or empty list the form keeps
         // that schedule state and every control is disabled.

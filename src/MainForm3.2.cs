@@ -609,7 +609,7 @@ internal sealed partial class MainForm3 : Form {
     /// </summary>
     private void OnCommandRequested(object sender, ChangeArgs e) {
         // The type of sender depends on the kind. It is a ScheduleControl for Przywroc, Podmien,
-        // Wytnij and Ponow, a CalendarItem for Wstaw, and a GridCell for WstawOstatnie; any other
+        // Wytnij and Ponow, a ScheduleControl for Wstaw, and a GridCell for WstawOstatnie; any other
         // type makes the cast throw. UpdateMenuState runs after every kind, including kinds not
         // listed.
         switch (e.GetKind()) {
@@ -635,7 +635,7 @@ internal sealed partial class MainForm3 : Form {
             // wstawienie wymienionych dni
             case ChangeKind.Wstaw: {
                 if(currentMonth != null) {
-                    var document = (CalendarItem)sender;
+                    var document = (ScheduleControl)sender;
                     var selectedDay = document.GetSelectedDay();
                     // A value of -1 means no day is selected, and then nothing is inserted.
                     if(selectedDay > -1) {
@@ -826,7 +826,7 @@ internal sealed partial class MainForm3 : Form {
     /// <param name="document">
     ///   Referencja do dokumentu grafiku.
     /// </param>
-    private void ExportSingleToPdf(CalendarItem document) {
+    private void ExportSingleToPdf(ScheduleControl document) {
 
         using(saveDialog = new SaveFileDialog()) {
             // This uses the same naming as the multi-card export, but starts with the owner name

@@ -10,7 +10,7 @@ internal sealed partial class MainForm3 : Form
         {
             this.Cursor = Cursors.WaitCursor;
             MainForm4 w_Child = (MainForm4)ActiveMdiChild;
-            CalendarItem w_Item = w_Child.GetDocument();
+            ScheduleControl w_Item = w_Child.GetDocument();
             string[] w_aNames = w_Item.GetRosterNames();
             bool w_bFound;
             string w_sError = null;
@@ -69,7 +69,7 @@ internal sealed partial class MainForm3 : Form
         if (ActiveMdiChild != null)
         {
             MainForm4 w_Child = (MainForm4)ActiveMdiChild;
-            CalendarItem w_Item = w_Child.GetDocument();
+            ScheduleControl w_Item = w_Child.GetDocument();
             string[] w_aNames = w_Item.GetRosterNames();
             SingleChoiceDialog w_Choice = new SingleChoiceDialog(w_aNames);
             if (w_Choice.ShowDialog() == DialogResult.OK)
@@ -97,7 +97,7 @@ internal sealed partial class MainForm3 : Form
     private void ChangeDocumentPassword(object sender, EventArgs e)
     {
         this.Cursor = Cursors.WaitCursor;
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         // A lock user id of 0 ends the command at once, without opening the dialog.
         if (w_Item == null || ((ScheduleControl)w_Item).GetLockInfo().GetUserId() == 0)
         {
@@ -133,7 +133,7 @@ internal sealed partial class MainForm3 : Form
 
     private void NavigateFirst(object sender, EventArgs e)
     {
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item == null)
         {
             return;
@@ -147,7 +147,7 @@ internal sealed partial class MainForm3 : Form
 
     private void NavigateNext(object sender, EventArgs e)
     {
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item == null)
         {
             return;
@@ -161,7 +161,7 @@ internal sealed partial class MainForm3 : Form
 
     private void NavigateLast(object sender, EventArgs e)
     {
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item == null)
         {
             return;
@@ -197,7 +197,7 @@ internal sealed partial class MainForm3 : Form
     {
         this.Cursor = Cursors.WaitCursor;
         this.SetEditingLocked(true);
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item != null)
         {
             // The export always starts on day 1 of the document's month and year. For month M of
@@ -306,7 +306,7 @@ internal sealed partial class MainForm3 : Form
                 // every access.
                 for (int j = w_iChildCount - 1; j >= 0; j--)
                 {
-                    CalendarItem w_Item = ((MainForm4)MdiChildren[j]).GetDocument();
+                    ScheduleControl w_Item = ((MainForm4)MdiChildren[j]).GetDocument();
                     if (((ScheduleControl)w_Item).GetRosterKey() == w_sName)
                     {
                         MdiChildren[j].Dispose();
@@ -334,7 +334,7 @@ internal sealed partial class MainForm3 : Form
                 // matches gets the new key and title.
                 foreach (Form w_Form in MdiChildren)
                 {
-                    CalendarItem w_Item = ((MainForm4)w_Form).GetDocument();
+                    ScheduleControl w_Item = ((MainForm4)w_Form).GetDocument();
                     if (((ScheduleControl)w_Item).GetRosterKey() == w_sOldName)
                     {
                         w_Item.SetRosterKey(w_sNewName);
@@ -486,7 +486,7 @@ internal sealed partial class MainForm3 : Form
         foreach (Form w_Form in MdiChildren)
         {
             MainForm4 w_Child = (MainForm4)w_Form;
-            CalendarItem w_Item = w_Child.GetDocument();
+            ScheduleControl w_Item = w_Child.GetDocument();
             // The modified flag is read before ActivateNamedTab and written back after it, so the
             // refresh leaves each window in the unsaved state it had before.
             bool w_bModified = w_Item.IsModified();
@@ -502,8 +502,8 @@ internal sealed partial class MainForm3 : Form
             if (w_bHasRoster)
             {
                 // ReplaceDocument is given a clone, so the window and the current entry do not
-                // share one CalendarItem.
-                CalendarItem w_Copy = (CalendarItem)w_Child.GetCurrentEntry().GetItem().Clone();
+                // share one ScheduleControl.
+                ScheduleControl w_Copy = (ScheduleControl)w_Child.GetCurrentEntry().GetItem().Clone();
                 this.ReplaceDocument(w_Child, w_Copy);
             }
         }
@@ -518,7 +518,7 @@ internal sealed partial class MainForm3 : Form
         if (ActiveMdiChild != null)
         {
             MainForm4 w_Active = (MainForm4)ActiveMdiChild;
-            CalendarItem w_ActiveItem = w_Active.GetDocument();
+            ScheduleControl w_ActiveItem = w_Active.GetDocument();
             if (w_ActiveItem != null)
             {
                 if (calendarView != null)
@@ -562,7 +562,7 @@ internal sealed partial class MainForm3 : Form
 
     private void ShowPropertiesDialog(object sender, EventArgs e)
     {
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item != null)
         {
             CountingDialog w_Dialog = new CountingDialog(this.GetContext(), w_Item);
@@ -640,7 +640,7 @@ internal sealed partial class MainForm3 : Form
             CloseReport();
             return;
         }
-        CalendarItem w_Item = GetActiveDocument();
+        ScheduleControl w_Item = GetActiveDocument();
         if (w_Item != null)
         {
             string[] w_aNames = w_Item.GetRosterNames();
@@ -1092,7 +1092,7 @@ internal sealed partial class MainForm3 : Form
                 }
                 break;
             case CloseReason.UserClosing:
-                CalendarItem w_Item = GetActiveDocument();
+                ScheduleControl w_Item = GetActiveDocument();
                 if (w_Item != null)
                 {
                     if (w_Item.IsModified())

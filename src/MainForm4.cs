@@ -25,7 +25,7 @@ internal sealed class MainForm4 : Form
 	/// <summary>
 	/// Wyświetlany miesiąc grafiku
 	/// </summary>
-	private CalendarItem document;
+	private ScheduleControl document;
 
 	/// <summary>
 	/// Historia zmian grafiku
@@ -122,7 +122,7 @@ internal sealed class MainForm4 : Form
 	/// <summary>
 	/// Zwraca wyświetlany miesiąc grafiku
 	/// </summary>
-	public CalendarItem GetDocument()
+	public ScheduleControl GetDocument()
 	{
 		return this.document;
 	}
@@ -130,7 +130,7 @@ internal sealed class MainForm4 : Form
 	/// <summary>
 	/// Ustawia wyświetlany miesiąc grafiku
 	/// </summary>
-	public void SetDocument(CalendarItem item)
+	public void SetDocument(ScheduleControl item)
 	{
 		// The view is detached before the old item is disposed, so it never holds a disposed item.
 		// The form owns the item it is given and disposes it when replaced. Null only clears the
@@ -150,10 +150,10 @@ internal sealed class MainForm4 : Form
 			this.documentView.SetContent(this.document);
 			this.document.AddKeyDown(new KeyEventHandler(this.OnChildKeyDown));
 			this.document.AddKeyUp(new KeyEventHandler(this.OnChildKeyUp));
-			this.document.AddChangedHandler(new ChangeHandler2(this.OnDocumentChanged));
+			this.document.AddChangeHandler(new ChangeHandler2(this.OnDocumentChanged));
 			// A duty sheet gets the duty colour and returns early. Any other department gets the
 			// work colour.
-			if (this.document.GetDepartment() == Department.Duty)
+			if (this.document.GetScheduleKind() == Department.Duty)
 			{
 				this.statusLight.BackColor = global::Grafik.Properties.Settings.Default.DyzurColor;
 				return;

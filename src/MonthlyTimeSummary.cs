@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-sealed class MonthlyTimeSummary : TimeSheetBase
+class MonthlyTimeSummary : TimeSheetBase
 {
     private TimeSpan weightedTotal;
     private TimeSpan leaveTotal;
@@ -92,7 +92,7 @@ sealed class MonthlyTimeSummary : TimeSheetBase
         {
             if (entry.Duration.TotalHours > 0d)
             {
-                switch (entry.Category.GetAbsenceKind())
+                switch (entry.Detail.GetKind())
                 {
                     case AbsenceKind.NIEOBECNOŚĆ:
                     case AbsenceKind.WYLOT:

@@ -2,14 +2,14 @@ using System;
 
 internal sealed class ProfileWrapper : System.ICloneable
 {
-	private CalendarItem data;
+	private ScheduleControl data;
 
-	public ProfileWrapper(CalendarItem item)
+	public ProfileWrapper(ScheduleControl item)
 	{
 		this.data = item;
 	}
 
-	public CalendarItem GetData()
+	public ScheduleControl GetData()
 	{
 		return this.data;
 	}
@@ -19,7 +19,7 @@ internal sealed class ProfileWrapper : System.ICloneable
 		// The copy gets its own clone of the calendar item rather than the same reference.
 		return new ProfileWrapper(this.data)
 		{
-			data = (CalendarItem)this.data.Clone()
+			data = (ScheduleControl)this.data.Clone()
 		};
 	}
 }

@@ -397,7 +397,7 @@ internal sealed class ScheduleBuilder
                 }
             }
 
-            Int32 required = schedule.GetRequiredCount(segment);
+            Int32 required = schedule.CountSlotsInRange(segment);
             // A segment is overstaffed when more shifts overlap it than GetRequiredCount asks for.
             // Two shifts covering the same stretch with one person required put that stretch into
             // excess.

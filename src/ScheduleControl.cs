@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Grafik;
 
-internal class ScheduleControl : System.Windows.Forms.UserControl, ICloneable
+internal partial class ScheduleControl : System.Windows.Forms.UserControl, ICloneable
 {
 	#region Zmienne
 	private ChangeHandler2 changeHandler;
@@ -1596,7 +1596,7 @@ internal class ScheduleControl : System.Windows.Forms.UserControl, ICloneable
 
 		ScheduleEntry2 dzien;
 		int podmien = cl.GetEmployeeIndex(dataOrg.GetName());
-		EmployeeSwapSource sprawdz = new EmployeeSwapSource(reszta, cl);
+		DailyScheduleSource sprawdz = new DailyScheduleSource(reszta, cl);
 		if (sprawdz.IsValid() == false)
 		{
 			MessageBoxHelper.Show("Błąd Klasy.", "Niepoprawnie przekazana struktura kaczek", MessageButtons.OK, MessageIcon.Error);
@@ -1678,6 +1678,16 @@ internal class ScheduleControl : System.Windows.Forms.UserControl, ICloneable
 	}
 
 	protected virtual void OnDayCleared(int indeks, byte dzien)
+	{
+		// do nadpisania
+	}
+
+	protected virtual void BuildHeaderRows(byte wiersz, ref int kolumna)
+	{
+		// do nadpisania
+	}
+
+	protected virtual void FillEntryCells(int indeks, byte dzien)
 	{
 		// do nadpisania
 	}

@@ -48,14 +48,14 @@ internal abstract class ScheduleGenerator
   /// <param name="schedule">Исходный график</param>
   public ScheduleGenerator(ScheduleControl[] sources, ScheduleControl schedule)
   {
-    calendar = schedule.GetCalendar();
+    calendar = schedule.GetCalendarData();
     source = schedule;
 
     this.sources = sources;
 
     validator = new DailyScheduleSource(sources, schedule);
     // The journal has one row per calendar row.
-    writer = new AttendanceJournal(schedule.GetCalendar().GetRowCount());
+    writer = new AttendanceJournal(schedule.GetCalendarData().GetRowCount());
   }
 
   /// <summary>
@@ -99,7 +99,7 @@ internal abstract class ScheduleGenerator
       year--;
     }
 
-    int rowCount = source.GetCalendar().GetRowCount();
+    int rowCount = source.GetCalendarData().GetRowCount();
     for (int i = 0; i < rowCount; i++)
     {
       entry = FindLastEntry(sources, source.GetEmployeeName(i), year, month);
@@ -107,7 +107,7 @@ internal abstract class ScheduleGenerator
       {
         // Priority is used as the day of month and must exist in that month, or the DateTime
         // constructor throws. Seconds are zeroed.
-        writer.SetEntry(i, new DateTime((int)year, (int)month, (int)entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration, entry.Detail.ToAbsenceKind(), (int)entry.Weight);
+        writer.SetEntry(i, new DateTime((int)year, (int)month, (int)entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration, entry.Detail.GetKind(), (int)entry.Weight);
       }
       else
       {
@@ -175,7 +175,7 @@ internal abstract class ScheduleGenerator
       {
         entry = slot.result;
         writer.SetEntry(index, new DateTime((int)year, (int)month, (int)entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0),
-          entry.Duration, entry.Detail.ToAbsenceKind(), (int)entry.Weight);
+          entry.Duration, entry.Detail.GetKind(), (int)entry.Weight);
       }
       else
       {
@@ -231,7 +231,7 @@ internal abstract class ScheduleGenerator
     Endpoint found = null;
     byte daysInMonth = (byte)DateTime.DaysInMonth(year, month);
 
-    TimeSheetBase sheet = new TimeSheetBase(sources, label, source.GetCalendar(), year, month);
+    TimeSheetBase sheet = new TimeSheetBase(sources, label, source.GetCalendarData(), year, month);
 
     // A load failure shows an error and returns null, the same result as no entry.
     if (!sheet.Load())

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string[] {
+class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new string[] {
       StringResources.esp(563594028),
       StringResources.esp(563594013),
       StringResources.esp(563417332),
@@ -59,13 +59,13 @@ class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string
   {
     // Saturday and Sunday days off, and WYLOT with zero weight, show only the code; the start and
     // end cells keep their old text.
-    if (entry.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (entry.Detail.csh() == AbsenceKind.WYLOT && entry.Weight == 0))
+    if (entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (entry.Detail.GetKind() == AbsenceKind.WYLOT && entry.Weight == 0))
     {
       // Each header block spans jha() + 2 columns (label, jha() hour cells, trailing cell) after
       // an offset of 3, and Priority counts from 1. Block 0 is start, 1 is end and 2 is code. With
       // jha() = 7 and Priority 1: start 3, end 12, code 21.
       int clm = 3 + (2 * (schedule.jha() + 2)) + entry.Priority - 1;
-      fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+      fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
     }
     else
     {
@@ -77,7 +77,7 @@ class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string
         else if (i == 1)
           fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
         else
-          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
       }
     }
     __n9136da7627fed2fbfff03820();
@@ -157,10 +157,10 @@ class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string
     {
       int clm;
       int snm = schedule.jha();
-      if (entry.Detail.csh() == AbsenceKind.WYLOT && entry.Weight == 0 || (entry.Detail.csh() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.csh() == AbsenceKind.WOLNE_ZA_NIEDZIELE))
+      if (entry.Detail.GetKind() == AbsenceKind.WYLOT && entry.Weight == 0 || (entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE))
       {
         clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
-        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
       }
       else
       {
@@ -177,7 +177,7 @@ class ScheduleGrid : CalendarItem { protected string[] headerLabels = new string
           fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
         }
         clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
-        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.jsr());
+        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
       }
     }
   }

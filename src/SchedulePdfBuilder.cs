@@ -14,14 +14,14 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
     private PdfReportBase.BuildStartedHandler _event_OnStart;
     private PdfReportBase.PageHandler _event_OnProgress;
     private PdfReportBase.BuildFinishedHandler _event_OnComplete;
-    private CalendarItem dutyCycle;
+    private ScheduleControl dutyCycle;
     private int tageproseite;
 
     /// <summary>
     /// dc must not be null. fic is kept in secured, which chooses coloured fills over grey ones in
     /// the day headers.
     /// </summary>
-    public SchedulePdfBuilder(CalendarItem dc, PageSize ps, bool fic) : base()
+    public SchedulePdfBuilder(ScheduleControl dc, PageSize ps, bool fic) : base()
     {
         if (dc == null)
         {

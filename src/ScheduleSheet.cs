@@ -171,7 +171,7 @@ internal sealed class ScheduleSheet : ICloneable
 		this.RemovePlaceholderRow(employee);
 		// Seconds of the start time are dropped. Duration is stored in minutes as a short, so 7.5
 		// h becomes 450.
-		this.AddRow(employee, (short)entry.Priority, new TimeSpan(entry.Start.Hours, entry.Start.Minutes, 0), (short)entry.Duration.TotalMinutes, "/", (short)entry.Weight, entry.Detail.csh());
+		this.AddRow(employee, (short)entry.Priority, new TimeSpan(entry.Start.Hours, entry.Start.Minutes, 0), (short)entry.Duration.TotalMinutes, "/", (short)entry.Weight, entry.Detail.GetKind());
 	}
 	public void ReplaceShift(string employee, ScheduleEntry2 entry)
 	{

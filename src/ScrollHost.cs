@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 
 /// <summary>
-/// Hosts one CalendarItem in a scrolling panel sized at construction to fit the primary monitor.
+/// Hosts one ScheduleControl in a scrolling panel sized at construction to fit the primary monitor.
 /// </summary>
 internal sealed class ScrollHost : UserControl
 {
@@ -15,7 +15,7 @@ internal sealed class ScrollHost : UserControl
   private KeyEventHandler keyDownHandler;
   private KeyEventHandler keyUpHandler;
   private LoadedHandler loadedHandler;
-  private CalendarItem content;
+  private ScheduleControl content;
   private int topOffset; // Content panel top offset
   private int bottomOffset; // Content panel bottom offset
   private IContainer components;
@@ -29,7 +29,7 @@ internal sealed class ScrollHost : UserControl
   /// top and bottom are the space reserved above and below this control. InitializeComponent must
   /// run first because innerPanel is used below.
   /// </summary>
-  public ScrollHost(CalendarItem uc, int top, int bottom)
+  public ScrollHost(ScheduleControl uc, int top, int bottom)
   {
     InitializeComponent();
 

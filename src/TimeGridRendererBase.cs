@@ -282,13 +282,13 @@ internal abstract class TimeGridRendererBase : ComponentBase
             r.Offset(0, this.RowSizes[3]);
             // Zero durations and WYLOT absences leave this row blank, but the label row position
             // does not change.
-            if (t.Duration.TotalMinutes != 0 && t.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+            if (t.Duration.TotalMinutes != 0 && t.Detail.GetKind() != AbsenceKind.WYLOT)
                 this.DrawDuration(gr, t.Duration, r);
 
         }
         else if( SettingsStore.GetMode() == ActivityMode.PRODUKCYJNA)
         {
-            if (t.Duration.Ticks > 0 && t.Detail.GetAbsenceKind() != AbsenceKind.WYLOT )
+            if (t.Duration.Ticks > 0 && t.Detail.GetKind() != AbsenceKind.WYLOT )
             {
                 // Start and End are passed as tick counts. Since only Hours and Minutes are drawn,
                 // this shows the time of day.
@@ -305,14 +305,14 @@ internal abstract class TimeGridRendererBase : ComponentBase
         // In both modes r has moved down exactly one row by this point, so the label lands in the
         // third row. In any other mode it lands in the second.
         r.Offset(0, this.RowSizes[3]);
-        gr.DrawString(t.Detail.GetLabel(), this.SmallDetailFont, Brushes.Black, r, this.CenteredFormat);
+        gr.DrawString(t.Detail.GetCode(), this.SmallDetailFont, Brushes.Black, r, this.CenteredFormat);
     }
 
     protected void DrawEntrySummaryRow(Graphics gr, ScheduleEntry2 t, Rectangle r)
     {
         // This uses the same three-row layout as the PRODUKCYJNA branch of DrawEntryRow, whatever
         // the mode.
-        if (t.Duration.Ticks > 0 && t.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+        if (t.Duration.Ticks > 0 && t.Detail.GetKind() != AbsenceKind.WYLOT)
         {
             TimeSpan ts = new TimeSpan(t.Start.Ticks);
             this.DrawDuration(gr, ts, r);
@@ -324,7 +324,7 @@ internal abstract class TimeGridRendererBase : ComponentBase
             r.Offset(0, this.RowSizes[3]);
 
         r.Offset(0, this.RowSizes[3]);
-        gr.DrawString(t.Detail.GetLabel(), this.SmallDetailFont, Brushes.Black, r, this.CenteredFormat);
+        gr.DrawString(t.Detail.GetCode(), this.SmallDetailFont, Brushes.Black, r, this.CenteredFormat);
     }
 
     /// <summary>
@@ -332,7 +332,7 @@ internal abstract class TimeGridRendererBase : ComponentBase
     /// </summary>
     protected void DrawTimedEntry(Graphics gr, ScheduleEntry2 t, Rectangle r)
     {
-        if (t.Duration.Ticks > 0  && t.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+        if (t.Duration.Ticks > 0  && t.Detail.GetKind() != AbsenceKind.WYLOT)
         {
             TimeSpan ts = new TimeSpan(t.Start.Ticks);
             this.DrawDuration(gr, ts, r);

@@ -246,14 +246,14 @@ internal abstract class TimesheetPageBase : PdfReportBase
 			}
 			cell.Offset(0.0, this.ColumnWidths[3]);
 			// Entries of the WYLOT absence kind never show a duration, only their code.
-			if (entry.Duration.TotalMinutes != 0.0 && entry.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+			if (entry.Duration.TotalMinutes != 0.0 && entry.Detail.GetKind() != AbsenceKind.WYLOT)
 			{
 				this.DrawDuration(graphics, entry.Duration, cell);
 			}
 		}
 		else if (SettingsStore.GetMode() == ActivityMode.MAZ)
 		{
-			if (entry.Duration.Ticks > 0L && entry.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+			if (entry.Duration.Ticks > 0L && entry.Detail.GetKind() != AbsenceKind.WYLOT)
 			{
 				this.DrawDuration(graphics, new System.TimeSpan(entry.Start.Ticks), cell);
 				cell.Offset(0.0, this.ColumnWidths[3]);
@@ -276,7 +276,7 @@ internal abstract class TimesheetPageBase : PdfReportBase
 	/// </summary>
 	protected void DrawEntryLine(PdfSharp.Drawing.XGraphics graphics, ScheduleEntry2 entry, PdfSharp.Drawing.XRect cell)
 	{
-		if (entry.Duration.Ticks > 0L && entry.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+		if (entry.Duration.Ticks > 0L && entry.Detail.GetKind() != AbsenceKind.WYLOT)
 		{
 			this.DrawDuration(graphics, new System.TimeSpan(entry.Start.Ticks), cell);
 			cell.Offset(0.0, this.ColumnWidths[3]);
@@ -296,7 +296,7 @@ internal abstract class TimesheetPageBase : PdfReportBase
 	/// </summary>
 	protected void DrawEntryTimes(PdfSharp.Drawing.XGraphics graphics, ScheduleEntry2 entry, PdfSharp.Drawing.XRect cell)
 	{
-		if (entry.Duration.Ticks > 0L && entry.Detail.GetAbsenceKind() != AbsenceKind.WYLOT)
+		if (entry.Duration.Ticks > 0L && entry.Detail.GetKind() != AbsenceKind.WYLOT)
 		{
 			this.DrawDuration(graphics, new System.TimeSpan(entry.Start.Ticks), cell);
 			cell.Offset(0.0, this.ColumnWidths[3]);

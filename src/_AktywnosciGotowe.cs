@@ -151,7 +151,7 @@ internal sealed class DutyStatistics : Employee
     /// </summary>
     public override bool AddShift(byte day, ScheduleEntry2 entry)
     {
-        if (entry.Detail.csh() == AbsenceKind.OnCall || entry.Detail.csh() == AbsenceKind.DYZUR_PLATNY)
+        if (entry.Detail.GetKind() == AbsenceKind.OnCall || entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
         {
             return RecordPaidShift(day, entry);
         }
@@ -210,7 +210,7 @@ internal sealed class DutyStatistics : Employee
         if (dutyCalendar.AddPaidShift(day, entry))
         {
             // OnCall shifts are stored but leave the base counters alone.
-            if (entry.Detail.csh() == AbsenceKind.DYZUR_PLATNY)
+            if (entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
             {
                 // entry.Priority serves as the day of month. DateTime throws if it, or the start
                 // hour or minute, is out of range.
@@ -239,9 +239,9 @@ internal sealed class DutyStatistics : Employee
     {
         // Only the day and kind are passed on; the entry itself supplies just the amounts to
         // subtract.
-        if (dutyCalendar.RemoveShift(day, entry.Detail.csh()))
+        if (dutyCalendar.RemoveShift(day, entry.Detail.GetKind()))
         {
-            if (entry.Detail.csh() == AbsenceKind.DYZUR_PLATNY)
+            if (entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
             {
                 DateTime e = new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
                 csp--;
@@ -304,7 +304,7 @@ internal sealed class DutyStatistics : Employee
             for (int i = 0; i < r.Length; i++)
             {
                 entry = r[i];
-                if (entry != null && entry.Detail.csh() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
+                if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
                     rt += cso.byu(new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
@@ -324,7 +324,7 @@ internal sealed class DutyStatistics : Employee
             for (int i = 0; i < r.Length; i++)
             {
                 entry = r[i];
-                if (entry != null && entry.Detail.csh() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
+                if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
                     rt += cso.byx(new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
@@ -621,13 +621,13 @@ internal sealed class DutyCalendar : ICloneable
             {
                 days[day - 1] = r;
                 // Only DYZUR_PLATNY and OnCall move a counter; other kinds are stored uncounted.
-                IncrementCount(entry.Detail.csh());
+                IncrementCount(entry.Detail.GetKind());
                 return true;
             }
         }
         else if (r.cvq(entry))
         {
-            IncrementCount(entry.Detail.csh());
+            IncrementCount(entry.Detail.GetKind());
             return true;
         }
 

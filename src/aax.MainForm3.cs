@@ -54,7 +54,7 @@ internal sealed partial class MainForm3 : Form
                 foreach (Form child in children)
                 {
                     // Every MDI child must be a MainForm4, or this cast throws during close.
-                    CalendarItem document = ((MainForm4)child).GetDocument();
+                    ScheduleControl document = ((MainForm4)child).GetDocument();
                     bool hasEntries = false;
                     string error = null;
                     // Each open month is checked against the database. Months with entries are
@@ -153,7 +153,7 @@ internal sealed partial class MainForm3 : Form
         Form[] children = MdiChildren;
         foreach (Form form in children)
         {
-            CalendarItem document = ((MainForm4)form).GetDocument();
+            ScheduleControl document = ((MainForm4)form).GetDocument();
             // Documents are matched by exact DateTime equality, so month must equal the stored
             // month start including its time part.
             if (document.GetSchedule().GetMonthStart() == month)
@@ -219,7 +219,7 @@ internal sealed partial class MainForm3 : Form
         Form[] children = MdiChildren;
         foreach (Form form in children)
         {
-            CalendarItem document = ((MainForm4)form).GetDocument();
+            ScheduleControl document = ((MainForm4)form).GetDocument();
             if (document.GetSchedule().GetMonthStart() == dt)
             {
                 document.GetSchedule().SetCalendar(calendarProvider.GetMonthCalendar((ushort)dt.Year, (byte)dt.Month));
@@ -588,7 +588,7 @@ internal sealed partial class MainForm3 : Form
         foreach (Form form in children)
         {
             MainForm4 child = (MainForm4)form;
-            CalendarItem document = child.GetDocument();
+            ScheduleControl document = child.GetDocument();
             if (document != null)
             {
                 document.ApplyReportSettings();
@@ -632,7 +632,7 @@ internal sealed partial class MainForm3 : Form
         Form[] children = MdiChildren;
         foreach (Form form in children)
         {
-            CalendarItem document = ((MainForm4)form).GetDocument();
+            ScheduleControl document = ((MainForm4)form).GetDocument();
             document.ResetView();
         }
         UpdateMonthTotals();
@@ -659,7 +659,7 @@ internal sealed partial class MainForm3 : Form
         Form[] children = MdiChildren;
         foreach (Form form in children)
         {
-            CalendarItem document = ((MainForm4)form).GetDocument();
+            ScheduleControl document = ((MainForm4)form).GetDocument();
             document.RefreshCalendar();
             document.Invalidate();
         }
@@ -914,7 +914,7 @@ internal sealed partial class MainForm3 : Form
     private void HandleDocumentOpened(object sender, EventArgs e)
     {
         // With no active document, nothing is updated.
-        CalendarItem document = GetActiveDocument();
+        ScheduleControl document = GetActiveDocument();
         if (document != null)
         {
             if (calendarView != null)

@@ -67,7 +67,7 @@ namespace Grafik
                     {
                         if (builders[i] != null)
                         {
-                            CalendarItem item = WrapDocument(builders[i]);
+                            ScheduleControl item = WrapDocument(builders[i]);
                             ActivateOrOpenChild(item, false);
                         }
                     }
@@ -334,7 +334,7 @@ namespace Grafik
         /// and date is activated and gives false, so callers counting new windows skip it; a null
         /// item gives false.
         /// </summary>
-        private bool ActivateOrOpenChild(CalendarItem item, bool modified)
+        private bool ActivateOrOpenChild(ScheduleControl item, bool modified)
         {
             if (item != null)
             {
@@ -359,7 +359,7 @@ namespace Grafik
         {
             Calendar calendar = Calendar.Create(year, month);
 
-            CalendarItem item = FindDocumentForPeriod(name, calendar);
+            ScheduleControl item = FindDocumentForPeriod(name, calendar);
 
             if (item != null && ActivateOrOpenChild(item, false))
             {
@@ -402,7 +402,7 @@ namespace Grafik
             return copy;
         }
 
-        private CalendarItem FindDocumentForPeriod(string name, Calendar calendar)
+        private ScheduleControl FindDocumentForPeriod(string name, Calendar calendar)
         {
             Department department = GetDepartment(name, (short)calendar.GetYear(), (short)calendar.GetMonth());
 
@@ -413,7 +413,7 @@ namespace Grafik
             return null;
         }
 
-        private CalendarItem CreateDocumentView(string name, CalendarData data, Calendar calendar, string[] rosters, Department department)
+        private ScheduleControl CreateDocumentView(string name, CalendarData data, Calendar calendar, string[] rosters, Department department)
         {
             return CreateView(name, data, calendar, rosters, department);
         }
@@ -422,7 +422,7 @@ namespace Grafik
         /// AugmentedDaySchedule keeps its own type in every view mode; other documents follow the
         /// current mode, and an unknown mode gives null.
         /// </summary>
-        private CalendarItem WrapForView(ScheduleControl source)
+        private ScheduleControl WrapForView(ScheduleControl source)
         {
             if (source is AugmentedDaySchedule)
             {
@@ -439,7 +439,7 @@ namespace Grafik
             return null;
         }
 
-        private CalendarItem WrapDocument(ScheduleBuilder2 builder)
+        private ScheduleControl WrapDocument(ScheduleBuilder2 builder)
         {
             // A ScheduleLoader always gets the AugmentedDaySchedule view, whatever the view mode.
             if (builder is ScheduleLoader)
@@ -464,7 +464,7 @@ namespace Grafik
         /// Unlike the OpenDocument methods, build failures are shown here directly and null is
         /// returned. Null is also returned when the view mode is neither type.
         /// </summary>
-        private CalendarItem CreateAndWrapDocument(string name, Calendar calendar, Department department)
+        private ScheduleControl CreateAndWrapDocument(string name, Calendar calendar, Department department)
         {
             if (department == Department.Unknow)
             {
@@ -511,7 +511,7 @@ namespace Grafik
         /// Vacation data always gets the AugmentedDaySchedule view; other departments follow the
         /// current mode, and an unknown mode gives null.
         /// </summary>
-        private CalendarItem CreateView(string name, CalendarData data, Calendar calendar, string[] rosters, Department department)
+        private ScheduleControl CreateView(string name, CalendarData data, Calendar calendar, string[] rosters, Department department)
         {
             if (department == Department.Unknow)
             {
@@ -906,7 +906,7 @@ namespace Grafik
         /// set before Show so the window opens inside this form, and the window list is refreshed
         /// last.
         /// </summary>
-        private void OpenChildWindow(CalendarItem item, bool modified)
+        private void OpenChildWindow(ScheduleControl item, bool modified)
         {
             item.AddChangeHandler(OnCommandRequested);
             item.AttachHandler(OnRefreshRequested);
@@ -999,7 +999,7 @@ namespace Grafik
         /// Removes the roster with the given name from item when it is present; otherwise nothing
         /// changes.
         /// </summary>
-        private void ActivateNamedTab(CalendarItem item, string name)
+        private void ActivateNamedTab(ScheduleControl item, string name)
         {
             int index = item.IndexOfRoster(name);
 
@@ -1055,7 +1055,7 @@ namespace Grafik
             return CheckSerialMatch();
         }
 
-        private CalendarItem GetActiveDocument()
+        private ScheduleControl GetActiveDocument()
         {
             MainForm4 child = (MainForm4)ActiveMdiChild;
 
@@ -1260,7 +1260,7 @@ namespace Grafik
             {
                 if (ActiveMdiChild != null)
                 {
-                    CalendarItem active = GetActiveDocument();
+                    ScheduleControl active = GetActiveDocument();
 
                     if (active != null)
                     {
