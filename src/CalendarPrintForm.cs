@@ -198,18 +198,18 @@ internal partial class CalendarPrintForm : Form
    chartComboBox.BackColor = Grafik.Properties.Settings.Default.BackColorControl;
    vrednostiZaPrikaz.BackColor = Grafik.Properties.Settings.Default.BackColorControl;
    
-   Clock.kak();
+   Clock.Start();
    this.unosRadnogVremena.__n883304397c2232fb03194f03(this.dSGrafik.koq());
    // redanaKorisnika remembers the year whose data is loaded, which lets
    // OnYearSelectedIndexChanged skip reloading the same year.
-   this.redanaKorisnika = (short)Clock.ene().Year;
+   this.redanaKorisnika = (short)Clock.GetNow().Year;
    this.vrednostiZaPrikaz.Text = this.redanaKorisnika.ToString();
    if (this.redanaKorisnika != 0)
    {
     this.radnoVremePrikaz.__nd51b7a613ae9d6e0af2c9c1e(this.dSGrafik.kow(), new short?(this.redanaKorisnika));
    }
    // Selects the current month by index, e.g. March gives index 2.
-   this.mesecPrikaza.SelectedIndex = Clock.ene().Month - 1;
+   this.mesecPrikaza.SelectedIndex = Clock.GetNow().Month - 1;
    // Generate stays disabled when there is no chart or no year to choose.
    if (this.chartComboBox.Items.Count == 0)
    {

@@ -56,7 +56,7 @@ public sealed class EntryForm : Form
       InitializeForm();
       // The default constructor stamps entries with the opening time; the other one lets the
       // caller choose it.
-      _FormMinOpenDateTime = Clock.Now();
+      _FormMinOpenDateTime = Clock.GetNow();
     }
 
     public EntryForm(DateTime FormOpenDateTime)

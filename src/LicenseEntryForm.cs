@@ -53,35 +53,35 @@ sealed class LicenseEntryForm : Form
         string text = RijndaelHelper.Decrypt(dataTextBox.Text.Trim());
 
         StringReader reader = new StringReader(text);
-        config.dbb = reader.ReadLine();
-        config.dbc = reader.ReadLine();
-        config.dbd = reader.ReadLine();
-        config.dbe = reader.ReadLine();
-        config.dbf = ParseDate(reader.ReadLine());
-        config.dbg = reader.ReadLine();
+        config.License = reader.ReadLine();
+        config.ProductKey = reader.ReadLine();
+        config.AddOn = reader.ReadLine();
+        config.Server = reader.ReadLine();
+        config.PaymentDate = ParseDate(reader.ReadLine());
+        config.LastUpdate = reader.ReadLine();
         // This flag is set for every decoded entry.
-        config.dbh = true;
+        config.FirstServer = true;
         // The last line is optional; null or unparsable text gives 0.
-        config.dbi = ParseInt(reader.ReadLine());
+        config.SecondServer = ParseInt(reader.ReadLine());
 
         // An empty required field, or an expiry date that no format could parse (MinValue),
         // rejects the data with Retry.
-        if (string.IsNullOrEmpty(config.dbb) || string.IsNullOrEmpty(config.dbc) ||
-            string.IsNullOrEmpty(config.dbd) || string.IsNullOrEmpty(config.dbe) ||
-            config.dbf == DateTime.MinValue || string.IsNullOrEmpty(config.dbg))
+        if (string.IsNullOrEmpty(config.License) || string.IsNullOrEmpty(config.ProductKey) ||
+            string.IsNullOrEmpty(config.AddOn) || string.IsNullOrEmpty(config.Server) ||
+            config.PaymentDate == DateTime.MinValue || string.IsNullOrEmpty(config.LastUpdate))
         {
             DialogResult = DialogResult.Retry;
             return;
         }
 
-        // The later of the local date and Clock.ene() is used, so a local date behind that clock
+        // The later of the local date and Clock.GetNow() is used, so a local date behind that clock
         // does not extend validity.
-        DateTime today = DateTime.Today > Clock.ene().Date ?
-            DateTime.Today : Clock.ene().Date;
+        DateTime today = DateTime.Today > Clock.GetNow().Date ?
+            DateTime.Today : Clock.GetNow().Date;
 
         // Whole days to expiry: an expiry 2 days ahead gives 2. A result of 0 expires today and is
         // still accepted.
-        int daysLeft = config.dbf.Date.Subtract(today).Days;
+        int daysLeft = config.PaymentDate.Date.Subtract(today).Days;
 
         if (daysLeft < 0)
         {
@@ -90,7 +90,7 @@ sealed class LicenseEntryForm : Form
         }
 
         // With the owner token the settings apply without a region check. With the client token,
-        // dbe must equal the region. Any other token applies nothing here.
+        // Server must equal the region. Any other token applies nothing here.
         if (SettingsHub.GetToken() == Resources.EN_DATABASE_CONFIG_OWNER)
         {
             SettingsHub.ApplySettings(config);
@@ -99,7 +99,7 @@ sealed class LicenseEntryForm : Form
         }
         else if (SettingsHub.GetToken() == Resources.EN_DATABASE_CONFIG_CLIENT)
         {
-            if (config.dbe == SettingsHub.GetRegion())
+            if (config.Server == SettingsHub.GetRegion())
             {
                 SettingsHub.ApplySettings(config);
                 DialogResult = DialogResult.OK;
