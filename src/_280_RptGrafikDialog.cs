@@ -5,29 +5,7 @@ using FirebirdSql.Data.FirebirdClient;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Printing;
-
-sealed class RecordGroup
-{
-    public readonly RecordEntry[] Records;
-
-    public RecordGroup(RecordEntry[] a)
-    {
-        this.Records = a;
-    }
-}
-sealed class RecordEntry
-{
-    public readonly bool IsActive;
-    public readonly ScheduleControl Record;
-    public readonly String Label;
-
-    public RecordEntry(bool a, ScheduleControl e, String @as)
-    {
-        this.IsActive = a;
-        this.Record = e;
-        this.Label = @as;
-    }
-}
+using Grafik;
 
 public sealed class PrintPreviewForm : Form
 {

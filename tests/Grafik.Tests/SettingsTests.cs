@@ -86,6 +86,21 @@ public class SettingsTests : IDisposable
     }
 
     [Fact]
+    public void WithoutConfigurationTheAgreementMustBeConfirmedBeforeItIsAccepted()
+    {
+        new ConfigReader(true).ReloadSettings();
+        using (PrintPreviewForm form = new PrintPreviewForm(SettingsHub.IsEnabledSetting()))
+        {
+            CheckBox confirm = form.Controls.OfType<CheckBox>().Single();
+            Button ok = form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK);
+            bool okBeforeConfirming = true;
+            form.Shown += (s, e) => { okBeforeConfirming = ok.Enabled; confirm.Checked = true; ok.PerformClick(); };
+            Assert.Equal(DialogResult.OK, form.ShowDialog());
+            Assert.False(okBeforeConfirming);
+        }
+    }
+
+    [Fact]
     public void ExpiryIsCountedFromTheLaterOfTodayAndTheSessionClock()
     {
         SettingsHub.LoadSettings(new ConfigData { PaymentDate = DateTime.Today.AddDays(-1) });
