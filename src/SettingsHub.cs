@@ -57,7 +57,8 @@ internal static class SettingsHub
         }
         root.AppendChild(section);
         doc.AppendChild(root);
-        File.WriteAllText(GetConfigPath(), RijndaelHelper.Encrypt(doc.OuterXml), Encoding.UTF8);
+        // No byte-order mark: MainForm4 decodes the raw bytes as the Base64 text.
+        File.WriteAllText(GetConfigPath(), RijndaelHelper.Encrypt(doc.OuterXml), new UTF8Encoding(false));
     }
 
     /// <summary>
