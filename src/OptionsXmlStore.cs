@@ -33,9 +33,9 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
         // The first option is written only when true, and all the others only when false. An
         // option that is not written is absent from the file, and LoadOptions then leaves it as
         // SettingsStore2 holds it.
-        if (SettingsStore2.dsq())
+        if (SettingsStore2.IntegerValues())
         {
-            AppendElement(StringResources.esp(563405827), SettingsStore2.dsq(), ref xnOptions);
+            AppendElement(StringResources.esp(563405827), SettingsStore2.IntegerValues(), ref xnOptions);
         }
         if (!SettingsStore2.dsr())
         {
@@ -116,7 +116,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                         // Convert.ToBoolean accepts "True" or "False" in any case, with
                         // surrounding whitespace. Other text throws, and the catch leaves the
                         // option unchanged. The same applies to each option below.
-                        SettingsStore2.dsq(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.IntegerValues(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {

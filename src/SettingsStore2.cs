@@ -1,17 +1,17 @@
 /// <summary>
 /// Process-wide on/off view options, kept by OptionsXmlStore. Each option is read as X() and set
-/// as X(value). The first starts off and all the others on.
+/// as X(value). IntegerValues (whole-number entry in EntryForm) starts off and all the others on.
 /// </summary>
 internal sealed class SettingsStore2
 {
 	private static bool[] options = { false, true, true, true, true, true, true, true, true, true, true, true };
 
-	public static bool dsq()
+	public static bool IntegerValues()
 	{
 		return options[0];
 	}
 
-	public static void dsq(bool value)
+	public static void IntegerValues(bool value)
 	{
 		options[0] = value;
 	}

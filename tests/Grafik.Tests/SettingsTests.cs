@@ -26,11 +26,13 @@ public class SettingsTests : IDisposable
         SettingsStore.SetUserName(string.Empty);
         SettingsStore.SetPort(3050);
         SettingsStore.SetNightStart(new TimeSpan(22, 0, 0));
+        SettingsStore2.IntegerValues(false);
+        SettingsStore2.dsv(true);
         Clock.SetNow(DateTime.MinValue);
     }
 
     [Fact]
-    public void SettingsAndRecentListAreReadBackAtTheNextStart()
+    public void SettingsOptionsAndRecentListAreReadBackAtTheNextStart()
     {
         SettingsXmlStore store = new SettingsXmlStore(true);
         SettingsStore.SetLevel(4);
@@ -41,6 +43,15 @@ public class SettingsTests : IDisposable
         store.SaveSettings();
         // A later store saving its own section keeps the settings already in the file.
         new HistoryQueue(4, true).AddEntry(new DateTime(2024, 5, 17), "A");
+        OptionsXmlStore options = new OptionsXmlStore(true);
+        SettingsStore2.IntegerValues(true);
+        SettingsStore2.dsv(false);
+        options.SaveOptions();
+        SettingsStore2.IntegerValues(false);
+        SettingsStore2.dsv(true);
+        new OptionsXmlStore(true);
+        Assert.True(SettingsStore2.IntegerValues());
+        Assert.False(SettingsStore2.dsv());
 
         SettingsStore.SetLevel(10);
         SettingsStore.SetMode(ActivityMode.Simple);
