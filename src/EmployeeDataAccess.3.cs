@@ -328,7 +328,7 @@ internal sealed partial class EmployeeDataAccess
             }
             catch (System.Threading.ThreadAbortException ex)
             {
-                error = FormatErrorMessage(source, ex);
+                error = FormatError(source, ex);
                 result = false;
                 try
                 {
@@ -341,12 +341,12 @@ internal sealed partial class EmployeeDataAccess
                 {
                     // A failed rollback replaces the original message with its own, so the caller
                     // sees only the rollback failure.
-                    error = FormatErrorMessage(source, rollbackEx);
+                    error = FormatError(source, rollbackEx);
                 }
             }
             catch (FbException ex)
             {
-                error = FormatErrorMessage(source, ex);
+                error = FormatError(source, ex);
                 result = false;
                 try
                 {
@@ -357,12 +357,12 @@ internal sealed partial class EmployeeDataAccess
                 }
                 catch (FbException rollbackEx)
                 {
-                    error = FormatErrorMessage(source, rollbackEx);
+                    error = FormatError(source, rollbackEx);
                 }
             }
             catch (Exception ex)
             {
-                error = FormatErrorMessage(source, ex);
+                error = FormatError(source, ex);
                 result = false;
                 try
                 {
@@ -373,7 +373,7 @@ internal sealed partial class EmployeeDataAccess
                 }
                 catch (Exception rollbackEx)
                 {
-                    error = FormatErrorMessage(source, rollbackEx);
+                    error = FormatError(source, rollbackEx);
                 }
             }
             finally
@@ -689,17 +689,17 @@ internal sealed partial class EmployeeDataAccess
         }
         catch (ThreadAbortException ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         catch (FbException ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         catch (Exception ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         return result;
@@ -722,17 +722,17 @@ internal sealed partial class EmployeeDataAccess
         }
         catch (ThreadAbortException ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         catch (FbException ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         catch (Exception ex)
         {
-            error = FormatErrorMessage(source, ex);
+            error = FormatError(source, ex);
             result = false;
         }
         return result;

@@ -127,9 +127,9 @@ sealed partial class EmployeeDataAccess
             FbDatabaseInfo databaseInfo = new FbDatabaseInfo(connection);
             FbSecurity security = new FbSecurity(null);
             security.ConnectionString = connection.ConnectionString;
-            System.Collections.ArrayList activeUsers = databaseInfo.ActiveUsers;
+            System.Collections.Generic.List<string> activeUsers = databaseInfo.GetActiveUsers();
             builder.AppendLine(StringResources.GetString(563522576) + activeUsers.Count.ToString());
-            builder.AppendLine(StringResources.GetString(563523033) + databaseInfo.ActiveTransactions.ToString());
+            builder.AppendLine(StringResources.GetString(563523033) + databaseInfo.GetActiveTransactionsCount().ToString());
             builder.AppendLine(StringResources.GetString(563522980));
             Int32 index;
             String userName;
@@ -149,8 +149,8 @@ sealed partial class EmployeeDataAccess
                 builder.AppendLine(StringResources.GetString(563522823) + user.UserPassword);
                 builder.AppendLine(StringResources.GetString(563522980));
             }
-            builder.AppendLine(StringResources.GetString(563523313) + databaseInfo.ServerClass);
-            builder.AppendLine(StringResources.GetString(563523308) + databaseInfo.ServerVersion);
+            builder.AppendLine(StringResources.GetString(563523313) + databaseInfo.GetServerClass());
+            builder.AppendLine(StringResources.GetString(563523308) + databaseInfo.GetServerVersion());
             status = builder.ToString();
             success = true;
         }

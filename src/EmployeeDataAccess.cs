@@ -454,7 +454,7 @@ internal sealed partial class EmployeeDataAccess {
     /// </summary>
     private static bool LoadScheduleGroups(long idPrac, out DSGrafik.ScheduleRowsTable tabela, out List<SlotGroup> grupy, out string blad) {
         grupy = null;
-        if (LoadScheduleRows(idPrac, out tabela, out blad) == false) return false;
+        if (LoadWorkTemplateData(idPrac, out tabela, out blad) == false) return false;
         // No rows is a success with grupy left null. A failed read returns false, and grupy is
         // still null.
         if (tabela == null || tabela.Rows.Count == 0) return true; // nie ma żadnego planu dla danego pracownika

@@ -3,22 +3,22 @@ using Grafik;
 
 sealed class EmployeeLeaveLoader : EmployeeLeaveBase {
     public EmployeeLeaveLoader(short pracownik) {
-        // The lookup runs only if _jest_pracownik is already true; afterwards it holds the lookup
+        // The lookup runs only if isLoaded is already true; afterwards it holds the lookup
         // result, so a failed lookup leaves the entitlements unset.
-        if (_jest_pracownik) {
+        if (isLoaded) {
             DSGrafik.EmployeeDataTable dt = null;
 
-            if (_jest_pracownik = EmployeeDataAccess.wczytaj_urlopy(pracownik, out dt, out prac_nazwisko_imie)) {
+            if (isLoaded = EmployeeDataAccess.wczytaj_urlopy(pracownik, out dt, out errorMessage)) {
                 r_dodatkowe(dt);
             }
         }
     }
     public EmployeeLeaveLoader(string nr_akt_um, short nr_zakl) {
-        if (_jest_pracownik) {
+        if (isLoaded) {
             DSGrafik.EmployeeDataTable dt = null;
 
-            if (_jest_pracownik = 
-                EmployeeDataAccess.wczytaj_urlopy(nr_akt_um, nr_zakl, out dt, out prac_nazwisko_imie)) {
+            if (isLoaded = 
+                EmployeeDataAccess.wczytaj_urlopy(nr_akt_um, nr_zakl, out dt, out errorMessage)) {
                 r_dodatkowe(dt);
             }
         }
@@ -32,15 +32,15 @@ sealed class EmployeeLeaveLoader : EmployeeLeaveBase {
             DSGrafik.PRACOWNIK_DATARow r = tablica[0];
 
             // Whole hours, with any fraction dropped by the int cast: 160 gives 6 days 16 hours.
-            w_URLOP = (r.IsURLOPNull()) ? TimeSpan.Zero : 
+            vacation = (r.IsURLOPNull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.URLOP, 0, 0);
-            w_DOD_URLOP = (r.IsDOD_URLOPNull()) ? TimeSpan.Zero : 
+            additionalVacation = (r.IsDOD_URLOPNull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.DOD_URLOP, 0, 0);
-            w_OPIEKA = (r.IsOPIEKANull()) ? TimeSpan.Zero : 
+            care = (r.IsOPIEKANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.OPIEKA, 0, 0);
-            w_BADANIA= (r.IsBADANIANull()) ? TimeSpan.Zero : 
+            medicalExam= (r.IsBADANIANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.BADANIA, 0, 0);
-            w_SZKOLENIA = (r.IsSZKOLENIANull()) ? TimeSpan.Zero : 
+            training = (r.IsSZKOLENIANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.SZKOLENIA, 0, 0);
         }
     }

@@ -3,22 +3,22 @@ using Grafik;
 
 sealed class EmployeeLeaveSummaryLoader : EmployeeLeaveBase {
     public EmployeeLeaveSummaryLoader(short pracownik) {
-        // The summed lookup is skipped unless _jest_pracownik is true on entry; after it runs, the
+        // The summed lookup is skipped unless isLoaded is true on entry; after it runs, the
         // flag holds its result.
-        if (_jest_pracownik) {
+        if (isLoaded) {
             DSGrafik.EmployeeDataTable dt = null;
 
-            if (_jest_pracownik = EmployeeDataAccess.wczytaj_urlopy_suma(pracownik, out dt, out prac_nazwisko_imie)) {
+            if (isLoaded = EmployeeDataAccess.wczytaj_urlopy_suma(pracownik, out dt, out errorMessage)) {
                 r_dodatkowe(dt);
             }
         }
     }
     public EmployeeLeaveSummaryLoader(string nr_akt_um, short nr_zakl) {
-        if (_jest_pracownik) {
+        if (isLoaded) {
             DSGrafik.EmployeeDataTable dt = null;
 
-            if (_jest_pracownik = 
-                EmployeeDataAccess.wczytaj_urlopy_suma(nr_akt_um, nr_zakl, out dt, out prac_nazwisko_imie)) {
+            if (isLoaded = 
+                EmployeeDataAccess.wczytaj_urlopy_suma(nr_akt_um, nr_zakl, out dt, out errorMessage)) {
                 r_dodatkowe(dt);
             }
         }
@@ -33,15 +33,15 @@ sealed class EmployeeLeaveSummaryLoader : EmployeeLeaveBase {
             DSGrafik.PRACOWNIK_DATARow r = tablica[0];
 
             // Hours become a TimeSpan after truncation to int, so 26 reads as 1 day 2 hours.
-            w_URLOP = (r.IsURLOPNull()) ? TimeSpan.Zero : 
+            vacation = (r.IsURLOPNull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.URLOP, 0, 0);
-            w_DOD_URLOP = (r.IsDOD_URLOPNull()) ? TimeSpan.Zero : 
+            additionalVacation = (r.IsDOD_URLOPNull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.DOD_URLOP, 0, 0);
-            w_OPIEKA = (r.IsOPIEKANull()) ? TimeSpan.Zero : 
+            care = (r.IsOPIEKANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.OPIEKA, 0, 0);
-            w_BADANIA= (r.IsBADANIANull()) ? TimeSpan.Zero : 
+            medicalExam= (r.IsBADANIANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.BADANIA, 0, 0);
-            w_SZKOLENIA = (r.IsSZKOLENIANull()) ? TimeSpan.Zero : 
+            training = (r.IsSZKOLENIANull()) ? TimeSpan.Zero : 
                 new TimeSpan((int)r.SZKOLENIA, 0, 0);
         }
     }
