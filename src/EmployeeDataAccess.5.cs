@@ -33,7 +33,7 @@ internal sealed partial class EmployeeDataAccess
         else
         {
             builder.ServerType = FbServerType.Embedded;
-            builder.ClientLibrary = "fbclient";
+            builder.ClientLibrary = Environment.OSVersion.Platform == PlatformID.Unix ? "libfbclient.so.2" : "fbclient";
             builder.Database = AppDomain.CurrentDomain.BaseDirectory + StringResources.GetString(563490545);
             builder.UserID = "SYSDBA";
         }

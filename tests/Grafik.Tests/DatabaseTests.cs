@@ -77,6 +77,24 @@ public class DatabaseTests : IClassFixture<TestDatabase>
     }
 
     [Fact]
+    public void WithoutProtocolTheDatabaseIsTheFileBesideTheProgram()
+    {
+        string error;
+        string file = AppDomain.CurrentDomain.BaseDirectory + StringResources.GetString(563490545);
+        try
+        {
+            SettingsStore.SetNotify(false);
+            Assert.True(EmployeeDataAccess.CreateDatabaseFile(out error), error);
+            Assert.True(System.IO.File.Exists(file));
+            Assert.True(EmployeeDataAccess.DropDatabaseFile(out error), error);
+        }
+        finally
+        {
+            db.UseServer(db.Password, 3050);
+        }
+    }
+
+    [Fact]
     public void FailuresAreReportedWithTheOperationName()
     {
         string error;
