@@ -13,9 +13,4 @@ internal static class Resources
     {
         get { return "EN_DATABASE_CONFIG_CLIENT"; }
     }
-
-    public static string EN_DATABASE_CONFIG_KEY
-    {
-        get { return "EN_DATABASE_CONFIG_KEY"; }
-    }
 }

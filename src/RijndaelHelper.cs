@@ -5,11 +5,14 @@ using System.Text;
 
 /// <summary>
 /// Encrypts and decrypts the licence texts and the licence configuration file: AES (Rijndael with
-/// a 128-bit block) in CBC mode, the ciphertext as Base64. Key and IV are derived from the
-/// product's key resource, whose text is not part of this source.
+/// a 128-bit block) in CBC mode, the ciphertext as Base64. The product's key is not part of this
+/// source, and none stands in for it: each run draws a key of its own and keeps it only in memory,
+/// so no licence text can be made or read with a key known from the source.
 /// </summary>
 internal static class RijndaelHelper
 {
+    private static readonly byte[] key = CreateKey();
+
     /// <summary>
     /// Returns an empty string for text that does not decrypt with the key, so a caller reading
     /// its lines finds every field missing.
@@ -47,18 +50,23 @@ internal static class RijndaelHelper
 
     private static Rijndael CreateRijndael()
     {
-        byte[] secret = Encoding.UTF8.GetBytes(Resources.EN_DATABASE_CONFIG_KEY);
         Rijndael rijndael = Rijndael.Create();
         rijndael.Mode = CipherMode.CBC;
         rijndael.Padding = PaddingMode.PKCS7;
-        using (SHA256 sha = SHA256.Create())
-        {
-            rijndael.Key = sha.ComputeHash(secret);
-        }
-        using (MD5 md5 = MD5.Create())
-        {
-            rijndael.IV = md5.ComputeHash(secret);
-        }
+        rijndael.Key = key;
+        byte[] iv = new byte[16];
+        Array.Copy(key, iv, 16);
+        rijndael.IV = iv;
         return rijndael;
+    }
+
+    private static byte[] CreateKey()
+    {
+        byte[] value = new byte[32];
+        using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+        {
+            random.GetBytes(value);
+        }
+        return value;
     }
 }
