@@ -14,4 +14,32 @@ internal static class TimeFormatter
         string text = ((int)abs.TotalHours).ToString() + ":" + abs.Minutes.ToString("00");
         return value.Ticks < 0 ? "-" + text : text;
     }
+
+    /// <summary>
+    /// The common part of two periods, or null when they do not overlap.
+    /// </summary>
+    public static DateRange2 Intersect(DateRange2 first, DateRange2 second)
+    {
+        DateTime start = first.GetStart() > second.GetStart() ? first.GetStart() : second.GetStart();
+        DateTime end = first.GetEnd() < second.GetEnd() ? first.GetEnd() : second.GetEnd();
+        if (end <= start)
+            return null;
+        return new DateRange2(start, end);
+    }
+
+    /// <summary>
+    /// The parts of the first period that the second does not cover (none, one or two).
+    /// </summary>
+    public static DateRange2[] Subtract(DateRange2 first, DateRange2 second)
+    {
+        DateRange2 common = Intersect(first, second);
+        if (common == null)
+            return new DateRange2[] { first };
+        System.Collections.Generic.List<DateRange2> parts = new System.Collections.Generic.List<DateRange2>(2);
+        if (first.GetStart() < common.GetStart())
+            parts.Add(new DateRange2(first.GetStart(), common.GetStart()));
+        if (common.GetEnd() < first.GetEnd())
+            parts.Add(new DateRange2(common.GetEnd(), first.GetEnd()));
+        return parts.ToArray();
+    }
 }
