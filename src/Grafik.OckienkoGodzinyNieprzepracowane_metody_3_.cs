@@ -30,7 +30,7 @@ internal sealed class ScheduleLoader : ScheduleBuilder2 {
     }
 
     protected override void FillTable() {
-        Grafik.DSGrafik.EmployeeTable schedule = this.source.GetScheduleTable();
+        Grafik.DSGrafik.EmployeeTable schedule = this.source.GetDataCopy();
 
         if (schedule != null && schedule.Rows.Count > 0) {
             for (int count = schedule.Rows.Count, i = 0; i < count; i++) {
@@ -40,7 +40,7 @@ internal sealed class ScheduleLoader : ScheduleBuilder2 {
                     // The entry's length is built from ILE_GODZ as minutes, so 480 gives an 8-hour
                     // entry.
                     int index = this.table.GetIndex(row.IMIE_NAZWISKO);
-                    ((SlotCollection)this.table).SetEntry(index, (byte)row.DZIEN, new ScheduleEntry2((byte)row.DZIEN, (byte)row.NR_ZMIANY, row.POCZ_PRACY, new TimeSpan(0, (int)row.ILE_GODZ, 0), new Recurrence((AbsenceKind)(int)row.RODZAJ_PRACY)));
+                    ((Roster)this.table).SetEntry(index, (byte)row.DZIEN, new ScheduleEntry2((byte)row.DZIEN, (byte)row.NR_ZMIANY, row.POCZ_PRACY, new TimeSpan(0, (int)row.ILE_GODZ, 0), new Recurrence((AbsenceKind)(int)row.RODZAJ_PRACY)));
                 }
             }
         }

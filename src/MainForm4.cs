@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
+using Grafik;
 
 /// <summary>
 /// Okno edycji grafiku

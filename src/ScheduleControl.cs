@@ -220,7 +220,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 
 	public UInt16 GetMonth()
 	{
-		return schedule.GetServiceHours();
+		return schedule.GetMonth();
 	}
 
 	public TimeSpan GetTotalTime()

@@ -333,7 +333,7 @@ internal sealed class ScheduleSheet : ICloneable
 	}
 	private void AddRow(string employee, short day, TimeSpan start, short minutes, string symbol, short shiftNumber, AbsenceKind kind)
 	{
-		GRAFIKRow row = this.current.krm();
+		GRAFIKRow row = this.current.NewGRAFIKRow();
 		row.STANOWISKO = this.Position;
 		row.IMIE_NAZWISKO = employee;
 		row.ROK = this.Year;

@@ -80,10 +80,10 @@ internal sealed class ScheduleValidator
 					{
 						// Day ids are 1-based: slot 0 becomes day 1.
 						short idTylDzien = (short)(i + 1);
-						TimeSpan start = this.etat.GetSlots()[i].bqi;
+						TimeSpan start = this.etat.GetSlots()[i].Start;
 						// The duration is counted in whole minutes, so 7h30m gives 450 and any
 						// seconds are dropped.
-						int delta = (int)this.etat.GetSlots()[i].bqj.TotalMinutes;
+						int delta = (int)this.etat.GetSlots()[i].Duration.TotalMinutes;
 
 						error = null;
 						bool istniejeCzas;

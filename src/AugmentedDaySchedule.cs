@@ -1,0 +1,107 @@
+using System;
+using System.Drawing;
+
+/// <summary>
+/// The extended schedule sheet: besides the shifts of each employee it keeps the on-call duties
+/// (paid or not) of every day, through DutyStatistics.
+/// </summary>
+internal sealed class AugmentedDaySchedule : ScheduleControl
+{
+    public AugmentedDaySchedule(string name, CalendarData data, Calendar calendar, string[] positions)
+        : base(name, data, calendar, positions)
+    {
+    }
+
+    public AugmentedDaySchedule(ScheduleBuilder2 builder)
+        : base(builder)
+    {
+    }
+
+    public AugmentedDaySchedule(ScheduleControl control)
+        : base(control)
+    {
+    }
+
+    public override object Clone()
+    {
+        return new AugmentedDaySchedule((ScheduleControl)this);
+    }
+
+    protected override Employee CreateEmployee(string name, Assignment assignment)
+    {
+        return new DutyStatistics(name, schedule, assignment);
+    }
+
+    public int GetDutyCount(int row)
+    {
+        return GetStatistics(row).GetDutyCount();
+    }
+
+    public int GetPaidCount(int row)
+    {
+        return GetStatistics(row).GetPaidDutyCount();
+    }
+
+    public TimeSpan GetPaidTime(int row)
+    {
+        return GetStatistics(row).GetPaidDutyTime();
+    }
+
+    public TimeSpan GetDutyTime(int row)
+    {
+        return GetStatistics(row).GetDutyTime();
+    }
+
+    public ScheduleEntry2 GetDutyEntry(int row, byte day)
+    {
+        return GetStatistics(row).GetDutyShift(day);
+    }
+
+    public ShiftTotals GetShiftTotals(int row, int slotCode)
+    {
+        return GetStatistics(row).GetStatsForDay(slotCode);
+    }
+
+    /// <summary>
+    /// Two lines per employee: the shifts, and the on-call duties of each day.
+    /// </summary>
+    protected override void BuildHeaderRows(byte row, ref int column)
+    {
+        int startX = fnl;
+        for (int line = 0; line < 2; line++)
+        {
+            for (int day = 1; day <= schedule.jha(); day++)
+            {
+                GridCell cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, row, day, line + 1);
+                fnu.eqg(row, column++, cell);
+                fnl += cell.kal() + 1;
+            }
+            fnl = startX;
+            fnm += fnr.Height + 1;
+        }
+    }
+
+    protected override void FillEntryCells(int row, byte day)
+    {
+        ScheduleEntry2 entry = fqd(row, day);
+        if (entry != null)
+            fnu.eqg(row, 2 + day).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+        ScheduleEntry2 duty = row < GetEmployeeCount() ? GetStatistics(row).GetDutyShift(day) : null;
+        if (duty == null && row < GetEmployeeCount())
+            duty = GetStatistics(row).GetFirstShift(day);
+        if (duty != null)
+            fnu.eqg(row, 2 + schedule.jha() + day).__n70ec9fc0527d8cd32aa5189b(duty.Detail.GetCode());
+    }
+
+    protected override void RefreshDayCells(int row, ScheduleEntry2 entry)
+    {
+        FillEntryCells(row, entry.Priority);
+        __n9136da7627fed2fbfff03820();
+        Invalidate();
+    }
+
+    private DutyStatistics GetStatistics(int row)
+    {
+        return (DutyStatistics)GetEmployee(row);
+    }
+}

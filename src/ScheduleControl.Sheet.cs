@@ -1,0 +1,182 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// The sheet of a schedule document: per employee a name cell, a cell with the planned time, and
+/// the blocks of day cells that the sheet kinds (CalendarGrid, ScheduleGrid) lay out in
+/// BuildHeaderRows and fill in FillEntryCells.
+/// </summary>
+internal partial class ScheduleControl
+{
+    /// <summary>The cells by employee row and column.</summary>
+    protected CellTable fnu = new CellTable();
+
+    /// <summary>The place of the next cell (left, top).</summary>
+    protected int fnl;
+    protected int fnm;
+
+    /// <summary>Fonts: names, totals, block labels, day cells, trailing cells.</summary>
+    protected Font[] fnn = new Font[]
+    {
+        new Font("Calibri", 9F, FontStyle.Bold),
+        new Font("Calibri", 8F),
+        new Font("Calibri", 8F, FontStyle.Bold),
+        new Font("Calibri", 7F),
+        new Font("Calibri", 7F, FontStyle.Italic)
+    };
+
+    /// <summary>The size of a day cell.</summary>
+    protected Size fnr = new Size(34, 16);
+
+    /// <summary>The background of block labels, and of the trailing cell of a block.</summary>
+    protected Brush fnx = Brushes.LightSteelBlue;
+    protected Brush fng = Brushes.Gainsboro;
+
+    private static readonly StringFormat cellFormat = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+
+    private const int SheetMargin = 4;
+
+    private const int NameWidth = 150;
+
+    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background)
+    {
+        return foi(value, font, size, location, editable, background, 0, string.Empty);
+    }
+
+    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, string tip)
+    {
+        return new GridCell(value, font, Widen(size, font, value, span), location, editable, background, tip);
+    }
+
+    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block)
+    {
+        return foi(value, font, size, location, editable, background, span, row, day, block, string.Empty);
+    }
+
+    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block, string tip)
+    {
+        return new GridCell(value, font, size, location, editable, background, row, day, block, tip);
+    }
+
+    /// <summary>
+    /// The entry of the employee row on the day, or null.
+    /// </summary>
+    protected ScheduleEntry2 fqd(int row, byte day)
+    {
+        if (roster == null || row < 0 || row >= roster.GetCount() || day < 1 || day > schedule.GetDayCount())
+            return null;
+        return roster.GetEntry(row, day);
+    }
+
+    /// <summary>
+    /// Writes each employee's planned time into the row's total cell.
+    /// </summary>
+    protected void __n9136da7627fed2fbfff03820()
+    {
+        for (int row = 0; row < GetEmployeeCount(); row++)
+            fnu.eqg(row, 1).__n70ec9fc0527d8cd32aa5189b(TimeFormatter.Format(GetPlannedTime(row)));
+    }
+
+    /// <summary>
+    /// Lays the whole sheet out again from the roster.
+    /// </summary>
+    public void BuildSheet()
+    {
+        fnu = new CellTable();
+        fnm = SheetMargin;
+        int width = 0;
+        for (int row = 0; roster != null && row < roster.GetCount(); row++)
+        {
+            int column = 0;
+            int top = fnm;
+            fnl = SheetMargin;
+            fnu.eqg(row, column++, new GridCell(roster.GetName(row), fnn[0], new Size(NameWidth, fnr.Height), new Point(fnl, top), false, null, null));
+            fnu.eqg(row, column++, new GridCell(null, fnn[1], new Size(NameWidth, fnr.Height), new Point(fnl, top + fnr.Height + 1), false, null, null));
+            fnl += NameWidth + 2;
+            BuildHeaderRows((byte)row, ref column);
+            foreach (GridCell cell in fnu.GetCells())
+                width = Math.Max(width, cell.GetBounds().Right);
+            for (byte day = 1; day <= schedule.GetDayCount(); day++)
+                FillEntryCells(row, day);
+            fnm += SheetMargin;
+        }
+        __n9136da7627fed2fbfff03820();
+        Size = new Size(Math.Max(width + SheetMargin, 200), Math.Max(fnm, 200));
+        Invalidate();
+    }
+
+    public GridCell GetRowCell(int row)
+    {
+        return fnu.eqg(row, 0);
+    }
+
+    public GridCell GetCell(int row, int day)
+    {
+        return fnu.eqg(row, 2 + day);
+    }
+
+    /// <summary>
+    /// The first and last day cells of a range of days of the row.
+    /// </summary>
+    public GridCell[] GetRangeCells(int row, int fromDay, int toDay)
+    {
+        return new GridCell[] { GetCell(row, fromDay), GetCell(row, toDay) };
+    }
+
+    public GridCell GetCellAt(Point point)
+    {
+        return fnu.Find(point);
+    }
+
+    public void SetCellTip(string tip)
+    {
+        if (ToolTip.GetToolTip(this) != (tip ?? string.Empty))
+            ToolTip.SetToolTip(this, tip);
+    }
+
+    public void AddKeyDown(KeyEventHandler handler)
+    {
+        KeyDown += handler;
+    }
+
+    public void AddKeyUp(KeyEventHandler handler)
+    {
+        KeyUp += handler;
+    }
+
+    public CalendarData GetCalendarData()
+    {
+        return calendarData;
+    }
+
+    protected override void OnLoad(EventArgs e)
+    {
+        BuildSheet();
+        base.OnLoad(e);
+    }
+
+    protected override void OnPaint(PaintEventArgs e)
+    {
+        Brush background = new SolidBrush(BackColor);
+        foreach (GridCell cell in fnu.GetCells())
+        {
+            if (e.ClipRectangle.IntersectsWith(cell.GetBounds()))
+                cell.Paint(e.Graphics, background, cellFormat);
+        }
+        background.Dispose();
+        base.OnPaint(e);
+    }
+
+    /// <summary>
+    /// A label cell as wide as its text, and at least a day cell wide.
+    /// </summary>
+    private static Size Widen(Size size, Font font, object value, int span)
+    {
+        string text = value as string;
+        if (string.IsNullOrEmpty(text))
+            return size;
+        int width = TextRenderer.MeasureText(text, font).Width + 4;
+        return new Size(Math.Max(size.Width, width), size.Height);
+    }
+}
