@@ -150,12 +150,6 @@ internal partial class ScheduleControl
         return calendarData;
     }
 
-    protected override void OnLoad(EventArgs e)
-    {
-        BuildSheet();
-        base.OnLoad(e);
-    }
-
     protected override void OnPaint(PaintEventArgs e)
     {
         Brush background = new SolidBrush(BackColor);

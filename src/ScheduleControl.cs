@@ -37,6 +37,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		storage = new ScheduleSheet(nazwa, (short)daneKryteria.GetWorkKindId(), (short)daneKryteria.GetPeriodIndex());
 		storage.Initialize(lStanowiska);
 		InitializeRoster();
+		BuildSheet();
 	}
 
 	protected ScheduleControl(ScheduleBuilder2 dane)
@@ -51,6 +52,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		// Baseline for comparison with later edits.
 		originalRoster = new Roster(roster);
 		monthView = new StationDocument(name, schedule.GetDate().Year, schedule.GetDate().Month, this.Parent);
+		BuildSheet();
 	}
 
 	protected ScheduleControl(ScheduleControl wzor)
@@ -68,6 +70,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		schedule = wzor.schedule;
 		storage = new ScheduleSheet(wzor.GetStorage());
 		isBusy = wzor.isBusy;
+		BuildSheet();
 	}
 
 	#endregion
