@@ -12,16 +12,26 @@ namespace Grafik
     public partial class DSGrafik : DataSet
     {
         private readonly ROKDataTable rok = new ROKDataTable();
+        private readonly ScheduleDataSet stanowiska = new ScheduleDataSet();
 
         public DSGrafik()
         {
             DataSetName = "DSGrafik";
             Tables.Add(rok);
+            Tables.Add(stanowiska);
         }
 
         public ROKDataTable ROK
         {
             get { return rok; }
+        }
+
+        /// <summary>
+        /// The positions (STANOWISKA) the dialogs list and their adapters fill.
+        /// </summary>
+        public ScheduleDataSet GetReportTable()
+        {
+            return stanowiska;
         }
 
         /// <summary>
@@ -348,7 +358,7 @@ namespace Grafik
 
         public sealed class SenderTable : Table<EMAIL_NADAWCARow>
         {
-            public SenderTable() : base("EMAIL_NADAWCA", "ADRES_EMAIL String, IMIE String, NAZWISKO String, WYSWIETL_JAKO String, SERWER_SMTP String, PORT Int32, LOGIN String, HASLO String, SSL_TYPE Int16") { }
+            public SenderTable() : base("EMAIL_NADAWCA", "ADRES_EMAIL String, IMIE String, NAZWISKO String, WYSWIETL_JAKO String, SERWER_SMTP String, PORT Int32, LOGIN String, HASLO String, SSL_TYPE String") { }
         }
 
         public sealed class EMAIL_NADAWCARow : Row
@@ -362,7 +372,7 @@ namespace Grafik
             public int PORT { get { return Get<int>(); } set { Set(value); } }
             public string LOGIN { get { return Get<string>(); } set { Set(value); } }
             public string HASLO { get { return Get<string>(); } set { Set(value); } }
-            public short SSL_TYPE { get { return Get<short>(); } set { Set(value); } }
+            public string SSL_TYPE { get { return Get<string>(); } set { Set(value); } }
             public bool IsIMIENull() { return IsNull("IMIE"); }
             public bool IsNAZWISKONull() { return IsNull("NAZWISKO"); }
             public bool IsWYSWIETL_JAKONull() { return IsNull("WYSWIETL_JAKO"); }
@@ -385,6 +395,75 @@ namespace Grafik
             public bool IsIMIENull() { return IsNull("IMIE"); }
             public bool IsNAZWISKONull() { return IsNull("NAZWISKO"); }
             public bool IsWYSWIETL_JAKONull() { return IsNull("WYSWIETL_JAKO"); }
+        }
+
+        public sealed class ScheduleDataSet : Table<STANOWISKARow>
+        {
+            public ScheduleDataSet() : base("STANOWISKA", "NAZWA String") { }
+        }
+
+        public sealed class STANOWISKARow : Row
+        {
+            public STANOWISKARow(DataRowBuilder builder) : base(builder) { }
+            public string NAZWA { get { return Get<string>(); } set { Set(value); } }
+        }
+
+        /// <summary>
+        /// A work card (KARTA_PRACY): one value per row of the card and day; day 0 holds the row's
+        /// default and row 21 carries remarks.
+        /// </summary>
+        public sealed class ScheduleRows : Table<KARTA_PRACYRow>
+        {
+            public ScheduleRows() : base("KARTA_PRACY", "ROW_ID Int16, DZIEN Int16, VALUE String, UWAGI String") { }
+        }
+
+        public sealed class KARTA_PRACYRow : Row
+        {
+            public KARTA_PRACYRow(DataRowBuilder builder) : base(builder) { }
+            public short ROW_ID { get { return Get<short>(); } set { Set(value); } }
+            public short DZIEN { get { return Get<short>(); } set { Set(value); } }
+            public string VALUE { get { return Get<string>(); } set { Set(value); } }
+            public string UWAGI { get { return Get<string>(); } set { Set(value); } }
+        }
+
+        /// <summary>
+        /// Duty hours of a year, one row per month, in the grid's column order: month, year, then
+        /// the five weekday pairs.
+        /// </summary>
+        public sealed class EmployeeUpdates : Table<PRACOWNICY_UPDATERow>
+        {
+            public EmployeeUpdates() : base("PRACOWNICY_UPDATE", "MIESIAC Int16, ROK Int16, PON_WT Int16, WT_SR Int16, SR_CZ Int16, CZ_PT Int16, PT_ND Int16") { }
+            public PRACOWNICY_UPDATERow NewPRACOWNICY_UPDATERow() { return (PRACOWNICY_UPDATERow)NewRow(); }
+            public void AddPRACOWNICY_UPDATERow(PRACOWNICY_UPDATERow row) { Rows.Add(row); }
+        }
+
+        public sealed class PRACOWNICY_UPDATERow : Row
+        {
+            public PRACOWNICY_UPDATERow(DataRowBuilder builder) : base(builder) { }
+            public short MIESIAC { get { return Get<short>(); } set { Set(value); } }
+            public short ROK { get { return Get<short>(); } set { Set(value); } }
+        }
+
+        /// <summary>
+        /// The names of the employees in a period (column 0).
+        /// </summary>
+        public sealed class ChartTable : Table<PRACOWNIKRow>
+        {
+            public ChartTable() : base("PRACOWNICY", "IMIE_NAZWISKO String") { }
+            public int GetEmployeeCount() { return Rows.Count; }
+            public DataColumn GetNameColumn() { return Columns[0]; }
+        }
+
+        public sealed class EmployeesTable : Table<PRACOWNIKRow>
+        {
+            public EmployeesTable() : base("PRACOWNICY", "IMIE_NAZWISKO String") { }
+            public DataColumn GetNameColumn() { return Columns[0]; }
+        }
+
+        public sealed class PRACOWNIKRow : Row
+        {
+            public PRACOWNIKRow(DataRowBuilder builder) : base(builder) { }
+            public string IMIE_NAZWISKO { get { return Get<string>(); } set { Set(value); } }
         }
     }
 }

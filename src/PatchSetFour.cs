@@ -25,7 +25,7 @@ internal sealed class PatchSetFour : DatabaseTaskBase
             tranzakcja = baza.BeginTransaction();
             // A failure returns without Commit or ZakonczMechanizm.
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
-            aktalizacjeZapytan = new string[] { Zapytania.POPRAWKA4_3, Zapytania.POPRAWKA4_4 };
+            aktalizacjeZapytan = new string[] { Zapytania.POPRAWKA4_3, Zapytania.POPRAWKA4_4, Zapytania.POPRAWKA4_6, Zapytania.POPRAWKA4_7 };
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
             tranzakcja.Commit();
             // POPRAWKA4_5 runs in its own transaction, only after the first four are committed.

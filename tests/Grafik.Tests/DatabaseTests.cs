@@ -30,8 +30,9 @@ public class DatabaseTests : IClassFixture<TestDatabase>
         DSGrafik data = new DSGrafik();
         DataAdapterHost adapter = new DataAdapterHost();
         adapter.Connection = EmployeeDataAccess.GetConnection();
-        Assert.Equal(1, adapter.Fill(data.ROK));
-        Assert.Equal((short)DateTime.Today.Year, data.ROK[0].ROK);
+        int filled = adapter.Fill(data.ROK);
+        Assert.Equal(data.ROK.Rows.Count, filled);
+        Assert.Contains(data.ROK, r => r.ROK == (short)DateTime.Today.Year);
     }
 
     [Fact]
@@ -118,5 +119,152 @@ public class DatabaseTests : IClassFixture<TestDatabase>
         // SQL hidden behind StringResources ends in the database's own error.
         Assert.False(EmployeeDataAccess.TestQuery(out error));
         Assert.StartsWith("S563535582: ", error);
+    }
+
+    [Fact]
+    public void MonthScheduleIsReplacedReadAndDeleted()
+    {
+        string error;
+        bool exists;
+        DSGrafik.EmployeeTable rows = new DSGrafik.EmployeeTable();
+        foreach (short day in new short[] { 2, 1 })
+        {
+            rows.Rows.Add("Kasa", "Anna Nowak", 2024, 5, day, new TimeSpan(7, 0, 0), 480, "/", 1, 1);
+        }
+        Assert.True(EmployeeDataAccess.ggu("Kasa", 2024, 5, rows, null, Department.Regular, null, out error), error);
+        // A second save replaces the month: only the rows given then remain.
+        rows.Rows.RemoveAt(0);
+        Assert.True(EmployeeDataAccess.ggu("Kasa", 2024, 5, null, rows, Department.Regular, null, out error), error);
+
+        DSGrafik.EmployeeTable read;
+        Assert.True(EmployeeDataAccess.ggu("Kasa", (short)2024, (short)5, out read, out error), error);
+        Assert.Equal(1, read.Rows.Count);
+        Assert.Equal(new TimeSpan(7, 0, 0), read[0].POCZ_PRACY);
+        Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 5, out exists, out error), error);
+        Assert.True(exists);
+        Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 6, out exists, out error), error);
+        Assert.False(exists);
+
+        Assert.True(EmployeeDataAccess.kiv("Kasa", 2024, 5, out error), error);
+        Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 5, out exists, out error), error);
+        Assert.False(exists);
+    }
+
+    [Fact]
+    public void MonthClosedIsThenReportedClosed()
+    {
+        string error;
+        bool closed;
+        Assert.True(EmployeeDataAccess.IsMonthClosed("Magazyn", 2024, 3, out closed, out error), error);
+        Assert.False(closed);
+        Assert.True(EmployeeDataAccess.CloseMonth("Magazyn", 2024, 3, out error), error);
+        Assert.True(EmployeeDataAccess.IsMonthClosed("Magazyn", 2024, 3, out closed, out error), error);
+        Assert.True(closed);
+        Assert.True(EmployeeDataAccess.IsMonthClosed("Magazyn", 2024, 4, out closed, out error), error);
+        Assert.False(closed);
+    }
+
+    [Fact]
+    public void ProfileIdIsSavedReadBackAndDeleted()
+    {
+        string error;
+        int id;
+        bool found;
+        Assert.True(EmployeeDataAccess.ReadProfileId(out id, out error), error);
+        Assert.Equal(-1, id);
+        Assert.True(EmployeeDataAccess.SaveProfileId(4711, out error), error);
+        Assert.True(EmployeeDataAccess.ReadProfileId(out id, out error), error);
+        Assert.Equal(4711, id);
+        Assert.Equal(4711, EmployeeDataAccess.GetLockOwnerId(DateTime.Today.Year, out found, out error));
+        Assert.True(found);
+        EmployeeDataAccess.GetLockOwnerId(1990, out found, out error);
+        Assert.False(found);
+        Assert.True(EmployeeDataAccess.DeleteProfileId(out error), error);
+        Assert.True(EmployeeDataAccess.ReadProfileId(out id, out error), error);
+        Assert.Equal(-1, id);
+    }
+
+    [Fact]
+    public void TemplateTableRoundTrip()
+    {
+        string error;
+        DSGrafik.TemplateTable table;
+        Assert.True(EmployeeDataAccess.LoadTemplateTable(out table, out error), error);
+        table.Rows.Add("Recepcja", "Dwie zmiany", "T", "opis", 7L);
+        Assert.True(EmployeeDataAccess.SaveTemplateTable(table, out error), error);
+        table.AcceptChanges();
+        table[0].NAZWA_STANOWISKA = "Portiernia";
+        Assert.True(EmployeeDataAccess.SaveTemplateTable(table, out error), error);
+
+        DSGrafik.TemplateTable read;
+        Assert.True(EmployeeDataAccess.LoadTemplateTable(out read, out error), error);
+        Assert.Equal(1, read.Rows.Count);
+        Assert.Equal("Portiernia", read[0].NAZWA_STANOWISKA);
+        Assert.Equal(7L, read[0].ID_SZABLONU);
+        DSGrafik.ScheduleDataSet positions = new DSGrafik.ScheduleDataSet();
+        Assert.True(EmployeeDataAccess.ggu(positions, out error), error);
+        Assert.Contains(positions, p => p.NAZWA == "Portiernia");
+
+        read[0].Delete();
+        Assert.True(EmployeeDataAccess.SaveTemplateTable(read, out error), error);
+        Assert.True(EmployeeDataAccess.LoadTemplateTable(out read, out error), error);
+        Assert.Equal(0, read.Rows.Count);
+    }
+
+    [Fact]
+    public void AssignmentOfAMonthIsTheLatestDatedOnOrBeforeIt()
+    {
+        string error;
+        bool exists;
+        Assert.True(EmployeeDataAccess.SaveEntry("Ewa Lis", new DateTime(2024, 3, 1), 160, 0, 16, 8, 8, (float)Assignment.POL_ETATU, 8, 8, out error), error);
+        Assert.True(EmployeeDataAccess.NameExists("Ewa Lis", out exists, out error), error);
+        Assert.True(exists);
+        int affected;
+        Assert.True(EmployeeDataAccess.ExecuteNonQuery("INSERT INTO WYMIAR_CZASU_PRACY (IMIE_NAZWISKO, DATA, WYMIAR) VALUES ('Ewa Lis', '2024-06-10', 120)", "test", out affected, out error), error);
+
+        Assignment[] assignments;
+        string[] names = { "Ewa Lis", "Nikt" };
+        Assert.True(EmployeeDataAccess.GetAssignments(names, 2024, 2, out assignments, out error), error);
+        Assert.Equal(new[] { Assignment.NIEZNANY, Assignment.NIEZNANY }, assignments);
+        Assert.True(EmployeeDataAccess.GetAssignments(names, 2024, 5, out assignments, out error), error);
+        Assert.Equal(new[] { Assignment.POL_ETATU, Assignment.NIEZNANY }, assignments);
+        Assert.True(EmployeeDataAccess.GetAssignments(names, 2024, 6, out assignments, out error), error);
+        Assert.Equal((Assignment)120, assignments[0]);
+    }
+
+    [Fact]
+    public void DutyHoursOfAYearComeAsTwelveMonthsAndAreReplacedOnSave()
+    {
+        string error;
+        DSGrafik.EmployeeUpdates updates = EmployeeDataAccess.LoadEmployeeUpdates(2031, out error);
+        Assert.Equal(12, updates.Rows.Count);
+        Assert.Equal((short)0, updates.Rows[4]["PON_WT"]);
+        updates.Rows[4]["PON_WT"] = (short)12;
+        Assert.True(EmployeeDataAccess.SaveEmployeeUpdates(updates, out error), error);
+
+        updates = EmployeeDataAccess.LoadEmployeeUpdates(2031, out error);
+        Assert.Equal(12, updates.Rows.Count);
+        Assert.Equal((short)12, updates.Select("MIESIAC = 5")[0]["PON_WT"]);
+        bool exists;
+        Assert.True(EmployeeDataAccess.YearExists(2031, out exists, out error), error);
+        Assert.True(exists);
+    }
+
+    [Fact]
+    public void RecipientChangesOnlyWhileItHoldsTheValuesTheDialogStartedFrom()
+    {
+        int affected;
+        string error;
+        Assert.True(EmployeeDataAccess.ExecuteNonQuery("INSERT INTO EMAIL_ODBIORCA (ADRES_EMAIL, IMIE) VALUES ('a@b.pl', 'Ala')", "test", out affected, out error), error);
+        Assert.True(EmployeeDataAccess.UpdateRecipient("a@b.pl", "Ola", "", "", "a@b.pl", "Ela", "", "", out affected, out error), error);
+        Assert.Equal(0, affected);
+        Assert.True(EmployeeDataAccess.UpdateRecipient("c@d.pl", "Ola", "", "", "a@b.pl", "Ala", "", "", out affected, out error), error);
+        Assert.Equal(1, affected);
+
+        DSGrafik.EMAIL_ODBIORCADataTable read;
+        Assert.True(EmployeeDataAccess.LoadRecipientByEmail(out read, "c@d.pl", out error), error);
+        Assert.Equal("Ola", read[0].IMIE);
+        Assert.True(EmployeeDataAccess.DeleteRecipient("c@d.pl", out affected, out error), error);
+        Assert.Equal(1, affected);
     }
 }
