@@ -20,7 +20,7 @@ internal sealed class PatchSetFour : DatabaseTaskBase
         if (ZainicjujMechanizm())
         {
             string[] aktalizacjeZapytan = new string[] { Zapytania.POPRAWKA4_1, Zapytania.POPRAWKA4_2 };
-            // The first four scripts run in two batches inside one transaction and are committed
+            // The scripts before POPRAWKA4_5 run in two batches inside one transaction and are committed
             // together.
             tranzakcja = baza.BeginTransaction();
             // A failure returns without Commit or ZakonczMechanizm.
@@ -28,7 +28,7 @@ internal sealed class PatchSetFour : DatabaseTaskBase
             aktalizacjeZapytan = new string[] { Zapytania.POPRAWKA4_3, Zapytania.POPRAWKA4_4, Zapytania.POPRAWKA4_6, Zapytania.POPRAWKA4_7 };
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
             tranzakcja.Commit();
-            // POPRAWKA4_5 runs in its own transaction, only after the first four are committed.
+            // POPRAWKA4_5 runs in its own transaction, only after those are committed.
             aktalizacjeZapytan = new string[] { Zapytania.POPRAWKA4_5 };
             tranzakcja = baza.BeginTransaction();
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
