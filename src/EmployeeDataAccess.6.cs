@@ -225,6 +225,57 @@ internal sealed partial class EmployeeDataAccess
     }
 
     /// <summary>
+    /// The position's work shift: its template's shifts (at most 24, by shift number) as slots;
+    /// enabled when the template covers working days only. Without a template it has no slots.
+    /// </summary>
+    public static WorkShift ggu(DSGrafik.STANOWISKARow stanowisko)
+    {
+        DataTable tabela = new DataTable();
+        string blad;
+        FillTable(tabela, "SELECT d.NAZWA, d.TYP, d.NR_ZMIANY, d.POCZ_PRACY, d.CZAS_PRACY FROM STANOWISKO_SZABLON_PRACY ss JOIN DANE_SZABLONU_PRACY d ON d.ID_SZABLONU = ss.ID_SZABLONU " +
+            "WHERE ss.NAZWA_STANOWISKA = @p0 ORDER BY d.NR_ZMIANY", "zmiany stanowiska", out blad, stanowisko.NAZWA);
+        List<ShiftSlot> sloty = new List<ShiftSlot>(24);
+        List<short> numery = new List<short>(24);
+        string nazwa = stanowisko.NAZWA;
+        bool robocze = false;
+        foreach (DataRow wiersz in tabela.Rows)
+        {
+            nazwa = Convert.ToString(wiersz[0]);
+            robocze = ParseScheduleType(Convert.ToString(wiersz[1])) == ScheduleType.WSZYSTKIE_DNI_ROB;
+            short numer = Convert.ToInt16(wiersz[2]);
+            if (!numery.Contains(numer) && sloty.Count < 24)
+            {
+                numery.Add(numer);
+                sloty.Add(new ShiftSlot((TimeSpan)wiersz[3], new TimeSpan(0, Convert.ToInt32(wiersz[4]), 0), new Recurrence(AbsenceKind.None2)));
+            }
+        }
+        return new WorkShift(nazwa, robocze, sloty.ToArray());
+    }
+
+    /// <summary>
+    /// The months (year in Start, month in Finish) the position has a schedule for.
+    /// </summary>
+    public static bool ggu(string stanowisko, out NameRecord[] okresy, out string blad)
+    {
+        okresy = null;
+        DataTable tabela = new DataTable();
+        if (!FillTable(tabela, "SELECT ROK, MIESIAC FROM GRAFIK_MIESIAC WHERE STANOWISKO = @p0 ORDER BY ROK, MIESIAC", "okresy stanowiska", out blad, stanowisko)) return false;
+        okresy = new NameRecord[tabela.Rows.Count];
+        for (int i = 0; i < okresy.Length; i++) okresy[i] = new NameRecord(Convert.ToInt16(tabela.Rows[i][0]), Convert.ToInt16(tabela.Rows[i][1]));
+        return true;
+    }
+
+    /// <summary>
+    /// The template the position's month was saved with, or 0.
+    /// </summary>
+    public static long ggu(string stanowisko, short rok, byte miesiac, out string blad)
+    {
+        DataTable tabela = new DataTable();
+        if (!FillTable(tabela, "SELECT ID_SZABLONU FROM GRAFIK_MIESIAC" + MonthWhere, "szablon miesiąca", out blad, stanowisko, rok, (short)miesiac) || tabela.Rows.Count == 0 || tabela.Rows[0][0] is DBNull) return 0;
+        return Convert.ToInt64(tabela.Rows[0][0]);
+    }
+
+    /// <summary>
     /// Positions with their work templates; the template's name, type and description are read
     /// from the template itself where it still exists.
     /// </summary>
