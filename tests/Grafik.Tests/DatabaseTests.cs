@@ -3,7 +3,8 @@ using Grafik;
 using Grafik.DSGrafikTableAdapters;
 using Xunit;
 
-public class DatabaseTests : IClassFixture<TestDatabase>
+[Collection("Database")]
+public class DatabaseTests
 {
     private readonly TestDatabase db;
 

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// A fresh database on the local Firebird server, made through the program's own path
 /// (CreateDatabaseFile, then the update tasks), with the connection settings pointing at it.
@@ -53,4 +55,14 @@ public sealed class TestDatabase : IDisposable
         EmployeeDataAccess.DropDatabaseFile(out error);
         Directory.Delete(System.IO.Path.GetDirectoryName(Path), true);
     }
+}
+
+/// <summary>
+/// The test classes that use the database share one; the connection settings are static, so no
+/// tests run in parallel.
+/// </summary>
+
+[Xunit.CollectionDefinition("Database")]
+public sealed class DatabaseCollection : Xunit.ICollectionFixture<TestDatabase>
+{
 }
