@@ -58,26 +58,3 @@ sealed class ReportNotifier : ParallelProcessor
 		}
 	}
 }
-
-sealed class RecordGroup
-{
-    public readonly RecordEntry[] Records;
-
-    public RecordGroup(RecordEntry[] a)
-    {
-        this.Records = a;
-    }
-}
-sealed class RecordEntry
-{
-    public readonly bool IsActive;
-    public readonly ScheduleControl Record;
-    public readonly String Label;
-
-    public RecordEntry(bool a, ScheduleControl e, String @as)
-    {
-        this.IsActive = a;
-        this.Record = e;
-        this.Label = @as;
-    }
-}

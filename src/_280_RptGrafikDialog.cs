@@ -7,6 +7,29 @@ using System.Drawing.Text;
 using System.Drawing.Printing;
 using Grafik;
 
+sealed class RecordGroup
+{
+    public readonly RecordEntry[] Records;
+
+    public RecordGroup(RecordEntry[] a)
+    {
+        this.Records = a;
+    }
+}
+sealed class RecordEntry
+{
+    public readonly bool IsActive;
+    public readonly ScheduleControl Record;
+    public readonly String Label;
+
+    public RecordEntry(bool a, ScheduleControl e, String @as)
+    {
+        this.IsActive = a;
+        this.Record = e;
+        this.Label = @as;
+    }
+}
+
 public sealed class PrintPreviewForm : Form
 {
     int pageCount;
