@@ -120,4 +120,27 @@ public class DocumentTests
             Assert.Equal(720, row.ILE_GODZ);
         }
     }
+
+    [Fact]
+    public void HourCalculatorsCompareEntitlementsWithLoggedHours()
+    {
+        using (FirebirdSql.Data.FirebirdClient.FbConnection connection = EmployeeDataAccess.CreateConnection())
+        {
+            connection.Open();
+            foreach (object[] row in new object[][] { new object[] { 4, AbsenceKind.URLOP, 480 }, new object[] { 5, AbsenceKind.URLOP, 480 }, new object[] { 6, AbsenceKind.None2, 600 } })
+            {
+                FirebirdSql.Data.FirebirdClient.FbCommand insert = new FirebirdSql.Data.FirebirdClient.FbCommand(
+                    "INSERT INTO HOURS_NEW (IMIE_NAZWISKO, ROK, MIESIAC, DZIEN, RODZAJ_PRACY, ILE_GODZ) VALUES ('Kowal Jan', 2024, 3, @d, @k, @m)", connection);
+                insert.Parameters.AddWithValue("@d", row[0]);
+                insert.Parameters.AddWithValue("@k", (short)(AbsenceKind)row[1]);
+                insert.Parameters.AddWithValue("@m", row[2]);
+                insert.ExecuteNonQuery();
+            }
+        }
+        HoursComparison comparison = new HoursComparison("Kowal Jan", 2024);
+        Assert.True(comparison.IsLoaded(), comparison.GetErrorMessage());
+        Assert.Equal(TimeSpan.FromHours(26 - 16), comparison.GetVacation());
+        Assert.Equal(TimeSpan.FromHours(2), comparison.GetCare());
+        Assert.Equal(TimeSpan.FromHours(10), comparison.GetWorkedDifference());
+    }
 }
