@@ -8,7 +8,7 @@ using System.Windows.Forms;
 internal sealed class PreviewForm : Form
 {
     /// <summary>
-    /// How the text is shown; the callers' names all stand for plain text, but Html.
+    /// How the text is shown; the callers' names all stand for the same plain text view.
     /// </summary>
     public enum PreviewMode
     {
@@ -24,7 +24,7 @@ internal sealed class PreviewForm : Form
         ReadWrite = Text,
         MODELESS = Text,
         ChronTylkoPionowo = Text,
-        Html
+        Html = Text
     }
 
     public PreviewForm(string title, string text, Size size, PreviewMode mode)
@@ -37,23 +37,13 @@ internal sealed class PreviewForm : Form
         MaximizeBox = false;
         KeyPreview = true;
 
-        if (mode == PreviewMode.Html)
-        {
-            WebBrowser browser = new WebBrowser();
-            browser.Dock = DockStyle.Fill;
-            browser.DocumentText = text ?? string.Empty;
-            Controls.Add(browser);
-        }
-        else
-        {
-            TextBox box = new TextBox();
-            box.Multiline = true;
-            box.ReadOnly = true;
-            box.ScrollBars = ScrollBars.Vertical;
-            box.Dock = DockStyle.Fill;
-            box.Text = text ?? string.Empty;
-            Controls.Add(box);
-        }
+        TextBox box = new TextBox();
+        box.Multiline = true;
+        box.ReadOnly = true;
+        box.ScrollBars = ScrollBars.Vertical;
+        box.Dock = DockStyle.Fill;
+        box.Text = text ?? string.Empty;
+        Controls.Add(box);
     }
 
     public void AddKeyDownHandler(KeyEventHandler handler)
