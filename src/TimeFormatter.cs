@@ -16,6 +16,54 @@ internal static class TimeFormatter
     }
 
     /// <summary>
+    /// As Format; a zero span gives an empty text when blankWhenZero is set.
+    /// </summary>
+    public static string Format(TimeSpan value, bool blankWhenZero)
+    {
+        return blankWhenZero && value.Ticks == 0 ? string.Empty : Format(value);
+    }
+
+    /// <summary>
+    /// A total: always written, zero as "0:00".
+    /// </summary>
+    public static string FormatTotal(TimeSpan value)
+    {
+        return Format(value);
+    }
+
+    /// <summary>
+    /// A cell's time: empty when zero, so the cell stays blank.
+    /// </summary>
+    public static string FormatDuration(TimeSpan value)
+    {
+        return Format(value, true);
+    }
+
+    /// <summary>
+    /// The span in hours, with up to two decimals.
+    /// </summary>
+    public static string FormatAsHours(TimeSpan value)
+    {
+        return value.TotalHours.ToString("0.##");
+    }
+
+    /// <summary>
+    /// The span in working days of eight hours, with up to two decimals.
+    /// </summary>
+    public static string FormatAsDays(TimeSpan value)
+    {
+        return (value.TotalHours / 8).ToString("0.##");
+    }
+
+    /// <summary>
+    /// The number of calendar months from the month of one date to that of the other, both counted.
+    /// </summary>
+    public static int CountMonths(DateTime from, DateTime to)
+    {
+        return (to.Year - from.Year) * 12 + to.Month - from.Month + 1;
+    }
+
+    /// <summary>
     /// The common part of two periods, or null when they do not overlap.
     /// </summary>
     public static DateRange2 Intersect(DateRange2 first, DateRange2 second)
