@@ -5,8 +5,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-namespace Grafik
-{
+using Grafik;
+
+
     internal sealed partial class MainForm3 : Form
     {
         /// <summary>
@@ -1388,4 +1389,3 @@ namespace Grafik
             }
         }
     }
-}
