@@ -7,7 +7,7 @@ using System.Drawing;
 /// Shared form for server connection details. Subclasses supply the OK and help actions, and
 /// callers read the outcome through GetResultName.
 /// </summary>
-public abstract class BaseReportDialog : Form
+internal abstract class BaseReportDialog : Form
 {
     #region MEMBRI
 

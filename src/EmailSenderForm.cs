@@ -28,9 +28,9 @@ internal sealed class EmailSenderForm : RecipientListForm
 
 		#region Metody chronione
 
-		protected override void __nbef87019d010996cdd570e61(object sender, EventArgs e)
+		protected override void OnFormLoad(object sender, EventArgs e)
 		{
-			base.__nbef87019d010996cdd570e61(sender, e);
+			base.OnFormLoad(sender, e);
 			this.Text = StringResources.esp(563555489);
 			headerLabel.Text = StringResources.esp(563555483);
 			toolTip.SetToolTip(addButton, StringResources.esp(563555380));
@@ -43,9 +43,9 @@ internal sealed class EmailSenderForm : RecipientListForm
 		/// On OK the new entry is selected by the name the dialog returns; on cancel, focus goes
 		/// back to the list.
 		/// </summary>
-		protected override void __nade471666b8453f602f3ac3b(object sender, EventArgs e)
+		protected override void OnAddClick(object sender, EventArgs e)
 		{
-			base.__nade471666b8453f602f3ac3b(sender, e);
+			base.OnAddClick(sender, e);
 			using (ReportDialog dodajEmailNadawce = new ReportDialog())
 			{
 				if (dodajEmailNadawce.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
@@ -119,9 +119,9 @@ internal sealed class EmailSenderForm : RecipientListForm
 		/// shows the provider's message. If any address removes no rows, an error is shown and the
 		/// method returns at once: later items are not attempted and the list is not reselected.
 		/// </summary>
-		protected override void __nffa00ed38901a92a09168e60(object sender, EventArgs e)
+		protected override void OnDeleteClick(object sender, EventArgs e)
 		{
-			base.__nffa00ed38901a92a09168e60(sender, e);
+			base.OnDeleteClick(sender, e);
 			ListView.SelectedListViewItemCollection poleZaznaczoneKolekcjaElementow = recipientList.SelectedItems;
 			if (poleZaznaczoneKolekcjaElementow.Count > 0)
 			{
@@ -154,9 +154,9 @@ internal sealed class EmailSenderForm : RecipientListForm
 			}
 		}
 
-		protected override void __nfde2fa2960f2c8bee4bc87bc(object sender, EventArgs e)
+		protected override void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
-			base.__nfde2fa2960f2c8bee4bc87bc(sender, e);
+			base.OnSelectedIndexChanged(sender, e);
 			// Edit and delete are enabled only while something is selected, and the details pane
 			// always follows the selection.
 			bool uaktywnijPrzyciski = (((ListView)(sender)).SelectedItems.Count == 0 ? false : true);
@@ -175,7 +175,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 			}
 		}
 
-		protected override bool __nbef87019d010996cdd570e61()
+		protected override bool FillRecipientList()
 		{
 			return LoadSenders();
 		}

@@ -325,6 +325,12 @@ internal sealed partial class EmployeeDataAccess
         return ExecuteNonQuery("DELETE FROM EMAIL_ODBIORCA WHERE ADRES_EMAIL = @p0", "usuń odbiorcę e-mail", out ile, out blad, adres);
     }
 
+    public static bool AddRecipient(string adres, string imie, string nazwisko, string wyswietlJako, out int ile, out string blad)
+    {
+        return ExecuteNonQuery("INSERT INTO EMAIL_ODBIORCA (ADRES_EMAIL, IMIE, NAZWISKO, WYSWIETL_JAKO) VALUES (@p0, @p1, @p2, @p3)",
+            "dodaj odbiorcę e-mail", out ile, out blad, adres, imie, nazwisko, wyswietlJako);
+    }
+
     /// <summary>
     /// Changes the recipient only while it still holds the values the dialog started from; ile
     /// tells how many rows changed.

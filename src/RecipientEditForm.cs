@@ -5,6 +5,7 @@ using System.Web;
 using System.Windows.Forms;
 
 using static Grafik.DSGrafik;
+using Grafik;
 
 /// <summary>
 /// Edit dialog for one recipient. It keeps the values it was opened with so the update can be sent

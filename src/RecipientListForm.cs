@@ -8,7 +8,7 @@ using System.Windows.Forms;
 /// Base list of recipients. Subclasses fill the list and handle the buttons through the virtual
 /// hooks; the default FillRecipientList adds nothing and returns false.
 /// </summary>
-public class RecipientListForm : Form
+internal class RecipientListForm : Form
 {
   protected PreviewForm helpWindow;
   private System.ComponentModel.IContainer components;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using static Grafik.DSGrafik;
+using Grafik;
 
 /// <summary>
 /// Recipient list form. The details pane reads from the recipients table, and each reload from the

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Grafik;
 
 /// <summary>
 /// Dialog that adds a new server entry from the fields checked by the base class.

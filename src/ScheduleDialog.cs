@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Grafik;
 
 /// <summary>Entwurf für Grafik einfügen</summary>
 internal sealed class ScheduleDialog : Form

@@ -90,4 +90,17 @@ internal static class TimeFormatter
             parts.Add(new DateRange2(common.GetEnd(), first.GetEnd()));
         return parts.ToArray();
     }
+
+    /// <summary>
+    /// The common part of two time windows of one day, or null when they do not overlap; windows
+    /// that only touch (one ends when the other starts) do not overlap.
+    /// </summary>
+    public static TimeWindow GetOverlap(TimeWindow first, TimeWindow second)
+    {
+        TimeOfDay from = first.From > second.From ? first.From : second.From;
+        TimeOfDay to = first.To < second.To ? first.To : second.To;
+        if (!(from < to))
+            return null;
+        return new TimeWindow(from, to);
+    }
 }
