@@ -40,13 +40,8 @@ public class EditableItem
     /// <summary>Text.</summary>
     public string __n261196dfec4c7ff132f7059e() { return text; }
 
-    /// <summary>Sets the text; a caret past its end moves back to the end.</summary>
-    public void __n261196dfec4c7ff132f7059e(string value)
-    {
-        text = value ?? string.Empty;
-        if (caretIndex > text.Length) caretIndex = text.Length;
-        if (anchorIndex > text.Length) anchorIndex = text.Length;
-    }
+    /// <summary>Sets the text; the control moves the caret itself afterwards.</summary>
+    public void __n261196dfec4c7ff132f7059e(string value) { text = value ?? string.Empty; }
 
     /// <summary>Font.</summary>
     public Font aix() { return font; }
