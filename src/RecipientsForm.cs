@@ -322,7 +322,7 @@ internal sealed class RecipientsForm : RecipientListForm
         // The first column has width 0, so the blank item text is hidden and the label and value
         // go in sub-items.
         ListViewItem listViewItem1 = new ListViewItem(string.Empty);
-        listViewItem1.SubItems.Add("Adres e-mail");
+        listViewItem1.SubItems.Add("Imię");
         listViewItem1.SubItems.Add(imie);
         detailList.Items.Add(listViewItem1);
 
