@@ -144,7 +144,7 @@ internal sealed class AsyncRecipientWorker : Component
 
     if (ResultReady != null && e.Result != null)
     {
-      ResultReady(((ReportResult)e.Result).Status, ((ReportResult)e.Result).Message);
+      ResultReady(((ReportResult)e.Result).Message, ((ReportResult)e.Result).Severity);
     }
   }
 

@@ -118,6 +118,11 @@ public sealed class Calendar
     /// <summary>
     /// The day of the month (1-based) with its kind.
     /// </summary>
+    public DayInfo[] GetDays()
+    {
+        return days;
+    }
+
     public DayInfo GetWeekInfo(byte day)
     {
         return days[day - 1];

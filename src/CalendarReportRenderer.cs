@@ -82,24 +82,24 @@ internal sealed class CalendarReportRenderer : PdfReportBase
 
         baseFont = new XFont(dView.Font.Name
             , (double)dView.Font.Size
-            , XFontStyle.Regular
+            , XFontStyleEx.Regular
             , fontOption);
 
         titleFont = new XFont(baseFont.Name
             , baseFont.Size
-            , XFontStyle.Bold | XFontStyle.Underline
+            , XFontStyleEx.Bold | XFontStyleEx.Underline
             , fontOption);
 
         boldFont = new XFont(baseFont.Name
             , baseFont.Size
-            , XFontStyle.Bold
+            , XFontStyleEx.Bold
             , fontOption);
 
         // 2.5 points smaller than the view font. If the view font is 2.5 pt or less, this size is
         // not positive.
         smallFont = new XFont(baseFont.Name
             , baseFont.Size - 2.5
-            , XFontStyle.Regular
+            , XFontStyleEx.Regular
             , fontOption);
 
         // Starts as the regular font and is used for the header values.
@@ -177,9 +177,8 @@ internal sealed class CalendarReportRenderer : PdfReportBase
         PdfSecuritySettings pss = document.SecuritySettings;
         // With only an owner password, the file opens without a password. The flags below forbid
         // everything except printing in viewers that honour them.
-        pss.DocumentSecurityLevel = PdfDocumentSecurityLevel.Encrypted128Bit;
+        this.document.SecurityHandler.SetEncryptionToV2With128Bits();
         pss.OwnerPassword = "6634";
-        pss.PermitAccessibilityExtractContent = false;
         pss.PermitAnnotations = false;
         pss.PermitAssembleDocument = false;
         pss.PermitExtractContent = false;
@@ -461,7 +460,7 @@ internal sealed class CalendarReportRenderer : PdfReportBase
         // the grid lines.
         rect.Inflate(-4.0, 0);
         TextBlockWriter myPdf = new TextBlockWriter(gfx);
-        myPdf.WriteText(reason, boldFont, XBrushes.Black, rect, formatLeft);
+        myPdf.DrawString(reason, boldFont, XBrushes.Black, rect, formatLeft);
         xPos += reasonWidth;
 
         DrawMonthValues(row, ref xPos, yPos, gfx);

@@ -5,7 +5,7 @@ using PdfSharp.Drawing;
 /// Monthly section whose title is the row limit between two fixed captions. Progress is reported at
 /// 10 after the title and at 15 after Begin.
 /// </summary>
-internal sealed class DefaultSection : MonthlyReportBase
+internal sealed class DefaultSection : PdfTableReport
 {
     private BuildStartedHandler onBeforeCrearReporte;
     private PageHandler onProgreso;
@@ -64,11 +64,11 @@ internal sealed class DefaultSection : MonthlyReportBase
     }
 
 
-    override protected void ApplyTitle()
+    override protected void SetDocumentInfo()
     {
-        base.ApplyTitle();
+        base.SetDocumentInfo();
 
-        // Replaces the title set by base.ApplyTitle. DrawTitle builds the same string, so keep the
+        // Replaces the title set by base.SetDocumentInfo. DrawPageHeader builds the same string, so keep the
         // two in step.
         documentInfo.Title = StringResources.esp(563557308) + RowLimit + StringResources.esp(563556770);
 
@@ -80,9 +80,9 @@ internal sealed class DefaultSection : MonthlyReportBase
     }
 
 
-    override protected void Begin()
+    override protected void ApplySecurity()
     {
-        base.Begin();
+        base.ApplySecurity();
 
         if (onProgreso != null)
         {
@@ -91,14 +91,14 @@ internal sealed class DefaultSection : MonthlyReportBase
         }
     }
 
-    override protected void DrawTitle(XGraphics g, double coordX, double coordY)
+    override protected void DrawPageHeader(XGraphics g, double coordX, double coordY)
     {
         string titulo = StringResources.esp(563557308) + RowLimit + StringResources.esp(563556770);
 
         g.DrawString(titulo, TitleFont, XBrushes.Black, coordX, coordY);
     }
 
-    override protected void NotifyProgress()
+    override protected void OnBeforeBuild()
     {
         // Reports the current pageIndex without changing it.
         if (onProgreso != null)

@@ -53,12 +53,12 @@ internal sealed class EmptyGridExporter : PdfReport
 
         //--------------------------
         //Titel
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, 10, 10);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, 10, 10);
 
         XRect rectStore = new XRect(10, 100, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectStore);
         // This box uses the writer's default format, unlike the nine boxes that follow.
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectStore);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectStore);
 
         // One format object is changed between boxes, so each box shows one alignment pair. The
         // rows at y 100, 250 and 400 use Near, Center and Far horizontally, and within each row
@@ -69,57 +69,57 @@ internal sealed class EmptyGridExporter : PdfReport
 
         XRect rectMon = new XRect(170, 100, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectMon);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectMon, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectMon, format);
 
 
         format.LineAlignment = XLineAlignment.Center;
 
         XRect rectAverage = new XRect(330, 100, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectAverage);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectAverage, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectAverage, format);
 
 
         format.LineAlignment = XLineAlignment.Far;
         XRect rectName = new XRect(490, 100, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectName);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectName, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectName, format);
 
 
         format.Alignment = XStringAlignment.Center;
         format.LineAlignment = XLineAlignment.Near;
         XRect rectSoll = new XRect(170, 250, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectSoll);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectSoll, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectSoll, format);
 
 
         format.LineAlignment = XLineAlignment.Center;
         XRect rectIst = new XRect(330, 250, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectIst);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectIst, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectIst, format);
 
 
         format.LineAlignment = XLineAlignment.Far;
         XRect rectReason = new XRect(490, 250, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectReason);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectReason, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectReason, format);
 
         format.Alignment = XStringAlignment.Far;
         format.LineAlignment = XLineAlignment.Near;
         XRect rectMonth = new XRect(170, 400, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectMonth);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectMonth, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectMonth, format);
 
 
         format.LineAlignment = XLineAlignment.Center;
         XRect rectYear = new XRect(330, 400, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectYear);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectYear, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectYear, format);
 
 
         format.LineAlignment = XLineAlignment.Far;
         XRect rectDate = new XRect(490, 400, 150, rowHeights[1]);
         gfx.DrawRectangle(ThinPen, rectDate);
-        pdfPrint.WriteText(msg, BodyFont, XBrushes.Black, rectDate, format);
+        pdfPrint.DrawString(msg, BodyFont, XBrushes.Black, rectDate, format);
 
         //Speichern
         ReportResult ri = null;

@@ -12,26 +12,26 @@ internal sealed class EntryTable
         entries = new string[20];
         // Entry i pairs GetText of i + 2 with the matching WeekdayNames field; a null part
         // concatenates as empty.
-        entries[0] = SettingsStore.GetText02() + StringResources.esp(563570096) + WeekdayNames.bde;
-        entries[1] = SettingsStore.GetText03() + StringResources.esp(563570096) + WeekdayNames.bdf;
-        entries[2] = SettingsStore.GetText04() + StringResources.esp(563570096) + WeekdayNames.bdg;
-        entries[3] = SettingsStore.GetText05() + StringResources.esp(563570096) + WeekdayNames.bdh;
-        entries[4] = SettingsStore.GetText06() + StringResources.esp(563570096) + WeekdayNames.bdi;
-        entries[5] = SettingsStore.GetText07() + StringResources.esp(563570096) + WeekdayNames.bdj;
-        entries[6] = SettingsStore.GetText08() + StringResources.esp(563570096) + WeekdayNames.bdk;
-        entries[7] = SettingsStore.GetText09() + StringResources.esp(563570096) + WeekdayNames.bdl;
-        entries[8] = SettingsStore.GetText10() + StringResources.esp(563570096) + WeekdayNames.bdm;
-        entries[9] = SettingsStore.GetText11() + StringResources.esp(563570096) + WeekdayNames.bdn;
-        entries[10] = SettingsStore.GetText12() + StringResources.esp(563570096) + WeekdayNames.bdo;
-        entries[11] = SettingsStore.GetText13() + StringResources.esp(563570096) + WeekdayNames.bdp;
-        entries[12] = SettingsStore.GetText14() + StringResources.esp(563570096) + WeekdayNames.bdq;
-        entries[13] = SettingsStore.GetText15() + StringResources.esp(563570096) + WeekdayNames.bdr;
-        entries[14] = SettingsStore.GetText16() + StringResources.esp(563570096) + WeekdayNames.bds;
-        entries[15] = SettingsStore.GetText17() + StringResources.esp(563570096) + WeekdayNames.bdt;
-        entries[16] = SettingsStore.GetText18() + StringResources.esp(563570096) + WeekdayNames.bdu;
-        entries[17] = SettingsStore.GetText19() + StringResources.esp(563570096) + WeekdayNames.bdv;
-        entries[18] = SettingsStore.GetText20() + StringResources.esp(563570096) + WeekdayNames.bdw;
-        entries[19] = SettingsStore.GetText21() + StringResources.esp(563570096) + WeekdayNames.bdx;
+        entries[0] = SettingsStore.GetText02() + StringResources.esp(563570096) + WeekdayNames.Vacation;
+        entries[1] = SettingsStore.GetText03() + StringResources.esp(563570096) + WeekdayNames.SickLeave;
+        entries[2] = SettingsStore.GetText04() + StringResources.esp(563570096) + WeekdayNames.ExtraVacation;
+        entries[3] = SettingsStore.GetText05() + StringResources.esp(563570096) + WeekdayNames.MedicalCheck;
+        entries[4] = SettingsStore.GetText06() + StringResources.esp(563570096) + WeekdayNames.CareLeave;
+        entries[5] = SettingsStore.GetText07() + StringResources.esp(563570096) + WeekdayNames.Absence;
+        entries[6] = SettingsStore.GetText08() + StringResources.esp(563570096) + WeekdayNames.Training;
+        entries[7] = SettingsStore.GetText09() + StringResources.esp(563570096) + WeekdayNames.Departure;
+        entries[8] = SettingsStore.GetText10() + StringResources.esp(563570096) + WeekdayNames.Query;
+        entries[9] = SettingsStore.GetText11() + StringResources.esp(563570096) + WeekdayNames.None;
+        entries[10] = SettingsStore.GetText12() + StringResources.esp(563570096) + WeekdayNames.ExcusedAbsence;
+        entries[11] = SettingsStore.GetText13() + StringResources.esp(563570096) + WeekdayNames.OnDemandLeave;
+        entries[12] = SettingsStore.GetText14() + StringResources.esp(563570096) + WeekdayNames.ParentalLeave;
+        entries[13] = SettingsStore.GetText15() + StringResources.esp(563570096) + WeekdayNames.MaternityLeave;
+        entries[14] = SettingsStore.GetText16() + StringResources.esp(563570096) + WeekdayNames.UnpaidLeave;
+        entries[15] = SettingsStore.GetText17() + StringResources.esp(563570096) + WeekdayNames.SpecialLeave;
+        entries[16] = SettingsStore.GetText18() + StringResources.esp(563570096) + WeekdayNames.OnCall;
+        entries[17] = SettingsStore.GetText19() + StringResources.esp(563570096) + WeekdayNames.PaidOnCall;
+        entries[18] = SettingsStore.GetText20() + StringResources.esp(563570096) + WeekdayNames.SaturdayOff;
+        entries[19] = SettingsStore.GetText21() + StringResources.esp(563570096) + WeekdayNames.SundayOff;
     }
 
     public string GetEntry(int index)

@@ -166,7 +166,7 @@ public sealed class GraphicsOptionsDialog : Form
 		// 
 		this.groupBox2.Controls.Add(this.rightFirstRadio);
 		this.groupBox2.Controls.Add(this.leftFirstRadio);
-		this.groupBox2.gsh(System.Drawing.Color.White);
+		this.groupBox2.SetBorderColor(System.Drawing.Color.White);
 		this.groupBox2.Location = new System.Drawing.Point(215, 77);
 		this.groupBox2.Name = StringResources.esp(563413041);
 		this.groupBox2.Size = new System.Drawing.Size(158, 74);
@@ -200,7 +200,7 @@ public sealed class GraphicsOptionsDialog : Form
 		// 
 		this.groupBox1.Controls.Add(this.alternateRadio);
 		this.groupBox1.Controls.Add(this.defaultRadio);
-		this.groupBox1.gsh(System.Drawing.Color.White);
+		this.groupBox1.SetBorderColor(System.Drawing.Color.White);
 		this.groupBox1.Location = new System.Drawing.Point(20, 77);
 		this.groupBox1.Name = StringResources.esp(563413415);
 		this.groupBox1.Size = new System.Drawing.Size(158, 74);

@@ -142,7 +142,7 @@ internal sealed class GridSheetPrinter : PrintingBase
             RectangleF titleRect = new RectangleF(x, y, pages[pageIndex].Width - (2 * marginX), largeFont.GetHeight(graphics));
 
             graphics.DrawString(StringResources.esp(563558274), largeFont, Brushes.Black, titleRect, leftFormat);
-            graphics.DrawString(document.__n6c8bceb9c9537e6ddc5c25ba(), largeFont, Brushes.Black, titleRect, rightFormat);
+            graphics.DrawString(document.GetName(), largeFont, Brushes.Black, titleRect, rightFormat);
 
             y += (6.0f * unitY);
 
@@ -177,7 +177,7 @@ internal sealed class GridSheetPrinter : PrintingBase
 
             dayRect.Inflate(-thinX, -thinY);
 
-            DayInfo[] days = document.GetSchedule().ahy();
+            DayInfo[] days = document.GetSchedule().GetDays();
 
             for (int day = 1; day <= dayCount; day++)
             {
@@ -188,11 +188,11 @@ internal sealed class GridSheetPrinter : PrintingBase
                     isColor = true;
 
                     // days is zero-based and must hold at least dayCount entries.
-                    if (days[day - 1].can == PageState.Pri)
+                    if (days[day - 1].State == PageState.Pri)
                     {
                         graphics.FillRectangle(Brushes.Red, dayRect);
                     }
-                    else if (days[day - 1].can == PageState.Sek)
+                    else if (days[day - 1].State == PageState.Sek)
                     {
                         graphics.FillRectangle(Brushes.DodgerBlue, dayRect);
                     }
@@ -201,11 +201,11 @@ internal sealed class GridSheetPrinter : PrintingBase
                 {
                     isColor = false;
 
-                    if (days[day - 1].can == PageState.Pri)
+                    if (days[day - 1].State == PageState.Pri)
                     {
                         graphics.FillRectangle(Brushes.DimGray, dayRect);
                     }
-                    else if (days[day - 1].can == PageState.Sek)
+                    else if (days[day - 1].State == PageState.Sek)
                     {
                         graphics.FillRectangle(Brushes.DarkGray, dayRect);
                     }
@@ -216,7 +216,7 @@ internal sealed class GridSheetPrinter : PrintingBase
 
                 // Filled days get white numbers so they stay readable on the red, blue or grey
                 // fill.
-                if ((days[day - 1].can == PageState.Pri) || (days[day - 1].can == PageState.Sek))
+                if ((days[day - 1].State == PageState.Pri) || (days[day - 1].State == PageState.Sek))
                 {
                     graphics.DrawString(day.ToString(), smallFont, Brushes.White, dayRect, centerFormat);
                 }
@@ -244,7 +244,7 @@ internal sealed class GridSheetPrinter : PrintingBase
 
             graphics.DrawString(StringResources.esp(563558253), smallFont, Brushes.Black, x, y);
 
-            String headerText = document.GetSchedule().jhk() + StringResources.esp(563569888) + document.fqi();
+            String headerText = document.GetSchedule().GetKindName() + StringResources.esp(563569888) + document.GetYear();
 
             RectangleF headerRect = new RectangleF(topLeft, new SizeF(columnWidths[0], rowHeights[0]));
             SizeF headerSize = graphics.MeasureString(headerText, smallFont, (int) headerRect.Height, measureFormat);
@@ -298,7 +298,7 @@ internal sealed class GridSheetPrinter : PrintingBase
                 // thirds of the column width.
                 if (rosterIndex < rosterCount)
                 {
-                    String name = document.fqd(rosterIndex).Trim();
+                    String name = document.GetEmployeeName(rosterIndex).Trim();
 
                     graphics.DrawString(name, smallFont, Brushes.Black, nameRect, centerFormat);
                 }

@@ -884,13 +884,13 @@ internal sealed partial class MainForm3 : Form {
     private void ShowMessage(string message, MessageSeverity severity) {
         MessageIcon icon;
 
-        // Any severity other than Blad or Ostrzezenie shows the information icon.
+        // Any severity other than Error or Warning shows the information icon.
         switch (severity) {
-            case MessageSeverity.Blad: {
+            case MessageSeverity.Error: {
                 icon = MessageIcon.Error;
                 break;
             }
-            case MessageSeverity.Ostrzezenie: {
+            case MessageSeverity.Warning: {
                 icon = MessageIcon.Warning;
                 break;
             }

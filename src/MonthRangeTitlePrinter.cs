@@ -9,7 +9,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Prints the work-statistics header, for either a single month or a range of months.
 /// </summary>
-sealed class MonthRangeTitlePrinter : ReportPrinterBase
+sealed class MonthRangeTitlePrinter : MonthlyPrinterBase
 {
     #region Zmienne
     private DateTime periodStart;
@@ -34,7 +34,7 @@ sealed class MonthRangeTitlePrinter : ReportPrinterBase
         this.periodEnd = new DateTime((int)endYear, (int)endMonth, 1);
     }
 
-    protected override void __n169beca520163f63536a8a5c(
+    protected override void PrintHeader(
         PrintPageEventArgs e, int left)
     {
         StringBuilder text = new StringBuilder(512);

@@ -22,7 +22,7 @@ internal sealed class MonthTitlePrinter : MonthlyPrinterBase
    /// Builds the title from the month name, lower-cased, and the base class's chx value, then draws
    /// it at the top margin.
    /// </summary>
-   protected override void DrawPageTitle(System.Drawing.Printing.PrintPageEventArgs e, int margin)
+   protected override void PrintHeader(System.Drawing.Printing.PrintPageEventArgs e, int margin)
    {
       // monthNumber runs from 1 to 12, e.g. 3 reads Names[2].
       string startMonthName = MonthNames.Names[monthNumber - 1].ToLower();

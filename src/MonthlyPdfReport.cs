@@ -10,7 +10,7 @@ using PdfSharp.Drawing;
 /// Schedule PDF covering a start month through an end month. It raises start, progress and finish
 /// callbacks around generation.
 /// </summary>
-sealed class MonthlyPdfReport : MonthlyReportBase
+sealed class MonthlyPdfReport : PdfTableReport
 {
     #region MEMBRI
 
@@ -34,48 +34,48 @@ sealed class MonthlyPdfReport : MonthlyReportBase
     }
 
     #region EVENIMENTE
-    public override void AddOpeningHandler(PdfReportBase.BuildStartedHandler handler)
+    public override void AddBuildStartedHandler(PdfReportBase.BuildStartedHandler handler)
     {
         // Delegate.Combine on a null field just returns the handler, and removing the last handler
         // leaves null, which the null checks rely on.
         openingHandler = (PdfReportBase.BuildStartedHandler)Delegate.Combine(openingHandler, handler);
     }
 
-    public override void RemoveOpeningHandler(PdfReportBase.BuildStartedHandler handler)
+    public override void RemoveBuildStartedHandler(PdfReportBase.BuildStartedHandler handler)
     {
         openingHandler = (PdfReportBase.BuildStartedHandler)Delegate.Remove(openingHandler, handler);
     }
 
-    public override void AddProgressHandler(PdfReportBase.PageHandler handler)
+    public override void AddPageHandler(PdfReportBase.PageHandler handler)
     {
         progressHandler = (PdfReportBase.PageHandler)Delegate.Combine(progressHandler, handler);
     }
 
-    public override void RemoveProgressHandler(PdfReportBase.PageHandler handler)
+    public override void RemovePageHandler(PdfReportBase.PageHandler handler)
     {
         progressHandler = (PdfReportBase.PageHandler)Delegate.Remove(progressHandler, handler);
     }
 
-    public override void AddFinishedHandler(PdfReportBase.BuildFinishedHandler handler)
+    public override void AddBuildFinishedHandler(PdfReportBase.BuildFinishedHandler handler)
     {
         finishedHandler = (PdfReportBase.BuildFinishedHandler)Delegate.Combine(finishedHandler, handler);
     }
 
-    public override void RemoveFinishedHandler(PdfReportBase.BuildFinishedHandler handler)
+    public override void RemoveBuildFinishedHandler(PdfReportBase.BuildFinishedHandler handler)
     {
         finishedHandler = (PdfReportBase.BuildFinishedHandler)Delegate.Remove(finishedHandler, handler);
     }
 
-    public override ReportResult Generate(string rezCapat)
+    public override ReportResult CreatePdf(string rezCapat)
     {
-        // Start fires before generation and finish fires after it. If base.Generate throws, finish
+        // Start fires before generation and finish fires after it. If base.CreatePdf throws, finish
         // is never raised.
         if (openingHandler != null)
         {
             openingHandler();
         }
 
-        ReportResult retQNouaTab = base.Generate(rezCapat);
+        ReportResult retQNouaTab = base.CreatePdf(rezCapat);
 
         if (finishedHandler != null)
         {
@@ -85,9 +85,9 @@ sealed class MonthlyPdfReport : MonthlyReportBase
         return retQNouaTab;
     }
 
-    protected override void OnStarting()
+    protected override void SetDocumentInfo()
     {
-        base.OnStarting();
+        base.SetDocumentInfo();
 
         // The end is widened to the last day of its month. For example, February 2024 gives 29
         // February 2024.
@@ -103,9 +103,9 @@ sealed class MonthlyPdfReport : MonthlyReportBase
         }
     }
 
-    protected override void OnCompleted()    
+    protected override void ApplySecurity()    
     {
-        base.OnCompleted();
+        base.ApplySecurity();
 
         if (progressHandler != null)
         {
@@ -114,7 +114,7 @@ sealed class MonthlyPdfReport : MonthlyReportBase
         }
     }
 
-    protected override void DrawHeaderText(XGraphics xGraphics, double x, double y)
+    protected override void DrawPageHeader(XGraphics xGraphics, double x, double y)
     {
         StringBuilder strBTimpTitle = new StringBuilder(512);
 
@@ -144,13 +144,13 @@ sealed class MonthlyPdfReport : MonthlyReportBase
 
         string strTimpTitle = strBTimpTitle.ToString();
 
-        xGraphics.DrawString(strTimpTitle, TitleFont, (XBrush)System.Drawing.Brushes.Black, x, y);
+        xGraphics.DrawString(strTimpTitle, TitleFont, XBrushes.Black, x, y);
     }
 
     /// <summary>
     /// Forwards the current pageIndex unchanged.
     /// </summary>
-    protected override void OnProgressRaised()
+    protected override void OnBeforeBuild()
     {
         if (progressHandler != null)
         {

@@ -122,11 +122,10 @@ internal sealed class MonthlyReportDocument : RowBasedPdfReport
         XPen penThin = new XPen(XColors.Black, thin);
 
         XPdfFontOptions options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-        XFont fontLarge = new XFont(StringResources.Get(563558342), 12d, XFontStyle.Regular, options);
-        XFont fontSmall = new XFont(StringResources.Get(563558342), 8d, XFontStyle.Regular, options);
+        XFont fontLarge = new XFont(StringResources.Get(563558342), 12d, XFontStyleEx.Regular, options);
+        XFont fontSmall = new XFont(StringResources.Get(563558342), 8d, XFontStyleEx.Regular, options);
 
         XStringFormat measureFormat = new XStringFormat();
-        measureFormat.FormatFlags = XStringFormatFlags.MeasureTrailingSpaces;
 
         XStringFormat centerFormat = new XStringFormat();
         centerFormat.Alignment = XStringAlignment.Center;
@@ -276,7 +275,7 @@ internal sealed class MonthlyReportDocument : RowBasedPdfReport
             gfx.DrawString(StringResources.Get(563558253), fontSmall, XBrushes.Black, x, y);
 
             // Month, rotated
-            string monthText = string.Concat(source.GetSchedule().GetMonthName(), StringResources.Get(563569888), source.GetYear().ToString());
+            string monthText = string.Concat(source.GetSchedule().GetKindName(), StringResources.Get(563569888), source.GetYear().ToString());
             XRect headRect = new XRect(topLeft, new XSize(widths[0], heights[0]));
             XSize monthSize = gfx.MeasureString(monthText, fontSmall, measureFormat);
             x2 = headRect.X + headRect.Width - fontSmall.GetHeight(gfx) / 2d;
@@ -319,7 +318,7 @@ internal sealed class MonthlyReportDocument : RowBasedPdfReport
                 // writing names by hand.
                 if (index < rosterCount)
                 {
-                    string name = source.GetRosterName(index).Trim();
+                    string name = source.GetEmployeeName(index).Trim();
                     writer.DrawString(name, fontSmall, XBrushes.Black, nameRect, centerFormat);
                 }
                 else
@@ -342,7 +341,7 @@ internal sealed class MonthlyReportDocument : RowBasedPdfReport
             // passed.
             if (string.IsNullOrEmpty(SettingsHub.GetOwner()) || SettingsHub.GetExpiry() < DateTime.Now)
                 footer.Append(string.Concat(StringResources.Get(563558200), Application.ProductVersion, StringResources.Get(563558163)));
-            gfx.DrawString(footer.ToString(), fontSmall, System.Drawing.Brushes.Black, footerRect, rightFormat);
+            gfx.DrawString(footer.ToString(), fontSmall, XBrushes.Black, footerRect, rightFormat);
 
             pageNumber++;
 

@@ -162,7 +162,7 @@ sealed class NamedPdfReport : PdfTableReport
 
         string strTimpTitle = strBTimpTitle.ToString();
 
-        xGraphics.DrawString(strTimpTitle, TitleFont, (XBrush)System.Drawing.Brushes.Black, x, y);
+        xGraphics.DrawString(strTimpTitle, TitleFont, XBrushes.Black, x, y);
     }
 
     /// <summary>

@@ -54,11 +54,11 @@ internal abstract class PdfReport : PdfReportBase
         Settings  = context;
         // Unicode encoding lets the fonts draw characters outside the standard single-byte set.
         fontOptions      = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-        TitleFont   = new XFont(StringResources.esp(563558342), 12, XFontStyle.Bold | XFontStyle.Underline, fontOptions);
-        HeaderFont   = new XFont(StringResources.esp(563558342), 10, XFontStyle.Bold,       fontOptions);
-        BodyFont   = new XFont(StringResources.esp(563558342), 10, XFontStyle.Regular,    fontOptions);
-        SmallFont   = new XFont(StringResources.esp(563558342), 08, XFontStyle.Regular,    fontOptions);
-        SmallBoldFont   = new XFont(StringResources.esp(563558342), 08, XFontStyle.Bold,       fontOptions);
+        TitleFont   = new XFont(StringResources.esp(563558342), 12, XFontStyleEx.Bold | XFontStyleEx.Underline, fontOptions);
+        HeaderFont   = new XFont(StringResources.esp(563558342), 10, XFontStyleEx.Bold,       fontOptions);
+        BodyFont   = new XFont(StringResources.esp(563558342), 10, XFontStyleEx.Regular,    fontOptions);
+        SmallFont   = new XFont(StringResources.esp(563558342), 08, XFontStyleEx.Regular,    fontOptions);
+        SmallBoldFont   = new XFont(StringResources.esp(563558342), 08, XFontStyleEx.Bold,       fontOptions);
         CenterFormat.Alignment          = XStringAlignment.Center;
         CenterFormat.LineAlignment      = XLineAlignment.Center;
         LeftMiddleFormat.Alignment          = XStringAlignment.Near;
@@ -81,9 +81,8 @@ internal abstract class PdfReport : PdfReportBase
     {
     	var security = document.SecuritySettings;
 
-        security.DocumentSecurityLevel               = PdfDocumentSecurityLevel.Encrypted128Bit;
+        this.document.SecurityHandler.SetEncryptionToV2With128Bits();
         security.OwnerPassword                       = StringResources.esp(563556410);
-        security.PermitAccessibilityExtractContent   = false;
         security.PermitAnnotations                   = false;
         security.PermitAssembleDocument              = false;
         security.PermitExtractContent                = false;

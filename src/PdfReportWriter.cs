@@ -87,12 +87,12 @@ internal sealed class PdfReportWriter : PdfReportBase
 
         // инициализируем шрифты печати
 
-        baseFont = new XFont( StringResources.GetString( 563558342 ), 7, XFontStyle.Regular, options );
+        baseFont = new XFont( StringResources.GetString( 563558342 ), 7, XFontStyleEx.Regular, options );
         // The derived fonts share the base name, size 7 and Unicode encoding option; only the
         // style differs.
-        titleFont = new XFont( baseFont.Name, baseFont.Size, XFontStyle.Bold | XFontStyle.Underline, options );
-        labelFont = new XFont( baseFont.Name, baseFont.Size, XFontStyle.Bold, options );
-        footerFont = new XFont( baseFont.Name, baseFont.Size, XFontStyle.Regular, options );
+        titleFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Bold | XFontStyleEx.Underline, options );
+        labelFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Bold, options );
+        footerFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Regular, options );
         valueFont = baseFont;
 
         // формат печати надписей по центру
@@ -259,9 +259,8 @@ internal sealed class PdfReportWriter : PdfReportBase
 
         // Restrict some rights to protect the doc.
 
-        settings.DocumentSecurityLevel = PdfDocumentSecurityLevel.Encrypted128Bit;
+        this.document.SecurityHandler.SetEncryptionToV2With128Bits();
         settings.OwnerPassword = StringResources.GetString( 563556410 );
-        settings.PermitAccessibilityExtractContent = false;
         settings.PermitAnnotations = false;
         settings.PermitAssembleDocument = false;
         settings.PermitExtractContent = false;

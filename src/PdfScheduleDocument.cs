@@ -444,7 +444,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         rect = new XRect(x, y, ColumnWidths[1], 35);
         x += ColumnWidths[1];
         graphics.DrawLine(MediumPen, new XPoint(x, y), new XPoint(x, y + frame.Height));
-        writer.DrawWrapped(StringResources.GetString(563549378), HeaderBoldFont, XBrushes.Black, rect, CenterFormat);
+        writer.DrawString(StringResources.GetString(563549378), HeaderBoldFont, XBrushes.Black, rect, CenterFormat);
 
         // окно "Должность":
         rect = new XRect(x, y, ColumnWidths[2], 35);
@@ -453,7 +453,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         graphics.DrawString(StringResources.GetString(563545376), HeaderBoldFont, XBrushes.Black, rect, CenterFormat);
 
         // окна дней:
-        byte dayCount = schedule.GetSchedule().GetDayCount();
+        byte dayCount = schedule.GetSchedule().jha();
         double dayX = x;
         for (byte day = 1; day <= dayCount; day++)
         {
@@ -472,7 +472,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           // Working days get an outlined circle, filled blue only in detailed mode, and one inset
           // line on the left. Days off are filled orange-red in detailed mode or gray otherwise,
           // with inset lines on both sides. Other kinds get no marker.
-          PageState kind = schedule.GetSchedule().GetDay(day).Kind;
+          PageState kind = schedule.GetSchedule().GetWeekInfo(day).State;
           if (kind == PageState.Working)
           {
             if (secured)
@@ -513,7 +513,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         // день недели:
         for (byte day = 1; day <= dayCount; day++)
         {
-          int weekday = schedule.GetSchedule().GetDayOfWeek((int)day);
+          int weekday = new MonthNames((ushort)schedule.GetYear(), (byte)schedule.GetMonth()).GetWeekday((int)day);
           // GetDayOfWeek is used as 1-based, so ShortNames must hold an entry for every value it
           // returns.
           string weekdayName = WeekdayNames.ShortNames[weekday - 1];
@@ -539,7 +539,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           graphics.DrawString((number).ToString() + StringResources.GetString(563556520), BodyFont, XBrushes.Black, rect, CenterFormat);
 
           rect = new XRect(new XPoint(frame.Left + ColumnWidths[0], frame.Top + 35 + (row * 5 * ColumnWidths[3])), new XSize(ColumnWidths[1], 5 * ColumnWidths[3]));
-          writer.DrawWrapped(schedule.GetEmployeeName(number - 1), BodyFont, XBrushes.Black, rect, CenterFormat);
+          writer.DrawString(schedule.GetEmployeeName(number - 1), BodyFont, XBrushes.Black, rect, CenterFormat);
 
           if (augmented)
           {
@@ -560,7 +560,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           {
             if (augmented)
             {
-              entry = ((AugmentedDaySchedule)schedule).GetMainEntry(row, (byte)(day + 1));
+              entry = ((AugmentedDaySchedule)schedule).GetEntry(row, (byte)(day + 1));
             }
             else
             {
@@ -585,7 +585,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
             // выводим также информацию про дополнительные часы:
             if (augmented)
             {
-              entry = ((AugmentedDaySchedule)schedule).GetExtraEntry(row, (byte)(day + 1));
+              entry = ((AugmentedDaySchedule)schedule).GetDutyEntry(row, (byte)(day + 1));
               if (entry != null)
               {
                 // Extra hours go 3 cells down, into the fourth of the row's five sub-cells.
@@ -617,7 +617,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           //код за день:
           if (augmented)
           {
-            graphics.DrawString(((AugmentedDaySchedule)schedule).GetDayCode(number - 1).ToString(), BodyFont, XBrushes.Black, rect, CenterFormat);
+            graphics.DrawString(((AugmentedDaySchedule)schedule).GetDutyCount(number - 1).ToString(), BodyFont, XBrushes.Black, rect, CenterFormat);
           }
           else
           {
@@ -630,7 +630,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           //кол-во часов:
           if (augmented)
           {
-            time = ((AugmentedDaySchedule)schedule).GetTotalTime(number - 1);
+            time = ((AugmentedDaySchedule)schedule).GetDutyTime(number - 1);
             graphics.DrawString(TimeFormatter.Format(time), BodyFont, XBrushes.Black, rect, CenterFormat);
           }
           else
@@ -654,13 +654,13 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           //кол-во переработанных часов:
           if (augmented)
           {
-            graphics.DrawString(((AugmentedDaySchedule)schedule).GetOvertime(number - 1).ToString(), BodyFont, XBrushes.Black, rect, CenterFormat);
+            graphics.DrawString(((AugmentedDaySchedule)schedule).GetPaidCount(number - 1).ToString(), BodyFont, XBrushes.Black, rect, CenterFormat);
           }
           else
           {
             // Overtime is worked minus norm. Exactly zero prints "0", a positive value gets a '+',
             // and a negative value goes to TimeFormatter.Format with no prefix.
-            other = schedule.GetWorkedTime(number - 1) - schedule.GetNormTime(number - 1);
+            other = schedule.GetWorkedTime(number - 1) - schedule.GetAssignedTime(number - 1);
 
             text.Clear();
             if (other.TotalHours == 0)
@@ -685,7 +685,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
             rect = new XRect(dataX, y, ColumnWidths[4], ColumnWidths[3]);
 
             //кол-во часов раб.дня:
-            time = ((AugmentedDaySchedule)schedule).GetWorkdayTime(number - 1);
+            time = ((AugmentedDaySchedule)schedule).GetPaidTime(number - 1);
             graphics.DrawString(TimeFormatter.Format(time), BodyFont, XBrushes.Black, rect, CenterFormat);
 
             y += ColumnWidths[3];
@@ -708,7 +708,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         {
           legend = new StringBuilder(StringResources.GetString(563545347), 512);
 
-          timeSlots = schedule.GetTimeSlots();
+          timeSlots = schedule.GetAllSlots();
           foreach (TimeSlot timeSlot in timeSlots)
           {
             if (timeSlot != null)
@@ -729,7 +729,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
           }
 
           rect = new XRect(frame.Left, y, width, ColumnWidths[0]);
-          writer.DrawWrapped(legend.ToString(), HeaderBoldFont, XBrushes.Black, rect, LeftFormat);
+          writer.DrawString(legend.ToString(), HeaderBoldFont, XBrushes.Black, rect, LeftFormat);
         }
 
         // y ends at the frame bottom whether or not a legend was drawn, and the next frame and the

@@ -82,12 +82,12 @@ internal abstract class PdfTableReport
 		// For any other Settings value the label header cell stays empty.
 		switch (this.Settings)
 		{
-			case ReportContext.Anzeige:
+			case ReportContext.Selected:
 				{
 					xg.DrawString(StringResources.esp(563556392), this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 					break;
 				}
-			case ReportContext.Lohn:
+			case ReportContext.All:
 				{
 					xg.DrawString(StringResources.esp(563556616), this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 					break;
@@ -100,79 +100,79 @@ internal abstract class PdfTableReport
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine1, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine1, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine2, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine2, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine3, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine3, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine4, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine4, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine5, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine5, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine6, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine6, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine7, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine7, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine8, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine8, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine9, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine9, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine10, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine10, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine11, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine11, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine12, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine12, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine13, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine13, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine14, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine14, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine15, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine15, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine16, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine16, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine17, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine17, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine18, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine18, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 		cr = new XRect(x, y, widths[1], head);
 		x += widths[1];
 		xg.DrawLine(this.MediumPen, new XPoint(x, y), new XPoint(x, y + xr.Height));
-		dr.geb(this.InfoLine19, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
+		dr.DrawString(this.InfoLine19, this.HeaderFont, XBrushes.Black, cr, this.CenterFormat);
 
 		this.pageIndex = 30;
 		this.OnBeforeBuild();
@@ -193,17 +193,17 @@ internal abstract class PdfTableReport
 					string hoho = null;
 					switch (this.Settings)
 					{
-						case ReportContext.Anzeige:
+						case ReportContext.Selected:
 							{
-								// Anzeige cells must hold TimeSpan and Lohn cells double; any
+								// Selected cells must hold TimeSpan and All cells double; any
 								// other type makes the cast throw. Other Settings values pass null
 								// text.
-								hoho = ValueFormatter.cdk((TimeSpan)this.Table.Rows[i][j]);
+								hoho = this.Layout.FormatSignedDuration((TimeSpan)this.Table.Rows[i][j]);
 								break;
 							}
-						case ReportContext.Lohn:
+						case ReportContext.All:
 							{
-								hoho = ValueFormatter.cdk((double)this.Table.Rows[i][j]);
+								hoho = this.Layout.FormatNumber((double)this.Table.Rows[i][j]);
 								break;
 							}
 					}
@@ -223,12 +223,12 @@ internal abstract class PdfTableReport
 
 		switch (this.Settings)
 		{
-			case ReportContext.Anzeige:
+			case ReportContext.Selected:
 				{
 					xg.DrawString(StringResources.esp(563557118), this.HeaderFont, XBrushes.Black, cr, this.LeftMiddleFormat);
 					break;
 				}
-			case ReportContext.Lohn:
+			case ReportContext.All:
 				{
 					xg.DrawString(StringResources.esp(563557041), this.HeaderFont, XBrushes.Black, cr, this.LeftMiddleFormat);
 					break;

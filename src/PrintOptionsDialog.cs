@@ -75,7 +75,7 @@ public sealed class PrintOptionsDialog : Form
         this.groupBox2.Controls.Add(this.rbsaldostunden);
         this.groupBox2.Controls.Add(this.button1);
         this.groupBox2.Controls.Add(this.rbabgleichmitmax);
-        this.groupBox2.SetPanelColor(System.Drawing.Color.White);
+        this.groupBox2.SetBorderColor(System.Drawing.Color.White);
         this.groupBox2.Location = new System.Drawing.Point(12, 12);
         this.groupBox2.Name = "groupBox2";
         this.groupBox2.Size = new System.Drawing.Size(260, 91);

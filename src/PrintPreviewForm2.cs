@@ -1,4 +1,5 @@
 using System;
+using Grafik;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -235,7 +236,7 @@ sealed class PrintPreviewForm2 : Form
 			y += 1f * unitY;
 			RectangleF titleRect = new RectangleF(x, y, pageImages[pageIndex].Width - 2f * marginX, largeFont.GetHeight(graphics));
 			graphics.DrawString(StringResources.GetString(563558274), largeFont, Brushes.Black, titleRect, leftFormat);
-			graphics.DrawString(schedule.GetTitle(), largeFont, Brushes.Black, titleRect, rightFormat);
+			graphics.DrawString(schedule.GetName(), largeFont, Brushes.Black, titleRect, rightFormat);
 			y += 7f * unitY;
 
 			// Khung bảng.
@@ -312,7 +313,7 @@ sealed class PrintPreviewForm2 : Form
 			graphics.DrawString(StringResources.GetString(563558253), smallFont, Brushes.Black, x, y);
 
 			// Tiêu đề cột ngày (xoay dọc).
-			string periodText = string.Concat(schedule.GetSchedule().GetMonthName(), StringResources.GetString(563569888), schedule.GetYear().ToString());
+			string periodText = string.Concat(schedule.GetSchedule().GetKindName(), StringResources.GetString(563569888), schedule.GetYear().ToString());
 			RectangleF headerRect = new RectangleF(topLeft, new SizeF(columnWidths[0], rowHeights[0]));
 			// The text is drawn rotated, so its measured width is checked against the header
 			// height.
@@ -349,7 +350,7 @@ sealed class PrintPreviewForm2 : Form
 				int rosterIndex = column + page * 10;
 				if (rosterIndex < rosterCount)
 				{
-					string name = schedule.GetRosterName(rosterIndex).Trim();
+					string name = schedule.GetEmployeeName(rosterIndex).Trim();
 					graphics.DrawString(name, smallFont, Brushes.Black, nameRect, centerFormat);
 				}
 				else

@@ -1,4 +1,5 @@
 using System;
+using Grafik;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Text;
@@ -192,11 +193,11 @@ internal abstract class PrintingBase : ComponentBase
         StringBuilder name = new StringBuilder(128);
 
         name.Append(StringResources.esp(563547435));
-        name.Append(this.document.__n6c8bceb9c9537e6ddc5c25ba());
+        name.Append(this.document.GetName());
         name.Append(StringResources.esp(563570096));
         name.Append(this.document.GetScheduleName().ToLower());
         name.Append(' ');
-        name.Append(this.document.fqi());
+        name.Append(this.document.GetYear());
         name.Append(StringResources.esp(563556449));
 
         return name.ToString();

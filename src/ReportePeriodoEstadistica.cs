@@ -145,7 +145,7 @@ internal sealed class DateRangeSection : PdfTableReport
         titulo.Append(StringResources.esp(563556639));
 
         // The printed header uses month names, while the document title uses short dates.
-        g.DrawString(titulo.ToString(), TitleFont, System.Drawing.Brushes.Black, coordX, coordY);
+        g.DrawString(titulo.ToString(), TitleFont, XBrushes.Black, coordX, coordY);
     }
 
 

@@ -162,7 +162,7 @@ internal sealed class ResultSheetRenderer : PrintingBase
             System.Drawing.RectangleF dateRect = new System.Drawing.RectangleF(posX, posY, pages[bitmapIndex].Width - (2.0F * marginX), largeFont.GetHeight(graphics));
             // Both strings use the same rectangle: the label is aligned left and the date right.
             graphics.DrawString(StringResources.Get(563558274), largeFont, System.Drawing.Brushes.Black, dateRect, nearFormat);
-            graphics.DrawString(document.GetDateText(), largeFont, System.Drawing.Brushes.Black, dateRect, farFormat);
+            graphics.DrawString(document.GetSchedule().GetDate().ToString("MMMM yyyy"), largeFont, System.Drawing.Brushes.Black, dateRect, farFormat);
 
             // Move position
             posY += (6.0F * unitY);
@@ -191,7 +191,7 @@ internal sealed class ResultSheetRenderer : PrintingBase
             posY += rowHeights[1];
 
             // Read table entries
-            int entryCount = document.GetSchedule().GetEntryCount();
+            int entryCount = document.GetSchedule().GetDayCount();
 
             // Draw table entries separator
             graphics.DrawLine(thinPenX, frameTopLeft.X, posY, frameBottomRight.X, posY);
@@ -210,7 +210,7 @@ internal sealed class ResultSheetRenderer : PrintingBase
             for (entry = 1; entry <= entryCount; entry++)
             {
                 // Write rectangle
-                if (printDocument.DefaultPageSettings.Color == true)
+                if (PrintDocument2.DefaultPageSettings.Color == true)
                 {
                     // Allow colors
                     isColor = true;
@@ -345,7 +345,7 @@ internal sealed class ResultSheetRenderer : PrintingBase
             graphics.DrawString(StringResources.Get(563558253), smallFont, System.Drawing.Brushes.Black, originX, posY);
 
             // Write appliance
-            string subjectText = document.GetSchedule().GetTitle() + StringResources.Get(563569888) + document.GetNumber().ToString();
+            string subjectText = document.GetSchedule().GetKindName() + StringResources.Get(563569888) + document.GetYear().ToString();
 
             // Configure body boundary and body rotation angle
             System.Drawing.RectangleF subjectBounds = new System.Drawing.RectangleF(frameTopLeft, new System.Drawing.SizeF(columnWidths[0], rowHeights[0]));
@@ -429,7 +429,7 @@ internal sealed class ResultSheetRenderer : PrintingBase
                 if (rosterIndex < rosterCount)
                 {
                     // Names are trimmed so surrounding spaces do not shift the centred text.
-                    rosterName = document.GetRosterName(rosterIndex).Trim();
+                    rosterName = document.GetEmployeeName(rosterIndex).Trim();
                     graphics.DrawString(rosterName, smallFont, System.Drawing.Brushes.Black, rotatedRect, centerFormat);
                 }
                 else

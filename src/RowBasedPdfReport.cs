@@ -36,7 +36,7 @@ abstract class RowBasedPdfReport : PdfReportBase
 
     protected override void CountPages()
     {
-        int rows = source.__n6c8bceb9c9537e6ddc5c25ba().cvc();
+        int rows = source.GetEmployeeCount();
 
         // Ceiling division with at least one page: 45 rows at 20 per page gives 3 pages, and 0
         // rows gives 1.
@@ -59,8 +59,8 @@ abstract class RowBasedPdfReport : PdfReportBase
         }
 
         info.Author = text;
-        info.Title = "Protokół " + source.__n6c8bceb9c9537e6ddc5c25ba()
-            + " - " + source.GetScheduleName().ToLower() + " " + source.fqi() + ".";
+        info.Title = "Protokół " + source.GetName()
+            + " - " + source.GetScheduleName().ToLower() + " " + source.GetYear() + ".";
 
         text = "Grafik(Soft " + Application.ProductVersion;
 
@@ -84,10 +84,8 @@ abstract class RowBasedPdfReport : PdfReportBase
     {
         PdfSecuritySettings settings = document.SecuritySettings;
 
-        settings.DocumentSecurityLevel =
-            PdfDocumentSecurityLevel.Encrypted128Bit;
+        this.document.SecurityHandler.SetEncryptionToV2With128Bits();
         settings.OwnerPassword = "PDF_OWNER_PASSWORD";
-        settings.PermitAccessibilityExtractContent = false;
         settings.PermitAnnotations = false;
         settings.PermitAssembleDocument = false;
         settings.PermitExtractContent = false;

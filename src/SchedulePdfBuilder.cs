@@ -147,7 +147,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             tageproseite = 5;
         else
             tageproseite = 13;
-        int cnt = ((ScheduleControl)dutyCycle).GetTimeSlots().CountEntries();
+        int cnt = dutyCycle.GetEmployeeCount();
         pageCount = cnt / tageproseite;
         if (cnt == 0 || cnt % tageproseite > 0)
             pageCount++;
@@ -169,7 +169,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             s = s + SettingsHub.GetOwner() + ", ";
         info.Author = s;
 
-        info.Title = ((ScheduleControl)dutyCycle).GetTimeSlots() + " " + dutyCycle.GetScheduleName().ToLower() + " " + dutyCycle.GetYear() + " Dienstplanrotation";
+        info.Title = dutyCycle.GetName() + " " + dutyCycle.GetScheduleName().ToLower() + " " + dutyCycle.GetYear() + " Dienstplanrotation";
         s = "LANDALIO " + System.Windows.Forms.Application.ProductVersion;
         // Without an owner the creator string is marked as a demo version.
         if (!(string.IsNullOrEmpty(SettingsHub.GetOwner())))
@@ -291,7 +291,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             x += ColumnWidths[2];
             xgr.DrawLine(MediumPen, x, y, x, y + rect.Height);
             xgr.DrawString("Kat.", HeaderBoldFont, XBrushes.Black, rc, CenterFormat);
-            byte cl = dutyCycle.GetSchedule().GetDayCount();
+            byte cl = dutyCycle.GetSchedule().jha();
             // Remembers where the day columns begin, for the weekday row drawn below.
             double _ry = x;
             for (byte _cl = 1; _cl <= cl; _cl++)
@@ -308,7 +308,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                 {
                     xgr.DrawLine(ThinPen, x, y, x, y + rect.Height);
                 }
-                PageState li = dutyCycle.GetSchedule().GetDay(_cl).State;
+                PageState li = dutyCycle.GetSchedule().GetWeekInfo(_cl).State;
                 // A highlighted day gets a blue fill only when secured, but always an outline. A
                 // blocked day gets an orange-red fill, or grey without secured.
                 switch (li)
@@ -347,10 +347,10 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             xgr.DrawLine(ThinPen, _ry, _rt, rect.Right - ColumnWidths[4], _rt);
             for (byte _cl = 1; _cl <= cl; _cl++)
             {
-                int li = dutyCycle.GetSchedule().GetWeekday((int)_cl);
+                int li = new MonthNames((ushort)dutyCycle.GetYear(), (byte)dutyCycle.GetMonth()).GetWeekday((int)_cl);
                 // GetWeekday is treated as 1-based, so it must stay within 1 to the length of
-                // Abbreviations.
-                string sd = WeekdayNames.Abbreviations[li - 1];
+                // ShortNames.
+                string sd = WeekdayNames.ShortNames[li - 1];
                 rc = new XRect(_ry, _rt, ColumnWidths[3], 15);
                 xgr.DrawString(sd, SmallFont, XBrushes.Black, rc, CenterFormat);
                 _ry += ColumnWidths[3];
@@ -398,7 +398,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                 {
                     ScheduleEntry2 entry;
                     if (bShowCriticalDays)
-                        entry = ((AugmentedDaySchedule)dutyCycle).GetAugmentedEntry(_cl, (byte)(_rd + 1));
+                        entry = ((AugmentedDaySchedule)dutyCycle).GetEntry(_cl, (byte)(_rd + 1));
                     else
                         entry = dutyCycle.GetEntry(nr - 1, (byte)(_rd + 1));
                     if (entry != null)
@@ -412,7 +412,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                     }
                     if (bShowCriticalDays)
                     {
-                        entry = ((AugmentedDaySchedule)dutyCycle).GetSecondaryEntry(_cl, (byte)(_rd + 1));
+                        entry = ((AugmentedDaySchedule)dutyCycle).GetDutyEntry(_cl, (byte)(_rd + 1));
                         if (entry != null)
                         {
                             // Secondary entries go in the fourth sub-line, 3 * ColumnWidths[3]
@@ -433,14 +433,14 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                 y = (int)rect.Top + 35 + _cl * 5 * ColumnWidths[3];
                 rc = new XRect(_rl, y, ColumnWidths[4], ColumnWidths[3]);
                 if (bShowCriticalDays)
-                    xgr.DrawString(((AugmentedDaySchedule)dutyCycle).GetShiftCount(nr - 1).ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
+                    xgr.DrawString(((AugmentedDaySchedule)dutyCycle).GetDutyCount(nr - 1).ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
                 else
                     xgr.DrawString(dutyCycle.GetShiftCode(nr - 1).ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
                 y += ColumnWidths[3];
                 rc = new XRect(_rl, y, ColumnWidths[4], ColumnWidths[3]);
                 if (bShowCriticalDays)
                 {
-                    TimeSpan planned = ((AugmentedDaySchedule)dutyCycle).GetPlannedTime(nr - 1);
+                    TimeSpan planned = ((AugmentedDaySchedule)dutyCycle).GetDutyTime(nr - 1);
                     xgr.DrawString(TimeFormatter.Format(planned), BodyFont, XBrushes.Black, rc, CenterFormat);
                 }
                 else
@@ -448,21 +448,21 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                     sb.Clear();
                     sb.Append(TimeFormatter.Format(dutyCycle.GetWorkedTime(nr - 1)));
                     sb.Append('/');
-                    sb.Append(TimeFormatter.Format(dutyCycle.GetMaximumTime(nr - 1)));
+                    sb.Append(TimeFormatter.Format(dutyCycle.GetPlannedTime(nr - 1)));
                     xgr.DrawString(sb.ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
                 }
                 y += ColumnWidths[3];
                 rc = new XRect(_rl, y, ColumnWidths[4], ColumnWidths[3]);
                 if (bShowCriticalDays)
                 {
-                    xgr.DrawString(((AugmentedDaySchedule)dutyCycle).GetExtraCount(nr - 1).ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
+                    xgr.DrawString(((AugmentedDaySchedule)dutyCycle).GetPaidCount(nr - 1).ToString(), BodyFont, XBrushes.Black, rc, CenterFormat);
                 }
                 else
                 {
                     // Worked minus target time. Exactly zero prints as "0" and a positive balance
                     // gets a leading '+'. Example: 42 h worked against 40 h target prints '+'
                     // followed by the formatted 2 h.
-                    TimeSpan balance = dutyCycle.GetWorkedTime(nr - 1) - dutyCycle.GetTargetTime(nr - 1);
+                    TimeSpan balance = dutyCycle.GetWorkedTime(nr - 1) - dutyCycle.GetAssignedTime(nr - 1);
                     sb.Clear();
                     if (balance.TotalHours == 0)
                     {
@@ -481,11 +481,11 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                 {
                     y += ColumnWidths[3];
                     rc = new XRect(_rl, y, ColumnWidths[4], ColumnWidths[3]);
-                    TimeSpan extra = ((AugmentedDaySchedule)dutyCycle).GetExtraTime(nr - 1);
+                    TimeSpan extra = ((AugmentedDaySchedule)dutyCycle).GetPaidTime(nr - 1);
                     xgr.DrawString(TimeFormatter.Format(extra), BodyFont, XBrushes.Black, rc, CenterFormat);
                     y += ColumnWidths[3];
                     rc = new XRect(_rl, y, ColumnWidths[4], ColumnWidths[3]);
-                    xgr.DrawString(TimeFormatter.Format(dutyCycle.GetMaximumTime(nr - 1)), BodyFont, XBrushes.Black, rc, CenterFormat);
+                    xgr.DrawString(TimeFormatter.Format(dutyCycle.GetPlannedTime(nr - 1)), BodyFont, XBrushes.Black, rc, CenterFormat);
                 }
             }
             // The legend appears only in flextime mode and outside the summary layout.
@@ -493,7 +493,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             y = rect.Top + 35 + _lt * 5 * ColumnWidths[3];
             if (SettingsStore.GetMode() == ActivityMode.Flextime && !bShowCriticalDays)
             {
-                TimeSlot[] dcs = ((ScheduleControl)dutyCycle).GetTimeSlots();
+                TimeSlot[] dcs = dutyCycle.GetAllSlots();
                 foreach (TimeSlot dc in dcs)
                 {
                     if (dc != null)

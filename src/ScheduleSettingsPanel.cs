@@ -298,7 +298,7 @@ public sealed class ScheduleSettingsPanel : UserControl, DataSourceBase
         this.Group.Controls.Add(this.InfoBox);
         this.Group.Controls.Add(this.Restore);
         this.Group.Controls.Add(this._Calendar);
-        this.Group.SetBodyColor(Color.White);
+        this.Group.SetBorderColor(Color.White);
         this.Group.Location = new System.Drawing.Point(27, 54);
         this.Group.Name = StringResources.GetString(563552193);
         this.Group.Size = new System.Drawing.Size(550, 364);

@@ -9,8 +9,6 @@ using System.Windows.Forms;
 
 using FirebirdSql.Data.FirebirdClient;
 
-using dtsCore = dts.Core;
-using dtsData = dts.Data;
 
 #endregion Using Directives
 

@@ -77,13 +77,13 @@ internal abstract class TimesheetPageBase : PdfReportBase
 		this.ColumnWidths[2] = 72.0;
 		this.ColumnWidths[3] = 15.6;
 		this.ColumnWidths[4] = 70.0;
-		this.TitleFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyle.Bold | PdfSharp.Drawing.XFontStyle.Underline, this.fontOptions);
-		this.HeaderBoldFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyle.Bold, this.fontOptions);
-		this.BodyFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyle.Regular, this.fontOptions);
-		this.SmallFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 8.0, PdfSharp.Drawing.XFontStyle.Regular, this.fontOptions);
-		this.TinyFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 6.0, PdfSharp.Drawing.XFontStyle.Regular, this.fontOptions);
-		this.LabelBoldFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 7.0, PdfSharp.Drawing.XFontStyle.Bold, this.fontOptions);
-		this.LabelFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 7.0, PdfSharp.Drawing.XFontStyle.Regular, this.fontOptions);
+		this.TitleFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyleEx.Bold | PdfSharp.Drawing.XFontStyleEx.Underline, this.fontOptions);
+		this.HeaderBoldFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyleEx.Bold, this.fontOptions);
+		this.BodyFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 10.0, PdfSharp.Drawing.XFontStyleEx.Regular, this.fontOptions);
+		this.SmallFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 8.0, PdfSharp.Drawing.XFontStyleEx.Regular, this.fontOptions);
+		this.TinyFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 6.0, PdfSharp.Drawing.XFontStyleEx.Regular, this.fontOptions);
+		this.LabelBoldFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 7.0, PdfSharp.Drawing.XFontStyleEx.Bold, this.fontOptions);
+		this.LabelFont = new PdfSharp.Drawing.XFont(StringResources.Get(563558342), 7.0, PdfSharp.Drawing.XFontStyleEx.Regular, this.fontOptions);
 		this.CenterFormat.Alignment = PdfSharp.Drawing.XStringAlignment.Center;
 		this.CenterFormat.LineAlignment = PdfSharp.Drawing.XLineAlignment.Center;
 		this.LeftFormat.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
@@ -97,9 +97,8 @@ internal abstract class TimesheetPageBase : PdfReportBase
 		// Only an owner password is set, so the file opens without a password and the viewer
 		// enforces the permission flags below.
 		PdfSharp.Pdf.Security.PdfSecuritySettings securitySettings = this.document.SecuritySettings;
-		securitySettings.DocumentSecurityLevel = PdfSharp.Pdf.Security.PdfDocumentSecurityLevel.Encrypted128Bit;
+		this.document.SecurityHandler.SetEncryptionToV2With128Bits();
 		securitySettings.OwnerPassword = StringResources.Get(563556410);
-		securitySettings.PermitAccessibilityExtractContent = false;
 		securitySettings.PermitAnnotations = false;
 		securitySettings.PermitAssembleDocument = false;
 		securitySettings.PermitExtractContent = false;
@@ -210,11 +209,9 @@ internal abstract class TimesheetPageBase : PdfReportBase
 			PdfSharp.Drawing.XStringFormat xStringFormat = new PdfSharp.Drawing.XStringFormat();
 			xStringFormat.Alignment = PdfSharp.Drawing.XStringAlignment.Far;
 			xStringFormat.LineAlignment = PdfSharp.Drawing.XLineAlignment.Near;
-			xStringFormat.FormatFlags = PdfSharp.Drawing.XStringFormatFlags.MeasureTrailingSpaces;
 			PdfSharp.Drawing.XStringFormat xStringFormat2 = new PdfSharp.Drawing.XStringFormat();
 			xStringFormat2.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
 			xStringFormat2.LineAlignment = PdfSharp.Drawing.XLineAlignment.Far;
-			xStringFormat2.FormatFlags = PdfSharp.Drawing.XStringFormatFlags.MeasureTrailingSpaces;
 			if (minutes > 9)
 			{
 				graphics.DrawString(minutes.ToString(), this.LabelBoldFont, PdfSharp.Drawing.XBrushes.Black, layoutRectangle, xStringFormat);

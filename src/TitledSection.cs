@@ -125,9 +125,9 @@ internal sealed class TitledSection : PdfTableReport
         // Cells at index 2 and 4 use the small bold font. Every other index uses the small regular
         // font.
         if (indice == 2 || indice == 4)
-            informe.geb(dato, SmallBoldFont, XBrushes.Black, rect, format);
+            informe.DrawString(dato, SmallBoldFont, XBrushes.Black, rect, format);
         else
-            informe.geb(dato, SmallFont, XBrushes.Black, rect, format);
+            informe.DrawString(dato, SmallFont, XBrushes.Black, rect, format);
     }
 
 

@@ -118,9 +118,9 @@ internal sealed class VariantSection : PdfTableReport
         // Here cells at index 0 and 2 are bold, unlike the named section, which bolds 2 and 4. All
         // other indexes use the regular small font.
         if (indice == 0 || indice == 2)
-            informe.geb(dato, SmallBoldFont, XBrushes.Black, rect, format);
+            informe.DrawString(dato, SmallBoldFont, XBrushes.Black, rect, format);
         else
-            informe.geb(dato, SmallFont, XBrushes.Black, rect, format);
+            informe.DrawString(dato, SmallFont, XBrushes.Black, rect, format);
     }
 
 
