@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 /// <summary>
@@ -50,6 +51,35 @@ internal sealed class AugmentedDaySchedule : ScheduleControl
     public TimeSpan GetDutyTime(int row)
     {
         return GetStatistics(row).GetDutyTime();
+    }
+
+    /// <summary>
+    /// The on-call time of all employees.
+    /// </summary>
+    public TimeSpan GetAugmentedShiftTime()
+    {
+        TimeSpan total = TimeSpan.Zero;
+        for (int row = 0; row < GetEmployeeCount(); row++)
+            total += GetDutyTime(row);
+        return total;
+    }
+
+    /// <summary>
+    /// How many different shift norms (by code) the on-call duties use, paid or not.
+    /// </summary>
+    public int GetAugmentedRulesCount()
+    {
+        List<int> codes = new List<int>(24);
+        for (int row = 0; row < GetEmployeeCount(); row++)
+        {
+            foreach (ScheduleEntry2 duty in GetStatistics(row).GetAllDutyShifts())
+                if (duty != null && duty.Weight != 0 && !codes.Contains(duty.Weight))
+                    codes.Add(duty.Weight);
+            foreach (ScheduleEntry2 paid in GetStatistics(row).GetAllPaidShifts())
+                if (paid != null && paid.Weight != 0 && !codes.Contains(paid.Weight))
+                    codes.Add(paid.Weight);
+        }
+        return codes.Count;
     }
 
     public ScheduleEntry2 GetDutyEntry(int row, byte day)

@@ -239,11 +239,11 @@ internal sealed class CalendarEntryListPanel : CustomPanelBase
         StringBuilder sb = new StringBuilder(256);
         sb.Append(_Source);
         sb.Append(' ');
-        sb.Append(_Schedule.GetLabel());
+        sb.Append(_Schedule.GetName());
         sb.Append(' ');
         sb.Append(_Schedule.GetScheduleName().ToLower());
         sb.Append(' ');
-        sb.Append(_Schedule.GetValue().ToString());
+        sb.Append(_Schedule.GetYear().ToString());
         SetCaption(sb.ToString());
 
         // Old rows are dropped at once, so entries of the previous schedule are not shown while
@@ -576,12 +576,12 @@ internal sealed class CalendarEntryListPanel : CustomPanelBase
         _LvchSign = new ColumnHeader();
         _Progressbar = new BusyIndicator();
 
-        this._White.SuspendLayout();
+        this.ContentPanel.SuspendLayout();
         this.SuspendLayout();
 
-        this._White.BackColor = System.Drawing.SystemColors.Window;
-        this._White.Location = new System.Drawing.Point(2, 22);
-        this._White.Size = new System.Drawing.Size(504, 185);
+        this.ContentPanel.BackColor = System.Drawing.SystemColors.Window;
+        this.ContentPanel.Location = new System.Drawing.Point(2, 22);
+        this.ContentPanel.Size = new System.Drawing.Size(504, 185);
 
         this._Lview.BackColor = System.Drawing.SystemColors.Window;
         this._Lview.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -636,7 +636,7 @@ internal sealed class CalendarEntryListPanel : CustomPanelBase
         this._Progressbar.BackColor = System.Drawing.Color.Transparent;
         this._Progressbar.SetActiveColor(System.Drawing.Color.White);
         this._Progressbar.SetInactiveColor(System.Drawing.Color.Gray);
-        this._Progressbar.SetSpeed(100);
+        this._Progressbar.SetInterval(100);
         // Anchored top-right above the list area, which starts at 22, so it stays in that corner
         // when the panel resizes.
         this._Progressbar.Location = new System.Drawing.Point(470, 1);
@@ -656,21 +656,21 @@ internal sealed class CalendarEntryListPanel : CustomPanelBase
         this.SetPanelState(CustomPanelBase.PanelState.Framed);
         this.MinimumSize = new System.Drawing.Size(27, 26);
         this.Name = StringResources.GetString(563550351);
-        this.SetPanelSize(new System.Drawing.Size(516, 209));
-        this.SetHarborColor(System.Drawing.Color.Green);
-        this.SetHarborSize(2);
-        this.SetWhiteHarborColor(System.Drawing.Color.Green);
-        this.SetWhiteColor(System.Drawing.SystemColors.Window);
+        this.SetExpandedSize(new System.Drawing.Size(516, 209));
+        this.SetBorderColor(System.Drawing.Color.Green);
+        this.SetBorderWidth(2);
+        this.SetHeaderColor(System.Drawing.Color.Green);
+        this.SetBodyColor(System.Drawing.SystemColors.Window);
         // A close request cancels the loader and waits for it.
-        this.AddCloseRequested(new CustomPanelBase.PanelHandler(this.Sched_FormClosing));
-        this.AddPanelControl(this._Progressbar);
-        this.AddPanelControl(this._Lview);
+        this.AddCloseRequestHandler(new CustomPanelBase.PanelHandler(this.Sched_FormClosing));
+        this.AddContent(this._Progressbar);
+        this.AddContent(this._Lview);
         // Loading begins in Sched_Load, after the list colour is applied.
         this.Load += new System.EventHandler(this.Sched_Load);
         this.KeyDown += new System.Windows.Forms.KeyEventHandler(this._Lview_KeyDown);
         this.KeyUp += new System.Windows.Forms.KeyEventHandler(this._Lview_KeyUp);
-        this.AddPanelDoubleClick(new System.EventHandler(this.Sched_DoubleClick));
-        this._White.ResumeLayout(false);
+        this.AddActivatedHandler(new System.EventHandler(this.Sched_DoubleClick));
+        this.ContentPanel.ResumeLayout(false);
         this.ResumeLayout(false);
         this.PerformLayout();
     }

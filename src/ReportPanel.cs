@@ -290,7 +290,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		// one.
 		if (infoForm == null)
 		{
-			infoForm = new PreviewForm(StringResources.Get(563596351), UiResources.TextResource03(), new System.Drawing.Size(500, 300), PreviewForm.PreviewMode.DialogClose);
+			infoForm = new PreviewForm(StringResources.Get(563596351), Grafik.UiResources.TextResource03(), new System.Drawing.Size(500, 300), PreviewForm.PreviewMode.DialogClose);
 			infoForm.FormClosed += OnInfoFormClosed;
 			infoForm.AddKeyDownHandler(OnInfoFormKeyDown);
 			infoForm.AddKeyUpHandler(OnInfoFormKeyUp);
@@ -365,7 +365,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		busyIndicator = new BusyIndicator();
 		ContentPanel.SuspendLayout();
 		SuspendLayout();
-		HeaderPanel.BackColor = System.Drawing.Color.Lime;
+		StatusIndicator.BackColor = System.Drawing.Color.Lime;
 		ContentPanel.Controls.Add(browser);
 		ContentPanel.Controls.Add(busyIndicator);
 		browser.AllowNavigation = false;
@@ -939,7 +939,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		}
 		// With a non-null source BuildHtml takes it as data without an IsValid check.
 		string html = BuildHtml(source);
-		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInCurrentDocument: false);
+		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInHistory: false);
 		htmlDocument.Write(html);
 	}
 
@@ -1023,7 +1023,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	private void ClearDocument()
 	{
 		string html = StringResources.Get(563588037);
-		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInCurrentDocument: false);
+		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInHistory: false);
 		htmlDocument.Write(html);
 	}
 
@@ -1036,7 +1036,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	{
 		string text = state as string;
 		string html = BuildErrorHtml(text);
-		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInCurrentDocument: false);
+		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInHistory: false);
 		htmlDocument.Write(html);
 	}
 
@@ -1047,7 +1047,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	private void ShowHtml(object state)
 	{
 		string html = state as string;
-		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInCurrentDocument: false);
+		System.Windows.Forms.HtmlDocument htmlDocument = browser.Document.OpenNew(replaceInHistory: false);
 		htmlDocument.Write(html);
 		reloadRequired = false;
 		busyIndicator.Visible = false;
@@ -1090,5 +1090,20 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		/// Static, so the count spans every panel instance.
 		/// </summary>
 		private static int instanceCount;
+
+		public void Register()
+		{
+			instanceCount++;
+		}
+
+		public void Unregister()
+		{
+			instanceCount--;
+		}
+
+		public int GetCount()
+		{
+			return instanceCount;
+		}
 	}
 }

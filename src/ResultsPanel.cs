@@ -42,7 +42,7 @@ internal sealed class ResultsPanel : CustomPanelBase
     {
         InitializeComponent();
         // The base label is kept in title. Render prepends it to the composed title on every call.
-        SetTitle(title = text);
+        SetCaption(title = text);
         counter = new Counter();
     }
 
@@ -160,7 +160,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         {
             throw new Exception(StringResources.GetString(563550482));
         }
-        return source.GetFirstTotal();
+        return source.GetYear();
     }
 
     public int GetSecondTotal()
@@ -169,7 +169,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         {
             throw new Exception(StringResources.GetString(563550889));
         }
-        return source.GetSecondTotal();
+        return source.GetMonth();
     }
 
     public string GetSourceName()
@@ -193,7 +193,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         }
         // The title is read before SetTitle replaces it, so the comparison below detects a change
         // in any of its parts.
-        string previousTitle = GetTitle();
+        string previousTitle = GetCaption();
         StringBuilder text = new StringBuilder(256);
         text.Append(title);
         text.Append(' ');
@@ -201,16 +201,16 @@ internal sealed class ResultsPanel : CustomPanelBase
         text.Append(' ');
         text.Append(source.GetScheduleName().ToLower());
         text.Append(' ');
-        text.Append(source.GetFirstTotal().ToString());
-        SetTitle(text.ToString());
-        int currentSlots = source.GetSlots().Length;
+        text.Append(source.GetYear().ToString());
+        SetCaption(text.ToString());
+        int currentSlots = source.GetAllSlots().Length;
         int currentRosters = source.GetRosterCount();
         string html;
         HtmlDocument document;
         // A full rebuild happens on the first render, when the composed title changed, or when the
         // slot or roster count changed. The title carries the name, schedule name and first total,
         // so a change in any of those also rebuilds the page instead of updating it in place.
-        if (rebuildRequired || previousTitle != GetTitle() || currentSlots != slotCount || currentRosters != rosterCount)
+        if (rebuildRequired || previousTitle != GetCaption() || currentSlots != slotCount || currentRosters != rosterCount)
         {
             html = string.Empty;
 
@@ -251,7 +251,7 @@ internal sealed class ResultsPanel : CustomPanelBase
     {
         // This forces the first Render to build the full page, whatever the counts are.
         rebuildRequired = true;
-        slotCount = source.GetSlots().Length;
+        slotCount = source.GetAllSlots().Length;
         rosterCount = source.GetRosterCount();
         SetActive(true);
         this.Render();
@@ -315,12 +315,12 @@ internal sealed class ResultsPanel : CustomPanelBase
     {
         if (previewForm == null)
         {
-            previewForm = new PreviewForm(StringResources.GetString(563550986), UiResources.TextResource02(), new Size(500, 300), PreviewForm.PreviewMode.Html);
+            previewForm = new PreviewForm(StringResources.GetString(563550986), Grafik.UiResources.TextResource02(), new Size(500, 300), PreviewForm.PreviewMode.Html);
             // This subscription is what resets the static field once the user closes the window.
             previewForm.FormClosed += new FormClosedEventHandler(Preview_FormClosed);
-            previewForm.AddKeyReleased(new KeyEventHandler(Preview_KeyReleased));
-            previewForm.AddKeyPressed(new KeyEventHandler(Preview_KeyPressed));
-            previewForm.AddRefreshed(new EventHandler(Preview_Refreshed));
+            previewForm.AddKeyUpHandler(new KeyEventHandler(Preview_KeyReleased));
+            previewForm.AddKeyDownHandler(new KeyEventHandler(Preview_KeyPressed));
+            previewForm.AddActivatedHandler(new EventHandler(Preview_Refreshed));
             previewForm.Show(this);
             // Focus is returned to the container so key input keeps reaching it after the preview
             // opens.
@@ -399,19 +399,19 @@ internal sealed class ResultsPanel : CustomPanelBase
         this.browser.TabStop = false;
         this.browser.Url = new Uri(StringResources.GetString(563602653), UriKind.Absolute);
         this.browser.WebBrowserShortcutsEnabled = false;
-        this.browser.AddKeyPressed(new KeyEventHandler(this.ResultsPanel_KeyDown));
-        this.browser.AddKeyReleased(new KeyEventHandler(this.ResultsPanel_KeyUp));
+        this.browser.AddKeyDownHandler(new KeyEventHandler(this.ResultsPanel_KeyDown));
+        this.browser.AddKeyUpHandler(new KeyEventHandler(this.ResultsPanel_KeyUp));
         this.browser.GotFocus += new EventHandler(this.Browser_GotFocus);
 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.Name = StringResources.GetString(563602635);
         this.SetHeaderColor(SystemColors.ActiveCaption);
-        this.AddCloseRequested(new CustomPanelBase.PanelHandler(this.OnCloseRequested));
+        this.AddCloseRequestHandler(new CustomPanelBase.PanelHandler(this.OnCloseRequested));
         this.Load += new System.EventHandler(this.ResultsPanel_Load);
         this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ResultsPanel_KeyDown);
         this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.ResultsPanel_KeyUp);
-        this.AddChanged(new EventHandler(this.OnChanged));
-        this.AddPreviewRequested(new CustomPanelBase.PanelNotifier(this.ShowPreview));
+        this.AddActivatedHandler(new EventHandler(this.OnChanged));
+        this.AddInfoRequestHandler(new EventHandler(this.ShowPreview));
 
         this.ContentPanel.ResumeLayout(true);
         this.ResumeLayout(true);
@@ -438,9 +438,9 @@ internal sealed class ResultsPanel : CustomPanelBase
         html.Append(' ');
         html.Append(source.GetScheduleName().ToLower());
         html.Append(' ');
-        html.Append(source.GetFirstTotal());
+        html.Append(source.GetYear());
         html.Append(StringResources.GetString(563602797));
-        html.Append(source.GetPattern().Describe());
+        html.Append(source.GetCalendarData().GetTitle());
         html.Append(StringResources.GetString(563603175));
         html.Append(source.GetRosterCount());
         html.Append(StringResources.GetString(563602972));
@@ -449,7 +449,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         html.Append(StringResources.GetString(563603342));
         html.Append(StringResources.GetString(563603223));
         html.Append(StringResources.GetString(563601576));
-        TimeSlot[] definitions = source.GetSlotDefinitions();
+        TimeSlot[] definitions = source.GetAllSlots();
 
         System.DateTime start;
         TimeSpan duration;
@@ -474,7 +474,7 @@ internal sealed class ResultsPanel : CustomPanelBase
                 html.Append(StringResources.GetString(563602162));
                 html.Append(slot.Code.ToString());
                 // A star marks slot codes that the current pattern does not contain.
-                if (!source.GetPattern().ContainsCode((int)slot.Code))
+                if (!source.GetCalendarData().HasSlot((int)slot.Code))
                 {
                     html.Append('*');
                 }
@@ -579,22 +579,22 @@ internal sealed class ResultsPanel : CustomPanelBase
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 3]);
                     html.Append(StringResources.GetString(563609047));
-                    time = source.GetRosterTime(roster);
+                    time = source.GetPlannedTime(roster);
                     html.Append(TimeFormatter.FormatTotal(time));
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 4]);
                     html.Append(StringResources.GetString(563609047));
-                    time = source.GetRosterShiftTime(roster);
+                    time = source.GetShiftTime(roster);
                     html.Append(TimeFormatter.FormatTotal(time));
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 5]);
                     html.Append(StringResources.GetString(563609047));
-                    time = source.GetRosterMonthlyTotal(roster);
+                    time = source.GetAssignedTime(roster);
                     html.Append(TimeFormatter.FormatTotal(time));
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 6]);
                     html.Append(StringResources.GetString(563609047));
-                    time = source.GetRosterAverage(roster);
+                    time = source.GetProportionalNorm(roster);
                     html.Append(TimeFormatter.FormatTotal(time));
                     html.Append(StringResources.GetString(563602271));
                 }
@@ -659,9 +659,9 @@ internal sealed class ResultsPanel : CustomPanelBase
         html.Append(' ');
         html.Append(source.GetScheduleName().ToLower());
         html.Append(' ');
-        html.Append(source.GetFirstTotal());
+        html.Append(source.GetYear());
         html.Append(StringResources.GetString(563602797));
-        html.Append(source.GetPattern().Describe());
+        html.Append(source.GetCalendarData().GetTitle());
         html.Append(StringResources.GetString(563603175));
         html.Append(source.GetRosterCount());
         html.Append(StringResources.GetString(563602972));
@@ -670,7 +670,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         html.Append(StringResources.GetString(563603342));
         html.Append(StringResources.GetString(563603223));
         html.Append(StringResources.GetString(563609407));
-        TimeSlot[] definitions = source.GetSlotDefinitions();
+        TimeSlot[] definitions = source.GetAllSlots();
 
         System.DateTime start;
         TimeSpan duration;
@@ -686,7 +686,7 @@ internal sealed class ResultsPanel : CustomPanelBase
                 end = start.AddTicks(duration.Ticks);
                 html.Append(StringResources.GetString(563602162));
                 html.Append(slot.Code.ToString());
-                if (!source.GetPattern().ContainsCode((int)slot.Code))
+                if (!source.GetCalendarData().HasSlot((int)slot.Code))
                 {
                     html.Append('*');
                 }
@@ -781,7 +781,7 @@ internal sealed class ResultsPanel : CustomPanelBase
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 3]);
                     html.Append(StringResources.GetString(563609047));
-                    time = ((AugmentedDaySchedule)source).GetAugmentedShiftTime(roster);
+                    time = ((AugmentedDaySchedule)source).GetDutyTime(roster);
                     html.Append(TimeFormatter.FormatTotal(time));
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 4]);
@@ -791,11 +791,11 @@ internal sealed class ResultsPanel : CustomPanelBase
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 5]);
                     html.Append(StringResources.GetString(563609047));
-                    html.Append(TimeFormatter.FormatTotal(source.GetRosterMonthlyTotal(roster)));
+                    html.Append(TimeFormatter.FormatTotal(source.GetAssignedTime(roster)));
                     html.Append(StringResources.GetString(563608972));
                     html.Append(elementIds[roster, 6]);
                     html.Append(StringResources.GetString(563609047));
-                    html.Append(TimeFormatter.FormatTotal(source.GetRosterAverage(roster)));
+                    html.Append(TimeFormatter.FormatTotal(source.GetProportionalNorm(roster)));
                     html.Append(StringResources.GetString(563602271));
                 }
                 html.Append(StringResources.GetString(563608863));
@@ -873,7 +873,7 @@ internal sealed class ResultsPanel : CustomPanelBase
             text.Append(' ');
             text.Append(source.GetScheduleName().ToLower());
             text.Append(' ');
-            text.Append(source.GetFirstTotal());
+            text.Append(source.GetYear());
             element.InnerText = text.ToString();
             // The builder is cleared here because it is reused later for the score cells.
             text.Remove(0, text.Length);
@@ -882,7 +882,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         element = browser.Document.GetElementById(StringResources.GetString(563593703));
         if (element != null)
         {
-            element.InnerText = source.GetPattern().Describe();
+            element.InnerText = source.GetCalendarData().GetTitle();
         }
 
         element = browser.Document.GetElementById(StringResources.GetString(563593684));
@@ -1030,25 +1030,25 @@ internal sealed class ResultsPanel : CustomPanelBase
             element = browser.Document.GetElementById(elementIds[roster, 3]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterTime(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetPlannedTime(roster));
             }
 
             element = browser.Document.GetElementById(elementIds[roster, 4]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterShiftTime(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetShiftTime(roster));
             }
 
             element = browser.Document.GetElementById(elementIds[roster, 5]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterMonthlyTotal(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetAssignedTime(roster));
             }
 
             element = browser.Document.GetElementById(elementIds[roster, 6]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterAverage(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetProportionalNorm(roster));
             }
         }
 
@@ -1101,7 +1101,7 @@ internal sealed class ResultsPanel : CustomPanelBase
             text.Append(' ');
             text.Append(source.GetScheduleName().ToLower());
             text.Append(' ');
-            text.Append(source.GetFirstTotal());
+            text.Append(source.GetYear());
             element.InnerText = text.ToString();
             text.Remove(0, text.Length);
         }
@@ -1109,7 +1109,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         element = browser.Document.GetElementById(StringResources.GetString(563593703));
         if (element != null)
         {
-            element.InnerText = source.GetPattern().Describe();
+            element.InnerText = source.GetCalendarData().GetTitle();
         }
 
         element = browser.Document.GetElementById(StringResources.GetString(563593684));
@@ -1221,7 +1221,7 @@ internal sealed class ResultsPanel : CustomPanelBase
             element = browser.Document.GetElementById(elementIds[roster, 3]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(((AugmentedDaySchedule)source).GetAugmentedShiftTime(roster));
+                element.InnerText = TimeFormatter.FormatTotal(((AugmentedDaySchedule)source).GetDutyTime(roster));
             }
 
             element = browser.Document.GetElementById(elementIds[roster, 4]);
@@ -1233,13 +1233,13 @@ internal sealed class ResultsPanel : CustomPanelBase
             element = browser.Document.GetElementById(elementIds[roster, 5]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterMonthlyTotal(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetAssignedTime(roster));
             }
 
             element = browser.Document.GetElementById(elementIds[roster, 6]);
             if (element != null)
             {
-                element.InnerText = TimeFormatter.FormatTotal(source.GetRosterAverage(roster));
+                element.InnerText = TimeFormatter.FormatTotal(source.GetProportionalNorm(roster));
             }
         }
 
@@ -1279,7 +1279,7 @@ internal sealed class ResultsPanel : CustomPanelBase
     /// </summary>
     private void BuildElementIds()
     {
-        slots = source.GetSlots();
+        slots = source.GetAllSlots();
         slotCount = slots.Length;
         rosterCount = source.GetRosterCount();
         // With 3 slots this gives 11 columns, so the first roster's cells run from "0_0" to

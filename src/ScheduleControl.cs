@@ -383,6 +383,59 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		return suma;
 	}
 
+	public TimeSpan GetPlannedTime()
+	{
+		TimeSpan suma = default(TimeSpan);
+		for (int i = 0; i < roster.GetCount(); i++)
+		{
+			suma += this.GetPlannedTime(i);
+		}
+		return suma;
+	}
+
+	public TimeSpan GetWorkedTime()
+	{
+		TimeSpan suma = default(TimeSpan);
+		for (int i = 0; i < roster.GetCount(); i++)
+		{
+			suma += this.GetWorkedTime(i);
+		}
+		return suma;
+	}
+
+	/// <summary>
+	/// The time the employees' assignments ask for in the month, summed.
+	/// </summary>
+	public TimeSpan GetRequiredTime()
+	{
+		TimeSpan suma = default(TimeSpan);
+		for (int i = 0; i < roster.GetCount(); i++)
+		{
+			suma += this.GetAssignedTime(i);
+		}
+		return suma;
+	}
+
+	/// <summary>
+	/// How many different shift norms (by code) the entries of the month use.
+	/// </summary>
+	public int GetAppliedRulesCount()
+	{
+		List<int> kody = new List<int>(24);
+		for (int i = 0; i < roster.GetCount(); i++)
+		{
+			for (byte j = 1; j <= schedule.GetDayCount(); j++)
+			{
+				ScheduleEntry2 dzien = roster.GetEntry(i, j);
+				if (dzien != null && dzien.Weight != 0 && !kody.Contains(dzien.Weight))
+				{
+					kody.Add(dzien.Weight);
+				}
+			}
+		}
+		return kody.Count;
+	}
+
 	public TimeSpan GetPlannedTime(int indeks)
 	{
 		return roster.GetPlannedTime(indeks);

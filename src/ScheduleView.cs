@@ -217,7 +217,7 @@ internal sealed class ScheduleView : CustomPanelBase
   {
     InitializeComponent();
 
-    ResetTitle(baseTitle = c);
+    SetCaption(baseTitle = c);
   }
 
   #endregion
@@ -280,9 +280,9 @@ internal sealed class ScheduleView : CustomPanelBase
 
     this.busyIndicator.Anchor = AnchorStyles.Top | AnchorStyles.Right;
     this.busyIndicator.BackColor = Color.Transparent;
-    this.busyIndicator.SetSpinner(Color.White);
-    this.busyIndicator.SetTrackColor(Color.Gray);
-    this.busyIndicator.SetSpinner(100);
+    this.busyIndicator.SetActiveColor(Color.White);
+    this.busyIndicator.SetInactiveColor(Color.Gray);
+    this.busyIndicator.SetInterval(100);
     this.busyIndicator.Location = new Point(367, 1);
     this.busyIndicator.Name = StringResources.esp(563550352);
     this.busyIndicator.Size = new Size(20, 20);
@@ -303,7 +303,7 @@ internal sealed class ScheduleView : CustomPanelBase
     SetBorderWidth(2);
     SetHeaderColor(Color.Green);
     SetBodyColor(SystemColors.Window);
-    SetCloseRequestHandler(new PanelHandler(OnCloseRequest));
+    AddCloseRequestHandler(new PanelHandler(OnCloseRequest));
     AddContent(this.busyIndicator);
     AddContent(this.listView);
 
@@ -312,7 +312,7 @@ internal sealed class ScheduleView : CustomPanelBase
     this.Load += this.OnLoad;
     this.KeyDown += this.ProcessUIKeyDown;
     this.KeyUp += this.ProcessUIKeyUp;
-    AddHeaderClickHandler(new EventHandler(OnHeaderClick));
+    AddActivatedHandler(new EventHandler(OnHeaderClick));
     this.ContentPanel.ResumeLayout(false);
     this.ResumeLayout(false);
     this.PerformLayout();
@@ -524,7 +524,7 @@ internal sealed class ScheduleView : CustomPanelBase
     b.Append(schedule.GetScheduleName().ToLower());
     b.Append(' ');
     b.Append(schedule.GetYear().ToString());
-    ResetTitle(b.ToString());
+    SetCaption(b.ToString());
 
   }
 
