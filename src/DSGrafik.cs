@@ -59,6 +59,11 @@ namespace Grafik
                 return this[index];
             }
 
+            public int GetCount()
+            {
+                return Rows.Count;
+            }
+
             protected override Type GetRowType()
             {
                 return typeof(TRow);
