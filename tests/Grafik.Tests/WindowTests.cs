@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The dialogs and windows the main window opens: employee pickers over the year's employees, the
+/// hours count of a schedule, the position and month choosers over the database, the month window
+/// of a position and the working calendar. Button handlers are called directly.
+/// </summary>
+[Collection("Database")]
+public class WindowTests
+{
+    private static readonly Calendar April = Calendar.Create(2023, 4);
+    private static readonly string[] Names = { "Zielińska Ewa", "Wiśniewski Adam" };
+
+    private static bool seeded;
+
+    public WindowTests(TestDatabase db)
+    {
+        db.UseServer(db.Password, 3050);
+        string error;
+        for (int i = 0; i < Names.Length && !seeded; i++)
+            Assert.True(EmployeeDataAccess.SaveEntry(Names[i], new DateTime(2019, 1, 1), 26, 0, 0, 0, 0, (float)Assignment.PELNY_ETAT, 0, 0, out error), error);
+        seeded = true;
+    }
+
+    private static T Get<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    private static void Click(object target, string handler)
+    {
+        target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
+    }
+
+    private static ScheduleGrid Document(string position)
+    {
+        List<TimeSlot> slots = new List<TimeSlot> { new TimeSlot(1, new TimeSpan(7, 0, 0), 480, 1), new TimeSlot(2, new TimeSpan(19, 0, 0), 720, 1) };
+        CalendarData plan = new CalendarData(position, 2023, 4, 1, "Plan", ScheduleType.WSZYSTKIE_DNI, "", new List<SlotGroup> { new SlotGroup(1, slots) });
+        return new ScheduleGrid(position, plan, April, Names);
+    }
+
+    private static void AddShift(ScheduleControl document, int employee, byte day, byte code, params ScheduleControl[] others)
+    {
+        TimeSpan start = TimeSpan.Zero, length = TimeSpan.Zero;
+        Assert.True(document.AddShift(employee, day, code, ref start, ref length, new Recurrence(AbsenceKind.None2), others));
+    }
+
+    [Fact]
+    public void PickersOfferTheYearsEmployeesAndReturnTheChoice()
+    {
+        ItemPickerDialog item = new ItemPickerDialog(new[] { "Zielińska Ewa" }, 2019);
+        ListBox list = Get<ListBox>(item, "list");
+        Assert.Equal(new object[] { "Wiśniewski Adam" }, new List<object>(list.Items.Cast()).ToArray());
+        list.SelectedIndex = 0;
+        Assert.Equal("Wiśniewski Adam", item.GetSelectedItem());
+
+        PairPickerDialog pair = new PairPickerDialog(new[] { "Zielińska Ewa" }, 2019);
+        ComboBox second = Get<ComboBox>(pair, "secondaryBox");
+        Assert.Equal(2, second.Items.Count);
+        second.SelectedItem = "Zielińska Ewa";
+        Assert.Equal(string.Empty, pair.GetSecondarySelection());
+        second.SelectedItem = "Wiśniewski Adam";
+        Assert.Equal("Zielińska Ewa", pair.GetPrimarySelection());
+        Assert.Equal("Wiśniewski Adam", pair.GetSecondarySelection());
+
+        RosterChoiceDialog roster = new RosterChoiceDialog(Names, 1, 2023, 4);
+        Assert.Equal("Wiśniewski Adam", roster.GetSelectedName());
+        SingleChoiceDialog single = new SingleChoiceDialog(Names);
+        Get<ListBox>(single, "list").SelectedIndex = 1;
+        Assert.Equal(1, single.GetSelectedIndex());
+    }
+
+    [Fact]
+    public void HoursCountShowsEachEmployeesTimeAndTimeInOtherSchedules()
+    {
+        ScheduleGrid first = Document("Izba A");
+        ScheduleGrid second = Document("Izba B");
+        AddShift(first, 0, 3, 1);
+        AddShift(first, 0, 4, 2);
+        AddShift(second, 0, 5, 1, first);
+        using (CountingDialog dialog = new CountingDialog(new ScheduleControl[] { first, second }, first))
+        {
+            ListView table = Get<ListView>(dialog, "table");
+            Assert.Equal(3, table.Items.Count);
+            ListViewItem row = table.Items[0];
+            Assert.Equal("Zielińska Ewa", row.Text);
+            Assert.Equal(TimeFormatter.FormatTotal(first.GetAssignedTime(0)), row.SubItems[1].Text);
+            Assert.Equal("20:00", row.SubItems[2].Text);
+            Assert.Equal(TimeFormatter.FormatTotal(first.GetBalance(0)), row.SubItems[4].Text);
+            Assert.Equal("8:00", row.SubItems[5].Text);
+            Assert.Equal("20:00", table.Items[2].SubItems[3].Text);
+        }
+    }
+
+    [Fact]
+    public void SavedMonthIsOfferedShownAndChosen()
+    {
+        using (Form host = new Form { IsMdiContainer = true })
+        {
+            ScheduleGrid document = Document("Izba C");
+            new MainForm4 { MdiParent = host }.SetDocument(document);
+            AddShift(document, 1, 10, 2);
+            Assert.True(document.SaveChanges());
+        }
+
+        using (OpenDocumentDialog dialog = new OpenDocumentDialog())
+        {
+            Assert.True(dialog.IsReady(), dialog.GetErrorText());
+            Get<ComboBox>(dialog, "positionBox").SelectedItem = "Izba C";
+            ListBox months = Get<ListBox>(dialog, "monthList");
+            Assert.Single(months.Items.Cast());
+            months.SelectedIndex = 0;
+            string chosen = null;
+            DateTime period = default(DateTime);
+            dialog.AddDocumentSelected((sender, e) => { chosen = sender.GetRosterName(); period = sender.GetPeriod().GetDate(); });
+            Click(dialog, "OnOkClick");
+            Assert.Equal("Izba C", chosen);
+            Assert.Equal(new DateTime(2023, 4, 1), period);
+        }
+
+        using (ReportRangeDialog range = new ReportRangeDialog())
+        {
+            ComboBox positions = Get<ComboBox>(range, "positionBox");
+            Assert.Contains("Izba C", positions.Items.Cast());
+            positions.SelectedItem = "Izba C";
+            Get<DateTimePicker>(range, "fromPicker").Value = new DateTime(2023, 2, 14);
+            Get<DateTimePicker>(range, "toPicker").Value = new DateTime(2023, 4, 3);
+            Assert.Equal("Izba C", range.GetSelectedName());
+            Assert.Equal(new DateTime(2023, 2, 1), range.GetFromDate());
+            Assert.Equal(new DateTime(2023, 4, 30), range.GetToDate());
+        }
+
+        using (ProjectWindow window = new ProjectWindow("Izba C", 2023, 4))
+        {
+            DataGridView grid = Get<DataGridView>(window, "grid");
+            DataGridViewRow row = null;
+            foreach (DataGridViewRow r in grid.Rows)
+                if ((string)r.Cells[0].Value == "Wiśniewski Adam") row = r;
+            Assert.NotNull(row);
+            Assert.Equal("12:00", row.Cells[31].Value);
+        }
+    }
+
+    [Fact]
+    public void WorkingCalendarShowsTheChosenMonthsDaysAndNorm()
+    {
+        using (ScheduleForm2 form = new ScheduleForm2(2024, 3))
+        {
+            Assert.Equal(31, Get<ListView>(form, "dayList").Items.Count);
+            Assert.Equal("Norma czasu pracy: 168 h", Get<Label>(form, "normLabel").Text);
+            Get<DateTimePicker>(form, "monthPicker").Value = new DateTime(2024, 2, 1);
+            Assert.Equal(29, Get<ListView>(form, "dayList").Items.Count);
+            Assert.Equal("Norma czasu pracy: " + Calendar.Create(2024, 2).GetWorkingHours() + " h", Get<Label>(form, "normLabel").Text);
+        }
+    }
+}
+
+internal static class ItemsExtensions
+{
+    public static IEnumerable<object> Cast(this System.Collections.IEnumerable items)
+    {
+        foreach (object item in items) yield return item;
+    }
+}
