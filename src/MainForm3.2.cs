@@ -26,7 +26,7 @@ internal sealed partial class MainForm3 : Form {
             var document = GetActiveDocument();
             // index is the active document's position among MdiChildren. The active child must
             // have a document, or the calls on it throw.
-            var index = IndexOfChild(document.GetOwnerName(), document.GetSchedule().GetDate());
+            var index = IndexOfChild(document.GetName(), document.GetSchedule().GetDate());
             var child = (MainForm4)ActiveMdiChild;
 
             switch (e.KeyCode) {
@@ -639,7 +639,7 @@ internal sealed partial class MainForm3 : Form {
                     var selectedDay = document.GetSelectedDay();
                     // A value of -1 means no day is selected, and then nothing is inserted.
                     if(selectedDay > -1) {
-                        InsertDays(document.GetRowName(selectedDay), document.GetSchedule().GetDate());
+                        InsertDays(document.GetEmployeeName(selectedDay), document.GetSchedule().GetDate());
                     }
                 }
                 break;
@@ -785,7 +785,7 @@ internal sealed partial class MainForm3 : Form {
             // schedules must hold at least one card, or indexing throws. The file name is built
             // from the first card only.
             var first = schedules[0];
-            var rowName = first.GetRowName(0);
+            var rowName = first.GetEmployeeName(0);
             // The name is the row name, the lowercased schedule name and the year, joined by dots.
             // DefaultExt adds ".pdf" when the user leaves out an extension.
             var fileName = rowName + "." + first.GetScheduleName().ToLower() + "." + first.GetYear();
@@ -831,7 +831,7 @@ internal sealed partial class MainForm3 : Form {
         using(saveDialog = new SaveFileDialog()) {
             // This uses the same naming as the multi-card export, but starts with the owner name
             // instead of the row name.
-            var fileName = document.GetOwnerName() + "." + document.GetScheduleName().ToLower() + "." + document.GetYear();
+            var fileName = document.GetName() + "." + document.GetScheduleName().ToLower() + "." + document.GetYear();
             saveDialog.FileName = fileName;
             saveDialog.Title = "Eksport grafiku do pliku PDF";
             saveDialog.DefaultExt = "pdf";
@@ -1109,7 +1109,7 @@ internal sealed partial class MainForm3 : Form {
                 if(schedule.GetYear() == date.Year && schedule.GetMonth() == date.Month) {
                     if(schedule.IsModified() && !schedule.IsBusyFlag()) {
                         // The != operator on strings is an ordinal, case-sensitive comparison.
-                        if(schedule.GetOwnerName() != owner) {
+                        if(schedule.GetName() != owner) {
                             schedules.Add(schedule);
                         }
                     }

@@ -38,7 +38,7 @@ internal sealed partial class MainForm3 : Form
             if (w_Picker.ShowDialog() == DialogResult.OK)
             {
                 this.Cursor = Cursors.WaitCursor;
-                w_Item.ApplyPickedItem(w_Picker.GetSelectedItem());
+                w_Item.AddEmployee(w_Picker.GetSelectedItem());
                 w_Child.RefreshFormSize();
                 // A count of exactly 1 after the pick means the document has just gained its first
                 // roster. The editing, saving, printing and report commands and the side panel are
@@ -75,7 +75,7 @@ internal sealed partial class MainForm3 : Form
             if (w_Choice.ShowDialog() == DialogResult.OK)
             {
                 this.Cursor = Cursors.WaitCursor;
-                ((ScheduleControl)w_Item).SetSelectedIndex(w_Choice.GetSelectedIndex());
+                ((ScheduleControl)w_Item).RemoveEmployee(w_Choice.GetSelectedIndex());
                 // Changing the selected index counts as an unsaved change. The child is then
                 // reloaded and retitled from the document.
                 w_Item.SetModified(true);
@@ -120,7 +120,7 @@ internal sealed partial class MainForm3 : Form
             this.Cursor = Cursors.WaitCursor;
             // Editing stays locked only for the length of ReleaseLock.
             this.SetEditingLocked(true);
-            w_Item.ReleaseLock(w_Form.GetPrimarySelection(), w_Form.GetSecondarySelection(), this.GetContext());
+            w_Item.ReplaceEmployee(w_Form.GetPrimarySelection(), w_Form.GetSecondarySelection(), this.GetContext());
             this.SetEditingLocked(false);
             if (calendarView != null)
             {
@@ -138,8 +138,8 @@ internal sealed partial class MainForm3 : Form
         {
             return;
         }
-        // Redraw happens only when MoveFirst returns true.
-        if (w_Item.GetMonthView().MoveFirst())
+        // Redraw happens only when CreateRecord returns true.
+        if (w_Item.GetMonthView().CreateRecord())
         {
             w_Item.Redraw();
         }
@@ -152,8 +152,8 @@ internal sealed partial class MainForm3 : Form
         {
             return;
         }
-        // Redraw happens only when MoveNext returns true.
-        if (w_Item.GetMonthView().MoveNext())
+        // Redraw happens only when EditRecord returns true.
+        if (w_Item.GetMonthView().EditRecord())
         {
             w_Item.Redraw();
         }
@@ -166,8 +166,8 @@ internal sealed partial class MainForm3 : Form
         {
             return;
         }
-        // Redraw happens only when MoveLast returns true.
-        if (w_Item.GetMonthView().MoveLast())
+        // Redraw happens only when DeleteRecord returns true.
+        if (w_Item.GetMonthView().DeleteRecord())
         {
             w_Item.Redraw();
         }
@@ -203,8 +203,8 @@ internal sealed partial class MainForm3 : Form
             // The export always starts on day 1 of the document's month and year. For month M of
             // year Y the start is Y-M-01.
             DateTime w_MonthStart = new DateTime(w_Item.GetYear(), w_Item.GetMonth(), 1);
-            this.ExportMonth(w_MonthStart, ((ScheduleControl)w_Item).GetRosterKey());
-            w_Item.ApplyMonthContext(this.GetContext());
+            this.ExportMonth(w_MonthStart, ((ScheduleControl)w_Item).GetName());
+            w_Item.GenerateSchedule(this.GetContext());
         }
         this.SetEditingLocked(false);
         this.Cursor = Cursors.Default;
@@ -307,7 +307,7 @@ internal sealed partial class MainForm3 : Form
                 for (int j = w_iChildCount - 1; j >= 0; j--)
                 {
                     ScheduleControl w_Item = ((MainForm4)MdiChildren[j]).GetDocument();
-                    if (((ScheduleControl)w_Item).GetRosterKey() == w_sName)
+                    if (((ScheduleControl)w_Item).GetName() == w_sName)
                     {
                         MdiChildren[j].Dispose();
                     }
@@ -335,9 +335,9 @@ internal sealed partial class MainForm3 : Form
                 foreach (Form w_Form in MdiChildren)
                 {
                     ScheduleControl w_Item = ((MainForm4)w_Form).GetDocument();
-                    if (((ScheduleControl)w_Item).GetRosterKey() == w_sOldName)
+                    if (((ScheduleControl)w_Item).GetName() == w_sOldName)
                     {
-                        w_Item.SetRosterKey(w_sNewName);
+                        w_Item.SetName(w_sNewName);
                         w_Form.Text = w_Item.ToString();
                     }
                     this.AddLeaveByLabel(w_sOldName, w_sNewName);
@@ -652,7 +652,7 @@ internal sealed partial class MainForm3 : Form
             // as the preselected entry only while no report is open, and otherwise the first entry
             // is used. With no visible rosters, or a cancelled choice, w_sRoster stays null and
             // nothing opens.
-            if (w_Item.GetVisibleRosterCount() > 1)
+            if (w_Item.GetEmployeeCount() > 1)
             {
                 int w_iIndex = 0;
                 if (calendarView != null && currentMonth == null)
@@ -672,7 +672,7 @@ internal sealed partial class MainForm3 : Form
                 }
             }
             else
-                if (w_Item.GetVisibleRosterCount() == 1)
+                if (w_Item.GetEmployeeCount() == 1)
                 {
                     w_sRoster = w_Item.GetRosterNames()[0];
                 }
@@ -1112,12 +1112,12 @@ internal sealed partial class MainForm3 : Form
                         {
                             bool w_bClosed;
                             string w_sResult = null;
-                            if (EmployeeDataAccess.IsMonthClosed(((ScheduleControl)w_Item).GetRosterKey(), (short)w_Item.GetYear(), (byte)w_Item.GetMonth(), out w_bClosed, out w_sResult))
+                            if (EmployeeDataAccess.IsMonthClosed(((ScheduleControl)w_Item).GetName(), (short)w_Item.GetYear(), (byte)w_Item.GetMonth(), out w_bClosed, out w_sResult))
                             {
                                 if (!w_bClosed)
                                 {
                                     w_sResult = null;
-                                    if (!EmployeeDataAccess.CloseMonth(((ScheduleControl)w_Item).GetRosterKey(), (short)w_Item.GetYear(), (byte)w_Item.GetMonth(), out w_sResult))
+                                    if (!EmployeeDataAccess.CloseMonth(((ScheduleControl)w_Item).GetName(), (short)w_Item.GetYear(), (byte)w_Item.GetMonth(), out w_sResult))
                                     {
                                         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sResult, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
                                     }

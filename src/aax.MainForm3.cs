@@ -61,16 +61,16 @@ internal sealed partial class MainForm3 : Form
                     // collected for the saved list. Months without entries are deleted. If the
                     // check itself fails, the error is shown and the month is neither kept nor
                     // deleted.
-                    if (EmployeeDataAccess.HasMonthEntries(document.GetEmployeeId(), (short)document.GetYear(), (byte)document.GetMonth(), out hasEntries, out error))
+                    if (EmployeeDataAccess.HasMonthEntries(document.GetName(), (short)document.GetYear(), (byte)document.GetMonth(), out hasEntries, out error))
                     {
                         if (hasEntries)
                         {
-                            DatedEntry entry = new DatedEntry(document.GetEmployeeId(), document.GetSchedule().GetMonthStart());
+                            DatedEntry entry = new DatedEntry(document.GetName(), document.GetSchedule().GetMonthStart());
                             entries.AddItem(entry);
                             continue;
                         }
                         error = null;
-                        if (!EmployeeDataAccess.DeleteMonth(document.GetEmployeeId(), (short)document.GetYear(), (byte)document.GetMonth(), out error))
+                        if (!EmployeeDataAccess.DeleteMonth(document.GetName(), (short)document.GetYear(), (byte)document.GetMonth(), out error))
                         {
                             MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
                         }

@@ -339,7 +339,7 @@ using Grafik;
         {
             if (item != null)
             {
-                Form child = FindOpenChild(item.GetEmployeeName(), item.GetSchedule().GetDate());
+                Form child = FindOpenChild(item.GetName(), item.GetSchedule().GetDate());
 
                 if (child != null)
                 {
@@ -349,7 +349,7 @@ using Grafik;
                 }
                 OpenChildWindow(item, modified);
                 // The leave entry is added only for newly opened windows, after the window exists.
-                AddLeaveEntry(item.GetEmployeeName(), item.GetSchedule().GetDate());
+                AddLeaveEntry(item.GetName(), item.GetSchedule().GetDate());
 
                 return true;
             }
@@ -389,9 +389,9 @@ using Grafik;
 
             for (int i = 0; i < copy.GetRosterCount(); i++)
             {
-                if (copy.GetRosterName(i) != name)
+                if (copy.GetEmployeeName(i) != name)
                 {
-                    copy.RemoveRoster(i);
+                    copy.RemoveEmployee(i);
 
                     if (copy.GetRosterCount() > 1)
                     {
@@ -941,7 +941,7 @@ using Grafik;
             {
                 ScheduleControl document = ((MainForm4)child).GetDocument();
 
-                if (document != null && document.GetEmployeeName() == name && document.GetSchedule().GetDate() == date)
+                if (document != null && document.GetName() == name && document.GetSchedule().GetDate() == date)
                 {
                     return child;
                 }
@@ -955,7 +955,7 @@ using Grafik;
             {
                 ScheduleControl document = ((MainForm4)child).GetDocument();
 
-                if (document != null && document.GetEmployeeName() == name && document.GetSchedule().GetDate() == date)
+                if (document != null && document.GetName() == name && document.GetSchedule().GetDate() == date)
                 {
                     return document;
                 }
@@ -972,7 +972,7 @@ using Grafik;
 
             for (int i = 0; i < MdiChildren.Length; i++)
             {
-                if (((MainForm4)MdiChildren[i]).GetDocument().GetEmployeeName() == name && ((MainForm4)MdiChildren[i]).GetDocument().GetSchedule().GetDate() == date)
+                if (((MainForm4)MdiChildren[i]).GetDocument().GetName() == name && ((MainForm4)MdiChildren[i]).GetDocument().GetSchedule().GetDate() == date)
                 {
                     return i;
                 }
@@ -987,7 +987,7 @@ using Grafik;
 
             if (active != null)
             {
-                if (active.GetEmployeeName() == document.GetEmployeeName() && active.GetSchedule().GetDate() == document.GetSchedule().GetDate())
+                if (active.GetName() == document.GetName() && active.GetSchedule().GetDate() == document.GetSchedule().GetDate())
                 {
                     return true;
                 }
@@ -1002,11 +1002,11 @@ using Grafik;
         /// </summary>
         private void ActivateNamedTab(ScheduleControl item, string name)
         {
-            int index = item.IndexOfRoster(name);
+            int index = item.GetEmployeeIndex(name);
 
             if (index >= 0)
             {
-                item.RemoveRoster(index);
+                item.RemoveEmployee(index);
             }
         }
 
@@ -1291,7 +1291,7 @@ using Grafik;
                 {
                     if (document.GetYear() == data.Year && document.GetMonth() == data.Month)
                     {
-                        document.SetAssignment(imeNazwisko, wymiar);
+                        document.UpdateAssignment(imeNazwisko, wymiar);
                     }
                 }
             }
