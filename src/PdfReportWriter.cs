@@ -90,9 +90,9 @@ internal sealed class PdfReportWriter : PdfReportBase
         baseFont = new XFont( StringResources.GetString( 563558342 ), 7, XFontStyleEx.Regular, options );
         // The derived fonts share the base name, size 7 and Unicode encoding option; only the
         // style differs.
-        titleFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Bold | XFontStyleEx.Underline, options );
-        labelFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Bold, options );
-        footerFont = new XFont( baseFont.Name, baseFont.Size, XFontStyleEx.Regular, options );
+        titleFont = new XFont( baseFont.FontFamily.Name, baseFont.Size, XFontStyleEx.Bold | XFontStyleEx.Underline, options );
+        labelFont = new XFont( baseFont.FontFamily.Name, baseFont.Size, XFontStyleEx.Bold, options );
+        footerFont = new XFont( baseFont.FontFamily.Name, baseFont.Size, XFontStyleEx.Regular, options );
         valueFont = baseFont;
 
         // формат печати надписей по центру
@@ -926,10 +926,6 @@ internal sealed class PdfReportWriter : PdfReportBase
         double count_lines;
         XStringFormat format = new XStringFormat();
 
-        // This must equal the tab offset in DrawNotes, or tabbed text breaks differently when
-        // measured and when printed.
-        format.TabOffset = 36;
-
         // The text is laid out on a scratch page, so measuring draws nothing into the real
         // document.
         PdfDocument tempDoc = new PdfDocument();
@@ -937,11 +933,10 @@ internal sealed class PdfReportWriter : PdfReportBase
         tempPage.Size = pageSize;
         tempPage.Orientation = PageOrientation.Landscape;
         XGraphics graphics = XGraphics.FromPdfPage( tempPage );
-        XTextFormatter textFormatter = new XTextFormatter( graphics );
-        textFormatter.Alignment = XParagraphAlignment.Left;
+        TextBlockWriter textFormatter = new TextBlockWriter( graphics );
 
         // The first page's notes area lies below the 20 rows and the notes caption, while later
-        // pages lose only the caption row. These heights, and the width, font, tab offset and
+        // pages lose only the caption row. These heights, and the width, font and
         // border, must match DrawNotes, or the number of pages counted and the number printed
         // differ.
         if ( count_pages_otmetki == 1 )
@@ -1106,10 +1101,7 @@ internal sealed class PdfReportWriter : PdfReportBase
         }
 
         XStringFormat format = new XStringFormat();
-        format.TabOffset = 36;
-
-        XTextFormatter textFormatter = new XTextFormatter( g );
-        textFormatter.Alignment = XParagraphAlignment.Left;
+        TextBlockWriter textFormatter = new TextBlockWriter( g );
 
         int width_border = 2;
         double left = point_table.X + width_border;
@@ -1139,7 +1131,6 @@ internal sealed class PdfReportWriter : PdfReportBase
         XRect tb_rt_ex = new XRect( x, y, width_table, 40 );
 
         XStringFormat format = new XStringFormat();
-
         format.LineAlignment = XLineAlignment.Near;
         format.Alignment = XStringAlignment.Center;
 
@@ -1165,7 +1156,6 @@ internal sealed class PdfReportWriter : PdfReportBase
         XRect tb_rt_ex = new XRect( x, y, width_table, 20 );
 
         XStringFormat format = new XStringFormat();
-
         format.LineAlignment = XLineAlignment.Near;
         format.Alignment = XStringAlignment.Near;
 
@@ -1189,7 +1179,6 @@ internal sealed class PdfReportWriter : PdfReportBase
         XRect tb_rt_ex = new XRect( x, y, width_table, height );
 
         XStringFormat format = new XStringFormat();
-
         // Far alignment puts both captions at the bottom of the band, one at each side.
         format.LineAlignment = XLineAlignment.Far;
         format.Alignment = XStringAlignment.Near;

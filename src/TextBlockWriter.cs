@@ -58,6 +58,34 @@ internal sealed class TextBlockWriter
         }
     }
 
+    /// <summary>
+    /// Draws from the top of the rectangle as many wrapped lines as fit in its height; the lines
+    /// that do not fit come back in rest (null when everything fits).
+    /// </summary>
+    public void DrawString(string text, XFont font, XBrush brush, XRect rect, XStringFormat format, out string rest)
+    {
+        rest = null;
+        if (String.IsNullOrEmpty(text))
+            return;
+        List<string> lines = BreakLines(text, font, rect.Width);
+        double lineHeight = font.GetHeight();
+        int fit = Math.Max(0, (int)(rect.Height / lineHeight));
+        if (fit < lines.Count)
+        {
+            rest = String.Join("\n", lines.GetRange(fit, lines.Count - fit).ToArray());
+            lines.RemoveRange(fit, lines.Count - fit);
+        }
+        XStringFormat lineFormat = new XStringFormat();
+        lineFormat.Alignment = format.Alignment;
+        lineFormat.LineAlignment = XLineAlignment.Near;
+        double y = rect.Top;
+        foreach (string line in lines)
+        {
+            graphics.DrawString(line, font, brush, new XRect(rect.Left, y, rect.Width, lineHeight), lineFormat);
+            y += lineHeight;
+        }
+    }
+
     private List<string> BreakLines(string text, XFont font, double width)
     {
         List<string> lines = new List<string>();

@@ -366,7 +366,7 @@ internal sealed partial class TimeSheetWorker : WorkHoursCalculator
             PostProgress(currentProgress = currentProgress + 30, 30);
         }
 
-        Calendar calendar = Calendar.ForMonth(year, month);
+        Calendar calendar = Calendar.Create(year, month);
 
         if (mode == WorkMode.Month)
         {
@@ -436,7 +436,7 @@ internal sealed partial class TimeSheetWorker : WorkHoursCalculator
 
         PostProgress(10, 10);
 
-        Calendar calendar = Calendar.ForMonth(year, month);
+        Calendar calendar = Calendar.Create(year, month);
 
         AttendanceSummary summary;
         isLoaded = EmployeeDataAccess.LoadSummary(personelNr, calendar, out summary, out errorMessage);

@@ -1,0 +1,60 @@
+using System;
+
+/// <summary>
+/// One roster month as PdfReportWriter prints it: a header (name, number, year, month, notes)
+/// and 20 rows, each with its per-day cells, a row total and, for some rows, a label.
+/// Nothing in the program fills one yet.
+/// </summary>
+internal sealed class ReportData2
+{
+    private string name;
+    private int number;
+    private int year;
+    private int month;
+    private string notes;
+
+    public TimeEntryList Days1, Days2, Days3, Days4, Days5, Days6, Days7, Days8, Days9, Days10;
+    public TimeEntryList Days11, Days12, Days13, Days14, Days15, Days16, Days17, Days18, Days19, Days20;
+    public Shift2 Total1, Total2, Total3, Total4, Total5, Total6, Total8, Total9, Total10;
+    public Shift2 Total11, Total12, Total13, Total14, Total15, Total16, Total17, Total18, Total19, Total20;
+    public Shift2 Label6, Label7, Label17, Label18, Label19, Label20;
+
+    public ReportData2(string name, int number, int year, int month, string notes)
+    {
+        this.name = name;
+        this.number = number;
+        this.year = year;
+        this.month = month;
+        this.notes = notes;
+    }
+
+    public string GetName()
+    {
+        return name;
+    }
+
+    public int GetNumber()
+    {
+        return number;
+    }
+
+    public int GetYear()
+    {
+        return year;
+    }
+
+    public int GetMonth()
+    {
+        return month;
+    }
+
+    public string GetNotes()
+    {
+        return notes;
+    }
+
+    public int GetDaysInMonth()
+    {
+        return DateTime.DaysInMonth(year, month);
+    }
+}
