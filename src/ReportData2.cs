@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// One roster month as PdfReportWriter prints it: a header (name, number, year, month, notes)
-/// and 20 rows, each with its per-day cells, a row total and, for some rows, a label.
+/// and 20 rows, each with its per-day cells (empty ones to start with), a row total and, for
+/// some rows, a label.
 /// Nothing in the program fills one yet.
 /// </summary>
 internal sealed class ReportData2
@@ -26,6 +27,13 @@ internal sealed class ReportData2
         this.year = year;
         this.month = month;
         this.notes = notes;
+        TimeEntryList[] rows = new TimeEntryList[20];
+        for (int i = 0; i < rows.Length; i++)
+            rows[i] = new TimeEntryList(GetDaysInMonth());
+        Days1 = rows[0]; Days2 = rows[1]; Days3 = rows[2]; Days4 = rows[3]; Days5 = rows[4];
+        Days6 = rows[5]; Days7 = rows[6]; Days8 = rows[7]; Days9 = rows[8]; Days10 = rows[9];
+        Days11 = rows[10]; Days12 = rows[11]; Days13 = rows[12]; Days14 = rows[13]; Days15 = rows[14];
+        Days16 = rows[15]; Days17 = rows[16]; Days18 = rows[17]; Days19 = rows[18]; Days20 = rows[19];
     }
 
     public string GetName()

@@ -294,7 +294,7 @@ internal sealed class ScheduleForm : ReportBase
 	{
 		row[0] = "SUMA PIENIĘDZY";
 		secondaryRow[0] = "SUMA PIENIĘDZY";
-		AttendanceSummary2 summary = new AttendanceSummary2(this.kjc(), this.kjd());
+		HoursComparison summary = new HoursComparison(this.kjc(), this.kjd());
 		this.ghw = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
 		this.ghx = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
 		if (!this.ghw)

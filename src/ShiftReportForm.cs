@@ -108,7 +108,7 @@ sealed class ShiftReportForm : ReportBase
         DataRow rObiekt_d1 = dt1_.NewRow();
         dt1_.Rows.Add(rObiekt_d1); 
 
-        // The first pair comes from AttendanceSummary2 and the second from TimeSheetWorker. A
+        // The first pair comes from HoursComparison and the second from TimeSheetWorker. A
         // failed stage sets daneWczytane false and the run stops, leaving the rows already added
         // in place.
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1);
@@ -292,7 +292,7 @@ sealed class ShiftReportForm : ReportBase
         rObiekt_d[0] = "PRACOWNIK";
         rObiekt_d1[0] = "PRACOWNIK";
 
-        AttendanceSummary2 podsumowanie = new AttendanceSummary2(pobierzPracownika(), idWydzialu);
+        HoursComparison podsumowanie = new HoursComparison(pobierzPracownika(), idWydzialu);
         daneWczytane = podsumowanie.gBrakBledu();
         bladWczytania = podsumowanie.gBledu();
         if (!daneWczytane)

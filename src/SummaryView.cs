@@ -232,8 +232,8 @@ internal sealed partial class SummaryView : ReportBase
 			{
 				continue;
 			}
-			AttendanceSummary2 summary = result.gsq;
-			TimeSheetWorker sheet = result.gsp;
+			HoursComparison summary = result.Summary;
+			TimeSheetWorker sheet = result.TimeSheet;
 			// The first failed result stops the whole build and its message goes into ghx. Rows
 			// already added stay in the table.
 			if (!((EmployeeLeaveBase)sheet).__nc5a008305424a35a9cdc202a())

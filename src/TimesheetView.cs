@@ -319,7 +319,7 @@ internal sealed class TimesheetView : ReportBase
 		// This label is the one HighlightTotals looks for to style the row.
 		hoursRow[0] = StringResources.esp(563544065);
 		daysRow[0] = StringResources.esp(563544065);
-		var summary = new AttendanceSummary2(code);
+		var summary = new HoursComparison(code);
 		this.ghw = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
 		this.ghx = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
 		if (!this.ghw)

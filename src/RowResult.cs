@@ -1,0 +1,9 @@
+/// <summary>
+/// One employee's results in the summary pages' parallel pass: the leave balance and the time
+/// sheet.
+/// </summary>
+internal sealed class RowResult
+{
+	public HoursComparison Summary;
+	public TimeSheetWorker TimeSheet;
+}

@@ -1,0 +1,123 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using PdfSharp;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using Xunit;
+
+[Collection("Database")]
+public class ExplorerTests
+{
+    private static bool seeded;
+
+    public ExplorerTests(TestDatabase db)
+    {
+        if (GlobalFontSettings.FontResolver == null)
+            GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        db.UseServer(db.Password, 3050);
+        if (seeded)
+            return;
+        // 2031: Nowak works 10 h over plan in January and 4 h under in February, Lis 10 h under
+        // in January only. STATYSTYKI holds minutes.
+        Month("Anna Nowak", 1, 160, 170, 30);
+        Month("Anna Nowak", 2, 160, 156, 0);
+        Month("Ewa Lis", 1, 100, 90, 5);
+        seeded = true;
+    }
+
+    private static void Month(string name, short month, int plan, int worked, int night)
+    {
+        int affected;
+        string error;
+        Assert.True(EmployeeDataAccess.ExecuteNonQuery("INSERT INTO GRAFIK (STANOWISKO, IMIE_NAZWISKO, ROK, MIESIAC, DZIEN) VALUES (@p0, @p1, @p2, @p3, 1)",
+            "test", out affected, out error, "Kasa", name, (short)2031, month), error);
+        Assert.True(EmployeeDataAccess.ExecuteNonQuery("INSERT INTO STATYSTYKI (IMIE_NAZWISKO, ROK, MIESIAC, GODZINY_PLAN, GODZINY_PRACY, GODZINY_NOCNE, NADGODZINY) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, 0)",
+            "test", out affected, out error, name, (short)2031, month, plan * 60, worked * 60, night * 60), error);
+    }
+
+    private static TimeSheetWorker Run(TimeSheetWorker sheet)
+    {
+        using (BackgroundWorker worker = new BackgroundWorker())
+        {
+            sheet.RunWork(worker, new DoWorkEventArgs(null));
+        }
+        Assert.True(sheet.IsLoaded(), sheet.GetErrorMessage());
+        return sheet;
+    }
+
+    private static ReportData2 Month(string notes)
+    {
+        ReportData2 data = new ReportData2("Kasa", 7, 2031, 2, notes);
+        data.Days1.SetShift(new Shift2("7", TimeSpan.FromHours(8)), 3);
+        data.Total1 = new Shift2(data.Days1.GetTotalDuration(), TimeSpan.FromHours(8));
+        data.Label6 = new Shift2("Dyżur", TimeSpan.Zero);
+        return data;
+    }
+
+    private static int Pages(ReportData2 data)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "grafik-" + Guid.NewGuid().ToString("N") + ".pdf");
+        Assert.Null(new PdfReportWriter(data, PageSize.A4).CreatePdf(path));
+        using (PdfDocument document = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+        {
+            return document.PageCount;
+        }
+    }
+
+    [Fact]
+    public void YearTimeSheetOfAllEmployeesCountsOnlyMonthsWorkedOverPlan()
+    {
+        TimeSheetWorker sheet = Run(new TimeSheetWorker((short)2031));
+        Assert.Equal(TimeSpan.FromHours(10), sheet.GetOverTime());
+        Assert.Equal(TimeSpan.FromHours(35), sheet.GetNightTime());
+    }
+
+    [Fact]
+    public void MonthRangeKeepsABalanceOfOvertimeAndANetShortfallIsZero()
+    {
+        Assert.Equal(TimeSpan.FromHours(10), Run(new TimeSheetWorker("Anna Nowak", (short)2031)).GetOverTime());
+        Assert.Equal(TimeSpan.FromHours(6), Run(new TimeSheetWorker("Anna Nowak", (short)2031, (byte)1, (short)2031, (byte)2)).GetOverTime());
+        Assert.Equal(TimeSpan.Zero, Run(new TimeSheetWorker("Ewa Lis", (short)2031, (byte)1, (short)2031, (byte)2)).GetOverTime());
+    }
+
+    [Fact]
+    public void TimeSheetReportsProgressWhileItLoadsTheMonths()
+    {
+        TimeSheetWorker sheet = new TimeSheetWorker((short)2031);
+        int reported = 0;
+        sheet.AddProgressHandler(delegate(object sender, RangeEventArgs e) { reported += e.End; });
+        Run(sheet);
+        Assert.InRange(reported, 80, 100);
+    }
+
+    [Fact]
+    public void RosterMonthIsPrintedAsPdfAndLongNotesRunOntoMorePages()
+    {
+        Assert.Equal(1, Pages(Month("Uwagi")));
+        string notes = string.Join("\n", new string[400]).Replace("\n", "Zamiana dyżuru z kolegą\n");
+        Assert.True(Pages(Month(notes)) > 1);
+    }
+
+    [Fact]
+    public void PageStripSelectsOneItemAtATimeAndCanBeCleared()
+    {
+        PageStrip strip = new PageStrip();
+        NavigationItem first = new NavigationItem(), second = new NavigationItem();
+        strip.AddItem(new NavigationGroup());
+        strip.AddItem(first);
+        strip.AddItem(second);
+        object reported = null;
+        strip.SelectionChangedHandler += delegate(object sender, EventArgs e) { reported = sender; };
+        first.Select(EventArgs.Empty);
+        second.Select(EventArgs.Empty);
+        Assert.Same(second, strip.GetSelected());
+        Assert.Same(second, reported);
+        Assert.Equal(PageStrip.WhiteColor, first.BackColor);
+        strip.ClearSelection();
+        Assert.Null(strip.GetSelected());
+        Assert.Equal(PageStrip.WhiteColor, second.BackColor);
+    }
+}
