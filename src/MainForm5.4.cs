@@ -1494,7 +1494,7 @@ internal sealed partial class MainForm5 : Form
 	/// <summary>
 	/// Uses the selected item's name; the callers have already checked that a selection exists.
 	/// </summary>
-	private void RunExport(ExportJob job)
+	private void RunExport(MonthlyPrinterBase job)
 	{
 		job.AddErrorHandler(new ErrorHandler2(this.ShowMessage));
 		job.Export(this.mainMenuStrip1.GetSelected().Name);
@@ -1503,7 +1503,7 @@ internal sealed partial class MainForm5 : Form
 	/// <summary>
 	/// The error handler is attached per job, since each job is a new object.
 	/// </summary>
-	private void RunPrint(ExportJob job, bool mes)
+	private void RunPrint(MonthlyPrinterBase job, bool mes)
 	{
 		job.AddErrorHandler(new ErrorHandler2(this.ShowMessage));
 		job.Print(this.mainMenuStrip1.GetSelected().Name, mes);
