@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.Drawing;
 using System.ComponentModel;
@@ -91,12 +92,12 @@ public sealed class CalendarDialog : Form, DataSourceBase
 
     public bool HasSelection()
     {
-        return settingsPanel.__nc5a008305424a35a9cdc202a();
+        return settingsPanel.IsAvailable();
     }
 
     public string GetSelectionText()
     {
-        return settingsPanel.__nc5a008305424a35a9cdc202a();
+        return settingsPanel.DisplayText();
     }
 
     /// <summary>

@@ -1,9 +1,11 @@
+using Grafik;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Grafik.DSGrafikTableAdapters;
 
 internal partial class CalendarPrintForm : Form
 {
@@ -50,8 +52,8 @@ internal partial class CalendarPrintForm : Form
     public CalendarPrintForm()
     {
    InitializeComponent();
-   unosRadnogVremena.fto(EmployeeDataAccess.kir());
-   radnoVremePrikaz.gfu(EmployeeDataAccess.kir());
+   unosRadnogVremena.Connection = EmployeeDataAccess.GetConnection();
+   radnoVremePrikaz.Connection = EmployeeDataAccess.GetConnection();
     }
     
     #region  Radne Metode 
@@ -199,14 +201,14 @@ internal partial class CalendarPrintForm : Form
    vrednostiZaPrikaz.BackColor = Grafik.Properties.Settings.Default.BackColorControl;
    
    Clock.Start();
-   this.unosRadnogVremena.__n883304397c2232fb03194f03(this.dSGrafik.koq());
+   this.unosRadnogVremena.Fill(this.dSGrafik.ROK);
    // redanaKorisnika remembers the year whose data is loaded, which lets
    // OnYearSelectedIndexChanged skip reloading the same year.
    this.redanaKorisnika = (short)Clock.GetNow().Year;
    this.vrednostiZaPrikaz.Text = this.redanaKorisnika.ToString();
    if (this.redanaKorisnika != 0)
    {
-    this.radnoVremePrikaz.__nd51b7a613ae9d6e0af2c9c1e(this.dSGrafik.kow(), new short?(this.redanaKorisnika));
+    this.radnoVremePrikaz.Fill(this.dSGrafik.GetReportTable(), new short?(this.redanaKorisnika));
    }
    // Selects the current month by index, e.g. March gives index 2.
    this.mesecPrikaza.SelectedIndex = Clock.GetNow().Month - 1;
@@ -246,7 +248,7 @@ internal partial class CalendarPrintForm : Form
    if (this.vrednostiZaPrikaz.SelectedIndex > -1 && (short)this.vrednostiZaPrikaz.SelectedValue != this.redanaKorisnika)
    {
     this.SetWaiting(true);
-    this.radnoVremePrikaz.__nd51b7a613ae9d6e0af2c9c1e(this.dSGrafik.kow(), new short?(System.Convert.ToInt16(this.vrednostiZaPrikaz.Text)));
+    this.radnoVremePrikaz.Fill(this.dSGrafik.GetReportTable(), new short?(System.Convert.ToInt16(this.vrednostiZaPrikaz.Text)));
     this.redanaKorisnika = (short)this.vrednostiZaPrikaz.SelectedValue;
     // Generate is re-enabled only if some chart exists.
     this.generateButton.Enabled = this.chartComboBox.Items.Count > 0;
@@ -305,7 +307,7 @@ internal partial class CalendarPrintForm : Form
    state.Owner = this;
    state.ChartTitle = str;
    state.Year = (short)GetSelectedYear();
-   System.Threading.Tasks.Parallel.For(1, 12, state.bbm);
+   System.Threading.Tasks.Parallel.For(1, 13, state.LoadMonth);
     }
     
     private void BuildPages()
@@ -533,8 +535,8 @@ internal partial class CalendarPrintForm : Form
    this.vrednostiZaPrikaz.SelectedIndexChanged += new System.EventHandler(OnYearSelectedIndexChanged);
    this.bindingSourceVrZaPrikaz.DataMember = StringResources.esp(563579110);
    this.bindingSourceVrZaPrikaz.DataSource = this.dSGrafik;
-   this.unosRadnogVremena.ftq(true);
-   this.radnoVremePrikaz.gfw(true);
+   this.unosRadnogVremena.ClearBeforeFill = true;
+   this.radnoVremePrikaz.ClearBeforeFill = true;
    this.exportToHTMLDugme.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
    this.exportToHTMLDugme.Location = new System.Drawing.Point(12, 210);
    this.exportToHTMLDugme.Name = StringResources.esp(563570638);
@@ -581,6 +583,14 @@ internal partial class CalendarPrintForm : Form
      public short Year;
      
      public CalendarPrintForm Owner;
+
+     /// <summary>
+     /// One iteration of the parallel load: the pages of the month (1 to 12) into the owner.
+     /// </summary>
+     public void LoadMonth(int month)
+     {
+      Owner.sati[month - 1] = Owner.LoadMonth(ChartTitle, Year, (byte)month);
+     }
     }
     
     public sealed class CalendarEventArgs : System.EventArgs
@@ -590,6 +600,36 @@ internal partial class CalendarPrintForm : Form
      public CalendarEventArgs(CalendarPrintForm form)
      {
       this.owner = form;
+     }
+
+     public string GetRosterName()
+     {
+      return owner.GetChartTitle();
+     }
+
+     public string GetName()
+     {
+      return owner.GetChartTitle();
+     }
+
+     public ushort GetYear()
+     {
+      return owner.GetSelectedYear();
+     }
+
+     public byte GetMonth()
+     {
+      return owner.GetSelectedMonth();
+     }
+
+     public bool IsWholeYear()
+     {
+      return owner.IsWholeYearSelected();
+     }
+
+     public CalendarPage[] GetPagesForMonth(byte month)
+     {
+      return owner.GetPagesForMonth(month);
      }
     }
     

@@ -85,19 +85,19 @@ internal sealed class CalendarReportRenderer : PdfReportBase
             , XFontStyleEx.Regular
             , fontOption);
 
-        titleFont = new XFont(baseFont.Name
+        titleFont = new XFont(baseFont.FontFamily.Name
             , baseFont.Size
             , XFontStyleEx.Bold | XFontStyleEx.Underline
             , fontOption);
 
-        boldFont = new XFont(baseFont.Name
+        boldFont = new XFont(baseFont.FontFamily.Name
             , baseFont.Size
             , XFontStyleEx.Bold
             , fontOption);
 
         // 2.5 points smaller than the view font. If the view font is 2.5 pt or less, this size is
         // not positive.
-        smallFont = new XFont(baseFont.Name
+        smallFont = new XFont(baseFont.FontFamily.Name
             , baseFont.Size - 2.5
             , XFontStyleEx.Regular
             , fontOption);

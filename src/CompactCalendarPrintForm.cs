@@ -1,3 +1,4 @@
+using Grafik;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -356,7 +357,7 @@ public sealed class EntryForm : Form
         this._lastviewMemory = new PreviewForm(this.Text,
                                                UiResources.TextResource01(),
                                                new Size(400, 250),
-                                               PreviewMode.Entry);
+                                               PreviewForm.PreviewMode.Entry);
 
         this._lastviewMemory.FormClosed += new FormClosedEventHandler(LastviewMemory_FormClosed);
         this._lastviewMemory.Show(this);
@@ -677,7 +678,7 @@ public sealed class EntryForm : Form
     {
       ConfigDialog Cmp = new ConfigDialog(this);
 
-      Cmp.FillForms();
+      Cmp.Apply();
     }
 
     private void AbsBackColor()

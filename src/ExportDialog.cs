@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.Collections;
 using System.Text;
@@ -16,7 +17,7 @@ internal sealed class ExportDialog : Form
     private event ErrorHandler failed;
 
     private EmployeeStep step;
-    private PeriodProvider period;
+    private Calendar period;
     private PreviewForm preview;
     private ScheduleControl[] schedules;
 
@@ -27,7 +28,7 @@ internal sealed class ExportDialog : Form
 
     private Button btnTemplates;
 
-    public ExportDialog(PeriodProvider period, ScheduleControl[] schedules)
+    public ExportDialog(Calendar period, ScheduleControl[] schedules)
     {
         InitializeComponent();
 

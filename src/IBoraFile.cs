@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 
 internal sealed class SecondaryWindow : CalendarPrintForm

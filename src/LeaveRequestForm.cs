@@ -238,12 +238,12 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 
 	public bool GetDisplayFlag()
 	{
-		return (settingsPanel.__nc5a008305424a35a9cdc202a());
+		return (settingsPanel.IsAvailable());
 	}
 
 	public string DisplayText()
 	{
-		return (settingsPanel.__nc5a008305424a35a9cdc202a());
+		return (settingsPanel.DisplayText());
 	}
 
 	/// <summary>
@@ -339,7 +339,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	/// </summary>
 	private bool ScheduleExists()
 	{
-		string name = employeeStep.bjj();
+		string name = employeeStep.GetTitle();
 		int year = calendar.ahl().Year;
 		int month = calendar.ahl().Month;
 		string message = null;
@@ -437,17 +437,17 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			if (employeeStep == null)
 			{
 				employeeStep = new EmployeeStep(calendar);
-				employeeStep.bjj(new WorkTemplateForm.TemplateChangedHandler(OnSelection));
-				employeeStep.bjj(new DataChangedHandler(OnDataAdded));
-				employeeStep.bjl(new DataChangedHandler(OnClosing));
-				employeeStep.bjj(new ErrorHandler(OnError));
-				employeeStep.bjj(new LoadedHandler(OnStepLoaded));
+				employeeStep.AddProgressRaised(new WorkTemplateForm.TemplateChangedHandler(OnSelection));
+				employeeStep.AddLoadingHandler(new DataChangedHandler(OnDataAdded));
+				employeeStep.AddLoadedHandler(new DataChangedHandler(OnClosing));
+				employeeStep.AddFailedHandler(new ErrorHandler(OnError));
+				employeeStep.AddStepLoadedHandler(new LoadedHandler(OnStepLoaded));
 				PlaceStep(employeeStep);
 				settingsPanel.Visible = false;
 				this.Controls.Add(employeeStep);
 			}
-			else if (employeeStep.jmq() == (short) settingsPanel.GetScheduleData().jhb()
-			         && employeeStep.jmr() == settingsPanel.GetScheduleData().ahm())
+			else if (employeeStep.GetYear() == (short) settingsPanel.GetScheduleData().jhb()
+			         && employeeStep.GetMonth() == settingsPanel.GetScheduleData().ahm())
 			{
 				PlaceStep(employeeStep);
 				settingsPanel.Visible = false;
@@ -458,11 +458,11 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			{
 				employeeStep.Dispose();
 				employeeStep = new EmployeeStep(calendar);
-				employeeStep.bjj(new WorkTemplateForm.TemplateChangedHandler(OnSelection));
-				employeeStep.bjj(new DataChangedHandler(OnDataAdded));
-				employeeStep.bjl(new DataChangedHandler(OnClosing));
-				employeeStep.bjj(new ErrorHandler(OnError));
-				employeeStep.bjj(new LoadedHandler(OnStepLoaded));
+				employeeStep.AddProgressRaised(new WorkTemplateForm.TemplateChangedHandler(OnSelection));
+				employeeStep.AddLoadingHandler(new DataChangedHandler(OnDataAdded));
+				employeeStep.AddLoadedHandler(new DataChangedHandler(OnClosing));
+				employeeStep.AddFailedHandler(new ErrorHandler(OnError));
+				employeeStep.AddStepLoadedHandler(new LoadedHandler(OnStepLoaded));
 				PlaceStep(employeeStep);
 				settingsPanel.Visible = false;
 				this.Controls.Add(employeeStep);
@@ -477,13 +477,13 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		else if (step == 2)
 		{
 			LockButtons(true);
-			if (employeeStep.bjj() == string.Empty)
+			if (employeeStep.GetTitle() == string.Empty)
 			{
 				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563445413), StringResources.esp(563445334), MessageButtons.OK, MessageIcon.Error);
 				LockButtons(false);
 				return;
 			}
-			if (employeeStep.jmo().Count == 0)
+			if (employeeStep.GetRows().Count == 0)
 			{
 				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563445321), StringResources.esp(563445334), MessageButtons.OK, MessageIcon.Error);
 				LockButtons(false);
@@ -499,7 +499,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			{
 				StringBuilder message = new StringBuilder(128);
 				message.Append(StringResources.esp(563445710));
-				message.Append(employeeStep.bjj());
+				message.Append(employeeStep.GetTitle());
 				message.Append(StringResources.esp(563445692));
 				// Month runs 1 to 12 and the names array starts at 0.
 				message.Append(MonthNames.Names[calendar.ahl().Month - 1].ToLower());
@@ -513,9 +513,9 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				return;
 			}
 
-			scheduleName = employeeStep.bjj();
-			selectedCodes = employeeStep.jmp();
-			calendarData = employeeStep.jmn();
+			scheduleName = employeeStep.GetTitle();
+			selectedCodes = employeeStep.GetNames();
+			calendarData = employeeStep.GetSelection();
 			currentRequest = CreateCalendarItem(scheduleName, calendarData, calendar, selectedCodes);
 			// With no item type for this mode, the wizard returns to step 1.
 			if (currentRequest == null)

@@ -1,3 +1,6 @@
+using Grafik;
+using Grafik.DSGrafikTableAdapters;
+
 partial class MainForm
 {
     /// <summary>
@@ -114,7 +117,7 @@ partial class MainForm
         // 
         // titlePanel
         // 
-        this.titlePanel.BackgroundImage = (System.Drawing.Image)UiResources.ImageResource14;
+        this.titlePanel.BackgroundImage = (System.Drawing.Image)UiResources.ImageResource14();
         this.titlePanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
         this.titlePanel.Controls.Add(this.titleLabel);
         this.titlePanel.Location = new System.Drawing.Point(12, 18);

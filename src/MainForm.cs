@@ -152,7 +152,7 @@ public sealed partial class MainForm : Form
         // be opened again.
         if (previewForm == null)
         {
-            previewForm = new PreviewForm(Text, UiResources.TextResource31, new Size(400, 300), PreviewForm.PreviewMode.Text);
+            previewForm = new PreviewForm(Text, UiResources.TextResource31(), new Size(400, 300), PreviewForm.PreviewMode.Text);
             previewForm.FormClosed += previewForm_FormClosed;
             previewForm.Show(this);
         }
@@ -210,8 +210,8 @@ public sealed partial class MainForm : Form
         if (layoutTracking)
         {
             Point loc = ((Form)sender).Location;
-            WindowLayouts.PropertiesLeft = loc.X;
-            WindowLayouts.PropertiesTop = loc.Y;
+            WindowLayouts.PropertiesLeft(loc.X);
+            WindowLayouts.PropertiesTop(loc.Y);
         }
     }
 
@@ -220,8 +220,8 @@ public sealed partial class MainForm : Form
         if (layoutTracking)
         {
             Size size = ((Form)sender).Size;
-            WindowLayouts.PropertiesWidth = size.Width;
-            WindowLayouts.PropertiesHeight = size.Height;
+            WindowLayouts.PropertiesWidth(size.Width);
+            WindowLayouts.PropertiesHeight(size.Height);
         }
     }
 

@@ -1,3 +1,4 @@
+using Grafik;
 /// <summary>
 /// Form for one dataset. It shows the dataset's grid in a scrolling panel and offers printing of
 /// tables or grid and export to PDF. Window position and size are stored through WindowLayouts only
@@ -280,7 +281,7 @@ internal sealed class MainForm2 : System.Windows.Forms.Form
         ConfigDialog dialog = new ConfigDialog(this);
 
         // Show assistance
-        dialog.ShowAssistant();
+        dialog.Apply();
     }
 
     // + Constructors and destructors +

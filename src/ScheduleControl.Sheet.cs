@@ -56,7 +56,7 @@ internal partial class ScheduleControl
 
     protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block, string tip)
     {
-        return new GridCell(value, font, size, location, editable, background, row, day, block, tip);
+        return new ScheduleEntry3(value, font, size, location, editable, background, row, day, block, tip);
     }
 
     /// <summary>

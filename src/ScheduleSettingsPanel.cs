@@ -89,13 +89,13 @@ public sealed class ScheduleSettingsPanel : UserControl, DataSourceBase
         return _Calendar.GetCalendar();
     }
 
-    public Period GetPeriod()
+    public CommandItem GetPeriod()
     {
         // The period lives on the calendar object; this panel keeps no copy.
         return _Calendar.GetCalendar().GetPeriod();
     }
 
-    public void SetPeriod(Period value)
+    public void SetPeriod(CommandItem value)
     {
         _Calendar.GetCalendar().SetPeriod(value);
     }

@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -209,6 +210,11 @@ internal sealed class SettingsForm : Form
         {
             this.changes = (int)a;
         }
+
+        public int GetChanges()
+        {
+            return changes;
+        }
     }
     public sealed class ReportChangedEventArgs : EventArgs
     {
@@ -216,6 +222,11 @@ internal sealed class SettingsForm : Form
         public ReportChangedEventArgs(SettingsForm.ReportChange a)
         {
             this.changes = a;
+        }
+
+        public SettingsForm.ReportChange GetChanges()
+        {
+            return changes;
         }
     }
 

@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,6 +9,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.IO;
 using System.Drawing.Printing;
+using Grafik.DSGrafikTableAdapters;
 
 public sealed class SettingsForm2 : Form
 {

@@ -164,6 +164,21 @@ sealed partial class WorkTemplateForm : Form
     renamedPairs = null;
   }
 
+  public StringCollection GetRemovedNames()
+  {
+   return deletedPositions;
+  }
+
+  public List<NamePair> GetRenamedEntries()
+  {
+   return renamedPairs;
+  }
+
+  private static bool AreEqual(object current,object original)
+  {
+   return Equals(current,original);
+  }
+
   private StringCollection deletedPositions;
   private StringCollection addedPositions;
   private StringCollection renamedPositions;
@@ -175,13 +190,13 @@ sealed partial class WorkTemplateForm : Form
   /// </summary>
   public struct NamePair
   {
-   public string Current;
-   public string Original;
+   public string NewName;
+   public string OldName;
 
    public NamePair(string current,string original)
    {
-    Current = current;
-    Original = original;
+    NewName = current;
+    OldName = original;
    }
   }
  }
@@ -208,7 +223,7 @@ sealed partial class WorkTemplateForm : Form
  private void OnAddClick(object sender,EventArgs e)
  {
   DSGrafik.TemplateTable table = (DSGrafik.TemplateTable)templatesGrid.DataSource;
-  NewTemplateDialog dialog = new NewTemplateDialog(table);
+  EditTemplateDialog dialog = new EditTemplateDialog(table);
   try
   {
    dialog.AddConfirmed(new DataChangedHandler(OnConfirmed));

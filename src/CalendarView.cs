@@ -1,0 +1,7 @@
+/// <summary>
+/// The display mode of a CalendarControl.
+/// </summary>
+public enum CalendarView
+{
+    Month
+}
