@@ -150,6 +150,15 @@ public sealed class Calendar
     }
 
     /// <summary>
+    /// Takes the day kinds of another calendar of the same month.
+    /// </summary>
+    public void SetCalendar(Calendar other)
+    {
+        for (int i = 0; i < days.Length && i < other.days.Length; i++)
+            days[i].State = other.days[i].State;
+    }
+
+    /// <summary>
     /// The part of a shift that falls on ordinary days.
     /// </summary>
     public TimeSpan ComputeWorkTime(DateTime start, TimeSpan length)

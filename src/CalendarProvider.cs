@@ -38,4 +38,12 @@ internal sealed class CalendarProvider
     {
         return errorMessage;
     }
+
+    /// <summary>
+    /// The working calendar of a month: its days with their kinds by the week.
+    /// </summary>
+    public Calendar GetMonthCalendar(ushort year, byte month)
+    {
+        return Calendar.Create(year, month);
+    }
 }

@@ -36,6 +36,14 @@ internal abstract class ComponentBase : Component
         PageSetupDialog2.Document = PrintDocument2;
     }
 
+    /// <summary>
+    /// The page settings the next print and preview use.
+    /// </summary>
+    public DialogResult ShowPageSetup()
+    {
+        return PageSetupDialog2.ShowDialog();
+    }
+
     protected virtual void HandleBeginPrint(object sender, PrintEventArgs e)
     {
     }

@@ -122,7 +122,7 @@ internal sealed partial class MainForm3 : Form {
                     // extended clear, except on an AugmentedDaySchedule, which falls back to the
                     // plain clear.
                     if(e.Control) {
-                        OnDeleteClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     } else if(calendarView != null) {
                         if(e.Shift && !(calendarView.GetSchedule() is AugmentedDaySchedule)) {
                             calendarView.ClearSelectionExtended();
@@ -200,7 +200,7 @@ internal sealed partial class MainForm3 : Form {
                 // kody 'O' opieka art.188 KP
                 case Keys.O: {
                     if(e.Control) {
-                        OnOpenClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift) {
@@ -227,7 +227,7 @@ internal sealed partial class MainForm3 : Form {
                 // nieobecność nieusprawiedliwiona
                 case Keys.N: {
                     if(e.Control) {
-                        OnNewClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift) {
@@ -244,9 +244,9 @@ internal sealed partial class MainForm3 : Form {
                     // Ctrl+Shift+S saves as and Ctrl+S saves. The code changes only when Control
                     // is not held, so saving never alters the selection.
                     if(e.Control && e.Shift) {
-                        OnSaveAsClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     } else if(e.Control) {
-                        OnSaveClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift && !e.Control) {
@@ -263,9 +263,9 @@ internal sealed partial class MainForm3 : Form {
                     // Ctrl+Shift+Z redoes and Ctrl+Z undoes. Only a plain Z sets the leave kind;
                     // Shift+Z alone does nothing.
                     if(e.Control && e.Shift) {
-                        OnRedoClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     } else if(e.Control) {
-                        OnUndoClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     if(calendarView != null && !e.Shift && !e.Control) {
                         calendarView.SelectLeaveType(AbsenceKind.URLOP_NA_ŻĄDANIE);
@@ -564,7 +564,7 @@ internal sealed partial class MainForm3 : Form {
                 case Keys.E: {
                     // Ctrl+E exports only when no calendar view is open.
                     if(calendarView == null && e.Control) {
-                        OnExportClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     break;
                 }
@@ -579,7 +579,7 @@ internal sealed partial class MainForm3 : Form {
                 case Keys.F4: {
                     // Only Alt+F4 exits. F4 without Alt does nothing.
                     if(e.Alt) {
-                        OnExitClick(this, new EventArgs());
+                        // The menu item\'s shortcut runs this command on key down.
                     }
                     break;
                 }

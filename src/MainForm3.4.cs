@@ -34,7 +34,7 @@ internal sealed partial class MainForm3 : Form
     }
     private sealed class SelectionState
     {
-        public DataContext Source;
+        public CalendarPrintForm Source;
 
         public SelectionState()
         {
@@ -110,9 +110,9 @@ internal sealed partial class MainForm3 : Form
             for (var i = range.Item1; i < range.Item2; i++)
             {
                 var error = (String)null;
-                var name = Request.Rows[i].hbi();
-                var number = (UInt16)Request.Rows[i].klo();
-                var flag = Request.Rows[i].klp();
+                var name = Request.Rows[i].GetName();
+                var number = (UInt16)Request.Rows[i].GetYear();
+                var flag = Request.Rows[i].GetMonth();
                 // Null with an empty error leaves Results[i] as it was and moves on to the next
                 // row. Only a non-empty error counts as a failure.
                 var document = Request.Form.OpenDocumentForLoad(name, number, flag, out error);

@@ -254,8 +254,8 @@ internal sealed partial class MainForm3 : Form
             ScheduleControl w_Schedule = GetActiveDocument();
             if (w_Schedule != null)
             {
-                w_Schedule.SetRuleName(e.Data().GetName());
-                w_Schedule.SetRuleText(e.Data().GetText());
+                w_Schedule.SetRuleName(e.Data().GetTitle());
+                w_Schedule.SetRuleText(e.Data().GetNote());
                 dataView.Render();
             }
         }
@@ -341,7 +341,7 @@ internal sealed partial class MainForm3 : Form
                         w_Form.Text = w_Item.ToString();
                     }
                     this.AddLeaveByLabel(w_sOldName, w_sNewName);
-                    w_Item.GetMonthView().SetRosterName(w_sNewName);
+                    w_Item.GetMonthView().SetFilePath(w_sNewName);
                     this.OnCommandRequested(w_Item, new ChangeArgs(ChangeKind.Renamed));
                 }
             }
@@ -503,7 +503,7 @@ internal sealed partial class MainForm3 : Form
             {
                 // ReplaceDocument is given a clone, so the window and the current entry do not
                 // share one ScheduleControl.
-                ScheduleControl w_Copy = (ScheduleControl)w_Child.GetCurrentEntry().GetItem().Clone();
+                ScheduleControl w_Copy = (ScheduleControl)w_Child.GetCurrentEntry().GetData().Clone();
                 this.ReplaceDocument(w_Child, w_Copy);
             }
         }
@@ -592,21 +592,24 @@ internal sealed partial class MainForm3 : Form
     private void ShowNewDocumentDialog(object sender, EventArgs e)
     {
         this.Cursor = Cursors.WaitCursor;
-        AboutDialog2 w_Dialog;
+        CalendarDialog w_Dialog;
         // The dialog gets the active roster's date only when at least one child window is open.
         if (MdiChildren == null || MdiChildren.Length == 0)
-            w_Dialog = new AboutDialog2();
+            w_Dialog = new CalendarDialog();
         else
         {
             DateTime w_Date = ((MainForm4)ActiveMdiChild).GetDocument().GetSchedule().GetDate();
-            w_Dialog = new AboutDialog2(w_Date);
+            w_Dialog = new CalendarDialog(w_Date);
         }
-        // When the dialog is not ready, its GetSelectedDateText is shown as an error instead of
+        // When the dialog is not ready, its GetSelectionText is shown as an error instead of
         // the dialog.
-        if (w_Dialog.IsReady())
+        if (w_Dialog.HasSelection())
+        {
+            w_Dialog.AddDateSelectedHandler(new ChangedHandler(this.HandleDataChanged));
             w_Dialog.ShowDialog(this);
+        }
         else
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetSelectedDateText(), StringResources.Get(563434112), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetSelectionText(), StringResources.Get(563434112), MessageButtons.OK, MessageIcon.Error);
         this.Cursor = Cursors.Default;
     }
 

@@ -20,6 +20,26 @@ class ScheduleBuilder2
         source = new ScheduleSheet(idZespolu, (short)kalendarz.GetYear(), (short)kalendarz.GetMonth());
     }
 
+    /// <summary>
+    /// A builder over a sheet already loaded for the page's name and month; the calendar is the
+    /// page's month when none is given.
+    /// </summary>
+    public ScheduleBuilder2(CalendarPage page, Calendar kalendarz, ScheduleSheet arkusz)
+    {
+        obecnyIDZespolu = page.GetName();
+        parameters = kalendarz ?? Calendar.Create(page.GetYear(), page.GetMonth());
+        source = arkusz;
+    }
+
+    /// <summary>
+    /// Builds the schedule from the sheet already loaded.
+    /// </summary>
+    public bool Calculate()
+    {
+        String nb;
+        return zbudujHarmonogramy(out nb);
+    }
+
     public String GetConfigName()
     {
         return obecnyIDZespolu;

@@ -13,6 +13,8 @@ internal sealed class ScheduleForm2 : Form
     private DateTimePicker monthPicker = new DateTimePicker();
     private ListView dayList = new ListView();
     private Label normLabel = new Label();
+    private ErrorHandler saveRequested;
+    private ErrorHandler deleteRequested;
 
     public ScheduleForm2(short year, byte month)
     {
@@ -39,7 +41,12 @@ internal sealed class ScheduleForm2 : Form
         closeButton.DialogResult = DialogResult.Cancel;
         closeButton.SetBounds(248, 424, 80, 26);
         closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        Controls.AddRange(new Control[] { monthPicker, dayList, normLabel, closeButton });
+        Button applyButton = new Button();
+        applyButton.Text = "Zastosuj";
+        applyButton.SetBounds(162, 424, 80, 26);
+        applyButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+        applyButton.Click += OnApplyClick;
+        Controls.AddRange(new Control[] { monthPicker, dayList, normLabel, applyButton, closeButton });
         CancelButton = closeButton;
         ShowMonth();
     }
@@ -63,5 +70,24 @@ internal sealed class ScheduleForm2 : Form
     private void OnMonthChanged(object sender, EventArgs e)
     {
         ShowMonth();
+    }
+
+    /// <summary>
+    /// The open schedules of the chosen month and its neighbours take this calendar.
+    /// </summary>
+    private void OnApplyClick(object sender, EventArgs e)
+    {
+        if (saveRequested != null)
+            saveRequested(this, new ErrorEventArgs(null, new DateTime(monthPicker.Value.Year, monthPicker.Value.Month, 1), null, null, null));
+    }
+
+    public void AddSaveRequested(ErrorHandler handler)
+    {
+        saveRequested += handler;
+    }
+
+    public void AddDeleteRequested(ErrorHandler handler)
+    {
+        deleteRequested += handler;
     }
 }

@@ -388,7 +388,7 @@ internal sealed class ScheduleView : CustomPanelBase
     TimeSpan startTime = new TimeSpan(start.Hour, start.Minute, start.Second);
     TimeSpan duration = end - start;
 
-    int shiftNumber = schedule.FindShiftNumber(startTime, (int)duration.TotalMinutes);
+    int shiftNumber = schedule.FindSlotCode(startTime, (int)duration.TotalMinutes);
     if( shiftNumber < 0 )
     {
       shiftNumber = schedule.GetFreeDay();
@@ -400,14 +400,14 @@ internal sealed class ScheduleView : CustomPanelBase
     }
 
     // The hosting form must be a MainForm3, or the cast fails.
-    ScheduleControl[] schedules = ((MainForm3)ParentForm).GetSchedules();
+    ScheduleControl[] schedules = ((MainForm3)ParentForm).GetOpenDocuments();
 
     // The first roster that accepts the shift wins, and later rosters are not tried.
     for( int index = 0; index < schedule.GetRosterCount(); index++ )
-      if( schedule.CanAssignShift(index, day, (byte)shiftNumber, new TimeSpan(start.Hour, start.Minute, start.Second), duration, new Recurrence(AbsenceKind.None2), schedules) )
+      if( schedule.CanAddShift(index, day, (byte)shiftNumber, new TimeSpan(start.Hour, start.Minute, start.Second), duration, new Recurrence(AbsenceKind.None2), schedules) )
       {
         found = true;
-        rosterName = schedule.GetRosterName(index);
+        rosterName = schedule.GetEmployeeName(index);
         break;
       }
 
@@ -519,7 +519,7 @@ internal sealed class ScheduleView : CustomPanelBase
     StringBuilder b = new StringBuilder(256);
     b.Append(baseTitle);
     b.Append(' ');
-    b.Append(schedule.GetEmployeeName());
+    b.Append(schedule.GetName());
     b.Append(' ');
     b.Append(schedule.GetScheduleName().ToLower());
     b.Append(' ');

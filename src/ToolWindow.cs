@@ -18,6 +18,10 @@ internal sealed class ToolWindow : Form
     private List<long> templateIds = new List<long>();
     private Roster2 template;
 
+    private DataChangedHandler resetHandlers;
+
+    private DataChangedHandler applyHandlers;
+
     public ToolWindow()
     {
         Text = "Normy grafiku";
@@ -40,11 +44,15 @@ internal sealed class ToolWindow : Form
         resetButton.Text = "Przywróć";
         resetButton.SetBounds(302, 264, 80, 26);
         resetButton.Click += OnResetClick;
+        Button applyButton = new Button();
+        applyButton.Text = "Zastosuj";
+        applyButton.SetBounds(216, 264, 80, 26);
+        applyButton.Click += OnApplyClick;
         Button closeButton = new Button();
         closeButton.Text = "Zamknij";
         closeButton.DialogResult = DialogResult.Cancel;
         closeButton.SetBounds(388, 264, 80, 26);
-        Controls.AddRange(new Control[] { templateList, titleLabel, titleBox, noteLabel, noteBox, messageLabel, resetButton, closeButton });
+        Controls.AddRange(new Control[] { templateList, titleLabel, titleBox, noteLabel, noteBox, messageLabel, applyButton, resetButton, closeButton });
         CancelButton = closeButton;
         DSGrafik.TemplateTable table;
         string error;
@@ -104,5 +112,27 @@ internal sealed class ToolWindow : Form
     private void OnResetClick(object sender, EventArgs e)
     {
         LoadTemplate();
+        if (resetHandlers != null && template != null)
+            resetHandlers(this, new DataEventArgs(template));
+    }
+
+    /// <summary>
+    /// The edited name and description go to the active schedule.
+    /// </summary>
+    private void OnApplyClick(object sender, EventArgs e)
+    {
+        Roster2 edited = BuildTemplate();
+        if (applyHandlers != null && edited != null)
+            applyHandlers(this, new DataEventArgs(edited));
+    }
+
+    public void AddResetHandler(DataChangedHandler handler)
+    {
+        resetHandlers += handler;
+    }
+
+    public void AddApplyHandler(DataChangedHandler handler)
+    {
+        applyHandlers += handler;
     }
 }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Grafik;
 
 internal sealed partial class MainForm3 : Form
 {

@@ -1142,7 +1142,7 @@ using Grafik;
             Cursor = Cursors.WaitCursor;
 
 
-            using (var dialog = new DataContext())
+            using (var dialog = new CalendarPrintForm())
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK)
                 {
