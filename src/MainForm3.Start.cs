@@ -56,15 +56,21 @@ internal sealed partial class MainForm3
         calendarProvider = new CalendarProvider();
         chartViews = new List<CustomPanelBase>();
         rangeItems = new List<CustomPanelBase>();
+    }
 
-        // The checks the Load handler reads, in its order: the terms of use, the program's files
-        // and signature, a query over the connection, the database brought up to date, and the
-        // installation's id against the database's (CheckActivation checks it again).
+    /// <summary>
+    /// Runs the checks the Load handler reads before it runs, in its order: the terms of use, the
+    /// program's files and signature, a query over the connection, the database brought up to
+    /// date, and the installation's id against the database's (CheckActivation checks it again).
+    /// </summary>
+    protected override void OnLoad(EventArgs e)
+    {
         hasAcceptedTerms = !SettingsStore.GetIsAllowed() || RunStartupCheck();
         isDatabaseReady = CheckRequiredFiles() && IsAppSignatureValid();
         isNetworkReady = HasValidKeyFile();
         isSchemaValid = UpdateDatabase();
         isConfigLoaded = CheckSerialMatch();
+        base.OnLoad(e);
     }
 
     /// <summary>
