@@ -55,6 +55,27 @@ internal sealed partial class EmployeeDataAccess
         return LoadEmployeeList(rok, rok, out tabela, out blad);
     }
 
+    /// <summary>
+    /// The schedule rows (GRAFIK) of one employee over a range of months, both ends included.
+    /// </summary>
+    public static bool LoadEmployeeSchedule(string osoba, short rok, byte miesiac, short rok2, byte miesiac2, out DSGrafik.EmployeeTable tabela, out string blad)
+    {
+        tabela = new DSGrafik.EmployeeTable();
+        return FillTable(tabela, "SELECT STANOWISKO, IMIE_NAZWISKO, ROK, MIESIAC, DZIEN, POCZ_PRACY, ILE_GODZ, SYMBOL, NR_ZMIANY, RODZAJ_PRACY FROM GRAFIK WHERE IMIE_NAZWISKO = @p0 AND ROK * 12 + MIESIAC BETWEEN @p1 AND @p2",
+            "grafik pracownika", out blad, osoba, rok * 12 + miesiac, rok2 * 12 + miesiac2);
+    }
+
+    /// <summary>
+    /// Month totals (STATYSTYKI, in minutes) of one employee over a range of months; a null name
+    /// means everyone.
+    /// </summary>
+    public static bool LoadMonthTotals(string osoba, short rok, byte miesiac, short rok2, byte miesiac2, out DataTable tabela, out string blad)
+    {
+        tabela = new DataTable();
+        return FillTable(tabela, "SELECT GODZINY_PLAN, GODZINY_PRACY, NADGODZINY, GODZINY_NOCNE FROM STATYSTYKI WHERE ROK * 12 + MIESIAC BETWEEN @p0 AND @p1 AND (CAST(@p2 AS VARCHAR(100)) IS NULL OR IMIE_NAZWISKO = @p2)",
+            "statystyki okresu", out blad, rok * 12 + miesiac, rok2 * 12 + miesiac2, osoba);
+    }
+
     public static bool ggv(short rok, out DSGrafik.ChartTable tabela, out string blad)
     {
         return TryGetEmployees(rok, out tabela, out blad);

@@ -259,7 +259,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.scheduleForm.GetPrimaryTable();
+								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.scheduleForm))
 								break;
 							using (SortExporter exporter = new SortExporter(table, context, level, period, text))
@@ -366,7 +366,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.timesheetReportForm.GetPrimaryReport();
+								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetReportForm))
 								break;
 							using (SummaryExporter exporter = new SummaryExporter(table, context, level, period, value, group, this.timesheetReportForm))
@@ -499,7 +499,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.scheduleForm.GetPrimaryTable();
+								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.scheduleForm))
 								break;
 							using (SortExporter exporter = new SortExporter(table, context, level, period, text))
@@ -603,7 +603,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.timesheetReportForm.GetPrimaryReport();
+								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetReportForm))
 								break;
 							using (SummaryExporter exporter = new SummaryExporter(table, context, level, period, value, group, this.timesheetReportForm))
@@ -738,7 +738,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.scheduleForm.GetPrimaryTable();
+								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.scheduleForm))
 								break;
 							// The text comes first, then period and level, each preceded by the
@@ -847,7 +847,7 @@ internal sealed partial class MainForm5 : Form
 							if (context == ReportContext.All)
 								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
-								table = this.timesheetReportForm.GetPrimaryReport();
+								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.timesheetReportForm))
 								break;
 							// Here period is the month, value the employee id and group the year.
@@ -898,7 +898,7 @@ internal sealed partial class MainForm5 : Form
 	}
 
 	/// <summary>
-	/// Relays worker completion to AddCompleted subscribers.
+	/// Relays worker completion to AddFinished subscribers.
 	/// </summary>
 	private void OnWorkerCompleted()
 	{
@@ -1124,9 +1124,9 @@ internal sealed partial class MainForm5 : Form
 				{
 					this.reportPageController = new ReportPageController();
 					this.reportPageController.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
-					this.reportPageController.AddCompleted(new ReportBase.FinishedHandler(this.EnableReportButtons));
+					this.reportPageController.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
 					this.reportPageController.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.reportPageController.AddValidationFailed(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.reportPageController.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.reportPageController);
 				}
 				else if (!this.reportPageController.Visible)
@@ -1157,9 +1157,9 @@ internal sealed partial class MainForm5 : Form
 				{
 					this.summaryController = new SummaryController();
 					this.summaryController.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
-					this.summaryController.AddCompleted(new ReportBase.FinishedHandler(this.EnableReportButtons));
+					this.summaryController.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
 					this.summaryController.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.summaryController.AddValidationFailed(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.summaryController.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.summaryController);
 				}
 				else if (!this.summaryController.Visible)
@@ -1224,8 +1224,8 @@ internal sealed partial class MainForm5 : Form
 					this.scheduleForm = new ScheduleForm();
 					this.scheduleForm.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
 					this.scheduleForm.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
-					this.scheduleForm.AddInvalid(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.scheduleForm.AddWarning(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.scheduleForm.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
+					this.scheduleForm.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.scheduleForm);
 				}
 				else if (!this.scheduleForm.Visible)
@@ -1290,8 +1290,8 @@ internal sealed partial class MainForm5 : Form
 					this.shiftSummaryForm = new ShiftSummaryForm();
 					this.shiftSummaryForm.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
 					this.shiftSummaryForm.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
-					this.shiftSummaryForm.AddUnavailable(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.shiftSummaryForm.AddValidation(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.shiftSummaryForm.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
+					this.shiftSummaryForm.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.shiftSummaryForm);
 				}
 				else if (!this.shiftSummaryForm.Visible)
@@ -1323,8 +1323,8 @@ internal sealed partial class MainForm5 : Form
 					this.shiftReportForm = new ShiftReportForm();
 					this.shiftReportForm.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
 					this.shiftReportForm.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
-					this.shiftReportForm.AddUnavailable(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.shiftReportForm.AddValidation(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.shiftReportForm.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
+					this.shiftReportForm.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.shiftReportForm);
 				}
 				else if (!this.shiftReportForm.Visible)
@@ -1389,8 +1389,8 @@ internal sealed partial class MainForm5 : Form
 					this.timesheetReportForm = new TimesheetReportForm();
 					this.timesheetReportForm.AddSectionLoad(new ReportBase.SectionLoadHandler(this.DisableReportButtons));
 					this.timesheetReportForm.AddFinished(new ReportBase.FinishedHandler(this.EnableReportButtons));
-					this.timesheetReportForm.AddStateChanged(new ReportBase.FailedHandler(this.OnPageFailed));
-					this.timesheetReportForm.AddErrorRaised(new ReportBase.ErrorHandler(this.OnPageMessage));
+					this.timesheetReportForm.AddFailed(new ReportBase.FailedHandler(this.OnPageFailed));
+					this.timesheetReportForm.AddError(new ReportBase.ErrorHandler(this.OnPageMessage));
 					this.ShowPage(this.timesheetReportForm);
 				}
 				else if (!this.timesheetReportForm.Visible)

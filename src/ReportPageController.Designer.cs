@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 internal sealed class ReportPageController : ReportBase {
     public ReportPageController() {
-        this.cboNazwiskoImie.Visible = true;
+        this.employeeComboBox.Visible = true;
     }
 
     private ReportBase.FinishedHandler finishedHandler;
@@ -13,7 +13,7 @@ internal sealed class ReportPageController : ReportBase {
     private ReportBase.ErrorHandler errorHandler;
     private string lastEmployeeName;
 
-    public void AddCompleted(ReportBase.FinishedHandler handler) {
+    public void AddFinished(ReportBase.FinishedHandler handler) {
         ReportBase.FinishedHandler current = this.finishedHandler;
         ReportBase.FinishedHandler original;
         do {
@@ -23,7 +23,7 @@ internal sealed class ReportPageController : ReportBase {
         } while (current != original);
     }
 
-    public void RemoveCompleted(ReportBase.FinishedHandler handler) {
+    public void RemoveFinished(ReportBase.FinishedHandler handler) {
         ReportBase.FinishedHandler current = this.finishedHandler;
         ReportBase.FinishedHandler original;
         do {
@@ -53,7 +53,7 @@ internal sealed class ReportPageController : ReportBase {
         } while (current != original);
     }
 
-    public void AddValidationFailed(ReportBase.ErrorHandler handler) {
+    public void AddError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = this.errorHandler;
         ReportBase.ErrorHandler original;
         do {
@@ -63,7 +63,7 @@ internal sealed class ReportPageController : ReportBase {
         } while (current != original);
     }
 
-    public void RemoveValidationFailed(ReportBase.ErrorHandler handler) {
+    public void RemoveError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = this.errorHandler;
         ReportBase.ErrorHandler original;
         do {
@@ -82,9 +82,9 @@ internal sealed class ReportPageController : ReportBase {
 
     public override bool IsResultCurrent() {
         return this.resultReady &&
-               this.cboRokMiesiac.SelectedValue != null &&
-               (short)this.cboRokMiesiac.SelectedValue == this.lastMonth &&
-               this.cboNazwiskoImie.Text == this.lastEmployeeName;
+               this.yearFromComboBox.SelectedValue != null &&
+               (short)this.yearFromComboBox.SelectedValue == this.lastYearFrom &&
+               this.employeeComboBox.Text == this.lastEmployeeName;
     }
 
     public override DataTable BuildPrimaryTable()
@@ -116,7 +116,7 @@ internal sealed class ReportPageController : ReportBase {
     }
 
     protected override void BeginLoad() {
-        if (string.IsNullOrEmpty(this.cboRokMiesiac.Text) || string.IsNullOrEmpty(this.cboNazwiskoImie.Text)) { // Nie wybrano miesiąca lub nazwiska pracownika.
+        if (string.IsNullOrEmpty(this.yearFromComboBox.Text) || string.IsNullOrEmpty(this.employeeComboBox.Text)) { // Nie wybrano miesiąca lub nazwiska pracownika.
             this.ReportInputErrors();
             return;
         }
@@ -180,7 +180,7 @@ internal sealed class ReportPageController : ReportBase {
         this.daysTable.Rows.Add(daysRow);
 
         // Nadgodziny z wymiaru.
-        this.AddNormOvertime(ref this.hoursTable, ref this.daysTable);
+        this.CompleteRows(ref this.hoursTable, ref this.daysTable);
 
         hoursRow = this.hoursTable.NewRow();
         this.hoursTable.Rows.Add(hoursRow);
@@ -220,11 +220,11 @@ internal sealed class ReportPageController : ReportBase {
         if (this.resultReady)
         {
             // Bez błędów i zakończony.
-            this.dgvGodzPrac.Columns[20].Visible = false; // Lp.
+            this.resultGrid.Columns[20].Visible = false; // Lp.
             this.HighlightRows();
 
             // Jawne raportowanie wyniku
-            this.RaiseResultsChanged();
+            this.ShowResults();
         }
         else
         {
@@ -241,8 +241,8 @@ internal sealed class ReportPageController : ReportBase {
             }
         }
 
-        this.lastMonth = (short)this.cboRokMiesiac.SelectedValue;
-        this.lastEmployeeName = this.cboNazwiskoImie.Text;
+        this.lastYearFrom = (short)this.yearFromComboBox.SelectedValue;
+        this.lastEmployeeName = this.employeeComboBox.Text;
         if (this.finishedHandler != null) { this.finishedHandler(this); }
     }
 
@@ -265,9 +265,9 @@ internal sealed class ReportPageController : ReportBase {
     /// </summary>
     protected override void OnSortRequested(object sender, EventArgs args)
     {
-        if (this.dgvGodzPrac.SortedColumn.Index != 20)
+        if (this.resultGrid.SortedColumn.Index != 20)
         {
-            this.dgvGodzPrac.Sort(this.dgvGodzPrac.Columns[20], ListSortDirection.Ascending); // Lp.
+            this.resultGrid.Sort(this.resultGrid.Columns[20], ListSortDirection.Ascending); // Lp.
         }
 
         this.HighlightRows(); // Wymaga sortowania po Lp.
@@ -282,20 +282,20 @@ internal sealed class ReportPageController : ReportBase {
         {
             int current = ((ExtendedRangeEventArgs)args.UserState).ExtraStart;
             int total = ((ExtendedRangeEventArgs)args.UserState).ExtraEnd;
-            this.SetText(this.lblPostep, current.ToString() + StringResources.GetString(563558335) + total.ToString());
+            this.SetText(this.progressLabel, current.ToString() + StringResources.GetString(563558335) + total.ToString());
         }
     }
 
-    protected override void OnSelectionChanged(object sender, EventArgs args)
+    protected override void OnFilterOneChanged(object sender, EventArgs args)
     {
-        base.OnSelectionChanged(sender, args);
+        base.OnFilterOneChanged(sender, args);
 
-        this.chkEdytujGodzNadl();
+        this.RefreshEmployees();
     }
 
     private void HighlightRows()
     {
-        foreach (DataGridViewRow row in this.dgvGodzPrac.Rows)
+        foreach (DataGridViewRow row in this.resultGrid.Rows)
         {
             if (row.Cells[0].Value.ToString() == StringResources.GetString(563544065)) // Robocizna normlana
             {
@@ -315,10 +315,10 @@ internal sealed class ReportPageController : ReportBase {
         hoursRow[0] = StringResources.GetString(563544065);
         daysRow[0] = StringResources.GetString(563544065);
 
-        HoursComparison comparison = new HoursComparison(this.GetCalendar(), this.GetPeriodKey());
+        HoursComparison comparison = new HoursComparison(this.GetEmployeeCode(), this.GetYearFrom());
 
-        this.succeeded = comparison.IsValid();
-        this.errorMessage = comparison.GetError();
+        this.succeeded = comparison.IsLoaded();
+        this.errorMessage = comparison.GetErrorMessage();
 
         if (!this.succeeded)
         {
@@ -332,10 +332,10 @@ internal sealed class ReportPageController : ReportBase {
 
     private void AddGeneralOvertimeRows(ref DataRow hoursRow, ref DataRow daysRow)
     {
-        OvertimeHours overtime = new OvertimeHours(this.GetCalendar(), this.GetPeriodKey());
+        OvertimeHours overtime = new OvertimeHours(this.GetEmployeeCode(), this.GetYearFrom());
 
-        this.succeeded = overtime.IsValid();
-        this.errorMessage = overtime.GetError();
+        this.succeeded = overtime.IsLoaded();
+        this.errorMessage = overtime.GetErrorMessage();
 
         if (!this.succeeded)
         {
@@ -349,12 +349,12 @@ internal sealed class ReportPageController : ReportBase {
 
     private void AddTimeSheetRows(ref DataRow hoursRow, ref DataRow daysRow, BackgroundWorker worker, DoWorkEventArgs args)
     {
-        TimeSheetWorker timeSheet = new TimeSheetWorker(this.GetCalendar(), this.GetPeriodKey());
+        TimeSheetWorker timeSheet = new TimeSheetWorker(this.GetEmployeeCode(), this.GetYearFrom());
         timeSheet.AddProgressHandler(new ProgressCallback(this.ShowProgress));
         timeSheet.RunWork(worker, args);
 
-        this.succeeded = timeSheet.IsValid();
-        this.errorMessage = timeSheet.GetError();
+        this.succeeded = timeSheet.IsLoaded();
+        this.errorMessage = timeSheet.GetErrorMessage();
 
         if (!this.succeeded)
         {
@@ -365,13 +365,13 @@ internal sealed class ReportPageController : ReportBase {
         this.FillRows(ref hoursRow, ref daysRow, timeSheet);
     }
 
-    protected override void ApplyFilter() {
+    protected override void RestoreOptions() {
         bool classicView = SettingsStore2.GetOvertimeClassicView();
         this.ApplyLayout(classicView);
     }
 
-    protected override void Refresh() {
-        this.chkEdytujGodzNadl();
+    protected override void OnSourceChanged() {
+        this.RefreshEmployees();
     }
 
     protected override void ReportInputErrors() {
@@ -388,11 +388,11 @@ internal sealed class ReportPageController : ReportBase {
             return;
         }
 
-        if (string.IsNullOrEmpty(this.cboRokMiesiac.Text)) {
+        if (string.IsNullOrEmpty(this.yearFromComboBox.Text)) {
             if (this.errorHandler != null) {
                 this.errorHandler(this, StringResources.GetString(563527297)); // Nie wybrano miesiąca lub nazwiska pracownika.
             }
-        } else if (string.IsNullOrEmpty(this.cboNazwiskoImie.Text)) {
+        } else if (string.IsNullOrEmpty(this.employeeComboBox.Text)) {
             if (this.errorHandler != null) {
                 this.errorHandler(this, StringResources.GetString(563527268)); // Nie wybrano pracownika.
             }

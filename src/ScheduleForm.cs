@@ -17,8 +17,8 @@ internal sealed class ScheduleForm : ReportBase
 	private string lastText;
 	public ScheduleForm()
 	{
-		this.gif.Visible = true;
-		this.gig.Visible = true;
+		this.monthFromComboBox.Visible = true;
+		this.employeeComboBox.Visible = true;
 	}
 	/// <summary>
 	/// Lock-free subscribe. CompareExchange swaps only if no other thread changed the delegate
@@ -49,7 +49,7 @@ internal sealed class ScheduleForm : ReportBase
 		}
 		while (current != expected);
 	}
-	public override void AddInvalid(FailedHandler handler)
+	public override void AddFailed(FailedHandler handler)
 	{
 		FailedHandler current = this.failed;
 		FailedHandler expected;
@@ -61,7 +61,7 @@ internal sealed class ScheduleForm : ReportBase
 		}
 		while (current != expected);
 	}
-	public override void RemoveInvalid(FailedHandler handler)
+	public override void RemoveFailed(FailedHandler handler)
 	{
 		FailedHandler current = this.failed;
 		FailedHandler expected;
@@ -73,7 +73,7 @@ internal sealed class ScheduleForm : ReportBase
 		}
 		while (current != expected);
 	}
-	public void AddWarning(ErrorHandler handler)
+	public void AddError(ErrorHandler handler)
 	{
 		ErrorHandler current = this.warning;
 		ErrorHandler expected;
@@ -85,7 +85,7 @@ internal sealed class ScheduleForm : ReportBase
 		}
 		while (current != expected);
 	}
-	public void RemoveWarning(ErrorHandler handler)
+	public void RemoveError(ErrorHandler handler)
 	{
 		ErrorHandler current = this.warning;
 		ErrorHandler expected;
@@ -111,181 +111,181 @@ internal sealed class ScheduleForm : ReportBase
 	/// </summary>
 	public override bool IsResultCurrent()
 	{
-		return this.ghs && this.gij.SelectedValue != null && (short)this.gij.SelectedValue == this.ghm && (int)(this.gif.SelectedIndex + 1) == (int)this.lastLevel && this.gig.Text == this.lastText;
+		return this.resultReady && this.yearFromComboBox.SelectedValue != null && (short)this.yearFromComboBox.SelectedValue == this.lastYearFrom && (int)(this.monthFromComboBox.SelectedIndex + 1) == (int)this.lastLevel && this.employeeComboBox.Text == this.lastText;
 	}
-	public override DataTable GetPrimaryTable()
+	public override DataTable BuildPrimaryTable()
 	{
-		if (this.ghi == null)
+		if (this.hoursTable == null)
 		{
 			return null;
 		}
 		// Copy first so that dropping column 20 (the hidden sort key) leaves the grid's bound
 		// table intact.
-		DataTable dataTable = this.ghi.Copy();
+		DataTable dataTable = this.hoursTable.Copy();
 		dataTable.Columns.RemoveAt(20);
 		return dataTable;
 	}
-	public override DataTable GetSecondaryTable()
+	public override DataTable BuildSecondaryTable()
 	{
-		if (this.ghj == null)
+		if (this.daysTable == null)
 		{
 			return null;
 		}
-		DataTable dataTable = this.ghj.Copy();
+		DataTable dataTable = this.daysTable.Copy();
 		dataTable.Columns.RemoveAt(20);
 		return dataTable;
 	}
-	protected override void OnStart()
+	protected override void BeginLoad()
 	{
-		// Both fields are required. OnValidationFailed decides which warning or failure to raise.
-		if (string.IsNullOrEmpty(this.gij.Text) || string.IsNullOrEmpty(this.gig.Text))
+		// Both fields are required. ReportInputErrors decides which warning or failure to raise.
+		if (string.IsNullOrEmpty(this.yearFromComboBox.Text) || string.IsNullOrEmpty(this.employeeComboBox.Text))
 		{
-			this.OnValidationFailed();
+			this.ReportInputErrors();
 			return;
 		}
-		this.gir();
-		base.OnStart();
+		this.ResetResults();
+		base.BeginLoad();
 	}
 	/// <summary>
 	/// Rows are appended in a fixed order: money summary, then time sheet, then a final row after
-	/// giq. ghw is rechecked after each stage, and any failure cancels the run.
+	/// CompleteRows. succeeded is rechecked after each stage, and any failure cancels the run.
 	/// </summary>
 	protected override void OnDoWork(BackgroundWorker worker, DoWorkEventArgs e)
 	{
-		if (worker.CancellationPending || !this.ghw)
+		if (worker.CancellationPending || !this.succeeded)
 		{
 			e.Cancel = true;
 			return;
 		}
 		// The row is added before it is filled, so it keeps its position even if filling stops
 		// early.
-		DataRow dataRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(dataRow);
-		DataRow secondaryRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(secondaryRow);
+		DataRow dataRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(dataRow);
+		DataRow secondaryRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(secondaryRow);
 		this.FillMoneySummary(ref dataRow, ref secondaryRow);
-		if (!this.ghw)
+		if (!this.succeeded)
 		{
 			e.Cancel = true;
 			return;
 		}
-		dataRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(dataRow);
-		secondaryRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(secondaryRow);
+		dataRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(dataRow);
+		secondaryRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(secondaryRow);
 		if (worker.CancellationPending)
 		{
 			e.Cancel = true;
 			return;
 		}
 		this.FillTimeSheet(ref dataRow, ref secondaryRow, worker, e);
-		if (!this.ghw)
+		if (!this.succeeded)
 		{
 			e.Cancel = true;
 			return;
 		}
-		this.giq(ref this.ghi, ref this.ghj);
-		dataRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(dataRow);
-		secondaryRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(secondaryRow);
+		this.CompleteRows(ref this.hoursTable, ref this.daysTable);
+		dataRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(dataRow);
+		secondaryRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(secondaryRow);
 		// The three calls below use the fixed arguments 0, 1, 2.
-		this.__n9290fa89873016b6e27746db(ref this.ghi, ref this.ghj, 0, 1, 2);
+		this.AddTotals(ref this.hoursTable, ref this.daysTable, 0, 1, 2);
 	}
-	protected override void OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+	protected override void OnWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
 	{
-		base.OnRunWorkerCompleted(sender, e);
-		if (this.ghs)
+		base.OnWorkCompleted(sender, e);
+		if (this.resultReady)
 		{
-			this.gii.Columns[20].Visible = false;
+			this.resultGrid.Columns[20].Visible = false;
 			this.HighlightSummaryRows();
-			this.__nb79ab33ebe62cf911ba9bfb2();
+			this.ShowResults();
 		}
 		else
 		{
-			this.giu();
-			this.ghw = false;
+			this.HideProgress();
+			this.succeeded = false;
 			if (e.Error != null)
 			{
-				this.ghx = e.Error.Message;
+				this.errorMessage = e.Error.Message;
 			}
 			else
 			{
-				if (e.Cancelled && string.IsNullOrEmpty(this.ghx))
+				if (e.Cancelled && string.IsNullOrEmpty(this.errorMessage))
 				{
-					this.ghx = this.ghz;
+					this.errorMessage = this.cancelledMessage;
 				}
 			}
 		}
-		// Recorded on success and failure alike. IsResultCurrent also needs ghs, so a failed run
+		// Recorded on success and failure alike. IsResultCurrent also needs resultReady, so a failed run
 		// never counts as current.
-		this.ghm = (short)this.gij.SelectedValue;
-		this.lastLevel = (byte)(this.gif.SelectedIndex + 1);
-		this.lastText = this.gig.Text;
+		this.lastYearFrom = (short)this.yearFromComboBox.SelectedValue;
+		this.lastLevel = (byte)(this.monthFromComboBox.SelectedIndex + 1);
+		this.lastText = this.employeeComboBox.Text;
 		// Raised in both branches once the inputs are recorded.
 		if (this.finished != null)
 		{
 			this.finished(this);
 		}
 	}
-	protected override void OnRadioChanged(object sender, EventArgs e)
+	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		RadioButton radioButton = (RadioButton)sender;
 		// The chosen radio is persisted, and RestoreOptions reads it back on the next start.
-		if (radioButton.Name == "grb_ChodzenieDoPracy_W" && radioButton.Checked)
+		if (radioButton.Name == StringResources.GetString(563524956) && radioButton.Checked)
 		{
 			SettingsStore2.dsw(true);
 		}
 		else
 		{
-			if (radioButton.Name == "grb_ChodzenieDoPracy_N" && radioButton.Checked)
+			if (radioButton.Name == StringResources.GetString(563524943) && radioButton.Checked)
 			{
 				SettingsStore2.dsw(false);
 			}
 		}
-		base.OnRadioChanged(sender, e);
+		base.OnModeChanged(sender, e);
 		// Highlighting is matched by the label in column 0, so it is reapplied after anything that
 		// can rebind or reorder rows.
 		this.HighlightSummaryRows();
 	}
-	protected override void OnSortClicked(object sender, EventArgs e)
+	protected override void OnSortRequested(object sender, EventArgs e)
 	{
 		// Sorts by column 20 only when the grid is not already sorted by it.
-		if (this.gii.SortedColumn.Index != 20)
+		if (this.resultGrid.SortedColumn.Index != 20)
 		{
-			this.gii.Sort(this.gii.Columns[20], ListSortDirection.Ascending);
+			this.resultGrid.Sort(this.resultGrid.Columns[20], ListSortDirection.Ascending);
 		}
 		this.HighlightSummaryRows();
 	}
 	protected override void OnProgressChanged(object sender, ProgressChangedEventArgs e)
 	{
 		// Accumulates the End of each reported range rather than using ProgressPercentage. For
-		// example, Ends of 5 and 10 give ghk = 15.
-		this.ghk += ((RangeEventArgs)e.UserState).End;
-		this.gip(this.ghk);
+		// example, Ends of 5 and 10 give progressValue = 15.
+		this.progressValue += ((RangeEventArgs)e.UserState).End;
+		this.ShowProgress(this.progressValue);
 	}
-	protected override void __n4f9cb5b04dffced72e7e5f2e(object sender, EventArgs e)
+	protected override void OnFilterOneChanged(object sender, EventArgs e)
 	{
-		base.__n4f9cb5b04dffced72e7e5f2e(sender, e);
-		this.__n08554ba3f76ad992d288728c();
+		base.OnFilterOneChanged(sender, e);
+		this.RefreshEmployees();
 	}
 	private void HighlightSummaryRows()
 	{
-		foreach (DataGridViewRow dataGridViewRow in this.gii.Rows)
+		foreach (DataGridViewRow dataGridViewRow in this.resultGrid.Rows)
 		{
 			// The label text must match exactly the strings written when the summary rows are
 			// filled.
 			if (dataGridViewRow.Cells[0].Value.ToString() == "SUMA PIENIĘDZY")
 			{
-				dataGridViewRow.DefaultCellStyle.BackColor = this.ghp;
-				dataGridViewRow.DefaultCellStyle.Font = this.gho;
+				dataGridViewRow.DefaultCellStyle.BackColor = this.normalWorkColor;
+				dataGridViewRow.DefaultCellStyle.Font = this.highlightFont;
 			}
 			else
 			{
 				if (dataGridViewRow.Cells[0].Value.ToString() == "SUMA STRAT")
 				{
-					dataGridViewRow.DefaultCellStyle.BackColor = this.ghq;
-					dataGridViewRow.DefaultCellStyle.Font = this.gho;
+					dataGridViewRow.DefaultCellStyle.BackColor = this.overtimeColor;
+					dataGridViewRow.DefaultCellStyle.Font = this.highlightFont;
 				}
 			}
 		}
@@ -294,46 +294,46 @@ internal sealed class ScheduleForm : ReportBase
 	{
 		row[0] = "SUMA PIENIĘDZY";
 		secondaryRow[0] = "SUMA PIENIĘDZY";
-		HoursComparison summary = new HoursComparison(this.kjc(), this.kjd());
-		this.ghw = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
-		this.ghx = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
-		if (!this.ghw)
+		HoursComparison summary = new HoursComparison(this.GetEmployeeCode(), this.GetYearFrom());
+		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
+		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
+		if (!this.succeeded)
 		{
 			return;
 		}
 		// Advances progress by a fixed 5 before the money row is filled.
-		this.gip(this.ghk += 5);
-		this.gip(ref row, ref secondaryRow, summary);
+		this.ShowProgress(this.progressValue += 5);
+		this.FillRows(ref row, ref secondaryRow, summary);
 	}
 	private void FillTimeSheet(ref DataRow row, ref DataRow secondaryRow, BackgroundWorker worker, DoWorkEventArgs e)
 	{
-		TimeSheetWorker timeSheet = new TimeSheetWorker(this.kjc(), this.kjd(), this.kjb());
-		// The time sheet reports its own progress through gip while it runs.
-		timeSheet.AddProgressHandler(new ProgressCallback(this.gip));
+		TimeSheetWorker timeSheet = new TimeSheetWorker(this.GetEmployeeCode(), this.GetYearFrom(), this.GetMonthFrom());
+		// The time sheet reports its own progress through ShowProgress while it runs.
+		timeSheet.AddProgressHandler(new ProgressCallback(this.ShowProgress));
 		timeSheet.RunWork(worker, e);
-		this.ghw = ((EmployeeLeaveBase)timeSheet).__nc5a008305424a35a9cdc202a();
-		this.ghx = ((EmployeeLeaveBase)timeSheet).__nc5a008305424a35a9cdc202a();
-		if (!this.ghw)
+		this.succeeded = ((EmployeeLeaveBase)timeSheet).IsLoaded();
+		this.errorMessage = ((EmployeeLeaveBase)timeSheet).GetErrorMessage();
+		if (!this.succeeded)
 		{
 			e.Cancel = true;
 			return;
 		}
-		this.gip(ref row, ref secondaryRow, timeSheet);
+		this.FillRows(ref row, ref secondaryRow, timeSheet);
 	}
 	protected override void RestoreOptions()
 	{
 		bool flag = SettingsStore2.dsw();
-		this.giq(flag);
+		this.ApplyLayout(flag);
 	}
-	protected override void OnRefresh()
+	protected override void OnSourceChanged()
 	{
-		this.__n08554ba3f76ad992d288728c();
+		this.RefreshEmployees();
 	}
-	protected override void OnValidationFailed()
+	protected override void ReportInputErrors()
 	{
 		// A failed state raises failed and nothing else. Otherwise at most one warning is sent,
-		// and gij is checked first.
-		if (!this.ghw)
+		// and yearFromComboBox is checked first.
+		if (!this.succeeded)
 		{
 			if (this.failed != null)
 			{
@@ -341,7 +341,7 @@ internal sealed class ScheduleForm : ReportBase
 			}
 			return;
 		}
-		if (string.IsNullOrEmpty(this.gij.Text))
+		if (string.IsNullOrEmpty(this.yearFromComboBox.Text))
 		{
 			if (this.warning != null)
 			{
@@ -349,7 +349,7 @@ internal sealed class ScheduleForm : ReportBase
 			}
 			return;
 		}
-		if (string.IsNullOrEmpty(this.gig.Text) && this.warning != null)
+		if (string.IsNullOrEmpty(this.employeeComboBox.Text) && this.warning != null)
 		{
 			this.warning(this, "NIE ISTNIEJE W BAZIE");
 		}

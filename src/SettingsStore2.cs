@@ -125,4 +125,17 @@ internal sealed class SettingsStore2
 	{
 		options[11] = value;
 	}
+
+	// The report pages' view options, one saved slot per page in MainForm5's page order (slot =
+	// page index + 2): dsv is the timesheet view's, dsw the schedule form's, dsx the summary view's.
+	public static bool GetOvertimeClassicView() { return dst(); }
+	public static void SetOvertimeClassicView(bool value) { dst(value); }
+	public static bool GetSummaryClassicView() { return dsu(); }
+	public static void SetSummaryClassicView(bool value) { dsu(value); }
+	public static bool czy_pokazac_szczegoly_kz() { return dsy(); }
+	public static void czy_pokazac_szczegoly_kz(bool value) { dsy(value); }
+	public static bool czy_pokazac_szczegoly_kp() { return dsz(); }
+	public static void czy_pokazac_szczegoly_kp(bool value) { dsz(value); }
+	public static bool GetShowHours() { return dtb(); }
+	public static void SetShowHours(bool value) { dtb(value); }
 }

@@ -7,9 +7,9 @@ using System.Data;
 using RaportsModel = Grafik.DSGrafik.ChartTable;
 
 /// <summary>
-/// Report form that, unlike ShiftSummaryForm, also needs a name picked in dtpRoknr and passes
-/// pobierzPracownika() to both data loaders. The selection of the last run is stored so that
-/// IsUpToDate can tell whether the grid still matches the controls.
+/// Report form that, unlike ShiftSummaryForm, also needs a name picked in employeeComboBox and passes
+/// GetEmployeeCode() to both data loaders. The selection of the last run is stored so that
+/// IsResultCurrent can tell whether the grid still matches the controls.
 /// </summary>
 sealed class ShiftReportForm : ReportBase
 {
@@ -24,21 +24,21 @@ sealed class ShiftReportForm : ReportBase
 
     public ShiftReportForm()
     {
-        tbRoknr.Visible = true;
-        tbNazwaZakladu.Visible = true;
-        tbWydzial.Visible = true;
-        dtpRoknr.Visible = true;
+        monthFromComboBox.Visible = true;
+        monthToComboBox.Visible = true;
+        yearToComboBox.Visible = true;
+        employeeComboBox.Visible = true;
 
-        // The second list starts on the same index as tbRoknr.
-        tbNazwaZakladu.SelectedIndex = tbRoknr.SelectedIndex;
+        // The second list starts on the same index as monthFromComboBox.
+        monthToComboBox.SelectedIndex = monthFromComboBox.SelectedIndex;
     }
 
     public void AddFinished(ReportBase.FinishedHandler handler) { zakonczylemPrace += handler; }
     public void RemoveFinished(ReportBase.FinishedHandler handler) { zakonczylemPrace -= handler; }
-    public override void AddUnavailable(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie += handler; }
-    public override void RemoveUnavailable(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie -= handler; }
-    public void AddValidation(ReportBase.ErrorHandler handler) { rejestracjaWyjatku += handler; }
-    public void RemoveValidation(ReportBase.ErrorHandler handler) { rejestracjaWyjatku -= handler; }
+    public override void AddFailed(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie += handler; }
+    public override void RemoveFailed(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie -= handler; }
+    public void AddError(ReportBase.ErrorHandler handler) { rejestracjaWyjatku += handler; }
+    public void RemoveError(ReportBase.ErrorHandler handler) { rejestracjaWyjatku -= handler; }
 
     public short GetYearValue() { return idZakladu; }
     public byte GetPeriodIndex() { return podanyMiesiac; }
@@ -49,81 +49,81 @@ sealed class ShiftReportForm : ReportBase
     /// True only when a report was produced and every control still matches the values captured at
     /// the end of the last run. Indexes are compared one-based: SelectedIndex 4 matches a stored 5.
     /// </summary>
-    public override bool IsUpToDate()
+    public override bool IsResultCurrent()
     {
-        return raportGotowy &&
-                                tbNazwaFirmy.SelectedValue != null && (short)tbNazwaFirmy.SelectedValue == obecnyIDFirmy &&
-                                tbRoknr.SelectedIndex + 1 == podanyMiesiac &&
-                                dtpRoknr.Text == podanyNazwaZakladu &&
-                                (tbWydzial.SelectedValue != null && (short)tbWydzial.SelectedValue == idZakladu) &&
-                                tbNazwaZakladu.SelectedIndex + 1 == podanyRok;
+        return resultReady &&
+                                yearFromComboBox.SelectedValue != null && (short)yearFromComboBox.SelectedValue == lastYearFrom &&
+                                monthFromComboBox.SelectedIndex + 1 == podanyMiesiac &&
+                                employeeComboBox.Text == podanyNazwaZakladu &&
+                                (yearToComboBox.SelectedValue != null && (short)yearToComboBox.SelectedValue == idZakladu) &&
+                                monthToComboBox.SelectedIndex + 1 == podanyRok;
     }
 
     public override DataTable BuildPrimaryTable()
     {
         // Returns null until the tables exist. Column 20 is hidden in the grid and dropped only
         // from the returned copy; the stored tables keep it.
-        if (dt_ == null)    return null;
-        DataTable dta = dt_.Copy();
+        if (hoursTable == null)    return null;
+        DataTable dta = hoursTable.Copy();
         dta.Columns.RemoveAt(20);
         return dta;
     }
 
     public override DataTable BuildSecondaryTable()
     {
-        if (dt1_ == null)    return null;
-        DataTable dta = dt1_.Copy();
+        if (daysTable == null)    return null;
+        DataTable dta = daysTable.Copy();
         dta.Columns.RemoveAt(20);
         return dta;
     }
     
-    protected override void ValidateAndStart()
+    protected override void BeginLoad()
     {
-        // All three names must be non-empty. Otherwise ReportMissingInput reports the first one
+        // All three names must be non-empty. Otherwise ReportInputErrors reports the first one
         // missing and no work starts.
-        if (String.IsNullOrEmpty(tbNazwaFirmy.Text) || String.IsNullOrEmpty(tbWydzial.Text) || String.IsNullOrEmpty(dtpRoknr.Text))
+        if (String.IsNullOrEmpty(yearFromComboBox.Text) || String.IsNullOrEmpty(yearToComboBox.Text) || String.IsNullOrEmpty(employeeComboBox.Text))
         {
-            ReportMissingInput();
+            ReportInputErrors();
         }
         else
         {
-            odbliczDanePoUproszczeniu();
-            base.ValidateAndStart();
+            ResetResults();
+            base.BeginLoad();
         }
     }
 
     protected override void OnDoWork(BackgroundWorker sender, DoWorkEventArgs e)
     {
         // This also cancels when the employee list could not be loaded, before any row is added.
-        if (sender.CancellationPending || !daneWczytane)
+        if (sender.CancellationPending || !succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        // Rows go into dt_ and dt1_ in pairs, so both tables keep the same row count.
-        DataRow rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        // Rows go into hoursTable and daysTable in pairs, so both tables keep the same row count.
+        DataRow rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        DataRow rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1); 
+        DataRow rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1); 
 
         // The first pair comes from HoursComparison and the second from TimeSheetWorker. A
-        // failed stage sets daneWczytane false and the run stops, leaving the rows already added
+        // failed stage sets succeeded false and the run stops, leaving the rows already added
         // in place.
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1);
 
-        if (!daneWczytane)
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1);             
+        rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1);             
 
         if (sender.CancellationPending)
         {
@@ -133,56 +133,56 @@ sealed class ShiftReportForm : ReportBase
 
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1, sender, e);
 
-        if (!daneWczytane)
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        // sumujDane runs on the complete detail rows, before the last pair is appended for
-        // dodajPodsumowanie.
-        sumujDane(ref dt_, ref dt1_);
+        // CompleteRows runs on the complete detail rows, before the last pair is appended for
+        // AddTotals.
+        CompleteRows(ref hoursTable, ref daysTable);
                     
-        rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1); 
+        rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1); 
 
-        dodajPodsumowanie(ref dt_, ref dt1_, 0, 1, 2);
+        AddTotals(ref hoursTable, ref daysTable, 0, 1, 2);
     }
 
     protected override void OnWorkCompleted(Object sender, RunWorkerCompletedEventArgs ez)
     {
         base.OnWorkCompleted(sender, ez);
 
-        if (raportGotowy)
+        if (resultReady)
         {
             base.OnWorkCompleted(sender, ez);
 
-            dgvWyswHarm.Columns[20].Visible = false;
+            resultGrid.Columns[20].Visible = false;
             kolorujCzcionkeRowspecial();
-            pokazWyniki();
+            ShowResults();
         }
         else
         {
-            zakonczLadowaniePracy();
-            daneWczytane = false;
+            HideProgress();
+            succeeded = false;
             if (ez.Error != null)
             {
-                bladWczytania = ez.Error.Message;
+                errorMessage = ez.Error.Message;
             }
-            else if (ez.Cancelled && String.IsNullOrEmpty(bladWczytania)) bladWczytania = komunikatPrzerwania;
+            else if (ez.Cancelled && String.IsNullOrEmpty(errorMessage)) errorMessage = cancelledMessage;
         }
         
-        // The selection is captured whether or not the run succeeded. After a failure IsUpToDate
-        // still returns false, because raportGotowy is false. Indexes are stored one-based:
+        // The selection is captured whether or not the run succeeded. After a failure IsResultCurrent
+        // still returns false, because resultReady is false. Indexes are stored one-based:
         // SelectedIndex 0 becomes 1.
-        obecnyIDFirmy = (short)tbNazwaFirmy.SelectedValue;
-        podanyMiesiac = (byte)(tbRoknr.SelectedIndex + 1);
-        idZakladu = (short)tbWydzial.SelectedValue;
-        podanyRok = (byte)(tbNazwaZakladu.SelectedIndex + 1);
-        podanyNazwaZakladu = dtpRoknr.Text;
+        lastYearFrom = (short)yearFromComboBox.SelectedValue;
+        podanyMiesiac = (byte)(monthFromComboBox.SelectedIndex + 1);
+        idZakladu = (short)yearToComboBox.SelectedValue;
+        podanyRok = (byte)(monthToComboBox.SelectedIndex + 1);
+        podanyNazwaZakladu = employeeComboBox.Text;
 
         if (zakonczylemPrace != null)
         {
@@ -190,21 +190,21 @@ sealed class ShiftReportForm : ReportBase
         }
     }
 
-    protected override void OnModeRadioChanged(object sender, EventArgs e)
+    protected override void OnModeChanged(object sender, EventArgs e)
     {
         RadioButton rd = (RadioButton)sender;
 
-        if (rd.Name == "cbSzczegoly" && rd.Checked)
+        if (rd.Name == StringResources.GetString(563524956) && rd.Checked)
         {
-            // The choice is stored under the _kp setting that OnSettingRead reads back.
+            // The choice is stored under the _kp setting that RestoreOptions reads back.
             SettingsStore2.czy_pokazac_szczegoly_kp(true);
         }
-        else if (rd.Name == "cbSzczegolyPonizej8" && rd.Checked)
+        else if (rd.Name == StringResources.GetString(563524943) && rd.Checked)
         {
             SettingsStore2.czy_pokazac_szczegoly_kp(false);
         }
         
-        base.OnModeRadioChanged(sender, e);
+        base.OnModeChanged(sender, e);
         // Row colours are reapplied after the base handler, as they are after sorting.
         kolorujCzcionkeRowspecial();
     }
@@ -213,7 +213,7 @@ sealed class ShiftReportForm : ReportBase
     {
         // Keeps the grid ordered by hidden column 20. A sort on any other column is replaced by an
         // ascending sort on column 20.
-        if (dgvWyswHarm.SortedColumn.Index != 20) dgvWyswHarm.Sort(dgvWyswHarm.Columns[20], ListSortDirection.Ascending);
+        if (resultGrid.SortedColumn.Index != 20) resultGrid.Sort(resultGrid.Columns[20], ListSortDirection.Ascending);
 
         kolorujCzcionkeRowspecial();
     }
@@ -222,154 +222,154 @@ sealed class ShiftReportForm : ReportBase
     {            
         // Progress is cumulative: each report adds its End to the running total, so 40 plus an End
         // of 5 gives 45. UserState must be castable to RangeEventArgs.
-        pasekLadowaniaWartoscLadowania += ((RangeEventArgs)e.UserState).End;
-        stanPrzetwarzania(pasekLadowaniaWartoscLadowania);
+        progressValue += ((RangeEventArgs)e.UserState).End;
+        ShowProgress(progressValue);
 
         if (e.UserState is ExtendedRangeEventArgs)
         {
             // Extended reports also show a counter such as "3/12" in the loading label.
             int obecna = ((ExtendedRangeEventArgs)e.UserState).ExtraStart;
             int wszystkie = ((ExtendedRangeEventArgs)e.UserState).ExtraEnd;
-            stanPrzetwarzania(lbPracaLadowanieKomunikat, obecna.ToString() + "/" + wszystkie.ToString());
+            SetText(progressLabel, obecna.ToString() + "/" + wszystkie.ToString());
         }
     }
 
-    protected override void OnSelectionChanged(object sender, EventArgs e)
+    protected override void OnFilterOneChanged(object sender, EventArgs e)
     {
-        base.OnSelectionChanged(sender, e);
-        odswiezPanel();
+        base.OnFilterOneChanged(sender, e);
+        SyncFromSelection();
         // The employee list depends on company and department. It is reloaded on every selection
         // change and whenever the window is activated.
         RefreshEmployees();
     }
 
-    protected override void OnStateShown(object sender, EventArgs e)
+    protected override void OnFilterTwoChanged(object sender, EventArgs e)
     {
-        base.OnStateShown(sender, e);
-        odswiezPanel();
+        base.OnFilterTwoChanged(sender, e);
+        SyncFromSelection();
     }
 
-    protected override void OnActivated(object sender, EventArgs e)
+    protected override void OnFilterThreeChanged(object sender, EventArgs e)
     {
-        base.OnActivated(sender, e);
-        odswiezOkno();
+        base.OnFilterThreeChanged(sender, e);
+        SyncToSelection();
         RefreshEmployees();
     }
 
-    protected override void OnDeactivated(object sender, EventArgs e)
+    protected override void OnFilterFourChanged(object sender, EventArgs e)
     {
-        base.OnDeactivated(sender, e);
-        odswiezOkno();
+        base.OnFilterFourChanged(sender, e);
+        SyncToSelection();
     }
 
     private void kolorujCzcionkeRowspecial()
     {
-        foreach (DataGridViewRow rc in dgvWyswHarm.Rows)
+        foreach (DataGridViewRow rc in resultGrid.Rows)
         {
             // Column 0 holds the row marker. "PRACOWNIK" rows get the employee colour and
             // "ZESTAWIENIE" rows the sum colour; both use the employee font.
             if (rc.Cells[0].Value.ToString() == "PRACOWNIK")
             {
-                rc.DefaultCellStyle.BackColor = cKolorPracownika;
-                rc.DefaultCellStyle.Font = cCzcionkaPracownika;
+                rc.DefaultCellStyle.BackColor = normalWorkColor;
+                rc.DefaultCellStyle.Font = highlightFont;
             }
             else if (rc.Cells[0].Value.ToString() == "ZESTAWIENIE")
             {
-                rc.DefaultCellStyle.BackColor = cKolorSumyo;
-                rc.DefaultCellStyle.Font = cCzcionkaPracownika;
+                rc.DefaultCellStyle.BackColor = overtimeColor;
+                rc.DefaultCellStyle.Font = highlightFont;
             }
         }
     }
             
     private void odbliczDaneKategorii(ref DataRow rObiekt_d, ref DataRow rObiekt_d1)
     {
-        short idFirmy = pobierzIdFirmy();
-        short idWydzialu = pobierzIdWydzialu();
-        byte miesiac = pobierzMiesiac();
-        byte rok = pobierzRok();
+        short idFirmy = GetYearFrom();
+        short idWydzialu = GetYearTo();
+        byte miesiac = GetMonthFrom();
+        byte rok = GetMonthTo();
 
         // The marker is written before loading, so the row is tagged even if the load then fails.
         rObiekt_d[0] = "PRACOWNIK";
         rObiekt_d1[0] = "PRACOWNIK";
 
-        HoursComparison podsumowanie = new HoursComparison(pobierzPracownika(), idWydzialu);
-        daneWczytane = podsumowanie.gBrakBledu();
-        bladWczytania = podsumowanie.gBledu();
-        if (!daneWczytane)
+        HoursComparison podsumowanie = new HoursComparison(GetEmployeeCode(), idWydzialu);
+        succeeded = podsumowanie.IsLoaded();
+        errorMessage = podsumowanie.GetErrorMessage();
+        if (!succeeded)
         {
             return;
         }
 
-        uzupelnij_dane(ref rObiekt_d, ref rObiekt_d1, idFirmy, miesiac, idWydzialu, rok, podsumowanie);
+        FillRows(ref rObiekt_d, ref rObiekt_d1, idFirmy, miesiac, idWydzialu, rok, podsumowanie);
 
         // This stage adds a fixed 5 to the progress total.
-        pasekLadowaniaWartoscLadowania += 5;
-        stanPrzetwarzania(pasekLadowaniaWartoscLadowania);
+        progressValue += 5;
+        ShowProgress(progressValue);
     }
 
     private void odbliczDaneKategorii(ref DataRow rObiekt_d, ref DataRow rObiekt_d1, BackgroundWorker sender, DoWorkEventArgs e)
     {
-        TimeSheetWorker ewidencja = new TimeSheetWorker(pobierzPracownika(), pobierzIdFirmy(), pobierzMiesiac(), pobierzIdWydzialu(), pobierzRok());
+        TimeSheetWorker ewidencja = new TimeSheetWorker(GetEmployeeCode(), GetYearFrom(), GetMonthFrom(), GetYearTo(), GetMonthTo());
 
-        // Progress from TimeSheetWorker goes straight to stanPrzetwarzania. RunWork gets the same
+        // Progress from TimeSheetWorker goes straight to ShowProgress. RunWork gets the same
         // worker and event args as OnDoWork.
-        ewidencja.AddProgressHandler(new ProgressCallback(stanPrzetwarzania));
+        ewidencja.AddProgressHandler(new ProgressCallback(ShowProgress));
         ewidencja.RunWork(sender, e);
-        daneWczytane = ewidencja.gBrakBledu();
-        bladWczytania = ewidencja.gBledu();
-        if (!daneWczytane)
+        succeeded = ewidencja.IsLoaded();
+        errorMessage = ewidencja.GetErrorMessage();
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        uzupelnij_dane(ref rObiekt_d, ref rObiekt_d1, ewidencja);
+        FillRows(ref rObiekt_d, ref rObiekt_d1, ewidencja);
     }
 
-    protected override void OnSettingRead()
+    protected override void RestoreOptions()
     {
         bool czy_szczegoly = SettingsStore2.czy_pokazac_szczegoly_kp();
-        zaladujSzczegoly(czy_szczegoly);
+        ApplyLayout(czy_szczegoly);
     }
 
     protected override void RefreshEmployees()
     {
-        // Without both a company and a department nothing is reloaded, and daneWczytane keeps its
+        // Without both a company and a department nothing is reloaded, and succeeded keeps its
         // previous value.
-        if (tbNazwaFirmy.SelectedValue == null || tbWydzial.SelectedValue == null) return;
+        if (yearFromComboBox.SelectedValue == null || yearToComboBox.SelectedValue == null) return;
         
         RaportsModel rpm = null;
-        // The assignment inside the condition is deliberate: daneWczytane records whether the list
+        // The assignment inside the condition is deliberate: succeeded records whether the list
         // loaded.
-        if (daneWczytane = EmployeeDataAccess.LoadEmployeeList((short)tbNazwaFirmy.SelectedValue, (short)tbWydzial.SelectedValue, out rpm, out bladWczytania))
+        if (succeeded = EmployeeDataAccess.LoadEmployeeList((short)yearFromComboBox.SelectedValue, (short)yearToComboBox.SelectedValue, out rpm, out errorMessage))
         {
             if (rpm != null)
             {
                 // The earlier name is restored only if the new list still has an entry beginning
                 // with it. An empty list clears the field.
-                String poprzedniaNazwa = dtpRoknr.Text;
-                dtpRoknr.DataSource = rpm;
-                dtpRoknr.DisplayMember = rpm.GetNameColumn().ColumnName;
-                dtpRoknr.ValueMember = rpm.GetNameColumn().ColumnName;
+                String poprzedniaNazwa = employeeComboBox.Text;
+                employeeComboBox.DataSource = rpm;
+                employeeComboBox.DisplayMember = rpm.GetNameColumn().ColumnName;
+                employeeComboBox.ValueMember = rpm.GetNameColumn().ColumnName;
 
-                if (((DataTable)dtpRoknr.DataSource).Rows.Count == 0)
+                if (((DataTable)employeeComboBox.DataSource).Rows.Count == 0)
                 {
-                    stanPrzetwarzania(dtpRoknr, String.Empty);
+                    SetText(employeeComboBox, String.Empty);
                 }
-                else if (dtpRoknr.FindString(poprzedniaNazwa) > -1)
+                else if (employeeComboBox.FindString(poprzedniaNazwa) > -1)
                 {
-                    dtpRoknr.Text = poprzedniaNazwa;
+                    employeeComboBox.Text = poprzedniaNazwa;
                 }
             }
             else
             {
-                stanPrzetwarzania(dtpRoknr, String.Empty);
+                SetText(employeeComboBox, String.Empty);
             }
         }
 
-        // The unavailable event fires only after ReportMissingInput has run at least once and set
-        // sprawdzonoDane.
-        if (!daneWczytane && sprawdzonoDane && zakonczyloSieLaczenie != null)
+        // The unavailable event fires only after ReportInputErrors has run at least once and set
+        // inputErrorsShown.
+        if (!succeeded && inputErrorsShown && zakonczyloSieLaczenie != null)
         {
             zakonczyloSieLaczenie(this);
         }
@@ -380,20 +380,20 @@ sealed class ShiftReportForm : ReportBase
         RefreshEmployees();
     }
 
-    protected override void OnWorkRequested()
+    protected override void InitializeView()
     {
-        uruchomPrace();
+        InitializeDefaults();
     }
 
-    protected override void ReportMissingInput()
+    protected override void ReportInputErrors()
     {
-        zakonczLadowaniePracy();
+        HideProgress();
 
         // A failed employee-list load takes priority over the field messages. Otherwise only the
         // first empty field is reported.
-        sprawdzonoDane = true;
+        inputErrorsShown = true;
 
-        if (!daneWczytane)
+        if (!succeeded)
         {
             if (zakonczyloSieLaczenie != null)
             {
@@ -402,7 +402,7 @@ sealed class ShiftReportForm : ReportBase
             return;
         }
 
-        if (String.IsNullOrEmpty(tbNazwaFirmy.Text))
+        if (String.IsNullOrEmpty(yearFromComboBox.Text))
         {
             if (rejestracjaWyjatku != null)
             {
@@ -410,7 +410,7 @@ sealed class ShiftReportForm : ReportBase
             }
             return;
         }
-        if (String.IsNullOrEmpty(tbWydzial.Text))
+        if (String.IsNullOrEmpty(yearToComboBox.Text))
         {
             if (rejestracjaWyjatku != null)
             {
@@ -418,7 +418,7 @@ sealed class ShiftReportForm : ReportBase
             }
             return;
         }
-        if (String.IsNullOrEmpty(dtpRoknr.Text) && rejestracjaWyjatku != null)
+        if (String.IsNullOrEmpty(employeeComboBox.Text) && rejestracjaWyjatku != null)
         {
             rejestracjaWyjatku(this, "Nie podano nazwy zakładu");
         }

@@ -20,19 +20,19 @@ sealed class ShiftSummaryForm : ReportBase
 
     public ShiftSummaryForm()
     {
-        tbRoknr.Visible = true;
-        tbNazwaZakladu.Visible = true;
-        tbWydzial.Visible = true;
+        monthFromComboBox.Visible = true;
+        monthToComboBox.Visible = true;
+        yearToComboBox.Visible = true;
 
-        tbNazwaZakladu.SelectedIndex = tbRoknr.SelectedIndex;
+        monthToComboBox.SelectedIndex = monthFromComboBox.SelectedIndex;
     }
 
     public void AddFinished(ReportBase.FinishedHandler handler) { zakonczylemPrace += handler; }
     public void RemoveFinished(ReportBase.FinishedHandler handler) { zakonczylemPrace -= handler; }
-    public override void AddUnavailable(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie += handler; }
-    public override void RemoveUnavailable(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie -= handler; }
-    public void AddValidation(ReportBase.ErrorHandler handler) { rejestracjaWyjatku += handler; }
-    public void RemoveValidation(ReportBase.ErrorHandler handler) { rejestracjaWyjatku -= handler; }
+    public override void AddFailed(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie += handler; }
+    public override void RemoveFailed(ReportBase.FailedHandler handler) { zakonczyloSieLaczenie -= handler; }
+    public void AddError(ReportBase.ErrorHandler handler) { rejestracjaWyjatku += handler; }
+    public void RemoveError(ReportBase.ErrorHandler handler) { rejestracjaWyjatku -= handler; }
 
     public short GetYearValue() { return idZakladu; }
     public byte GetPeriodIndex() { return podanyMiesiac; }
@@ -41,50 +41,50 @@ sealed class ShiftSummaryForm : ReportBase
     /// <summary>
     /// Same rule as ShiftReportForm without the name check. Indexes are compared one-based.
     /// </summary>
-    public override bool IsUpToDate()
+    public override bool IsResultCurrent()
     {
-        return raportGotowy &&
-                                tbNazwaFirmy.SelectedValue != null && (short)tbNazwaFirmy.SelectedValue == obecnyIDFirmy &&
-                                tbRoknr.SelectedIndex + 1 == podanyMiesiac &&
-                                tbWydzial.SelectedValue != null && (short)tbWydzial.SelectedValue == idZakladu &&
-                                tbNazwaZakladu.SelectedIndex + 1 == podanyRok;
+        return resultReady &&
+                                yearFromComboBox.SelectedValue != null && (short)yearFromComboBox.SelectedValue == lastYearFrom &&
+                                monthFromComboBox.SelectedIndex + 1 == podanyMiesiac &&
+                                yearToComboBox.SelectedValue != null && (short)yearToComboBox.SelectedValue == idZakladu &&
+                                monthToComboBox.SelectedIndex + 1 == podanyRok;
     }
 
     public override DataTable BuildPrimaryTable()
     {
         // Returns null until the tables exist. Column 20 is hidden in the grid and dropped only
         // from the returned copy.
-        if (dt_ == null)    return null;
-        DataTable dta = dt_.Copy();
+        if (hoursTable == null)    return null;
+        DataTable dta = hoursTable.Copy();
         dta.Columns.RemoveAt(20);
         return dta;
     }
 
     public override DataTable BuildSecondaryTable()
     {
-        if (dt1_ == null)    return null;
-        DataTable dta = dt1_.Copy();
+        if (daysTable == null)    return null;
+        DataTable dta = daysTable.Copy();
         dta.Columns.RemoveAt(20);
         return dta;
     }
 
-    protected override void ValidateAndStart()
+    protected override void BeginLoad()
     {
         // Only company and department are required here.
-        if (String.IsNullOrEmpty(tbNazwaFirmy.Text) || String.IsNullOrEmpty(tbWydzial.Text))
+        if (String.IsNullOrEmpty(yearFromComboBox.Text) || String.IsNullOrEmpty(yearToComboBox.Text))
         {
-            ReportMissingInput();
+            ReportInputErrors();
         }
         else
         {
-            odbliczDanePoUproszczeniu();
-            base.ValidateAndStart();
+            ResetResults();
+            base.BeginLoad();
         }
     }
 
     protected override void OnDoWork(BackgroundWorker sender, DoWorkEventArgs e)
     {
-        // Unlike ShiftReportForm, this does not check daneWczytane up front. Instead, cancellation
+        // Unlike ShiftReportForm, this does not check succeeded up front. Instead, cancellation
         // is checked again before every stage.
         if (sender.CancellationPending)
         {
@@ -92,12 +92,12 @@ sealed class ShiftSummaryForm : ReportBase
             return;
         }
 
-        // Rows go into dt_ and dt1_ in pairs, so both tables keep the same row count.
-        DataRow rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        // Rows go into hoursTable and daysTable in pairs, so both tables keep the same row count.
+        DataRow rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        DataRow rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1);
+        DataRow rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1);
 
         if (sender.CancellationPending)
         {
@@ -109,17 +109,17 @@ sealed class ShiftSummaryForm : ReportBase
         // failed stage leaves the rows already added in place.
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1);
         
-        if (!daneWczytane)
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1); 
+        rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1); 
 
         if (sender.CancellationPending)
         {
@@ -129,7 +129,7 @@ sealed class ShiftSummaryForm : ReportBase
 
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1, sender, e);
 
-        if (!daneWczytane)
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
@@ -141,15 +141,15 @@ sealed class ShiftSummaryForm : ReportBase
             return;
         }
 
-        // sumujDane runs on the complete detail rows, before the last pair is appended for
-        // dodajPodsumowanie.
-        sumujDane(ref dt_, ref dt1_);
+        // CompleteRows runs on the complete detail rows, before the last pair is appended for
+        // AddTotals.
+        CompleteRows(ref hoursTable, ref daysTable);
 
-        rObiekt_d = dt_.NewRow();
-        dt_.Rows.Add(rObiekt_d);
+        rObiekt_d = hoursTable.NewRow();
+        hoursTable.Rows.Add(rObiekt_d);
 
-        rObiekt_d1 = dt1_.NewRow();
-        dt1_.Rows.Add(rObiekt_d1); 
+        rObiekt_d1 = daysTable.NewRow();
+        daysTable.Rows.Add(rObiekt_d1); 
 
         if (sender.CancellationPending)
         {
@@ -157,36 +157,36 @@ sealed class ShiftSummaryForm : ReportBase
             return;
         }
 
-        dodajPodsumowanie(ref dt_, ref dt1_, 0, 1, 2);
+        AddTotals(ref hoursTable, ref daysTable, 0, 1, 2);
     }
 
     protected override void OnWorkCompleted(Object sender, RunWorkerCompletedEventArgs ez)
     {
         base.OnWorkCompleted(sender, ez);
 
-        if (raportGotowy)
+        if (resultReady)
         {
-            dgvWyswHarm.Columns[20].Visible = false;
+            resultGrid.Columns[20].Visible = false;
             kolorujCzcionkeRowspecial();
-            pokazWyniki();
+            ShowResults();
         }
         else
         {
-            zakonczLadowaniePracy();
-            daneWczytane = false;
+            HideProgress();
+            succeeded = false;
             if (ez.Error != null)
             {
-                bladWczytania = ez.Error.Message;
+                errorMessage = ez.Error.Message;
             }
-            else if (ez.Cancelled && String.IsNullOrEmpty(bladWczytania)) bladWczytania = komunikatPrzerwania;
+            else if (ez.Cancelled && String.IsNullOrEmpty(errorMessage)) errorMessage = cancelledMessage;
         }
 
-        // The selection is captured whether or not the run succeeded. After a failure IsUpToDate
-        // stays false through raportGotowy.
-        obecnyIDFirmy = (short)tbNazwaFirmy.SelectedValue;
-        podanyMiesiac = (byte)(tbRoknr.SelectedIndex + 1);
-        idZakladu = (short)tbWydzial.SelectedValue;
-        podanyRok = (byte)(tbNazwaZakladu.SelectedIndex + 1);
+        // The selection is captured whether or not the run succeeded. After a failure IsResultCurrent
+        // stays false through resultReady.
+        lastYearFrom = (short)yearFromComboBox.SelectedValue;
+        podanyMiesiac = (byte)(monthFromComboBox.SelectedIndex + 1);
+        idZakladu = (short)yearToComboBox.SelectedValue;
+        podanyRok = (byte)(monthToComboBox.SelectedIndex + 1);
 
         if (zakonczylemPrace != null)
         {
@@ -194,28 +194,28 @@ sealed class ShiftSummaryForm : ReportBase
         }
     }
 
-    protected override void OnModeRadioChanged(object sender, EventArgs e)
+    protected override void OnModeChanged(object sender, EventArgs e)
     {
         RadioButton rd = (RadioButton)sender;
 
-        if (rd.Name == "cbSzczegoly" && rd.Checked)
+        if (rd.Name == StringResources.GetString(563524956) && rd.Checked)
         {
-            // The choice is stored under the _kz setting that OnSettingRead reads back.
+            // The choice is stored under the _kz setting that RestoreOptions reads back.
             SettingsStore2.czy_pokazac_szczegoly_kz(true);
         }
-        else if (rd.Name == "cbSzczegolyPonizej8" && rd.Checked)
+        else if (rd.Name == StringResources.GetString(563524943) && rd.Checked)
         {
             SettingsStore2.czy_pokazac_szczegoly_kz(false);
         }
 
-        base.OnModeRadioChanged(sender, e);
+        base.OnModeChanged(sender, e);
         kolorujCzcionkeRowspecial();
     }
 
     protected override void OnSortRequested(object sender, EventArgs e)
     {
         // Keeps the grid ordered by hidden column 20 and reapplies row colours afterwards.
-        if (dgvWyswHarm.SortedColumn.Index != 20) dgvWyswHarm.Sort(dgvWyswHarm.Columns[20], ListSortDirection.Ascending);
+        if (resultGrid.SortedColumn.Index != 20) resultGrid.Sort(resultGrid.Columns[20], ListSortDirection.Ascending);
 
         kolorujCzcionkeRowspecial();
     }
@@ -224,123 +224,123 @@ sealed class ShiftSummaryForm : ReportBase
     {
         // Progress is cumulative, so 40 plus an End of 5 gives 45. UserState must be castable to
         // RangeEventArgs.
-        pasekLadowaniaWartoscLadowania += ((RangeEventArgs)e.UserState).End;
-        stanPrzetwarzania(pasekLadowaniaWartoscLadowania);
+        progressValue += ((RangeEventArgs)e.UserState).End;
+        ShowProgress(progressValue);
 
         if (e.UserState is ExtendedRangeEventArgs)
         {
             int obecna = ((ExtendedRangeEventArgs)e.UserState).ExtraStart;
             int wszystkie = ((ExtendedRangeEventArgs)e.UserState).ExtraEnd;
-            stanPrzetwarzania(lbPracaLadowanieKomunikat, obecna.ToString() + "/" + wszystkie.ToString());
+            SetText(progressLabel, obecna.ToString() + "/" + wszystkie.ToString());
         }
     }
 
-    protected override void OnSelectionChanged(object sender, EventArgs e)
+    protected override void OnFilterOneChanged(object sender, EventArgs e)
     {
-        base.OnSelectionChanged(sender, e);
+        base.OnFilterOneChanged(sender, e);
         // This form has no employee list, so a selection change only refreshes the panel.
-        odswiezPanel();
+        SyncFromSelection();
     }
 
-    protected override void OnStateShown(object sender, EventArgs e)
+    protected override void OnFilterTwoChanged(object sender, EventArgs e)
     {
-        base.OnStateShown(sender, e);
-        odswiezPanel();
+        base.OnFilterTwoChanged(sender, e);
+        SyncFromSelection();
     }
 
-    protected override void OnActivated(object sender, EventArgs e)
+    protected override void OnFilterThreeChanged(object sender, EventArgs e)
     {
-        base.OnActivated(sender, e);
-        odswiezOkno();
+        base.OnFilterThreeChanged(sender, e);
+        SyncToSelection();
     }
 
-    protected override void OnDeactivated(object sender, EventArgs e)
+    protected override void OnFilterFourChanged(object sender, EventArgs e)
     {
-        base.OnDeactivated(sender, e);
-        odswiezOkno();
+        base.OnFilterFourChanged(sender, e);
+        SyncToSelection();
     }
 
     private void kolorujCzcionkeRowspecial()
     {
-        foreach (DataGridViewRow rc in dgvWyswHarm.Rows)
+        foreach (DataGridViewRow rc in resultGrid.Rows)
         {
             // Column 0 holds the row marker that chooses the employee or sum colour.
             if (rc.Cells[0].Value.ToString() == "PRACOWNIK")
             {
-                rc.DefaultCellStyle.BackColor = cKolorPracownika;
-                rc.DefaultCellStyle.Font = cCzcionkaPracownika;
+                rc.DefaultCellStyle.BackColor = normalWorkColor;
+                rc.DefaultCellStyle.Font = highlightFont;
             }
             else if (rc.Cells[0].Value.ToString() == "ZESTAWIENIE")
             {
-                rc.DefaultCellStyle.BackColor = cKolorSumyo;
-                rc.DefaultCellStyle.Font = cCzcionkaPracownika;
+                rc.DefaultCellStyle.BackColor = overtimeColor;
+                rc.DefaultCellStyle.Font = highlightFont;
             }
         }
     }
 
     private void odbliczDaneKategorii(ref DataRow rObiekt_d, ref DataRow rObiekt_d1)
     {
-        short idFirmy = pobierzIdFirmy();
-        short idWydzialu = pobierzIdWydzialu();
-        byte miesiac = pobierzMiesiac();
-        byte rok = pobierzRok();
+        short idFirmy = GetYearFrom();
+        short idWydzialu = GetYearTo();
+        byte miesiac = GetMonthFrom();
+        byte rok = GetMonthTo();
 
         // The marker is written before loading, so the row is tagged even if the load fails.
         rObiekt_d[0] = "PRACOWNIK";
         rObiekt_d1[0] = "PRACOWNIK";
 
         HoursComparison podsumowanie = new HoursComparison(idWydzialu);
-        daneWczytane = podsumowanie.gBrakBledu();
-        bladWczytania = podsumowanie.gBledu();
-        if (!daneWczytane)
+        succeeded = podsumowanie.IsLoaded();
+        errorMessage = podsumowanie.GetErrorMessage();
+        if (!succeeded)
         {
             return;
         }
 
-        uzupelnij_dane(ref rObiekt_d, ref rObiekt_d1, idFirmy, miesiac, idWydzialu, rok, podsumowanie);
+        FillRows(ref rObiekt_d, ref rObiekt_d1, idFirmy, miesiac, idWydzialu, rok, podsumowanie);
 
-        pasekLadowaniaWartoscLadowania += 5;
-        stanPrzetwarzania(pasekLadowaniaWartoscLadowania);
+        progressValue += 5;
+        ShowProgress(progressValue);
     }
 
     private void odbliczDaneKategorii(ref DataRow rObiekt_d, ref DataRow rObiekt_d1, BackgroundWorker sender, DoWorkEventArgs e)
     {
         // This is built without an employee, so the timesheet covers the whole department.
-        TimeSheetWorker ewidencja = new TimeSheetWorker(pobierzIdFirmy(), pobierzMiesiac(), pobierzIdWydzialu(), pobierzRok());
+        TimeSheetWorker ewidencja = new TimeSheetWorker(GetYearFrom(), GetMonthFrom(), GetYearTo(), GetMonthTo());
 
-        ewidencja.AddProgressHandler(new ProgressCallback(stanPrzetwarzania));
+        ewidencja.AddProgressHandler(new ProgressCallback(ShowProgress));
         ewidencja.RunWork(sender, e);
-        daneWczytane = ewidencja.gBrakBledu();
-        bladWczytania = ewidencja.gBledu();
-        if (!daneWczytane)
+        succeeded = ewidencja.IsLoaded();
+        errorMessage = ewidencja.GetErrorMessage();
+        if (!succeeded)
         {
             e.Cancel = true;
             return;
         }
 
-        uzupelnij_dane(ref rObiekt_d, ref rObiekt_d1, ewidencja);
+        FillRows(ref rObiekt_d, ref rObiekt_d1, ewidencja);
     }
 
-    protected override void OnSettingRead()
+    protected override void RestoreOptions()
     {
         bool czy_szczegoly = SettingsStore2.czy_pokazac_szczegoly_kz();
-        zaladujSzczegoly(czy_szczegoly);
+        ApplyLayout(czy_szczegoly);
     }
 
-    protected override void OnWorkRequested()
+    protected override void InitializeView()
     {
-        uruchomPrace();
+        InitializeDefaults();
     }
 
-    protected override void ReportMissingInput()
+    protected override void ReportInputErrors()
     {
-        zakonczLadowaniePracy();
+        HideProgress();
 
         // A failed load takes priority over the field messages. Otherwise only the first empty
         // field is reported.
-        sprawdzonoDane = true;
+        inputErrorsShown = true;
 
-        if (!daneWczytane)
+        if (!succeeded)
         {
             if (zakonczyloSieLaczenie != null)
             {
@@ -349,7 +349,7 @@ sealed class ShiftSummaryForm : ReportBase
             return;
         }
 
-        if (String.IsNullOrEmpty(tbNazwaFirmy.Text))
+        if (String.IsNullOrEmpty(yearFromComboBox.Text))
         {
             if (rejestracjaWyjatku != null)
             {
@@ -357,7 +357,7 @@ sealed class ShiftSummaryForm : ReportBase
             }
             return;
         }
-        if (String.IsNullOrEmpty(tbWydzial.Text) && rejestracjaWyjatku != null)
+        if (String.IsNullOrEmpty(yearToComboBox.Text) && rejestracjaWyjatku != null)
         {
             rejestracjaWyjatku(this, "Nie podano nazwy wydziału");
         }

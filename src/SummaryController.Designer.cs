@@ -16,7 +16,7 @@ internal sealed partial class SummaryController : ReportBase {
     private int sortColumnIndex;
     private Grafik.DSGrafik.ChartTable employees;
 
-    public void AddCompleted(ReportBase.FinishedHandler handler) {
+    public void AddFinished(ReportBase.FinishedHandler handler) {
         ReportBase.FinishedHandler current = this.finishedHandler;
         ReportBase.FinishedHandler original;
         do {
@@ -26,7 +26,7 @@ internal sealed partial class SummaryController : ReportBase {
         } while (current != original);
     }
 
-    public void RemoveCompleted(ReportBase.FinishedHandler handler) {
+    public void RemoveFinished(ReportBase.FinishedHandler handler) {
         ReportBase.FinishedHandler current = this.finishedHandler;
         ReportBase.FinishedHandler original;
         do {
@@ -56,7 +56,7 @@ internal sealed partial class SummaryController : ReportBase {
         } while (current != original);
     }
 
-    public void AddValidationFailed(ReportBase.ErrorHandler handler) {
+    public void AddError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = this.errorHandler;
         ReportBase.ErrorHandler original;
         do {
@@ -66,7 +66,7 @@ internal sealed partial class SummaryController : ReportBase {
         } while (current != original);
     }
 
-    public void RemoveValidationFailed(ReportBase.ErrorHandler handler) {
+    public void RemoveError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = this.errorHandler;
         ReportBase.ErrorHandler original;
         do {
@@ -78,8 +78,8 @@ internal sealed partial class SummaryController : ReportBase {
 
     public override bool IsResultCurrent() {
         return this.resultReady &&
-               this.cboRokMiesiac.SelectedValue != null &&
-               (short)this.cboRokMiesiac.SelectedValue == this.lastMonth;
+               this.yearFromComboBox.SelectedValue != null &&
+               (short)this.yearFromComboBox.SelectedValue == this.lastYearFrom;
     }
 
     public override DataTable BuildPrimaryTable() {
@@ -100,14 +100,14 @@ internal sealed partial class SummaryController : ReportBase {
         return table;
     }
 
-    protected override void BeginSummaryLoad() {
-        if (string.IsNullOrEmpty(this.cboRokMiesiac.Text)) { // Nie wybrano miesiąca.
+    protected override void BeginLoad() {
+        if (string.IsNullOrEmpty(this.yearFromComboBox.Text)) { // Nie wybrano miesiąca.
             this.ReportInputErrors(); // Powoduje wywołanie delegata.
             return;
         }
 
         // do obliczenia wymagana jest tabela
-        this.succeeded = EmployeeDataAccess.TryGetEmployees(this.GetPeriodKey(), out this.employees, out this.errorMessage);
+        this.succeeded = EmployeeDataAccess.TryGetEmployees(this.GetYearFrom(), out this.employees, out this.errorMessage);
         if (!this.succeeded) {
             this.ReportInputErrors(); // Powoduje wywołanie delegata.
             return;
@@ -125,19 +125,19 @@ internal sealed partial class SummaryController : ReportBase {
         // Inicjalne raportowanie postępu.
         if (steps > 0) {
             this.ShowProgress(this.progressCounter.GetWholeCount());
-            this.SetText(this.lblPostep, this.progressCounter.GetUpdateCount().ToString() + StringResources.GetString(563558335) + this.progressCounter.GetDivisor().ToString());
+            this.SetText(this.progressLabel, this.progressCounter.GetUpdateCount().ToString() + StringResources.GetString(563558335) + this.progressCounter.GetDivisor().ToString());
         }
 
         // Usuwanie wszystkich wierszy, żeby rozpocząć obliczenia.
         this.ClearRows();
 
-        base.BeginSummaryLoad();
+        base.BeginLoad();
     }
 
     /// <summary>
     /// Uruchamia właściwy raport w wątku w tle.
     /// </summary>
-    protected override void ComputeRows(BackgroundWorker worker, DoWorkEventArgs args) {
+    protected override void OnDoWork(BackgroundWorker worker, DoWorkEventArgs args) {
         WorkerContext workerContext = new WorkerContext();
         workerContext.worker = worker;
         workerContext.workerArgs = args;
@@ -171,15 +171,15 @@ internal sealed partial class SummaryController : ReportBase {
                     HoursComparison summary = result.Summary;
                     TimeSheetWorker timeSheet = result.TimeSheet;
 
-                    if (!timeSheet.IsValid()) {
+                    if (!timeSheet.IsLoaded()) {
                         this.succeeded = false;
-                        this.errorMessage = timeSheet.GetError();
+                        this.errorMessage = timeSheet.GetErrorMessage();
                         return;
                     }
 
-                    if (!summary.IsValid()) {
+                    if (!summary.IsLoaded()) {
                         this.succeeded = false;
-                        this.errorMessage = summary.GetError();
+                        this.errorMessage = summary.GetErrorMessage();
                         return;
                     }
 
@@ -259,7 +259,7 @@ internal sealed partial class SummaryController : ReportBase {
 
         if (this.resultReady) {
             // Bez błędów i zakończony.
-            this.dgvGodzPrac.Sort(this.dgvGodzPrac.Columns[this.sortColumnIndex], this.sortDirection);
+            this.resultGrid.Sort(this.resultGrid.Columns[this.sortColumnIndex], this.sortDirection);
             this.FormatRows();
         } else {
             this.HideProgress();
@@ -272,7 +272,7 @@ internal sealed partial class SummaryController : ReportBase {
             }
         }
 
-        this.lastMonth = (short)this.cboRokMiesiac.SelectedValue;
+        this.lastYearFrom = (short)this.yearFromComboBox.SelectedValue;
         if (this.finishedHandler != null) { this.finishedHandler(this); }
     }
 
@@ -287,8 +287,8 @@ internal sealed partial class SummaryController : ReportBase {
 
         base.OnModeChanged(sender, args);
 
-        if (this.dgvGodzPrac.Columns.Count > 0) {
-            this.dgvGodzPrac.Sort(this.dgvGodzPrac.Columns[this.sortColumnIndex], this.sortDirection);
+        if (this.resultGrid.Columns.Count > 0) {
+            this.resultGrid.Sort(this.resultGrid.Columns[this.sortColumnIndex], this.sortDirection);
         }
     }
 
@@ -307,7 +307,7 @@ internal sealed partial class SummaryController : ReportBase {
         this.sortDirection = ListSortDirection.Descending;
     }
 
-    protected override void ApplyFilter() {
+    protected override void RestoreOptions() {
         bool classicView = SettingsStore2.GetSummaryClassicView();
         this.ApplyLayout(classicView);
     }
@@ -325,7 +325,7 @@ internal sealed partial class SummaryController : ReportBase {
             return;
         }
 
-        if (string.IsNullOrEmpty(this.cboRokMiesiac.Text)) {
+        if (string.IsNullOrEmpty(this.yearFromComboBox.Text)) {
             if (this.errorHandler != null) { this.errorHandler(this, StringResources.GetString(563527297)); } // Nie wybrano miesiąca lub nazwiska pracownika.
         } else if (this.employees == null || this.employees.GetEmployeeCount() == 0) {
             if (this.errorHandler != null) { this.errorHandler(this, StringResources.GetString(563527233)); }

@@ -33,7 +33,7 @@ internal sealed partial class SummaryView : ReportBase
 
 	public SummaryView()
 	{
-		this.gif.Visible = true;
+		this.monthFromComboBox.Visible = true;
 	}
 
 	public void AddFinished(ReportBase.FinishedHandler handler)
@@ -62,33 +62,30 @@ internal sealed partial class SummaryView : ReportBase
 		while (!ReferenceEquals(current, previous));
 	}
 
-	public override event ReportBase.FailedHandler Failed
+	public override void AddFailed(ReportBase.FailedHandler value)
 	{
-		add
+		var current = this.failed;
+		ReportBase.FailedHandler previous;
+		do
 		{
-			var current = this.failed;
-			ReportBase.FailedHandler previous;
-			do
-			{
-				previous = current;
-				var combined = (ReportBase.FailedHandler)Delegate.Combine(previous, value);
-				current = Interlocked.CompareExchange(ref this.failed, combined, previous);
-			}
-			while (!ReferenceEquals(current, previous));
+			previous = current;
+			var combined = (ReportBase.FailedHandler)Delegate.Combine(previous, value);
+			current = Interlocked.CompareExchange(ref this.failed, combined, previous);
 		}
+		while (!ReferenceEquals(current, previous));
+	}
 
-		remove
+	public override void RemoveFailed(ReportBase.FailedHandler value)
+	{
+		var current = this.failed;
+		ReportBase.FailedHandler previous;
+		do
 		{
-			var current = this.failed;
-			ReportBase.FailedHandler previous;
-			do
-			{
-				previous = current;
-				var remaining = (ReportBase.FailedHandler)Delegate.Remove(previous, value);
-				current = Interlocked.CompareExchange(ref this.failed, remaining, previous);
-			}
-			while (!ReferenceEquals(current, previous));
+			previous = current;
+			var remaining = (ReportBase.FailedHandler)Delegate.Remove(previous, value);
+			current = Interlocked.CompareExchange(ref this.failed, remaining, previous);
 		}
+		while (!ReferenceEquals(current, previous));
 	}
 
 	public void AddError(ReportBase.ErrorHandler handler)
@@ -122,71 +119,62 @@ internal sealed partial class SummaryView : ReportBase
 		return this.selectedPeriod;
 	}
 
-	public override bool IsCurrent
+	public override bool IsResultCurrent()
 	{
-		get
-		{
-			return (this.ghs && this.gij.SelectedValue != null) && ((short)this.gij.SelectedValue == ghm) && this.gif.SelectedIndex + 1 == (int)this.selectedPeriod;
-		}
+		return (this.resultReady && this.yearFromComboBox.SelectedValue != null) && ((short)this.yearFromComboBox.SelectedValue == lastYearFrom) && this.monthFromComboBox.SelectedIndex + 1 == (int)this.selectedPeriod;
 	}
 
-	public override DataTable HoursTable
+	public override DataTable BuildPrimaryTable()
 	{
-		get
+		if (this.hoursTable == null)
 		{
-			if (this.ghi == null)
-			{
-				return null;
-			}
-			DataTable table = this.ghi.Copy();
-			return table;
+			return null;
 		}
+		DataTable table = this.hoursTable.Copy();
+		return table;
 	}
 
-	public override DataTable DaysTable
+	public override DataTable BuildSecondaryTable()
 	{
-		get
+		if (this.daysTable == null)
 		{
-			if (this.ghj == null)
-			{
-				return null;
-			}
-			DataTable table = this.ghj.Copy();
-			return table;
+			return null;
 		}
+		DataTable table = this.daysTable.Copy();
+		return table;
 	}
 
-	protected override void __nec41404e7d23b36435286d9b()
+	protected override void BeginLoad()
 	{
-		if (string.IsNullOrEmpty(this.gij.Text))
+		if (string.IsNullOrEmpty(this.yearFromComboBox.Text))
 		{
-			this.__n2fd3af2f7f7fee02869ec752();
+			this.ReportInputErrors();
 			return;
 		}
 		// Loads the chart table that lists the rows to report. An empty table ends the run early,
 		// and the finish path then raises the error for that case.
-		this.ghw = EmployeeDataAccess.ggv(this.kjd(), out this.chartTable, out this.ghx);
-		if (!this.ghw)
+		this.succeeded = EmployeeDataAccess.ggv(this.GetYearFrom(), out this.chartTable, out this.errorMessage);
+		if (!this.succeeded)
 		{
-			this.__n2fd3af2f7f7fee02869ec752();
+			this.ReportInputErrors();
 			return;
 		}
-		if (this.chartTable == null || this.chartTable.kuc() == 0)
+		if (this.chartTable == null || this.chartTable.GetEmployeeCount() == 0)
 		{
-			this.__n2fd3af2f7f7fee02869ec752();
+			this.ReportInputErrors();
 			return;
 		}
 		// The counter has one more step than there are chart rows.
-		this.ghv = new ProgressCounter(95, this.chartTable.kuc() + 1);
-		this.ghv.Advance(5f);
-		int steps = this.ghv.TakeWholeSteps();
+		this.progressCounter = new ProgressCounter(95, this.chartTable.GetEmployeeCount() + 1);
+		this.progressCounter.Advance(5f);
+		int steps = this.progressCounter.TakeWholeSteps();
 		if (steps > 0)
 		{
-			this.gip(this.ghv.GetWholeCount());
-			this.gip(this.gih, this.ghv.GetUpdateCount().ToString() + StringResources.esp(563558335) + this.ghv.GetDivisor().ToString());
+			this.ShowProgress(this.progressCounter.GetWholeCount());
+			this.SetText(this.progressLabel, this.progressCounter.GetUpdateCount().ToString() + StringResources.esp(563558335) + this.progressCounter.GetDivisor().ToString());
 		}
-		this.gis();
-		base.__nec41404e7d23b36435286d9b();
+		this.ClearRows();
+		base.BeginLoad();
 	}
 
 	/// <summary>
@@ -194,7 +182,7 @@ internal sealed partial class SummaryView : ReportBase
 	/// DataTable rows are then added on this thread in chart order, because DataTable is not safe
 	/// for concurrent writes.
 	/// </summary>
-	protected override void __nffc5d415e4a2b10166faa671(BackgroundWorker worker, DoWorkEventArgs args)
+	protected override void OnDoWork(BackgroundWorker worker, DoWorkEventArgs args)
 	{
 		var state = new WorkerState();
 		state.worker = worker;
@@ -207,18 +195,18 @@ internal sealed partial class SummaryView : ReportBase
 		}
 		var parallel = new ParallelState();
 		parallel.context = state;
-		int count = this.chartTable.kuc();
+		int count = this.chartTable.GetEmployeeCount();
 		parallel.results = new RowResult[count];
 		parallel.completed = false;
 		parallel.completed = true;
 		ParallelLoopResult loopResult = Parallel.ForEach(Partitioner.Create(0, count), new Action<Tuple<int, int>, ParallelLoopState>(parallel.ProcessRange));
-		this.ghw = (bool)parallel.completed;
-		if (!loopResult.IsCompleted || !this.ghw)
+		this.succeeded = (bool)parallel.completed;
+		if (!loopResult.IsCompleted || !this.succeeded)
 		{
 			return;
 		}
-		// Months left in the year, counting the current one. For example, kjb() at 9 gives 4.
-		int remainingMonths = 12 - this.kjb() + 1;
+		// Months left in the year, counting the current one. For example, GetMonthFrom() at 9 gives 4.
+		int remainingMonths = 12 - this.GetMonthFrom() + 1;
 		for (int index = 0; index < count; index++)
 		{
 			if (state.worker.CancellationPending)
@@ -234,26 +222,26 @@ internal sealed partial class SummaryView : ReportBase
 			}
 			HoursComparison summary = result.Summary;
 			TimeSheetWorker sheet = result.TimeSheet;
-			// The first failed result stops the whole build and its message goes into ghx. Rows
+			// The first failed result stops the whole build and its message goes into errorMessage. Rows
 			// already added stay in the table.
-			if (!((EmployeeLeaveBase)sheet).__nc5a008305424a35a9cdc202a())
+			if (!((EmployeeLeaveBase)sheet).IsLoaded())
 			{
-				this.ghw = false;
-				this.ghx = ((EmployeeLeaveBase)sheet).__nc5a008305424a35a9cdc202a();
+				this.succeeded = false;
+				this.errorMessage = ((EmployeeLeaveBase)sheet).GetErrorMessage();
 				return;
 			}
-			if (!((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a())
+			if (!((EmployeeLeaveBase)summary).IsLoaded())
 			{
-				this.ghw = false;
-				this.ghx = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
+				this.succeeded = false;
+				this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
 				return;
 			}
-			DataRow hoursRow = this.ghi.NewRow();
-			this.ghi.Rows.Add(hoursRow);
-			DataRow daysRow = this.ghj.NewRow();
-			this.ghj.Rows.Add(daysRow);
-			hoursRow[0] = (string)this.chartTable.ily(index)[0];
-			daysRow[0] = (string)this.chartTable.ily(index)[0];
+			DataRow hoursRow = this.hoursTable.NewRow();
+			this.hoursTable.Rows.Add(hoursRow);
+			DataRow daysRow = this.daysTable.NewRow();
+			this.daysTable.Rows.Add(daysRow);
+			hoursRow[0] = (string)this.chartTable.GetRow(index)[0];
+			daysRow[0] = (string)this.chartTable.GetRow(index)[0];
 			// Paid on-call time is counted here and again in column 12.
 			SetCell(hoursRow, daysRow, 1, sheet.GetNoActivity() + sheet.GetPaidOnCall());
 			SetCell(hoursRow, daysRow, 2, MonthlyShare(summary.GetVacation(), sheet.GetVacation(), remainingMonths));
@@ -298,37 +286,37 @@ internal sealed partial class SummaryView : ReportBase
 		daysRow[column] = value.TotalHours / 8.0;
 	}
 
-	protected override void __nffc5d415e4a2b10166faa671(object sender, RunWorkerCompletedEventArgs e)
+	protected override void OnWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
 	{
-		base.__nffc5d415e4a2b10166faa671(sender, e);
-		if (this.ghs)
+		base.OnWorkCompleted(sender, e);
+		if (this.resultReady)
 		{
 			// The rows were rebuilt, so the user's last sort is applied again.
-			this.gii.Sort(this.gii.Columns[this.sortColumn], this.sortDirection);
-			this.git();
+			this.resultGrid.Sort(this.resultGrid.Columns[this.sortColumn], this.sortDirection);
+			this.FormatRows();
 		}
 		else
 		{
-			this.giu();
-			this.ghw = false;
+			this.HideProgress();
+			this.succeeded = false;
 			if (e.Error != null)
 			{
-				this.ghx = e.Error.Message;
+				this.errorMessage = e.Error.Message;
 			}
-			else if (e.Cancelled && string.IsNullOrEmpty(this.ghx))
+			else if (e.Cancelled && string.IsNullOrEmpty(this.errorMessage))
 			{
-				this.ghx = this.ghz;
+				this.errorMessage = this.cancelledMessage;
 			}
 		}
-		ghm = (short)this.gij.SelectedValue;
-		this.selectedPeriod = (byte)(this.gif.SelectedIndex + 1);
+		lastYearFrom = (short)this.yearFromComboBox.SelectedValue;
+		this.selectedPeriod = (byte)(this.monthFromComboBox.SelectedIndex + 1);
 		if (this.finished != null)
 		{
 			this.finished(this);
 		}
 	}
 
-	protected override void __n8fb3e24f80c7007dab5775f2(object sender, EventArgs e)
+	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		var button = (RadioButton)sender;
 		if (button.Name == StringResources.esp(563524956) && button.Checked)
@@ -341,11 +329,11 @@ internal sealed partial class SummaryView : ReportBase
 		{
 			SettingsStore2.dsx(false);
 		}
-		base.__n8fb3e24f80c7007dab5775f2(sender, e);
+		base.OnModeChanged(sender, e);
 		// Before the first load there is no column to sort by.
-		if (this.gii.Columns.Count > 0)
+		if (this.resultGrid.Columns.Count > 0)
 		{
-			this.gii.Sort(this.gii.Columns[this.sortColumn], this.sortDirection);
+			this.resultGrid.Sort(this.resultGrid.Columns[this.sortColumn], this.sortDirection);
 		}
 	}
 
@@ -353,7 +341,7 @@ internal sealed partial class SummaryView : ReportBase
 	/// Only records the sort; it is applied after a run or a view switch. Clicking the same column
 	/// flips the direction, and a new column starts ascending.
 	/// </summary>
-	protected override void __nffc5d415e4a2b10166faa671(object sender, DataGridViewCellMouseEventArgs e)
+	protected override void OnHeaderClicked(object sender, DataGridViewCellMouseEventArgs e)
 	{
 		if (e.ColumnIndex != this.sortColumn)
 		{
@@ -369,31 +357,31 @@ internal sealed partial class SummaryView : ReportBase
 		this.sortDirection = ListSortDirection.Ascending;
 	}
 
-	protected override void __n99a6c19292766ad2c476ba1e()
+	protected override void RestoreOptions()
 	{
 		bool showDays = SettingsStore2.dsx();
-		this.giq(showDays);
+		this.ApplyLayout(showDays);
 	}
 
-	protected override void __n2fd3af2f7f7fee02869ec752()
+	protected override void ReportInputErrors()
 	{
-		this.giu();
-		this.ghr = true;
-		if (!this.ghw)
+		this.HideProgress();
+		this.inputErrorsShown = true;
+		if (!this.succeeded)
 		{
 			if (this.failed != null)
 			{
 				this.failed(this);
 			}
 		}
-		else if (string.IsNullOrEmpty(this.gij.Text))
+		else if (string.IsNullOrEmpty(this.yearFromComboBox.Text))
 		{
 			if (this.error != null)
 			{
 				this.error(this, StringResources.esp(563527297));
 			}
 		}
-		else if (this.chartTable == null || this.chartTable.kuc() == 0)
+		else if (this.chartTable == null || this.chartTable.GetEmployeeCount() == 0)
 		{
 			if (this.error != null)
 			{

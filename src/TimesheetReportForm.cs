@@ -43,7 +43,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             current = System.Threading.Interlocked.CompareExchange<ReportBase.FinishedHandler>(ref finished, remaining, expected);
         } while (current != expected);
     }
-    public override void AddStateChanged(ReportBase.FailedHandler handler) {
+    public override void AddFailed(ReportBase.FailedHandler handler) {
         ReportBase.FailedHandler current = failed;
         ReportBase.FailedHandler expected;
         do {
@@ -52,7 +52,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             current = System.Threading.Interlocked.CompareExchange<ReportBase.FailedHandler>(ref failed, combined, expected);
         } while (current != expected);
     }
-    public override void RemoveStateChanged(ReportBase.FailedHandler handler) {
+    public override void RemoveFailed(ReportBase.FailedHandler handler) {
         ReportBase.FailedHandler current = failed;
         ReportBase.FailedHandler expected;
         do {
@@ -61,7 +61,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             current = System.Threading.Interlocked.CompareExchange<ReportBase.FailedHandler>(ref failed, remaining, expected);
         } while (current != expected);
     }
-    public void AddErrorRaised(ReportBase.ErrorHandler handler) {
+    public void AddError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = errorRaised;
         ReportBase.ErrorHandler expected;
         do {
@@ -70,7 +70,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             current = System.Threading.Interlocked.CompareExchange<ReportBase.ErrorHandler>(ref errorRaised, combined, expected);
         } while (current != expected);
     }
-    public void RemoveErrorRaised(ReportBase.ErrorHandler handler) {
+    public void RemoveError(ReportBase.ErrorHandler handler) {
         ReportBase.ErrorHandler current = errorRaised;
         ReportBase.ErrorHandler expected;
         do {
@@ -95,19 +95,19 @@ internal sealed class TimesheetReportForm : ReportBase {
         // This is true only while every filter still matches the values captured when the last run
         // finished. Months are stored 1-based, hence SelectedIndex + 1. A null year selection
         // makes it false before the cast is reached.
-        return hasResult && yearFromComboBox.SelectedValue != null && (short)yearFromComboBox.SelectedValue == lastYearFrom && monthFromComboBox.SelectedIndex + 1 == lastMonthFrom && employeeComboBox.Text == lastEmployeeText && yearToComboBox.SelectedValue != null && (short)yearToComboBox.SelectedValue == lastYearTo && monthToComboBox.SelectedIndex + 1 == lastMonthTo;
+        return resultReady && yearFromComboBox.SelectedValue != null && (short)yearFromComboBox.SelectedValue == lastYearFrom && monthFromComboBox.SelectedIndex + 1 == lastMonthFrom && employeeComboBox.Text == lastEmployeeText && yearToComboBox.SelectedValue != null && (short)yearToComboBox.SelectedValue == lastYearTo && monthToComboBox.SelectedIndex + 1 == lastMonthTo;
     }
-    public override System.Data.DataTable GetPrimaryReport() {
-        if (timeTable == null) {
+    public override System.Data.DataTable BuildPrimaryTable() {
+        if (hoursTable == null) {
             return null;
         }
         // This works on a copy, so removing column 7 for the report leaves the bound table and the
         // grid intact.
-        System.Data.DataTable copy = timeTable.Copy();
+        System.Data.DataTable copy = hoursTable.Copy();
         copy.Columns.RemoveAt(7);
         return copy;
     }
-    public override System.Data.DataTable GetSecondaryReport() {
+    public override System.Data.DataTable BuildSecondaryTable() {
         if (daysTable == null) {
             return null;
         }
@@ -124,17 +124,17 @@ internal sealed class TimesheetReportForm : ReportBase {
     public int GetRecordCount() {
         return calculator.GetRecordCount();
     }
-    protected override void LoadDisplayMode() {
+    protected override void RestoreOptions() {
         bool showHours = SettingsStore2.GetShowHours();
-        ApplyDisplayMode(showHours);
+        ApplyLayout(showHours);
     }
     protected override void AddColumns() {
-        timeTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563559622), SettingsStore.GetText11()), typeof(System.TimeSpan));
-        timeTable.Columns.Add(StringResources.GetString(563559626), typeof(int));
-        timeTable.Columns.Add(StringResources.GetString(563559597), typeof(System.TimeSpan));
-        timeTable.Columns.Add(StringResources.GetString(563559554), typeof(System.TimeSpan));
-        timeTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547725), SettingsStore.GetText12()), typeof(System.TimeSpan));
-        timeTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547662), SettingsStore.GetText07()), typeof(System.TimeSpan));
+        hoursTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563559622), SettingsStore.GetText11()), typeof(System.TimeSpan));
+        hoursTable.Columns.Add(StringResources.GetString(563559626), typeof(int));
+        hoursTable.Columns.Add(StringResources.GetString(563559597), typeof(System.TimeSpan));
+        hoursTable.Columns.Add(StringResources.GetString(563559554), typeof(System.TimeSpan));
+        hoursTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547725), SettingsStore.GetText12()), typeof(System.TimeSpan));
+        hoursTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547662), SettingsStore.GetText07()), typeof(System.TimeSpan));
         daysTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563559622), SettingsStore.GetText11()), typeof(double));
         daysTable.Columns.Add(StringResources.GetString(563559626), typeof(int));
         daysTable.Columns.Add(StringResources.GetString(563559597), typeof(double));
@@ -142,7 +142,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         daysTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547725), SettingsStore.GetText12()), typeof(double));
         daysTable.Columns.Add(FormatColumnHeader(StringResources.GetString(563547662), SettingsStore.GetText07()), typeof(double));
     }
-    protected override void FillRows(ref System.Data.DataTable times, ref System.Data.DataTable days, int firstRow, int secondRow, int resultRow) {
+    protected override void AddTotals(ref System.Data.DataTable times, ref System.Data.DataTable days, int firstRow, int secondRow, int resultRow) {
         times.Rows[resultRow][0] = StringResources.GetString(563525322);
         days.Rows[resultRow][0] = StringResources.GetString(563525322);
         // The loop stops before the last column, which is never filled here. Columns 1, 3 and 4
@@ -216,7 +216,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         resultGrid.Columns[5].HeaderCell.ToolTipText = FormatToolTip(StringResources.GetString(563547725), SettingsStore.GetText12());
         resultGrid.Columns[6].HeaderCell.ToolTipText = FormatToolTip(StringResources.GetString(563547662), SettingsStore.GetText07());
     }
-    protected override void BindPeriodData() {
+    protected override void RefreshEmployees() {
         if (yearFromComboBox.SelectedValue == null || yearToComboBox.SelectedValue == null) {
             return;
         }
@@ -226,7 +226,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         byte monthTo = GetMonthTo();
         Grafik.DSGrafik.EmployeesTable employees;
         string previousText;
-        if (isSuccess = EmployeeDataAccess.LoadEmployees(yearFrom, monthFrom, yearTo, monthTo, out employees, out errorMessage)) {
+        if (succeeded = EmployeeDataAccess.LoadEmployees(yearFrom, monthFrom, yearTo, monthTo, out employees, out errorMessage)) {
             if (employees != null) {
                 previousText = employeeComboBox.Text;
                 employeeComboBox.DataSource = employees;
@@ -235,22 +235,22 @@ internal sealed class TimesheetReportForm : ReportBase {
                 // After rebinding, an empty list clears the employee text. A previously chosen
                 // name that is still in the new list is restored.
                 if (((System.Data.DataTable)employeeComboBox.DataSource).Rows.Count == 0) {
-                    SetControlText(employeeComboBox, string.Empty);
+                    SetText(employeeComboBox, string.Empty);
                 } else if (employeeComboBox.FindString(previousText) > -1) {
                     employeeComboBox.Text = previousText;
                 }
             } else {
-                SetControlText(employeeComboBox, string.Empty);
+                SetText(employeeComboBox, string.Empty);
             }
         }
-        // Failure is reported only once ValidateInputs has set isInitialized, so a failed load
+        // Failure is reported only once ReportInputErrors has set inputErrorsShown, so a failed load
         // during setup stays silent until the first run.
-        if (!isSuccess && isInitialized && failed != null) {
+        if (!succeeded && inputErrorsShown && failed != null) {
             failed.Invoke(this);
         }
     }
-    protected override void RebindData() {
-        BindPeriodData();
+    protected override void OnSourceChanged() {
+        RefreshEmployees();
     }
     protected override void ConfigureLayoutRows() {
         layoutPanel.RowStyles.Insert(0, new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50f));
@@ -261,12 +261,12 @@ internal sealed class TimesheetReportForm : ReportBase {
     }
     /// <summary>
     /// Results are cleared and the form is marked initialized before validating, so later load
-    /// failures in BindPeriodData are reported.
+    /// failures in RefreshEmployees are reported.
     /// </summary>
-    protected override void ValidateInputs() {
-        ClearResults();
-        isInitialized = true;
-        if (!isSuccess) {
+    protected override void ReportInputErrors() {
+        HideProgress();
+        inputErrorsShown = true;
+        if (!succeeded) {
             if (failed != null) {
                 failed.Invoke(this);
             }
@@ -288,39 +288,39 @@ internal sealed class TimesheetReportForm : ReportBase {
             errorRaised.Invoke(this, StringResources.GetString(563527539));
         }
     }
-    protected override void ValidateAndRun() {
-        // Any empty field diverts to ValidateInputs, which raises the message for the first
+    protected override void BeginLoad() {
+        // Any empty field diverts to ReportInputErrors, which raises the message for the first
         // missing one. The base run is skipped in that case.
         if (string.IsNullOrEmpty(yearFromComboBox.Text) || string.IsNullOrEmpty(yearToComboBox.Text) || string.IsNullOrEmpty(employeeComboBox.Text)) {
-            ValidateInputs();
+            ReportInputErrors();
             return;
         }
-        base.ValidateAndRun();
+        base.BeginLoad();
     }
-    protected override void BuildReportWork(System.ComponentModel.BackgroundWorker worker, System.ComponentModel.DoWorkEventArgs args) {
-        // The work stops early if cancelled or if the employee list failed to load. isSuccess is
+    protected override void OnDoWork(System.ComponentModel.BackgroundWorker worker, System.ComponentModel.DoWorkEventArgs args) {
+        // The work stops early if cancelled or if the employee list failed to load. succeeded is
         // checked again after CalculateHours because that call assigns it.
-        if (worker.CancellationPending || !isSuccess) {
+        if (worker.CancellationPending || !succeeded) {
             args.Cancel = true;
             return;
         }
         CalculateHours();
-        if (!isSuccess) {
+        if (!succeeded) {
             args.Cancel = true;
             return;
         }
-        PrepareTables();
-        // Rows are added in a fixed order: planned at 0, actual at 1 and difference at 2. FillRows
+        ClearRows();
+        // Rows are added in a fixed order: planned at 0, actual at 1 and difference at 2. AddTotals
         // below relies on these indexes. Each row is added to its table before it is filled.
-        System.Data.DataRow timeRow = timeTable.NewRow();
-        timeTable.Rows.Add(timeRow);
+        System.Data.DataRow timeRow = hoursTable.NewRow();
+        hoursTable.Rows.Add(timeRow);
         System.Data.DataRow dayRow = daysTable.NewRow();
         daysTable.Rows.Add(dayRow);
         FillPlannedRow(ref timeRow, ref dayRow);
         // Progress steps are 5 in CalculateHours, then 2, 2 and 1 here as each row is done.
-        UpdateProgress(progress = progress + 2);
-        timeRow = timeTable.NewRow();
-        timeTable.Rows.Add(timeRow);
+        ShowProgress(progressValue = progressValue + 2);
+        timeRow = hoursTable.NewRow();
+        hoursTable.Rows.Add(timeRow);
         dayRow = daysTable.NewRow();
         daysTable.Rows.Add(dayRow);
         if (worker.CancellationPending) {
@@ -328,17 +328,17 @@ internal sealed class TimesheetReportForm : ReportBase {
             return;
         }
         FillActualRow(ref timeRow, ref dayRow);
-        UpdateProgress(progress = progress + 2);
-        timeRow = timeTable.NewRow();
-        timeTable.Rows.Add(timeRow);
+        ShowProgress(progressValue = progressValue + 2);
+        timeRow = hoursTable.NewRow();
+        hoursTable.Rows.Add(timeRow);
         dayRow = daysTable.NewRow();
         daysTable.Rows.Add(dayRow);
         if (worker.CancellationPending) {
             args.Cancel = true;
             return;
         }
-        FillRows(ref timeTable, ref daysTable, 0, 1, 2);
-        UpdateProgress(progress = progress + 1);
+        AddTotals(ref hoursTable, ref daysTable, 0, 1, 2);
+        ShowProgress(progressValue = progressValue + 1);
         if (worker.CancellationPending) {
             args.Cancel = true;
         }
@@ -348,15 +348,15 @@ internal sealed class TimesheetReportForm : ReportBase {
     /// worker's exception message wins. Otherwise an earlier message is kept, and a cancelled run
     /// with no message gets cancelledMessage.
     /// </summary>
-    protected override void OnReportCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs args) {
-        base.OnReportCompleted(sender, args);
-        if (hasResult) {
+    protected override void OnWorkCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs args) {
+        base.OnWorkCompleted(sender, args);
+        if (resultReady) {
             resultGrid.Columns[7].Visible = false;
             HighlightSummaryRows();
             SetTooltips();
         } else {
-            ClearResults();
-            isSuccess = false;
+            HideProgress();
+            succeeded = false;
             if (args.Error != null) {
                 errorMessage = args.Error.Message;
             } else if (args.Cancelled && string.IsNullOrEmpty(errorMessage)) {
@@ -376,7 +376,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             finished.Invoke(this);
         }
     }
-    protected override void OnRadioChanged(object sender, System.EventArgs args) {
+    protected override void OnModeChanged(object sender, System.EventArgs args) {
         System.Windows.Forms.RadioButton radioButton = (System.Windows.Forms.RadioButton)sender;
         // The choice is persisted by radio-button name, and only the checked button of the pair
         // writes the setting.
@@ -386,10 +386,10 @@ internal sealed class TimesheetReportForm : ReportBase {
             SettingsStore2.SetShowHours(false);
         }
         // Summary values are patched only after the first run.
-        if (isInitialized) {
+        if (inputErrorsShown) {
             RefreshSummaryValues();
         }
-        base.OnRadioChanged(sender, args);
+        base.OnModeChanged(sender, args);
         HighlightSummaryRows();
     }
     protected override void OnSortRequested(object sender, System.EventArgs args) {
@@ -401,16 +401,16 @@ internal sealed class TimesheetReportForm : ReportBase {
         HighlightSummaryRows();
     }
     protected override void OnProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs args) {
-        // UserState must be a RangeEventArgs. Its End is added to the running progress, so each
+        // UserState must be a RangeEventArgs. Its End is added to the running progressValue, so each
         // report is an increment, not a position.
-        progress += ((RangeEventArgs)args.UserState).End;
-        UpdateProgress(progress);
+        progressValue += ((RangeEventArgs)args.UserState).End;
+        ShowProgress(progressValue);
         if (args.UserState is ExtendedRangeEventArgs) {
             int extraStart = ((ExtendedRangeEventArgs)args.UserState).ExtraStart;
             int extraEnd = ((ExtendedRangeEventArgs)args.UserState).ExtraEnd;
-            // The extended form also shows ExtraStart and ExtraEnd in the progress label, joined
+            // The extended form also shows ExtraStart and ExtraEnd in the progressValue label, joined
             // by a resource separator.
-            SetControlText(progressLabel, extraStart.ToString() + StringResources.GetString(563558335) + extraEnd.ToString());
+            SetText(progressLabel, extraStart.ToString() + StringResources.GetString(563558335) + extraEnd.ToString());
         }
     }
     protected override void OnFilterOneChanged(object sender, System.EventArgs args) {
@@ -418,31 +418,31 @@ internal sealed class TimesheetReportForm : ReportBase {
         // Changing the start month or year first syncs the selection, then reloads the employee
         // list for the new period.
         SyncFromSelection();
-        BindPeriodData();
+        RefreshEmployees();
     }
     protected override void OnFilterTwoChanged(object sender, System.EventArgs args) {
         base.OnFilterTwoChanged(sender, args);
         SyncFromSelection();
-        BindPeriodData();
+        RefreshEmployees();
     }
     protected override void OnFilterThreeChanged(object sender, System.EventArgs args) {
         base.OnFilterThreeChanged(sender, args);
         // Changing the end month or year works the same way, starting from the end selection.
         SyncToSelection();
-        BindPeriodData();
+        RefreshEmployees();
     }
     protected override void OnFilterFourChanged(object sender, System.EventArgs args) {
         base.OnFilterFourChanged(sender, args);
         SyncToSelection();
-        BindPeriodData();
+        RefreshEmployees();
     }
     private void HighlightSummaryRows() {
         foreach (System.Windows.Forms.DataGridViewRow row in resultGrid.Rows) {
             // Summary rows are found by their label in column 0. That label must be the same
-            // resource string FillRows writes into the difference row.
+            // resource string AddTotals writes into the difference row.
             if (row.Cells[0].Value.ToString() == StringResources.GetString(563525322)) {
-                row.DefaultCellStyle.BackColor = summaryRowColor;
-                row.DefaultCellStyle.Font = summaryRowFont;
+                row.DefaultCellStyle.BackColor = overtimeColor;
+                row.DefaultCellStyle.Font = highlightFont;
             }
         }
     }
@@ -456,14 +456,14 @@ internal sealed class TimesheetReportForm : ReportBase {
         byte monthTo = GetMonthTo();
         string employeeCode = GetEmployeeCode();
         calculator = new HoursCalculator(employeeCode, yearFrom, monthFrom, yearTo, monthTo);
-        calculator.SetProgressCallback(new ProgressCallback(UpdateProgress));
+        calculator.SetProgressCallback(new ProgressCallback(ShowProgress));
         calculator.Calculate();
-        isSuccess = ((CalculatorBaseView)calculator).IsLoaded();
-        errorMessage = ((CalculatorBaseView)calculator).GetErrorMessage();
+        succeeded = ((EmployeeLeaveBase)calculator).IsLoaded();
+        errorMessage = ((EmployeeLeaveBase)calculator).GetErrorMessage();
         scheduleRecord = new ScheduleRecord(employeeCode, yearFrom, monthFrom, yearTo, monthTo);
-        isSuccess = ((CalculatorBaseView)scheduleRecord).IsLoaded();
-        errorMessage = ((CalculatorBaseView)scheduleRecord).GetErrorMessage();
-        UpdateProgress(progress = progress + 5);
+        succeeded = ((EmployeeLeaveBase)scheduleRecord).IsLoaded();
+        errorMessage = ((EmployeeLeaveBase)scheduleRecord).GetErrorMessage();
+        ShowProgress(progressValue = progressValue + 5);
     }
     /// <summary>
     /// This fills the planned row from the calculator's norm values. Columns 5 and 6 are left unset
@@ -623,7 +623,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         // only patch element texts in RefreshSummaryValues. Without a result the empty page is
         // written instead.
         string html = null;
-        if (hasResult) {
+        if (resultReady) {
             if (isFirstSummary) {
                 html = BuildSummaryHtml();
                 isFirstSummary = false;
@@ -690,7 +690,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         return builder.ToString();
     }
     private void RefreshSummaryValues() {
-        if (!hasResult) {
+        if (!resultReady) {
             return;
         }
         System.TimeSpan breakDuration = scheduleRecord.GetBreakDuration();

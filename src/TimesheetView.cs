@@ -22,7 +22,7 @@ internal sealed class TimesheetView : ReportBase
 
 	public TimesheetView()
 	{
-		this.gif.Visible = true;
+		this.monthFromComboBox.Visible = true;
 	}
 
 	/// <summary>
@@ -55,33 +55,30 @@ internal sealed class TimesheetView : ReportBase
 		while (!ReferenceEquals(current, previous));
 	}
 
-	public override event ReportBase.FailedHandler Failed
+	public override void AddFailed(ReportBase.FailedHandler value)
 	{
-		add
+		var current = this.failed;
+		ReportBase.FailedHandler previous;
+		do
 		{
-			var current = this.failed;
-			ReportBase.FailedHandler previous;
-			do
-			{
-				previous = current;
-				var combined = (ReportBase.FailedHandler)Delegate.Combine(previous, value);
-				current = Interlocked.CompareExchange(ref this.failed, combined, previous);
-			}
-			while (!ReferenceEquals(current, previous));
+			previous = current;
+			var combined = (ReportBase.FailedHandler)Delegate.Combine(previous, value);
+			current = Interlocked.CompareExchange(ref this.failed, combined, previous);
 		}
+		while (!ReferenceEquals(current, previous));
+	}
 
-		remove
+	public override void RemoveFailed(ReportBase.FailedHandler value)
+	{
+		var current = this.failed;
+		ReportBase.FailedHandler previous;
+		do
 		{
-			var current = this.failed;
-			ReportBase.FailedHandler previous;
-			do
-			{
-				previous = current;
-				var remaining = (ReportBase.FailedHandler)Delegate.Remove(previous, value);
-				current = Interlocked.CompareExchange(ref this.failed, remaining, previous);
-			}
-			while (!ReferenceEquals(current, previous));
+			previous = current;
+			var remaining = (ReportBase.FailedHandler)Delegate.Remove(previous, value);
+			current = Interlocked.CompareExchange(ref this.failed, remaining, previous);
 		}
+		while (!ReferenceEquals(current, previous));
 	}
 
 	public void AddError(ReportBase.ErrorHandler handler)
@@ -120,62 +117,53 @@ internal sealed class TimesheetView : ReportBase
 	/// turns false as soon as another item or period is picked. The period is stored 1-based, hence
 	/// SelectedIndex + 1.
 	/// </summary>
-	public override bool IsCurrent
+	public override bool IsResultCurrent()
 	{
-		get
-		{
-			return (this.ghs && this.gij.SelectedValue != null) && ((short)this.gij.SelectedValue == ghm) && this.gif.SelectedIndex + 1 == (int)this.selectedPeriod;
-		}
+		return (this.resultReady && this.yearFromComboBox.SelectedValue != null) && ((short)this.yearFromComboBox.SelectedValue == lastYearFrom) && this.monthFromComboBox.SelectedIndex + 1 == (int)this.selectedPeriod;
 	}
 
-	public override DataTable HoursTable
+	public override DataTable BuildPrimaryTable()
 	{
-		get
+		if (this.hoursTable == null)
 		{
-			if (this.ghi == null)
-			{
-				return null;
-			}
-			// Callers get a copy, so their edits never reach the table the grid shows. The copy
-			// drops column 20, the hidden sort key.
-			DataTable table = this.ghi.Copy();
-			table.Columns.RemoveAt(20);
-			return table;
+			return null;
 		}
+		// Callers get a copy, so their edits never reach the table the grid shows. The copy
+		// drops column 20, the hidden sort key.
+		DataTable table = this.hoursTable.Copy();
+		table.Columns.RemoveAt(20);
+		return table;
 	}
 
-	public override DataTable DaysTable
+	public override DataTable BuildSecondaryTable()
 	{
-		get
+		if (this.daysTable == null)
 		{
-			if (this.ghj == null)
-			{
-				return null;
-			}
-			DataTable table = this.ghj.Copy();
-			table.Columns.RemoveAt(20);
-			return table;
+			return null;
 		}
+		DataTable table = this.daysTable.Copy();
+		table.Columns.RemoveAt(20);
+		return table;
 	}
 
-	protected override void __nec41404e7d23b36435286d9b()
+	protected override void BeginLoad()
 	{
 		// With nothing selected, no work is started and the finish path reports the problem.
-		if (string.IsNullOrEmpty(this.gij.Text))
+		if (string.IsNullOrEmpty(this.yearFromComboBox.Text))
 		{
-			this.__n2fd3af2f7f7fee02869ec752();
+			this.ReportInputErrors();
 			return;
 		}
-		this.gir();
-		base.__nec41404e7d23b36435286d9b();
+		this.ResetResults();
+		base.BeginLoad();
 	}
 
 	/// <summary>
 	/// Runs on the worker thread and builds the rows in order: the first summary row, the timesheet
-	/// row, the giq pass, then a trailing row filled by the final call. Cancellation is checked
+	/// row, the CompleteRows pass, then a trailing row filled by the final call. Cancellation is checked
 	/// between stages, so a cancelled run keeps the rows added so far.
 	/// </summary>
-	protected override void __nffc5d415e4a2b10166faa671(BackgroundWorker worker, DoWorkEventArgs args)
+	protected override void OnDoWork(BackgroundWorker worker, DoWorkEventArgs args)
 	{
 		if (worker.CancellationPending)
 		{
@@ -183,29 +171,29 @@ internal sealed class TimesheetView : ReportBase
 			return;
 		}
 		// The row is added before it is filled, so it stays in the table even when filling fails.
-		DataRow hoursRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(hoursRow);
-		DataRow daysRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(daysRow);
+		DataRow hoursRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(hoursRow);
+		DataRow daysRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(daysRow);
 		this.FillSummaryRows(ref hoursRow, ref daysRow);
-		// On failure the run is cancelled. The completed handler then keeps the message in ghx and
-		// does not overwrite it with ghz.
-		if (!this.ghw)
+		// On failure the run is cancelled. The completed handler then keeps the message in errorMessage and
+		// does not overwrite it with cancelledMessage.
+		if (!this.succeeded)
 		{
 			args.Cancel = true;
 			return;
 		}
-		hoursRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(hoursRow);
-		daysRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(daysRow);
+		hoursRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(hoursRow);
+		daysRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(daysRow);
 		if (worker.CancellationPending)
 		{
 			args.Cancel = true;
 			return;
 		}
 		this.FillSummaryRows(ref hoursRow, ref daysRow, worker, args);
-		if (!this.ghw)
+		if (!this.succeeded)
 		{
 			args.Cancel = true;
 			return;
@@ -215,52 +203,52 @@ internal sealed class TimesheetView : ReportBase
 			args.Cancel = true;
 			return;
 		}
-		this.giq(ref this.ghi, ref this.ghj);
+		this.CompleteRows(ref this.hoursTable, ref this.daysTable);
 		if (worker.CancellationPending)
 		{
 			args.Cancel = true;
 			return;
 		}
-		hoursRow = this.ghi.NewRow();
-		this.ghi.Rows.Add(hoursRow);
-		daysRow = this.ghj.NewRow();
-		this.ghj.Rows.Add(daysRow);
-		this.__n9290fa89873016b6e27746db(ref this.ghi, ref this.ghj, 0, 1, 2);
+		hoursRow = this.hoursTable.NewRow();
+		this.hoursTable.Rows.Add(hoursRow);
+		daysRow = this.daysTable.NewRow();
+		this.daysTable.Rows.Add(daysRow);
+		this.AddTotals(ref this.hoursTable, ref this.daysTable, 0, 1, 2);
 	}
 
-	protected override void __nffc5d415e4a2b10166faa671(object sender, RunWorkerCompletedEventArgs e)
+	protected override void OnWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
 	{
-		base.__nffc5d415e4a2b10166faa671(sender, e);
-		if (this.ghs)
+		base.OnWorkCompleted(sender, e);
+		if (this.resultReady)
 		{
 			// Column 20 only drives ordering, so it is hidden from the user.
-			this.gii.Columns[20].Visible = false;
+			this.resultGrid.Columns[20].Visible = false;
 			this.HighlightTotals();
-			this.__nb79ab33ebe62cf911ba9bfb2();
+			this.ShowResults();
 		}
 		else
 		{
-			this.giu();
-			this.ghw = false;
+			this.HideProgress();
+			this.succeeded = false;
 			if (e.Error != null)
 			{
-				this.ghx = e.Error.Message;
+				this.errorMessage = e.Error.Message;
 			}
-			else if (e.Cancelled && string.IsNullOrEmpty(this.ghx))
+			else if (e.Cancelled && string.IsNullOrEmpty(this.errorMessage))
 			{
-				this.ghx = this.ghz;
+				this.errorMessage = this.cancelledMessage;
 			}
 		}
 		// A selected value must exist here, because it is unboxed to short.
-		ghm = (short)this.gij.SelectedValue;
-		this.selectedPeriod = (byte)(this.gif.SelectedIndex + 1);
+		lastYearFrom = (short)this.yearFromComboBox.SelectedValue;
+		this.selectedPeriod = (byte)(this.monthFromComboBox.SelectedIndex + 1);
 		if (this.finished != null)
 		{
 			this.finished(this);
 		}
 	}
 
-	protected override void __n8fb3e24f80c7007dab5775f2(object sender, EventArgs e)
+	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		var button = (RadioButton)sender;
 		// The hours/days choice is saved through dsv before the base handler runs.
@@ -272,94 +260,94 @@ internal sealed class TimesheetView : ReportBase
 		{
 			SettingsStore2.dsv(false);
 		}
-		base.__n8fb3e24f80c7007dab5775f2(sender, e);
+		base.OnModeChanged(sender, e);
 		this.HighlightTotals();
 	}
 
-	protected override void __n305f9d3f376cd1948fbf98c7(object sender, EventArgs e)
+	protected override void OnSortRequested(object sender, EventArgs e)
 	{
 		// Whatever column the user sorts by, the grid goes back to ascending order on column 20.
 		// Sorting reorders rows, so highlighting is applied again.
-		if (this.gii.SortedColumn.Index != 20)
+		if (this.resultGrid.SortedColumn.Index != 20)
 		{
-			this.gii.Sort(this.gii.Columns[20], ListSortDirection.Ascending);
+			this.resultGrid.Sort(this.resultGrid.Columns[20], ListSortDirection.Ascending);
 		}
 		this.HighlightTotals();
 	}
 
-	protected override void __nffc5d415e4a2b10166faa671(object sender, ProgressChangedEventArgs e)
+	protected override void OnProgressChanged(object sender, ProgressChangedEventArgs e)
 	{
-		// Each progress report adds the range end to the running total ghk.
-		ghk += ((RangeEventArgs)e.UserState).End;
-		gip(ghk);
+		// Each progress report adds the range end to the running total progressValue.
+		progressValue += ((RangeEventArgs)e.UserState).End;
+		ShowProgress(progressValue);
 	}
 
 	private void HighlightTotals()
 	{
 		// Every first cell must hold a value, since ToString is called on it. Only the two summary
 		// labels get the colour and font.
-		foreach (DataGridViewRow row in this.gii.Rows)
+		foreach (DataGridViewRow row in this.resultGrid.Rows)
 		{
 			if (row.Cells[0].Value.ToString() == StringResources.esp(563544065))
 			{
-				row.DefaultCellStyle.BackColor = ghp;
-				row.DefaultCellStyle.Font = gho;
+				row.DefaultCellStyle.BackColor = normalWorkColor;
+				row.DefaultCellStyle.Font = highlightFont;
 			}
 			else if (row.Cells[0].Value.ToString() == StringResources.esp(563525322))
 			{
-				row.DefaultCellStyle.BackColor = ghq;
-				row.DefaultCellStyle.Font = gho;
+				row.DefaultCellStyle.BackColor = overtimeColor;
+				row.DefaultCellStyle.Font = highlightFont;
 			}
 		}
 	}
 
 	private void FillSummaryRows(ref DataRow hoursRow, ref DataRow daysRow)
 	{
-		short code = this.kjd();
+		short code = this.GetYearFrom();
 		// This label is the one HighlightTotals looks for to style the row.
 		hoursRow[0] = StringResources.esp(563544065);
 		daysRow[0] = StringResources.esp(563544065);
 		var summary = new HoursComparison(code);
-		this.ghw = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
-		this.ghx = ((EmployeeLeaveBase)summary).__nc5a008305424a35a9cdc202a();
-		if (!this.ghw)
+		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
+		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
+		if (!this.succeeded)
 		{
 			return;
 		}
-		this.gip(ref hoursRow, ref daysRow, summary);
+		this.FillRows(ref hoursRow, ref daysRow, summary);
 		// Adds 5 to the running progress total and reports it.
-		this.gip(this.ghk += 5);
+		this.ShowProgress(this.progressValue += 5);
 	}
 
 	/// <summary>
-	/// Runs the timesheet synchronously on the worker thread and forwards its progress through gip.
+	/// Runs the timesheet synchronously on the worker thread and forwards its progress through ShowProgress.
 	/// </summary>
 	private void FillSummaryRows(ref DataRow hoursRow, ref DataRow daysRow, BackgroundWorker worker, DoWorkEventArgs args)
 	{
-		var sheet = new TimeSheetWorker(this.kjd(), this.kjb());
-		sheet.AddProgressHandler(new ProgressCallback(this.gip));
+		var sheet = new TimeSheetWorker(this.GetYearFrom(), this.GetMonthFrom());
+		sheet.AddProgressHandler(new ProgressCallback(this.ShowProgress));
 		sheet.RunWork(worker, args);
-		this.ghw = ((EmployeeLeaveBase)sheet).__nc5a008305424a35a9cdc202a();
-		this.ghx = ((EmployeeLeaveBase)sheet).__nc5a008305424a35a9cdc202a();
-		if (!this.ghw)
+		this.succeeded = ((EmployeeLeaveBase)sheet).IsLoaded();
+		this.errorMessage = ((EmployeeLeaveBase)sheet).GetErrorMessage();
+		if (!this.succeeded)
 		{
 			args.Cancel = true;
 			return;
 		}
-		this.gip(ref hoursRow, ref daysRow, sheet);
+		this.FillRows(ref hoursRow, ref daysRow, sheet);
 	}
 
-	protected override void __n99a6c19292766ad2c476ba1e()
+	protected override void RestoreOptions()
 	{
 		bool showDays = SettingsStore2.dsv();
-		this.giq(showDays);
+		this.ApplyLayout(showDays);
 	}
 
-	protected override void __n2fd3af2f7f7fee02869ec752()
+	protected override void ReportInputErrors()
 	{
-		this.giu();
-		this.ghr = true;
-		if (!this.ghw)
+		this.HideProgress();
+		this.inputErrorsShown = true;
+		if (!this.succeeded)
 		{
 			if (this.failed != null)
 			{
@@ -367,7 +355,7 @@ internal sealed class TimesheetView : ReportBase
 			}
 			return;
 		}
-		if (string.IsNullOrEmpty(this.gij.Text) && this.error != null)
+		if (string.IsNullOrEmpty(this.yearFromComboBox.Text) && this.error != null)
 		{
 			this.error(this, StringResources.esp(563527297));
 		}

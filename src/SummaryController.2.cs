@@ -1,0 +1,40 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+internal sealed partial class SummaryController
+{
+	private sealed partial class ChunkContext
+	{
+		/// <summary>
+		/// Builds the year balance and time sheet of the employees range.Item1 up to range.Item2.
+		/// A failed load clears completed and stops the other partitions; its message is read from
+		/// the failed result afterwards.
+		/// </summary>
+		public void ProcessRange(Tuple<int, int> range, ParallelLoopState loopState)
+		{
+			SummaryController owner = this.context.owner;
+			for (int i = range.Item1; i < range.Item2 && !loopState.IsStopped; i++)
+			{
+				if (this.context.worker.CancellationPending)
+				{
+					loopState.Stop();
+					return;
+				}
+				string name = (string)owner.employees.GetRow(i)[0];
+				short year = owner.GetYearFrom();
+				RowResult result = new RowResult();
+				result.Summary = new HoursComparison(name, year);
+				result.TimeSheet = new TimeSheetWorker(name, year);
+				result.TimeSheet.RunWork(this.context.worker, this.context.workerArgs);
+				Interlocked.Exchange(ref this.chunks[i], result);
+				if (!result.Summary.IsLoaded() || !result.TimeSheet.IsLoaded())
+				{
+					Interlocked.Exchange(ref this.completed, false);
+					loopState.Stop();
+				}
+				owner.AdvanceProgress();
+			}
+		}
+	}
+}
