@@ -117,7 +117,7 @@ internal abstract class ReportBase : UserControl
 	}
 
 	/// <summary>
-	/// Year lists hold the ten years before the current one up to the next; month lists the twelve
+	/// Year lists hold the ten years either side of the current one; month lists the twelve
 	/// month names. Both start on today's date.
 	/// </summary>
 	private ComboBox CreateCombo(bool years)
@@ -128,7 +128,7 @@ internal abstract class ReportBase : UserControl
 		{
 			DataTable list = new DataTable();
 			list.Columns.Add("ROK", typeof(short));
-			for (int year = DateTime.Today.Year - 10; year <= DateTime.Today.Year + 1; year++)
+			for (int year = DateTime.Today.Year - 10; year <= DateTime.Today.Year + 10; year++)
 				list.Rows.Add((short)year);
 			combo.DataSource = list;
 			combo.DisplayMember = "ROK";

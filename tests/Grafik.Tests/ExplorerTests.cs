@@ -120,4 +120,49 @@ public class ExplorerTests
         Assert.Null(strip.GetSelected());
         Assert.Equal(PageStrip.WhiteColor, second.BackColor);
     }
+
+    private static T Find<T>(Control parent, int index) where T : Control
+    {
+        foreach (Control control in parent.Controls)
+        {
+            if (control is FlowLayoutPanel)
+                return (T)new System.Collections.Generic.List<Control>(System.Linq.Enumerable.Cast<Control>(control.Controls)).FindAll(c => c is T)[index];
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Starts the page with its own button and pumps messages until it reports finished.
+    /// </summary>
+    private static void Load(ReportBase page, short year, int month)
+    {
+        page.CreateControl();
+        Find<ComboBox>(page, 0).SelectedValue = year;
+        Find<ComboBox>(page, 1).SelectedIndex = month - 1;
+        bool finished = false;
+        if (page is TimesheetView) ((TimesheetView)page).AddFinished(delegate { finished = true; });
+        Find<Button>(page, 0).PerformClick();
+        DateTime end = DateTime.Now.AddSeconds(30);
+        while (!finished && DateTime.Now < end)
+            Application.DoEvents();
+        Assert.True(finished);
+        Assert.True(page.HasAccess(), page.GetAccessErrorText());
+    }
+
+    [Fact]
+    public void TimesheetPageBuildsTheMonthsBalanceTimeSheetAndOvertimeRows()
+    {
+        using (TimesheetView page = new TimesheetView())
+        {
+            Load(page, 2031, 1);
+            System.Data.DataTable hours = page.BuildPrimaryTable();
+            Assert.Equal(3, hours.Rows.Count);
+            Assert.Equal(20, hours.Columns.Count);
+            Assert.Equal(TimeSpan.FromHours(10), hours.Rows[1][8]);
+            Assert.Equal(TimeSpan.FromHours(10), hours.Rows[2][8]);
+            Assert.Equal(10 / 8.0, (double)page.BuildSecondaryTable().Rows[2][8], 3);
+            Assert.True(page.HasData());
+            Assert.Equal((short)2031, page.GetLevel());
+        }
+    }
 }
