@@ -1,3 +1,4 @@
+using Grafik;
 using Grafik.Properties;
 using System;
 using System.Data;

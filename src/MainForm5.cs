@@ -1,3 +1,4 @@
+using Grafik;
 using System;
 using System.ComponentModel;
 using System.Drawing;

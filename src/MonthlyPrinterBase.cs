@@ -165,9 +165,11 @@ internal abstract class MonthlyPrinterBase : ComponentBase
     {
         if (value == DBNull.Value)
             return string.Empty;
-        if (column > 0 && context == ReportContext.Selected)
+        // Hours tables hold TimeSpan cells and days tables double ones; a count column (the
+        // timesheet report's) prints as it is.
+        if (column > 0 && value is TimeSpan)
             return formatter.FormatSignedDuration((TimeSpan)value);
-        if (column > 0 && context == ReportContext.All)
+        if (column > 0 && value is double)
             return formatter.FormatNumber((double)value);
         return value.ToString();
     }

@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Data;
+using System.Drawing.Printing;
+using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
 using PdfSharp;
@@ -134,13 +137,22 @@ public class ExplorerTests
     /// <summary>
     /// Starts the page with its own button and pumps messages until it reports finished.
     /// </summary>
-    private static void Load(ReportBase page, short year, int month)
+    private static void Load(ReportBase page, short year, int month, int monthTo = 0)
     {
         page.CreateControl();
         Find<ComboBox>(page, 0).SelectedValue = year;
         Find<ComboBox>(page, 1).SelectedIndex = month - 1;
+        if (monthTo > 0)
+        {
+            Find<ComboBox>(page, 2).SelectedValue = year;
+            Find<ComboBox>(page, 3).SelectedIndex = monthTo - 1;
+        }
         bool finished = false;
-        if (page is TimesheetView) ((TimesheetView)page).AddFinished(delegate { finished = true; });
+        ReportBase.FinishedHandler done = delegate { finished = true; };
+        if (page is TimesheetView) ((TimesheetView)page).AddFinished(done);
+        if (page is ListPanel) ((ListPanel)page).AddFinished(done);
+        if (page is TablePanel) ((TablePanel)page).AddFinished(done);
+        if (page is TimesheetReportForm) ((TimesheetReportForm)page).AddFinished(done);
         Find<Button>(page, 0).PerformClick();
         DateTime end = DateTime.Now.AddSeconds(30);
         while (!finished && DateTime.Now < end)
@@ -164,5 +176,132 @@ public class ExplorerTests
             Assert.True(page.HasData());
             Assert.Equal((short)2031, page.GetLevel());
         }
+    }
+
+    [Fact]
+    public void YearPageBuildsTheYearsBalanceTimeSheetAndOvertimeRows()
+    {
+        using (ListPanel page = new ListPanel())
+        {
+            Load(page, 2031, 1);
+            DataTable hours = page.BuildPrimaryTable();
+            Assert.Equal(3, hours.Rows.Count);
+            Assert.Equal(20, hours.Columns.Count);
+            Assert.Equal(TimeSpan.FromHours(35), hours.Rows[1][10]);
+            Assert.Equal(TimeSpan.FromHours(10), hours.Rows[2][8]);
+            Assert.True(page.HasData());
+        }
+    }
+
+    [Fact]
+    public void RangePageListsEachEmployeeWithTheRangesOvertime()
+    {
+        using (TablePanel page = new TablePanel())
+        {
+            Load(page, 2031, 1, 2);
+            DataTable hours = page.BuildPrimaryTable();
+            Assert.Equal(new object[] { "Anna Nowak", "Ewa Lis" }, new object[] { hours.Rows[0][0], hours.Rows[1][0] });
+            Assert.Equal(TimeSpan.FromHours(6), hours.Rows[0][8]);
+            Assert.Equal(TimeSpan.Zero, hours.Rows[1][8]);
+            Assert.Equal(new object[] { (short)2031, (byte)1, (short)2031, (byte)2 },
+                new object[] { page.GetLevel(), page.GetPeriodIndex(), page.GetYearValue(), page.GetGroupIndex() });
+        }
+    }
+
+    private static DataTable Table(int rows, Type type)
+    {
+        DataTable table = new DataTable();
+        table.Columns.Add("Nazwisko", typeof(string));
+        for (int j = 1; j < 20; j++)
+            table.Columns.Add("K" + j, type);
+        for (int i = 0; i < rows; i++)
+        {
+            DataRow row = table.Rows.Add("P" + i);
+            for (int j = 1; j < 20; j++)
+                row[j] = type == typeof(TimeSpan) ? (object)TimeSpan.FromMinutes(90 * j) : 1.5 * j;
+        }
+        return table;
+    }
+
+    /// <summary>
+    /// Draws a printer's pages on a bitmap, as the print document would (no printer is installed
+    /// under Mono), and returns how many it drew.
+    /// </summary>
+    private static int PrintedPages(MonthlyPrinterBase job)
+    {
+        BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(ComponentBase).GetMethod("HandleBeginPrint", flags).Invoke(job, new object[] { null, new PrintEventArgs() });
+        using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(1169, 827))
+        using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+        {
+            int pages = 0;
+            PrintPageEventArgs page;
+            do
+            {
+                page = new PrintPageEventArgs(graphics, new System.Drawing.Rectangle(50, 50, 1069, 727), new System.Drawing.Rectangle(0, 0, 1169, 827), null);
+                typeof(ComponentBase).GetMethod("HandlePrintPage", flags).Invoke(job, new object[] { null, page });
+                pages++;
+            }
+            while (page.HasMorePages && pages < 100);
+            return pages;
+        }
+    }
+
+    [Fact]
+    public void ExplorerPrintersLayTheirTablesOutOverPages()
+    {
+        Assert.Equal(1, PrintedPages(new ListExporter(Table(3, typeof(TimeSpan)), ReportContext.Selected, 2031)));
+        Assert.Equal(1, PrintedPages(new ChartExporter(Table(3, typeof(double)), ReportContext.All, 2031)));
+        Assert.Equal(1, PrintedPages(new SortExporter(Table(3, typeof(TimeSpan)), ReportContext.Selected, 2031, 2, "Anna Nowak")));
+        Assert.True(PrintedPages(new ViewExporter(Table(80, typeof(TimeSpan)), ReportContext.Selected, 2031, 2)) > 1);
+    }
+
+    private static PdfDocument CreatePdf(PdfReportBase report)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "grafik-" + Guid.NewGuid().ToString("N") + ".pdf");
+        using (Timer timer = new Timer())
+        {
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                {
+                    if (form is PrintOptionsDialog)
+                        form.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+            Assert.Null(report.CreatePdf(path));
+        }
+        return PdfReader.Open(path, PdfDocumentOpenMode.Import);
+    }
+
+    [Fact]
+    public void MonthStatisticsPdfIsTitledWithTheMonth()
+    {
+        PdfDocument pdf = CreatePdf(new ViewQuery(Table(4, typeof(double)), ReportContext.All, 2, 2031));
+        Assert.Equal(1, pdf.PageCount);
+        Assert.Contains(MonthNames.Names[1].ToLower() + ", 2031", pdf.Info.Title);
+    }
+
+    /// <summary>
+    /// TimesheetReportForm cannot be built here: its browser's address is a hidden string, so the
+    /// constructor throws. The PDF and the printer only read the employee's name from it.
+    /// </summary>
+    [Fact]
+    public void EmployeeRangeTableWithItsCountColumnIsWrittenToPdfAndPrinted()
+    {
+        TimesheetReportForm form = (TimesheetReportForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TimesheetReportForm));
+        typeof(TimesheetReportForm).GetField("lastEmployeeText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, "Anna Nowak");
+        DataTable table = new DataTable();
+        table.Columns.Add("", typeof(string));
+        table.Columns.Add("Dni", typeof(int));
+        table.Columns.Add("Praca", typeof(TimeSpan));
+        table.Rows.Add("Plan", 20, TimeSpan.FromHours(160));
+        table.Rows.Add("Wykonanie", 21, TimeSpan.FromHours(166));
+        PdfDocument pdf = CreatePdf(new SummaryQuery(table, ReportContext.Selected, 2031, 1, 2031, 2, form));
+        Assert.Equal(1, pdf.PageCount);
+        Assert.EndsWith("Anna Nowak", pdf.Info.Title);
+        Assert.Equal(1, PrintedPages(new SummaryExporter(table, ReportContext.Selected, 2031, 1, 2031, 2, form)));
     }
 }
