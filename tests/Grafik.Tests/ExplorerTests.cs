@@ -304,4 +304,31 @@ public class ExplorerTests
         Assert.EndsWith("Anna Nowak", pdf.Info.Title);
         Assert.Equal(1, PrintedPages(new SummaryExporter(table, ReportContext.Selected, 2031, 1, 2031, 2, form)));
     }
+
+    [Fact]
+    public void RangePageResultHoldsOnlyForItsRangeAndAnEndBeforeTheStartMovesTheStart()
+    {
+        using (TablePanel page = new TablePanel())
+        {
+            Load(page, 2031, 1, 2);
+            Assert.True(page.HasData());
+            Find<ComboBox>(page, 3).SelectedIndex = 2;
+            Assert.False(page.HasData());
+            Find<ComboBox>(page, 1).SelectedIndex = 5;
+            Find<ComboBox>(page, 3).SelectedIndex = 3;
+            Assert.Equal(3, Find<ComboBox>(page, 1).SelectedIndex);
+        }
+    }
+
+    [Fact]
+    public void PrintingWithoutAPrinterReportsAnErrorInsteadOfThrowing()
+    {
+        using (ChartExporter printer = new ChartExporter(Table(2, typeof(double)), ReportContext.All, 2031))
+        {
+            MessageSeverity? reported = null;
+            printer.AddErrorHandler(delegate(string text, MessageSeverity severity) { reported = severity; });
+            printer.Print("Statystyka", false);
+            Assert.Equal(MessageSeverity.Error, reported);
+        }
+    }
 }
