@@ -93,11 +93,39 @@ internal sealed class AugmentedDaySchedule : ScheduleControl
     }
 
     /// <summary>
+    /// A day takes one on-call duty and one paid on-call duty of each employee.
+    /// </summary>
+    public bool CanCreateOnCall(int row, byte day)
+    {
+        return !GetStatistics(row).HasDuty(day);
+    }
+
+    public bool CanCreatePaidOnCall(int row, byte day)
+    {
+        return !GetStatistics(row).HasPaidDuty(day);
+    }
+
+    /// <summary>
+    /// A new on-call entry of the day, with no code, start or length; it is not yet in the sheet.
+    /// </summary>
+    public ScheduleEntry2 CreateOnCall(int row, byte day)
+    {
+        return new ScheduleEntry2(day, 0, TimeSpan.Zero, TimeSpan.Zero, new Recurrence(AbsenceKind.OnCall));
+    }
+
+    public ScheduleEntry2 CreatePaidOnCall(int row, byte day)
+    {
+        return new ScheduleEntry2(day, 0, TimeSpan.Zero, TimeSpan.Zero, new Recurrence(AbsenceKind.DYZUR_PLATNY));
+    }
+
+    /// <summary>
     /// Two lines per employee: the shifts, and the on-call duties of each day.
     /// </summary>
     protected override void BuildHeaderRows(byte row, ref int column)
     {
         int startX = fnl;
+        // Column 2 stays empty, as the label column of the other sheets: day d is column 2 + d.
+        column++;
         for (int line = 0; line < 2; line++)
         {
             for (int day = 1; day <= schedule.jha(); day++)

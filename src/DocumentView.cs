@@ -108,6 +108,19 @@ internal class DocumentView : Panel
     }
 
     /// <summary>
+    /// Scrolls the view by the given pixels; a positive value scrolls down (right).
+    /// </summary>
+    public void ScrollVertically(int delta)
+    {
+        AutoScrollPosition = new Point(-AutoScrollPosition.X, -AutoScrollPosition.Y + delta);
+    }
+
+    public void ScrollHorizontally(int delta)
+    {
+        AutoScrollPosition = new Point(-AutoScrollPosition.X + delta, -AutoScrollPosition.Y);
+    }
+
+    /// <summary>
     /// Moves the current cell within the sheet and scrolls it into sight.
     /// </summary>
     private void MoveTo(int newRow, int newDay)

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Grafik;
 
 // Kreator aktualizacji grafiku
 internal sealed class LeaveRequestForm : Form, DataSourceBase
@@ -269,7 +270,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 
 	private void ShowLeaveForm(GridCell cell)
 	{
-		if (currentRequest != null && currentRequest.fqf() > 0)
+		if (currentRequest != null && currentRequest.GetEmployeeCount() > 0)
 		{
 			EnsureLeaveForm(cell);
 			leaveForm.ChangeSlot(cell);
@@ -302,32 +303,32 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		{
 		case Keys.Home:
 			if (modifiers == Keys.Control)
-				scrollHost.innerPanel.jyi();
+				scrollHost.innerPanel.MoveToFirstCell();
 			else
-				scrollHost.innerPanel.dtx();
+				scrollHost.innerPanel.MoveToRowStart();
 			break;
 
 		case Keys.End:
 			if (modifiers == Keys.Control)
-				scrollHost.innerPanel.dty();
+				scrollHost.innerPanel.MoveToLastCell();
 			else
-				scrollHost.innerPanel.dtz();
+				scrollHost.innerPanel.MoveToRowEnd();
 			break;
 
 		case Keys.Right:
-			scrollHost.innerPanel.duc();
+			scrollHost.innerPanel.MoveRight();
 			break;
 
 		case Keys.Down:
-			scrollHost.innerPanel.dud();
+			scrollHost.innerPanel.MoveDown();
 			break;
 
 		case Keys.Left:
-			scrollHost.innerPanel.dua();
+			scrollHost.innerPanel.MoveLeft();
 			break;
 
 		case Keys.Up:
-			scrollHost.innerPanel.dub();
+			scrollHost.innerPanel.MoveUp();
 			break;
 		}
 	}
@@ -357,7 +358,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			for (int count = requests.Count, index = 0; index < count; index++)
 			{
 				ScheduleControl item = (ScheduleControl) (requests[index]);
-				if (((ScheduleControl) item).__n6c8bceb9c9537e6ddc5c25ba() == name && item.fqi() == year && item.fqj() == month)
+				if (((ScheduleControl) item).GetName() == name && item.GetCalendarYear() == year && item.GetCalendarMonth() == month)
 				{
 					return (true);
 				}
@@ -525,12 +526,12 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				return;
 			}
 
-			currentRequest.__n6c8bceb9c9537e6ddc5c25ba(new ChangeHandler2(OnItemChanged));
-			currentRequest.foi(new qc(OnLeaveTypeChosen));
-			currentRequest.__n92d4d8f928d02655d39b90e7(new qf(OnEditRequested));
-			currentRequest.foi(new qe(OnRemoveRequested));
-			currentRequest.__n92d4d8f928d02655d39b90e7(new qh(OnDeleteRequested));
-			currentRequest.fok(new KeyEventHandler(OnKeyUp));
+			currentRequest.AddChangeHandler(new ChangeHandler2(OnItemChanged));
+			currentRequest.AddLeaveKindChosen(new LeaveKindHandler(OnLeaveTypeChosen));
+			currentRequest.AddClearRequested(new SheetCommandHandler(OnEditRequested));
+			currentRequest.AddClearRangeRequested(new SheetCommandHandler(OnRemoveRequested));
+			currentRequest.AddDeleteRequested(new SheetCommandHandler(OnDeleteRequested));
+			currentRequest.AddKeyUp(new KeyEventHandler(OnKeyUp));
 			scrollHost = new ScrollHost(currentRequest, logoPanel.Height + 8, bottomMargin);
 			scrollHost.AddKeyUpHandler(new KeyEventHandler(OnKeyUp));
 			scrollHost.AddLoadedHandler(new LoadedHandler(OnStepLoaded));
@@ -560,7 +561,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			ShowWaitDialog(true);
 			// Hands every request, including the new one, to the current request before the dialog
 			// closes with OK.
-			currentRequest.__n6c8bceb9c9537e6ddc5c25ba((ScheduleControl[]) (requests.ToArray(typeof(ScheduleControl))));
+			currentRequest.GenerateSchedule((ScheduleControl[]) (requests.ToArray(typeof(ScheduleControl))));
 			ShowWaitDialog(false);
 			this.Cursor = Cursors.Default;
 
@@ -696,12 +697,12 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			bool exists;
 			string message = null;
 
-			if (EmployeeDataAccess.ggu(((ScheduleControl) currentRequest).__n6c8bceb9c9537e6ddc5c25ba(), (short) currentRequest.fqi(), (byte) currentRequest.fqj(), out exists, out message))
+			if (EmployeeDataAccess.ggu(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out exists, out message))
 			{
 				if (!exists)
 				{
 					message = null;
-					if (!EmployeeDataAccess.kiv(((ScheduleControl) currentRequest).__n6c8bceb9c9537e6ddc5c25ba(), (short) currentRequest.fqi(), (byte) currentRequest.fqj(), out message))
+					if (!EmployeeDataAccess.kiv(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out message))
 					{
 						MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageButtons.OK, MessageIcon.Error);
 					}
@@ -732,7 +733,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	/// </summary>
 	private void OnItemChanged(object sender, ChangeArgs e)
 	{
-		ChangeKind kind = e.ged();
+		ChangeKind kind = e.GetKind();
 		if (kind != ChangeKind.Select)
 		{
 			return;
@@ -749,7 +750,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	{
 		if (leaveForm != null)
 		{
-			leaveForm.flz();
+			leaveForm.ResetSelectedCell();
 		}
 	}
 
@@ -757,7 +758,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	{
 		if (leaveForm != null)
 		{
-			leaveForm.fma();
+			leaveForm.BlockRange();
 		}
 	}
 
@@ -883,9 +884,9 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			if (leaveForm != null)
 			{
 				if (e.Shift && !(leaveForm.GetSchedule() is AugmentedDaySchedule))
-					leaveForm.fma();
+					leaveForm.BlockRange();
 				else
-					leaveForm.flz();
+					leaveForm.ResetSelectedCell();
 			}
 			break;
 
@@ -905,7 +906,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			if (e.Control)
 			{
 				this.Cursor = Cursors.WaitCursor;
-				currentRequest.__n6c8bceb9c9537e6ddc5c25ba((ScheduleControl[]) (requests.ToArray(typeof(ScheduleControl))));
+				currentRequest.GenerateSchedule((ScheduleControl[]) (requests.ToArray(typeof(ScheduleControl))));
 				this.Cursor = Cursors.Default;
 			}
 			if (leaveForm != null)
@@ -1230,12 +1231,12 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			}
 			break;
 
-		// Ctrl+E opens the leave form on the first cell, only when none is open and fqf() is
-		// positive.
+		// Ctrl+E opens the leave form on the first cell, only when none is open and the
+		// sheet has employees.
 		case Keys.E:
-			if (e.Control && leaveForm == null && currentRequest != null && currentRequest.fqf() > 0)
+			if (e.Control && leaveForm == null && currentRequest != null && currentRequest.GetEmployeeCount() > 0)
 			{
-				GridCell cell = currentRequest.foi(0);
+				GridCell cell = currentRequest.GetRowCell(0);
 				ShowLeaveForm(cell);
 			}
 			break;
@@ -1263,7 +1264,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		case AbsenceKind.URLOP_BEZPŁATNY:
 			if (leaveForm != null)
 			{
-				leaveForm.flo(kind);
+				leaveForm.CheckLeaveType(kind);
 				leaveForm.ApplyRangeEdit();
 			}
 			break;

@@ -123,7 +123,7 @@ internal sealed class LeaveRequestForm2 : Form
 
         int i;
 
-        for (i = 0; i < l.GetRoster().GetEmployeeCount(); i++)
+        for (i = 0; i < l.GetEmployeeCount(); i++)
         {
             dayCmb.Items.Add(l.GetEmployeeName(i));
         }
@@ -150,7 +150,7 @@ internal sealed class LeaveRequestForm2 : Form
         }
         else
         {
-            dayCmb.SelectedItem = d.GetEmployeeName();
+            dayCmb.SelectedItem = d.GetText();
             this.employeeIndex = dayCmb.SelectedIndex;
             chatLengthCmb.Text = StringResources.Get(563544565);
         }
@@ -423,7 +423,7 @@ internal sealed class LeaveRequestForm2 : Form
             throw new Exception(StringResources.Get(563413790));
         }
 
-        layout.BlockDays(employeeIndex, start, end);
+        layout.RemoveDays(employeeIndex, start, end);
         ScrollToSelection(ViewRefreshKind.Range);
         Owner.Activate();
     }
@@ -461,7 +461,7 @@ internal sealed class LeaveRequestForm2 : Form
     {
         // Clears every entry of the selected employee, then refreshes the start time and length
         // controls for the current cell.
-        layout.ClearRow(employeeIndex);
+        layout.ClearEmployeeDays(employeeIndex);
         OnHourChanged(null, null);
         Owner.Activate();
     }
@@ -508,28 +508,28 @@ internal sealed class LeaveRequestForm2 : Form
 
                 foreach (ScheduleEntry2 entry in entries)
                 {
-                    layout.RestoreEntry(employeeIndex, entry);
+                    layout.PutEntry(employeeIndex, entry);
                 }
 
                 SetListening(false);
                 return;
             }
 
-            // Departures use the full start and end with hours. Other types go through AddLeave
+            // Departures use the full start and end with hours. Other types go through AddAbsence
             // with day numbers only and a Recurrence of the radio-selected type.
-            if (!layout.AddDeparture(employeeIndex, start, end, layouts))
+            if (!layout.AddTrip(employeeIndex, start, end, layouts))
             {
                 foreach (ScheduleEntry2 entry in entries)
                 {
-                    layout.RestoreEntry(employeeIndex, entry);
+                    layout.PutEntry(employeeIndex, entry);
                 }
             }
         }
-        else if (!layout.AddLeave(employeeIndex, (byte)start.Day, (byte)end.Day, new Recurrence(type), layouts))
+        else if (!layout.AddAbsence(employeeIndex, (byte)start.Day, (byte)end.Day, new Recurrence(type), layouts))
         {
             foreach (ScheduleEntry2 entry in entries)
             {
-                layout.RestoreEntry(employeeIndex, entry);
+                layout.PutEntry(employeeIndex, entry);
             }
         }
 
@@ -657,7 +657,7 @@ internal sealed class LeaveRequestForm2 : Form
         // hour, start time and length. The day text must hold a number for Convert.ToInt32.
         if (chatStartCmb.Text == string.Empty)
         {
-            shift = layout.GetRoster().GetDefaultTimeSlot();
+            shift = layout.GetCalendarData().GetEarliestSlot();
             chatStartCmb.Text = shift.Code.ToString();
             lenghtDayStart.Value = new DateTime(layout.GetYear(), layout.GetMonth(), Convert.ToInt32(chatLengthCmb.Text), shift.Duration.Hours, shift.Duration.Minutes, 0);
             chatHoursCmb.Text = ((int)new TimeSpan(0, shift.Count, 0).TotalHours).ToString();
@@ -697,11 +697,11 @@ internal sealed class LeaveRequestForm2 : Form
 
     private void OnFormClosed(object sender, FormClosedEventArgs e)
     {
-        // layout is null once the schedule control was disposed. Changes are applied only to a
+        // layout is null once the schedule control was disposed. The highlight is cleared only on a
         // live schedule with employees.
         if (layout != null && layout.GetRosterCount() > 0)
         {
-            layout.ApplyChanges();
+            layout.ClearHighlight();
         }
     }
 
@@ -932,7 +932,7 @@ internal sealed class LeaveRequestForm2 : Form
         int start = Convert.ToInt32(chatStartCmb.Text);
         int day = Convert.ToInt32(chatLengthCmb.Text);
 
-        if (!layout.GetRoster().HasTimeSlot(start))
+        if (!layout.GetCalendarData().HasSlot(start))
         {
             ShiftSlot slot = layout.FindSlot(start);
 
@@ -951,7 +951,7 @@ internal sealed class LeaveRequestForm2 : Form
         }
         else
         {
-            TimeSlot shift = layout.GetRoster().GetTimeSlot(start);
+            TimeSlot shift = layout.GetCalendarData().FindSlot(start);
             // Start time takes the slot's Duration hours and minutes, placed on the selected day
             // of the schedule's month.
             lenghtDayStart.Value = new DateTime(layout.GetYear(), layout.GetMonth(), day, shift.Duration.Hours, shift.Duration.Minutes, 0);
@@ -1011,11 +1011,11 @@ internal sealed class LeaveRequestForm2 : Form
 
         if (layout is AugmentedDaySchedule)
         {
-            layout.SetEntry(employeeIndex, day, entry);
+            layout.SetDay(employeeIndex, day, entry);
         }
         else
         {
-            layout.RemoveEntry(employeeIndex, day);
+            layout.RemoveDay(employeeIndex, day);
         }
 
         // Saturday and Sunday days off have no hours, so they go through TryAddDayOff with zero
@@ -1032,7 +1032,7 @@ internal sealed class LeaveRequestForm2 : Form
         // entry is null when the cell was empty, and then nothing is restored.
         if (entry != null && !added)
         {
-            layout.RestoreEntry(employeeIndex, entry);
+            layout.PutEntry(employeeIndex, entry);
         }
 
         // OnHourChanged refreshes the start time and length controls for the changed cell.
@@ -1057,11 +1057,11 @@ internal sealed class LeaveRequestForm2 : Form
         {
             byte day = Convert.ToByte(chatLengthCmb.Text);
             ScheduleEntry2 entry = CreateOnCallEntry((AugmentedDaySchedule)layout, employeeIndex, day);
-            layout.SetEntry(employeeIndex, day, entry);
+            layout.SetDay(employeeIndex, day, entry);
         }
         else
         {
-            layout.ClearCell(employeeIndex, Convert.ToByte(chatLengthCmb.Text));
+            layout.RemoveDay(employeeIndex, Convert.ToByte(chatLengthCmb.Text));
         }
 
         OnHourChanged(null, null);
@@ -1254,7 +1254,7 @@ internal sealed class LeaveRequestForm2 : Form
             {
                 GridCell d = layout.GetRowCell(employeeIndex);
                 posY = layout.PointToScreen(d.GetLocation()).Y;
-                height = d.GetHeight();
+                height = d.enk();
             }
 
             // The window goes below the row when it fits with a 10 px gap, otherwise above it.
@@ -1457,7 +1457,7 @@ internal sealed class LeaveRequestForm2 : Form
 
         if (layout != null)
         {
-            layout.ApplyChanges();
+            layout.ClearHighlight();
         }
 
         // An empty roster leaves no valid employee and is marked by index -1. Otherwise the old
@@ -1509,7 +1509,7 @@ internal sealed class LeaveRequestForm2 : Form
         dayCmb.Items.Clear();
         dayCmb.Text = string.Empty;
 
-        for (int j = 0; j < layout.GetRoster().GetEmployeeCount(); j++)
+        for (int j = 0; j < layout.GetEmployeeCount(); j++)
         {
             dayCmb.Items.Add(layout.GetEmployeeName(j));
         }
@@ -1531,8 +1531,7 @@ internal sealed class LeaveRequestForm2 : Form
         toChatUpDown.Value = newLastDay;
         chatLengthCmb.Text = newDay.ToString();
 
-        layout.GetRoster();
-        TimeSlot[] slots = layout.GetTimeSlots();
+        TimeSlot[] slots = layout.GetAllSlots();
         // The new schedule must have at least one time slot. The first one supplies the start time
         // (the date plus its Duration) and the length in whole hours from Count minutes, never
         // below 1: Count 30 gives 1 and Count 450 gives 7.
@@ -1729,7 +1728,7 @@ internal sealed class LeaveRequestForm2 : Form
 
             for (int j = 0; j < layout.GetRosterCount(); j++)
             {
-                if (layout.GetRosterNames()[j] == sch.GetEmployeeName())
+                if (layout.GetRosterNames()[j] == sch.GetText())
                 {
                     employeeIndex = j;
                     break;
@@ -1770,7 +1769,7 @@ internal sealed class LeaveRequestForm2 : Form
 
             for (int j = 0; j < layout.GetRosterCount(); j++)
             {
-                if (layout.GetRosterNames()[j] == sch.GetEmployeeName())
+                if (layout.GetRosterNames()[j] == sch.GetText())
                 {
                     employeeIndex = j;
                     break;
@@ -1851,7 +1850,7 @@ internal sealed class LeaveRequestForm2 : Form
         employeeIndex = index;
         dayCmb.Items.Clear();
 
-        for (int j = 0; j < layout.GetRoster().GetEmployeeCount(); j++)
+        for (int j = 0; j < layout.GetEmployeeCount(); j++)
         {
             dayCmb.Items.Add(layout.GetEmployeeName(j));
         }
@@ -1986,7 +1985,7 @@ internal sealed class LeaveRequestForm2 : Form
         day = Convert.ToByte(chatLengthCmb.Text);
         hour = Convert.ToByte(chatStartCmb.Text);
 
-        return layout.AddLeaveEntry(employeeIndex, day, hour, ref start, ref length, schema, layouts);
+        return layout.AddShift(employeeIndex, day, hour, ref start, ref length, schema, layouts);
     }
 
     private bool TryAddDayOff(AbsenceKind type)
@@ -1997,7 +1996,7 @@ internal sealed class LeaveRequestForm2 : Form
         Recurrence schema = new Recurrence(type);
         byte day = Convert.ToByte(chatLengthCmb.Text);
 
-        return layout.AddDayOffEntry(employeeIndex, day, 0, ref start, ref length, schema, layouts);
+        return layout.AddDayOff(employeeIndex, day, 0, ref start, ref length, schema, layouts);
     }
 
     /// <summary>
@@ -2177,7 +2176,7 @@ internal sealed class LeaveRequestForm2 : Form
         GridCell rec = layout.GetRowCell(this.employeeIndex);
         Point recLocation = layout.PointToScreen(rec.GetLocation());
         int up = recLocation.Y;
-        int down = up + rec.GetHeight();
+        int down = up + rec.enk();
         Point panelLocation = panel.PointToScreen(panel.Location);
         Size panelSize = panel.GetViewportSize();
         int bottom = panelLocation.Y + panelSize.Height;
@@ -2191,7 +2190,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int place = 0;
 
-            if (height > rec.GetHeight())
+            if (height > rec.enk())
             {
                 if (up < min)
                 {
@@ -2224,7 +2223,7 @@ internal sealed class LeaveRequestForm2 : Form
 
                 if (bottom < dispMax)
                 {
-                    place = up + rec.GetHeight() - bottom;
+                    place = up + rec.enk() - bottom;
 
                     if (place != 0)
                     {
@@ -2285,7 +2284,7 @@ internal sealed class LeaveRequestForm2 : Form
         int right = panelLocation.X + panelSize.Width;
         Point recLocation = layout.PointToScreen(rec.GetLocation());
         int posX = recLocation.X;
-        int posEnd = posX + rec.GetWidth();
+        int posEnd = posX + rec.kal();
         int space = max - min;
         int g = 4;
 
@@ -2294,7 +2293,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int place = 0;
 
-            if (space > rec.GetWidth())
+            if (space > rec.kal())
             {
                 if (posX < min)
                 {
@@ -2324,7 +2323,7 @@ internal sealed class LeaveRequestForm2 : Form
 
                 if (right < dispMax)
                 {
-                    place = posX + rec.GetWidth() - right;
+                    place = posX + rec.kal() - right;
 
                     if (place != 0)
                     {
@@ -2353,7 +2352,7 @@ internal sealed class LeaveRequestForm2 : Form
         Point recStart = layout.PointToScreen(rec.GetLocation());
         Point recEnd = layout.PointToScreen(end.GetLocation());
         int posX = recStart.X;
-        int posEnd = recEnd.X + end.GetWidth();
+        int posEnd = recEnd.X + end.kal();
         Point panelLocation = panel.PointToScreen(panel.Location);
         Size panelSize = panel.GetViewportSize();
         int right = panelLocation.X + panelSize.Width;
@@ -2567,7 +2566,7 @@ internal sealed class LeaveRequestForm2 : Form
         GridCell d = layout.GetRowCell(this.employeeIndex);
         Point p = layout.PointToScreen(d.GetLocation());
         int top = p.Y;
-        int bottom = top + d.GetHeight();
+        int bottom = top + d.enk();
         int space = max - min;
         int m = 4;
 
@@ -2583,7 +2582,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int placement = 0;
 
-            if (space > d.GetHeight())
+            if (space > d.enk())
             {
                 if (top < min)
                 {
@@ -2663,7 +2662,7 @@ internal sealed class LeaveRequestForm2 : Form
 
         Point p = layout.PointToScreen(rec.GetLocation());
         int left = p.X;
-        int right = left + rec.GetWidth();
+        int right = left + rec.kal();
         int space = max - min;
         // Horizontal moves use a 40 px margin, so a cell whose left edge is at 30 with min 50
         // moves the window right by 60.
@@ -2678,7 +2677,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int placement = 0;
 
-            if (space > rec.GetWidth())
+            if (space > rec.kal())
             {
                 if (left < min)
                 {
@@ -2731,7 +2730,7 @@ internal sealed class LeaveRequestForm2 : Form
         Point recStart = layout.PointToScreen(first.GetLocation());
         Point recEnd = layout.PointToScreen(last.GetLocation());
         int left = recStart.X;
-        int right = recEnd.X + last.GetWidth();
+        int right = recEnd.X + last.kal();
         int space = max - min;
         int m = 40;
 
@@ -2922,7 +2921,7 @@ internal sealed class LeaveRequestForm2 : Form
         this.groupReasons.Controls.Add(this.opiekaRadioBtn);
         this.groupReasons.Controls.Add(this.chorobowyRadioBtn);
         this.groupReasons.Controls.Add(this.urlopRadioBtn);
-        this.groupReasons.SetBackColor(System.Drawing.Color.White);
+        this.groupReasons.SetBorderColor(System.Drawing.Color.White);
         this.groupReasons.Location = new System.Drawing.Point(8, 35);
         this.groupReasons.Name = StringResources.Get(563552193);
         this.groupReasons.Size = new System.Drawing.Size(386, 104);
@@ -3234,7 +3233,7 @@ internal sealed class LeaveRequestForm2 : Form
         this.typGroupBox.Controls.Add(this.hoursLab);
         this.typGroupBox.Controls.Add(this.hourLab);
         this.typGroupBox.Controls.Add(this.dayLab);
-        this.typGroupBox.SetBackColor(System.Drawing.Color.White);
+        this.typGroupBox.SetBorderColor(System.Drawing.Color.White);
         this.typGroupBox.Location = new System.Drawing.Point(400, 35);
         this.typGroupBox.Name = StringResources.Get(563552024);
         this.typGroupBox.Size = new System.Drawing.Size(327, 104);

@@ -129,6 +129,73 @@ internal partial class ScheduleControl
         return fnu.Find(point);
     }
 
+    /// <summary>The day cells the leave window highlights.</summary>
+    private System.Collections.Generic.List<GridCell> highlighted = new System.Collections.Generic.List<GridCell>();
+
+    private LeaveKindHandler leaveKindChosen;
+    private SheetCommandHandler clearRequested;
+    private SheetCommandHandler clearRangeRequested;
+    private SheetCommandHandler deleteRequested;
+
+    public void AddLeaveKindChosen(LeaveKindHandler handler)
+    {
+        leaveKindChosen += handler;
+    }
+
+    public void AddClearRequested(SheetCommandHandler handler)
+    {
+        clearRequested += handler;
+    }
+
+    public void AddClearRangeRequested(SheetCommandHandler handler)
+    {
+        clearRangeRequested += handler;
+    }
+
+    public void AddDeleteRequested(SheetCommandHandler handler)
+    {
+        deleteRequested += handler;
+    }
+
+    /// <summary>
+    /// Marks the range of days of the employee row, and the chosen day (0 for none) more strongly.
+    /// The on-call kind does not change the marks.
+    /// </summary>
+    public void HighlightSelection(int row, int firstDay, int lastDay, int day, ViewMode kind)
+    {
+        ClearHighlight();
+        for (int d = Math.Max(firstDay, 1); d <= Math.Min(lastDay, schedule.GetDayCount()); d++)
+            Highlight(GetCell(row, d), Brushes.LightYellow);
+        if (day >= 1 && day <= schedule.GetDayCount())
+            Highlight(GetCell(row, day), Brushes.Khaki);
+        Invalidate();
+    }
+
+    public void ClearHighlight()
+    {
+        foreach (GridCell cell in highlighted)
+            cell.eop(null);
+        highlighted.Clear();
+        Invalidate();
+    }
+
+    private void Highlight(GridCell cell, Brush brush)
+    {
+        cell.eop(brush);
+        highlighted.Add(cell);
+    }
+
+    /// <summary>
+    /// A click on a day cell selects it: the cell is the sender of the Select change.
+    /// </summary>
+    protected override void OnMouseClick(MouseEventArgs e)
+    {
+        base.OnMouseClick(e);
+        GridCell cell = GetCellAt(e.Location);
+        if (cell is ScheduleEntry3)
+            RaiseChanged(cell, new ChangeArgs(ChangeKind.Select));
+    }
+
     public void SetCellTip(string tip)
     {
         if (ToolTip.GetToolTip(this) != (tip ?? string.Empty))
