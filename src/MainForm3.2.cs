@@ -125,9 +125,9 @@ internal sealed partial class MainForm3 : Form {
                         // The menu item\'s shortcut runs this command on key down.
                     } else if(calendarView != null) {
                         if(e.Shift && !(calendarView.GetSchedule() is AugmentedDaySchedule)) {
-                            calendarView.ClearSelectionExtended();
+                            calendarView.BlockRange();
                         } else {
-                            calendarView.ClearSelection();
+                            calendarView.ResetSelectedCell();
                         }
                     }
                     break;
@@ -713,7 +713,7 @@ internal sealed partial class MainForm3 : Form {
                 if(calendarView != null) {
                     // The kind is set before ApplyRangeEdit, so the range edit runs with the kind
                     // just chosen.
-                    calendarView.SetLeaveType(kind);
+                    calendarView.CheckLeaveType(kind);
                     calendarView.ApplyRangeEdit();
                 }
                 break;
@@ -726,7 +726,7 @@ internal sealed partial class MainForm3 : Form {
     /// </summary>
     private void ClearCalendarSelection(object sender) {
         if(calendarView != null) {
-            calendarView.ClearSelection();
+            calendarView.ResetSelectedCell();
         }
     }
 
@@ -735,7 +735,7 @@ internal sealed partial class MainForm3 : Form {
     /// </summary>
     private void RemoveSelectedLeave(object sender) {
         if(calendarView != null) {
-            calendarView.ClearSelectionExtended();
+            calendarView.BlockRange();
         }
     }
 

@@ -571,7 +571,7 @@ using Grafik;
 
                 if (active != null)
                 {
-                    calendarView.DisplayItem(active, GetOpenDocuments());
+                    calendarView.ChangeScheduleList(active, GetOpenDocuments());
                 }
             }
             Cursor = Cursors.Default;
@@ -1265,12 +1265,12 @@ using Grafik;
 
                     if (active != null)
                     {
-                        calendarView.DisplayItem(active, GetOpenDocuments());
+                        calendarView.ChangeScheduleList(active, GetOpenDocuments());
                     }
                 }
                 else
                 {
-                    calendarView.DisplayItem(null, GetOpenDocuments());
+                    calendarView.ChangeScheduleList(null, GetOpenDocuments());
                 }
             }
         }

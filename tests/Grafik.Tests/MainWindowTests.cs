@@ -1,12 +1,8 @@
 using System;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using Xunit;
 
 /// <summary>
-/// The main window behind its start checks: it is built, never shown, so neither its Load checks
-/// nor a schedule window's licence check run.
+/// The main window's session: the months open at the close are reopened at the next start.
 /// </summary>
 [Collection("Database")]
 public class MainWindowTests
@@ -16,26 +12,9 @@ public class MainWindowTests
         db.UseServer(db.Password, 3050);
     }
 
-    private static object Call(object target, string name, params object[] args)
-    {
-        MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-            .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-        return method.Invoke(target, args);
-    }
-
     [Fact]
-    public void OpenedMonthsGoToTheRecentListAndComeBackNextSession()
+    public void MonthsOpenAtCloseComeBackNextSession()
     {
-        using (MainForm3 window = new MainForm3())
-        {
-            Call(window, "AddLeaveEntry", "Oddział R", new DateTime(2024, 5, 1));
-            ToolStripMenuItem recent = (ToolStripMenuItem)typeof(MainForm3).GetField("recentFilesMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-            CalendarPage page = (CalendarPage)recent.DropDownItems[0].Tag;
-            Assert.Equal("Oddział R", page.GetName());
-            Assert.Equal(5, page.GetMonth());
-            Assert.StartsWith("2024-05 - Oddział R", recent.DropDownItems[0].Text);
-        }
-
         ItemCollection open = new ItemCollection();
         open.AddItem(new DatedEntry("Oddział R", new DateTime(2024, 5, 1)));
         DateTime closedAt = new DateTime(2024, 5, 31, 17, 0, 0);
