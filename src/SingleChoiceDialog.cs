@@ -6,14 +6,18 @@ using System.Windows.Forms;
 /// Picks one of the document's employees, by position in the list given (the employee to be
 /// removed from the schedule). OK is enabled once a name is selected.
 /// </summary>
-internal sealed class SingleChoiceDialog : Form
+internal class SingleChoiceDialog : Form
 {
-    private ListBox list = new ListBox();
+    protected ListBox list = new ListBox();
     private Button okButton = new Button();
 
-    public SingleChoiceDialog(string[] names)
+    public SingleChoiceDialog(string[] names) : this(names, "Usuń pracownika z grafiku")
     {
-        Text = "Usuń pracownika z grafiku";
+    }
+
+    protected SingleChoiceDialog(string[] names, string caption)
+    {
+        Text = caption;
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = MinimizeBox = ShowInTaskbar = false;
         StartPosition = FormStartPosition.CenterParent;
