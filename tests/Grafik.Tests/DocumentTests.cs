@@ -143,4 +143,32 @@ public class DocumentTests
         Assert.Equal(TimeSpan.FromHours(2), comparison.GetCare());
         Assert.Equal(TimeSpan.FromHours(10), comparison.GetWorkedDifference());
     }
+
+    /// <summary>
+    /// In network mode the document window refuses when more sessions are attached than the
+    /// licence allows (none without a configuration); in local mode nothing is counted.
+    /// </summary>
+    [Fact]
+    public void DocumentWindowCountsSessionsOnlyInNetworkMode()
+    {
+        System.Reflection.MethodInfo checkSessions = typeof(MainForm4).GetMethod("CheckSessions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        string refusal = null;
+        using (MainForm4 window = new MainForm4())
+        using (FirebirdSql.Data.FirebirdClient.FbConnection other = EmployeeDataAccess.CreateConnection())
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            other.Open();
+            timer.Tick += (s, e) =>
+            {
+                Form box = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), f => f.Modal);
+                if (box != null) { refusal = box.Text; box.Close(); }
+            };
+            timer.Start();
+            Assert.False((bool)checkSessions.Invoke(window, null));
+            Assert.NotNull(refusal);
+            SettingsStore.SetNotify(false);
+            Assert.True((bool)checkSessions.Invoke(window, null));
+        }
+        SettingsStore.SetNotify(true);
+    }
 }

@@ -86,6 +86,20 @@ public class SettingsTests : IDisposable
     }
 
     [Fact]
+    public void WindowBoundsSavedAtCloseAreReadAtTheNextStart()
+    {
+        using (ToolWindow window = new ToolWindow())
+        {
+            window.Bounds = new System.Drawing.Rectangle(40, 30, 500, 320);
+            new LayoutXmlStore(true).SaveLayout(window);
+            // The file is read once a process: the next start is a store that has not read it yet.
+            typeof(LayoutXmlStore).GetField("b_isFormActionRunned", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            new LayoutXmlStore(true);
+            Assert.Equal(new System.Drawing.Rectangle(40, 30, 500, 320), WindowLayouts.GetWindowBounds(window));
+        }
+    }
+
+    [Fact]
     public void WithoutConfigurationNothingIsLoadedAndTheLicenceCountsAsExpired()
     {
         new ConfigReader(true).ReloadSettings();
