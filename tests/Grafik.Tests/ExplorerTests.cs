@@ -224,27 +224,18 @@ public class ExplorerTests
     }
 
     /// <summary>
-    /// Draws a printer's pages on a bitmap, as the print document would (no printer is installed
-    /// under Mono), and returns how many it drew.
+    /// Prints on the default printer as the explorer's Print button does (RunPrint: no dialog, errors
+    /// to the handler) and returns how many pages the printer's PrintPage handler produced.
     /// </summary>
     private static int PrintedPages(MonthlyPrinterBase job)
     {
-        BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-        typeof(ComponentBase).GetMethod("HandleBeginPrint", flags).Invoke(job, new object[] { null, new PrintEventArgs() });
-        using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(1169, 827))
-        using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
-        {
-            int pages = 0;
-            PrintPageEventArgs page;
-            do
-            {
-                page = new PrintPageEventArgs(graphics, new System.Drawing.Rectangle(50, 50, 1069, 727), new System.Drawing.Rectangle(0, 0, 1169, 827), null);
-                typeof(ComponentBase).GetMethod("HandlePrintPage", flags).Invoke(job, new object[] { null, page });
-                pages++;
-            }
-            while (page.HasMorePages && pages < 100);
-            return pages;
-        }
+        string error = null;
+        int pages = 0;
+        job.AddErrorHandler(delegate(string text, MessageSeverity severity) { error = text; });
+        ((PrintDocument)typeof(ComponentBase).GetField("PrintDocument2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(job)).PrintPage += delegate { pages++; };
+        job.Print("Statystyka", false);
+        Assert.Null(error);
+        return pages;
     }
 
     [Fact]
@@ -321,14 +312,13 @@ public class ExplorerTests
     }
 
     [Fact]
-    public void PrintingWithoutAPrinterReportsAnErrorInsteadOfThrowing()
+    public void PrintButtonPrintsTheYearPagesTable()
     {
-        using (ChartExporter printer = new ChartExporter(Table(2, typeof(double)), ReportContext.All, 2031))
+        using (ListPanel page = new ListPanel())
         {
-            MessageSeverity? reported = null;
-            printer.AddErrorHandler(delegate(string text, MessageSeverity severity) { reported = severity; });
-            printer.Print("Statystyka", false);
-            Assert.Equal(MessageSeverity.Error, reported);
+            Load(page, 2031, 1);
+            using (ListExporter printer = new ListExporter(page.BuildPrimaryTable(), page.GetContext(), page.GetLevel()))
+                Assert.Equal(1, PrintedPages(printer));
         }
     }
 }
