@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Drawing.Printing;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using PdfSharp;
@@ -13,13 +15,13 @@ using Xunit;
 
 /// <summary>
 /// PDF export and printing: schedule sheets of March 2024 built from ScheduleGrid documents, table
-/// reports from a DataTable, and the report printers.
+/// reports from a DataTable, the report printers and the schedule's printers on the PDF printer.
 /// </summary>
 [Collection("Database")]
 public class PdfTests
 {
     private static readonly Calendar March = Calendar.Create(2024, 3);
-    private static readonly string[] Names = { "Adamska Ewa", "Bąk Piotr", "Cichy Adam", "Dudek Ola", "Ekiert Jan", "Fik Marta" };
+    private static readonly string[] Names = { "Adamska Ewa", "Bąk Piotr", "Cichy Adam", "Dudek Ola", "Ekiert Jan", "Fik Marta", "Gil Anna", "Hak Ewa", "Igła Jan", "Jur Ola", "Kos Piotr" };
 
     private static bool seeded;
 
@@ -140,6 +142,39 @@ public class PdfTests
         PdfDocument pdf = Read(path);
         Assert.Equal(1, pdf.PageCount);
         Assert.EndsWith(StringResources.esp(563556442), pdf.Info.Creator);
+    }
+
+    /// <summary>
+    /// Prints as the main window's DocumentPrintClick and ReportPrintClick do (PrintWithDialog), with
+    /// the print dialog confirmed by its OK button, and returns the pages the PrintPage handler made.
+    /// </summary>
+    private static int PrintedPages(PrintingBase printer)
+    {
+        int pages = 0;
+        ((PrintDocument)typeof(ComponentBase).GetField("PrintDocument2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(printer)).PrintPage += delegate { pages++; };
+        using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+        {
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (form.Modal && form.AcceptButton != null)
+                        form.AcceptButton.PerformClick();
+                }
+            };
+            timer.Start();
+            printer.PrintWithDialog();
+        }
+        return pages;
+    }
+
+    [Fact]
+    public void ActiveSchedulePrintsTenEmployeesToASheetPageAndFiveToAResultPage()
+    {
+        ScheduleGrid document = Sheet("Oddział W", 11);
+        Assert.Equal(2, PrintedPages(new GridSheetPrinter(document)));
+        Assert.Equal(3, PrintedPages(new ResultSheetRenderer(document)));
     }
 
     [Fact]
