@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
 using Xunit;
 
 /// <summary>
 /// The dialogs and windows the main window opens: employee pickers over the year's employees, the
 /// hours count of a schedule, the position and month choosers over the database, the month window
-/// of a position and the working calendar. Button handlers are called directly.
+/// of a position, the working calendar and the year window's printing. Button handlers are called
+/// directly.
 /// </summary>
 [Collection("Database")]
 public class WindowTests
@@ -156,6 +162,49 @@ public class WindowTests
             Assert.Equal(29, Get<ListView>(form, "dayList").Items.Count);
             Assert.Equal("Norma czasu pracy: " + Calendar.Create(2024, 2).GetWorkingHours() + " h", Get<Label>(form, "normLabel").Text);
         }
+    }
+
+    /// <summary>
+    /// Runs print and returns the one PDF that the PDF printer wrote to ~/PDF for it. The printer
+    /// writes each job when its queue reaches it, so the queue is waited on before and after.
+    /// </summary>
+    private static PdfDocument PrintedPdf(Action print)
+    {
+        string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+        Func<string[]> drained = delegate
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end; Thread.Sleep(100))
+            {
+                using (Process lpstat = Process.Start(new ProcessStartInfo("lpstat", "-o PDF") { RedirectStandardOutput = true, UseShellExecute = false }))
+                {
+                    if (lpstat.StandardOutput.ReadToEnd().Length == 0)
+                        break;
+                }
+            }
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+        };
+        string[] before = drained();
+        print();
+        string landed = Assert.Single(Array.FindAll(drained(), file => Array.IndexOf(before, file) < 0));
+        return PdfReader.Open(landed, PdfDocumentOpenMode.Import);
+    }
+
+    /// <summary>
+    /// The year window's print menu (MainForm2.OnPrintTablesClick, OnPrintGridClick) on its grid,
+    /// built as MainForm2.InitializeContent builds it: the tables on an upright page, the grid across.
+    /// </summary>
+    [Fact]
+    public void YearWindowPrintsItsTablesUprightAndItsGridAcross()
+    {
+        DocumentView2 grid = new DocumentView2("Izba D", 2023);
+        grid.Font = new System.Drawing.Font(StringResources.Get(563558342), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 238);
+        grid.Size = new System.Drawing.Size(grid.GetGridWidth(), grid.GetGridHeight());
+        PdfDocument tables = PrintedPdf(() => new PrintController(grid).PrintTables(string.Empty, false));
+        PdfDocument sheet = PrintedPdf(() => new PrintController(grid).PrintGrid(string.Empty));
+        Assert.Equal(1, tables.PageCount);
+        Assert.True(tables.Pages[0].Width.Point < tables.Pages[0].Height.Point);
+        Assert.Equal(1, sheet.PageCount);
+        Assert.True(sheet.Pages[0].Width.Point > sheet.Pages[0].Height.Point);
     }
 }
 
