@@ -1,5 +1,7 @@
 using System;
 using Grafik;
+// The absence source is the per-employee entitlements loader (OPIEKA, care).
+using AbsenceSource = EmployeeLeaveLoader;
 
 /// <summary>
 /// Przechowuje dane (sumy urlopów i nieobecności) wyliczane dla formularza Kalendarz.
@@ -74,25 +76,25 @@ internal sealed class AttendanceSummary2 : EmployeeLeaveBase
         }
         // Sources are checked in this order, and the first failure's state and message are
         // reported; later sources are not examined.
-        if (stanUrlopowKalendarz.PobierzPodstawowyStan() == false)
+        if (stanUrlopowKalendarz.IsLoaded() == false)
         {
             // Przekazanie stanu błędnego i adnotacji błędu.
-            isLoaded = stanUrlopowKalendarz.PobierzPodstawowyStan();
-            errorMessage = stanUrlopowKalendarz.PobierzAdnotacjeStanu();
+            isLoaded = stanUrlopowKalendarz.IsLoaded();
+            errorMessage = stanUrlopowKalendarz.GetErrorMessage();
             return;
         }
-        if (sumyKalendarz.PobierzPodstawowyStan() == false)
+        if (sumyKalendarz.IsLoaded() == false)
         {
             // Przekazanie stanu błędnego i adnotacji błędu.
-            isLoaded = sumyKalendarz.PobierzPodstawowyStan();
-            errorMessage = sumyKalendarz.PobierzAdnotacjeStanu();
+            isLoaded = sumyKalendarz.IsLoaded();
+            errorMessage = sumyKalendarz.GetErrorMessage();
             return;
         }
-        if (zrodloNieobecnosci.PobierzPodstawowyStan() == false)
+        if (zrodloNieobecnosci.IsLoaded() == false)
         {
             // Przekazanie stanu błędnego i adnotacji błędu.
-            isLoaded = zrodloNieobecnosci.PobierzPodstawowyStan();
-            errorMessage = zrodloNieobecnosci.PobierzAdnotacjeStanu();
+            isLoaded = zrodloNieobecnosci.IsLoaded();
+            errorMessage = zrodloNieobecnosci.GetErrorMessage();
             return;
         }
         // A balance is the entitlement minus the hours used in the year. 208 h granted and 40 h
