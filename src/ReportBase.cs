@@ -585,7 +585,7 @@ internal abstract class ReportBase : UserControl
 	/// <summary>
 	/// The range pages' balance row: the year's balance of the last year of the range.
 	/// </summary>
-	protected void FillRows(ref DataRow hoursRow, ref DataRow daysRow, short yearFrom, byte monthFrom, short yearTo, byte monthTo, HoursComparison summary)
+	protected void FillRows(ref DataRow hoursRow, ref DataRow daysRow, short yearFrom, byte monthFrom, short yearTo, byte monthTo, AttendanceSummary2 summary)
 	{
 		this.FillRows(ref hoursRow, ref daysRow, summary);
 	}

@@ -294,7 +294,7 @@ internal sealed class ScheduleForm : ReportBase
 	{
 		row[0] = "SUMA PIENIĘDZY";
 		secondaryRow[0] = "SUMA PIENIĘDZY";
-		HoursComparison summary = new HoursComparison(this.GetEmployeeCode(), this.GetYearFrom());
+		AttendanceSummary2 summary = new AttendanceSummary2(this.GetEmployeeCode(), this.GetYearFrom());
 		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
 		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
 		if (!this.succeeded)

@@ -108,7 +108,7 @@ sealed class ShiftReportForm : ReportBase
         DataRow rObiekt_d1 = daysTable.NewRow();
         daysTable.Rows.Add(rObiekt_d1); 
 
-        // The first pair comes from HoursComparison and the second from TimeSheetWorker. A
+        // The first pair comes from AttendanceSummary2 and the second from TimeSheetWorker. A
         // failed stage sets succeeded false and the run stops, leaving the rows already added
         // in place.
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1);
@@ -292,7 +292,7 @@ sealed class ShiftReportForm : ReportBase
         rObiekt_d[0] = "PRACOWNIK";
         rObiekt_d1[0] = "PRACOWNIK";
 
-        HoursComparison podsumowanie = new HoursComparison(GetEmployeeCode(), idWydzialu);
+        AttendanceSummary2 podsumowanie = new AttendanceSummary2(GetEmployeeCode(), idWydzialu);
         succeeded = podsumowanie.IsLoaded();
         errorMessage = podsumowanie.GetErrorMessage();
         if (!succeeded)

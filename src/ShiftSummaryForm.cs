@@ -105,7 +105,7 @@ sealed class ShiftSummaryForm : ReportBase
             return;
         }
 
-        // The first pair comes from HoursComparison and the second from TimeSheetWorker. A
+        // The first pair comes from AttendanceSummary2 and the second from TimeSheetWorker. A
         // failed stage leaves the rows already added in place.
         odbliczDaneKategorii(ref rObiekt_d, ref rObiekt_d1);
         
@@ -289,7 +289,7 @@ sealed class ShiftSummaryForm : ReportBase
         rObiekt_d[0] = "PRACOWNIK";
         rObiekt_d1[0] = "PRACOWNIK";
 
-        HoursComparison podsumowanie = new HoursComparison(idWydzialu);
+        AttendanceSummary2 podsumowanie = new AttendanceSummary2(idWydzialu);
         succeeded = podsumowanie.IsLoaded();
         errorMessage = podsumowanie.GetErrorMessage();
         if (!succeeded)

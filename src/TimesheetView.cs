@@ -307,7 +307,7 @@ internal sealed class TimesheetView : ReportBase
 		// This label is the one HighlightTotals looks for to style the row.
 		hoursRow[0] = StringResources.esp(563544065);
 		daysRow[0] = StringResources.esp(563544065);
-		var summary = new HoursComparison(code);
+		var summary = new AttendanceSummary2(code);
 		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
 		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
 		if (!this.succeeded)
