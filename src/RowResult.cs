@@ -4,6 +4,6 @@
 /// </summary>
 internal sealed class RowResult
 {
-	public HoursComparison Summary;
+	public AttendanceSummary2 Summary;
 	public TimeSheetWorker TimeSheet;
 }

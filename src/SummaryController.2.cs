@@ -24,7 +24,7 @@ internal sealed partial class SummaryController
 				string name = (string)owner.employees.GetRow(i)[0];
 				short year = owner.GetYearFrom();
 				RowResult result = new RowResult();
-				result.Summary = new HoursComparison(name, year);
+				result.Summary = new AttendanceSummary2(name, year);
 				result.TimeSheet = new TimeSheetWorker(name, year);
 				result.TimeSheet.RunWork(this.context.worker, this.context.workerArgs);
 				Interlocked.Exchange(ref this.chunks[i], result);

@@ -168,7 +168,7 @@ internal sealed partial class SummaryController : ReportBase {
                 RowResult result = chunkContext.chunks[index];
 
                 if (result != null) {
-                    HoursComparison summary = result.Summary;
+                    AttendanceSummary2 summary = result.Summary;
                     TimeSheetWorker timeSheet = result.TimeSheet;
 
                     if (!timeSheet.IsLoaded()) {

@@ -24,7 +24,7 @@ internal sealed partial class SummaryView
 				string name = (string)owner.chartTable.GetRow(i)[0];
 				short year = owner.GetYearFrom();
 				RowResult result = new RowResult();
-				result.Summary = new HoursComparison(name, year);
+				result.Summary = new AttendanceSummary2(name, year);
 				result.TimeSheet = new TimeSheetWorker(name, year, owner.GetMonthFrom());
 				result.TimeSheet.RunWork(this.context.worker, this.context.workArgs);
 				Interlocked.Exchange(ref this.results[i], result);

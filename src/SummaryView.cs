@@ -220,7 +220,7 @@ internal sealed partial class SummaryView : ReportBase
 			{
 				continue;
 			}
-			HoursComparison summary = result.Summary;
+			AttendanceSummary2 summary = result.Summary;
 			TimeSheetWorker sheet = result.TimeSheet;
 			// The first failed result stops the whole build and its message goes into errorMessage. Rows
 			// already added stay in the table.
