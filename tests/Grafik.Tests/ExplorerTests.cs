@@ -178,6 +178,27 @@ public class ExplorerTests
         }
     }
 
+    /// <summary>
+    /// The balance row is the entitlement less the hours logged in the year; care is the
+    /// entitlement as it stands.
+    /// </summary>
+    [Fact]
+    public void TimesheetPageBalanceLeavesCareUnreducedByTheHoursLogged()
+    {
+        int affected;
+        string error;
+        Assert.True(EmployeeDataAccess.SaveEntry("Anna Nowak", new DateTime(2031, 1, 1), 160, 0, 16, 0, 24, (float)Assignment.PELNY_ETAT, 0, 0, out error), error);
+        foreach (AbsenceKind kind in new[] { AbsenceKind.URLOP, AbsenceKind.CareLeave, AbsenceKind.SZKOLENIE })
+            Assert.True(EmployeeDataAccess.ExecuteNonQuery("INSERT INTO HOURS_NEW (IMIE_NAZWISKO, ROK, MIESIAC, DZIEN, RODZAJ_PRACY, ILE_GODZ) VALUES ('Anna Nowak', 2031, 1, 5, @p0, 480)",
+                "test", out affected, out error, (short)kind), error);
+        using (TimesheetView page = new TimesheetView())
+        {
+            Load(page, 2031, 1);
+            DataRow balance = page.BuildPrimaryTable().Rows[0];
+            Assert.Equal(new object[] { TimeSpan.FromHours(152), TimeSpan.FromHours(16), TimeSpan.FromHours(16) }, new object[] { balance[2], balance[5], balance[7] });
+        }
+    }
+
     [Fact]
     public void YearPageBuildsTheYearsBalanceTimeSheetAndOvertimeRows()
     {
