@@ -189,9 +189,7 @@ internal sealed class ScheduleSheet : ICloneable
 		string filterExpression = stringBuilder.ToString();
 		DataRow[] rows = this.current.Select(filterExpression);
 		this.DeleteRows(rows);
-		// If the employee is left with no rows, a placeholder is restored so they keep a line in
-		// the plan.
-		this.EnsurePlaceholderRow(employee);
+		this.AddShift(employee, entry);
 	}
 	public void ClearDay(string employee, byte day)
 	{
