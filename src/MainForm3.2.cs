@@ -614,6 +614,11 @@ internal sealed partial class MainForm3 : Form {
         // listed.
         switch (e.GetKind()) {
 
+            // zmiana karty: jej stan trafia do historii okna
+            case ChangeKind.ZMIANA:
+                ReloadChildForm((ScheduleControl)sender);
+                break;
+
             // przywracanie karty
             case ChangeKind.Przywroc: {
                 var schedule = (ScheduleControl)sender;

@@ -17,10 +17,13 @@ internal sealed class UndoStack
     {
     }
 
+    /// <summary>
+    /// Keeps a copy of the snapshot, so later edits of what was pushed leave the history as it is.
+    /// </summary>
     public void Push(StateItem item)
     {
         items.RemoveRange(current + 1, items.Count - current - 1);
-        items.Add(item);
+        items.Add((StateItem)item.Clone());
         current = items.Count - 1;
     }
 
