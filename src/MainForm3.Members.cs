@@ -538,7 +538,6 @@ internal sealed partial class MainForm3
         {
             ReplaceDocument(child, fresh);
             child.ResetPlaylist();
-            child.AddCurrentDocument();
         }
     }
 

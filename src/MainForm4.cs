@@ -231,11 +231,12 @@ internal sealed class MainForm4 : Form
 	}
 
 	/// <summary>
-	/// Czyści historię zmian
+	/// Czyści historię zmian; zaczyna ją obecny stan grafiku
 	/// </summary>
 	public void ResetPlaylist()
 	{
 		this.history.Clear();
+		this.AddCurrentDocument();
 	}
 
 	/// <summary>
