@@ -76,26 +76,56 @@ public class DocumentTests
         Assert.True(second.CanAddShift(0, 5, 1, none, none, work, new ScheduleControl[] { first }));
     }
 
+    /// <summary>
+    /// The main window cannot open here (its save filter is a hidden string): its constructor runs
+    /// up to there, and the window is the MDI container InitializeComponent makes it.
+    /// </summary>
+    private static MainForm3 MainWindow()
+    {
+        MainForm3 main = (MainForm3)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm3));
+        try { typeof(MainForm3).GetConstructor(Type.EmptyTypes).Invoke(main, null); }
+        catch (System.Reflection.TargetInvocationException) { }
+        main.IsMdiContainer = true;
+        return main;
+    }
+
+    private static void Call(MainForm3 main, string method, params object[] arguments)
+    {
+        typeof(MainForm3).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, arguments);
+    }
+
+    /// <summary>
+    /// Undo and redo go as UndoClick and RedoClick take them for the active window: a hidden main
+    /// window has no active child, so the window is named here.
+    /// </summary>
     [Fact]
     public void EditInTheWindowIsUndoneAndRedone()
     {
-        using (Form host = new Form { IsMdiContainer = true })
+        using (MainForm3 main = MainWindow())
         {
-            MainForm4 window = Window(new ScheduleGrid("Oddział A", Plan("Oddział A"), March, Names), host);
-            window.AddCurrentDocument();
-            window.SetDocument((ScheduleControl)window.GetCurrentEntry().GetData().Clone());
-
-            Assert.True(AddShift(window.GetDocument(), 0, 6, 1));
+            Call(main, "OpenChildWindow", new ScheduleGrid("Oddział A", Plan("Oddział A"), March, Names), false);
+            MainForm4 window = (MainForm4)main.MdiChildren[0];
+            byte[] days = { 4, 6, 8 };
+            foreach (byte day in days)
+                Assert.True(AddShift(window.GetDocument(), 0, day, 1));
             Assert.EndsWith(" *", window.Text);
-            window.AddCurrentDocument();
-            window.SetDocument((ScheduleControl)window.GetCurrentEntry().GetData().Clone());
-
-            Assert.True(window.HasNext());
-            window.SelectNext();
-            Assert.Null(window.GetCurrentEntry().GetData().GetEntry(0, 6));
-            Assert.True(window.HasPrevious());
-            window.SelectPrevious();
-            Assert.Equal(1, window.GetCurrentEntry().GetData().GetEntry(0, 6).Weight);
+            Action<Action> step = move => { move(); Call(main, "ReplaceDocument", window, (ScheduleControl)window.GetCurrentEntry().GetData().Clone()); };
+            for (int i = days.Length - 1; i >= 0; i--)
+            {
+                Assert.True(window.HasNext());
+                step(window.SelectNext);
+                Assert.Null(window.GetDocument().GetEntry(0, days[i]));
+                Assert.Equal(i, System.Linq.Enumerable.Count(days, d => window.GetDocument().GetEntry(0, d) != null));
+            }
+            Assert.False(window.HasNext());
+            Assert.False(window.GetDocument().IsModified());
+            foreach (byte day in days)
+            {
+                Assert.True(window.HasPrevious());
+                step(window.SelectPrevious);
+                Assert.Equal(1, window.GetDocument().GetEntry(0, day).Weight);
+            }
+            Assert.False(window.HasPrevious());
         }
     }
 
@@ -118,6 +148,25 @@ public class DocumentTests
             Assert.Equal("Kowal Jan", row.IMIE_NAZWISKO);
             Assert.Equal(new TimeSpan(19, 0, 0), row.POCZ_PRACY);
             Assert.Equal(720, row.ILE_GODZ);
+        }
+    }
+
+    [Fact]
+    public void DaySetWithSetDayIsSavedAndReadBack()
+    {
+        using (Form host = new Form { IsMdiContainer = true })
+        {
+            ScheduleGrid document = new ScheduleGrid("Oddział D", Plan("Oddział D"), March, Names);
+            Window(document, host);
+            Assert.True(document.SetDay(0, 20, new ScheduleEntry2(20, 0, TimeSpan.Zero, TimeSpan.FromHours(8), new Recurrence(AbsenceKind.URLOP))));
+            Assert.True(document.SaveChanges());
+
+            string error;
+            ScheduleSheet sheet = new ScheduleSheet("Oddział D", 2024, 3);
+            Assert.True(sheet.TryLoad(out error), error);
+            Grafik.DSGrafik.GRAFIKRow row = (Grafik.DSGrafik.GRAFIKRow)System.Linq.Enumerable.Single(sheet.GetDataCopy().Select("DZIEN = 20"));
+            Assert.Equal("Nowak Anna", row.IMIE_NAZWISKO);
+            Assert.Equal((short)AbsenceKind.URLOP, row.RODZAJ_PRACY);
         }
     }
 
