@@ -135,15 +135,15 @@ internal sealed class EmployeeStep : UserControl
             if (!positionBox.Items.Contains(row.NAZWA_STANOWISKA))
                 positionBox.Items.Add(row.NAZWA_STANOWISKA);
         }
-        Grafik.DSGrafik.ChartTable employees;
-        if (!EmployeeDataAccess.TryGetEmployees(GetYear(), out employees, out error))
+        System.Collections.Generic.List<string> employees = ItemPickerDialog.LoadEmployees(GetYear(), out error);
+        if (employees == null)
         {
             Fail(error);
             return;
         }
         employeeList.Items.Clear();
-        foreach (Grafik.DSGrafik.PRACOWNIKRow row in employees)
-            employeeList.Items.Add(row.IMIE_NAZWISKO);
+        foreach (string name in employees)
+            employeeList.Items.Add(name);
     }
 
     private void Fail(string error)
