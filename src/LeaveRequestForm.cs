@@ -517,8 +517,9 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			scheduleName = employeeStep.GetTitle();
 			selectedCodes = employeeStep.GetNames();
 			calendarData = employeeStep.GetSelection();
-			currentRequest = CreateCalendarItem(scheduleName, calendarData, calendar, selectedCodes);
-			// With no item type for this mode, the wizard returns to step 1.
+			currentRequest = calendarData == null ? null : CreateCalendarItem(scheduleName, calendarData, calendar, selectedCodes);
+			// With no plan (the step has reported why) or no item type for this mode, the wizard
+			// returns to step 1.
 			if (currentRequest == null)
 			{
 				OnBackClick(null, null);
