@@ -508,9 +508,31 @@ internal sealed partial class MainForm3
 
     #region Commands
 
+    /// <summary>
+    /// The schedule's kind, then the wizard builds the new month against the open ones; each
+    /// schedule it returns that no window shows yet opens unsaved and goes on the recent list.
+    /// </summary>
     private void NewDocumentClick(object sender, EventArgs e)
     {
-        ShowNewDocumentDialog(sender, e);
+        Department department;
+        using (GraphicsOptionsDialog options = new GraphicsOptionsDialog())
+        {
+            if (options.ShowDialog(this) != DialogResult.OK)
+                return;
+            department = options.GetSelectedMode();
+        }
+        using (LeaveRequestForm wizard = new LeaveRequestForm(GetOpenDocuments(), department))
+        {
+            wizard.SubscribeNotify(HandleDataChanged);
+            wizard.SubscribeSelection(OnFilesSelected);
+            wizard.SubscribeDataAdded(OnSettingsChangedEmpty);
+            wizard.SubscribeClosing(OnChildSettingChanged);
+            wizard.SubscribeError(OnRefreshRequested);
+            if (wizard.ShowDialog(this) != DialogResult.OK)
+                return;
+            foreach (ScheduleControl document in wizard.GetRequestArray())
+                ActivateOrOpenChild(document, true);
+        }
     }
 
     private void OpenDocumentClick(object sender, EventArgs e)
