@@ -146,8 +146,12 @@ internal sealed class EmployeeStep : UserControl
             employeeList.Items.Add(name);
     }
 
+    /// <summary>
+    /// Shows a database error as the wizard shows its own, and passes it on.
+    /// </summary>
     private void Fail(string error)
     {
+        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
         if (failed != null)
             failed(this, new ErrorEventArgs(null, null, error, null, null));
     }

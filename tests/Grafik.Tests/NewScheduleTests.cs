@@ -115,14 +115,17 @@ public class NewScheduleTests
 
     /// <summary>
     /// The wizard takes the month, the position and its three employees and reads the position's
-    /// plan; that read is a hidden string, so it ends in the database's error, passed on to the
-    /// main window, and the wizard goes back to the month: no window opens.
+    /// plan; that read is a hidden string, so it ends in the database's error, shown to the user,
+    /// and the wizard goes back to the month: no window opens.
     /// </summary>
     [Fact]
     public void NewScheduleStopsAtThePositionsPlan()
     {
         MainForm3 main = MainWindow();
-        Assert.Equal(new[] { "step 1" }, NewSchedule(main, "Portiernia"));
+        List<string> seen = NewSchedule(main, "Portiernia");
+        Assert.Equal(2, seen.Count);
+        Assert.Contains("S563528281", seen[0]);
+        Assert.Equal("step 1", seen[1]);
         Assert.Empty(main.MdiChildren);
     }
 
