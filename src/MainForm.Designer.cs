@@ -227,14 +227,14 @@ partial class MainForm
         // 
         this.yearComboBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
         this.yearComboBox.DataSource = this.yearBindingSource;
-        this.yearComboBox.DisplayMember = "rexrok";
+        this.yearComboBox.DisplayMember = "ROK";
         this.yearComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
         this.yearComboBox.FormattingEnabled = true;
         this.yearComboBox.Location = new System.Drawing.Point(419, 20);
         this.yearComboBox.Name = "ffrcbo1";
         this.yearComboBox.Size = new System.Drawing.Size(129, 21);
         this.yearComboBox.TabIndex = 84;
-        this.yearComboBox.ValueMember = "rexrok";
+        this.yearComboBox.ValueMember = "ROK";
         this.yearComboBox.SelectedIndexChanged += new System.EventHandler(this.yearComboBox_SelectedIndexChanged);
         // 
         // yearBindingSource

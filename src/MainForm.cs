@@ -238,7 +238,7 @@ public sealed partial class MainForm : Form
             return;
         }
 
-        if (string.IsNullOrEmpty(((string)e.FormattedValue).Trim()))
+        if (string.IsNullOrEmpty(Convert.ToString(e.FormattedValue).Trim()))
         {
             switch (e.ColumnIndex)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -156,6 +157,42 @@ public class WindowTests
             Assert.Equal(29, Get<ListView>(form, "dayList").Items.Count);
             Assert.Equal("Norma czasu pracy: " + Calendar.Create(2024, 2).GetWorkingHours() + " h", Get<Label>(form, "normLabel").Text);
         }
+    }
+
+    /// <summary>
+    /// The year list shows the database's years; the grid holds the chosen year's months, and a
+    /// value typed in is saved (the save is confirmed with Yes).
+    /// </summary>
+    [Fact]
+    public void DutyRotationWindowListsTheYearsLoadsTheChosenYearsGridAndSavesIt()
+    {
+        string error;
+        Assert.True(EmployeeDataAccess.CreateYearData(2024, out error), error);
+        using (MainForm window = new MainForm())
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += delegate { Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal); if (box != null) box.DialogResult = DialogResult.Yes; };
+            timer.Start();
+            window.Show();
+            ComboBox years = Get<ComboBox>(window, "yearComboBox");
+            List<string> listed = new List<string>();
+            foreach (object item in years.Items) listed.Add(years.GetItemText(item));
+            Assert.Contains(DateTime.Today.Year.ToString(), listed);
+            Assert.Contains("2024", listed);
+
+            years.SelectedIndex = listed.IndexOf("2024");
+            DataGridView grid = Get<DataGridView>(window, "dutyGrid");
+            Assert.Equal(12, grid.Rows.Count);
+            foreach (DataGridViewRow row in grid.Rows)
+                Assert.Equal((short)2024, row.Cells[1].Value);
+
+            grid.CurrentCell = grid.Rows[1].Cells[2];
+            grid.BeginEdit(false);
+            grid.EditingControl.Text = "16";
+            Assert.True(grid.EndEdit());
+            Click(window, "saveButton_Click");
+        }
+        Assert.Equal((short)16, EmployeeDataAccess.LoadEmployeeUpdates(2024, out error).Rows[1][2]);
     }
 }
 
