@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// The month calendar of days off: a grid of the month's days coloured by kind. A click moves a
-/// day to the next kind (ordinary, free day, holiday); Changing is asked first and may cancel,
+/// The month calendar of days off: a grid of the month's days coloured by kind. A click makes an
+/// ordinary day free and a free day or holiday ordinary; Changing is asked first and may cancel,
 /// Changed follows. Undo gives every changed day its first kind back.
 /// </summary>
 public sealed class CalendarControl : UserControl, DataSourceBase
@@ -132,12 +132,12 @@ public sealed class CalendarControl : UserControl, DataSourceBase
     }
 
     /// <summary>
-    /// Moves the day to the next kind, unless a Changing handler cancels.
+    /// Makes an ordinary day free and any other day ordinary, unless a Changing handler cancels.
     /// </summary>
     public bool ChangeDay(byte day)
     {
         DayInfo info = calendar.GetDays()[day - 1];
-        PageState next = (PageState)(((int)info.State + 1) % 3);
+        PageState next = info.State == PageState.Normal ? PageState.Saturday : PageState.Normal;
         int total = calendar.GetWorkingHours();
         int balance = total + (next == PageState.Normal ? 8 : 0) - (info.State == PageState.Normal ? 8 : 0);
         DateTime start = calendar.GetDate().AddDays(day - 1);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using PdfSharp;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
@@ -58,6 +59,29 @@ public class ToolsTests
         calendar.Undo();
         Assert.False(calendar.IsChanged());
         Assert.Equal(norm, calendar.GetCalendar().GetWorkingHours());
+    }
+
+    [Fact]
+    public void ADayMadeFreeIsMadeOrdinaryAgainByClicking()
+    {
+        ScheduleSettingsPanel panel = new ScheduleSettingsPanel(new DateTime(2027, 1, 1));
+        CalendarControl calendar = (CalendarControl)typeof(ScheduleSettingsPanel).GetField("_Calendar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel);
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += delegate
+            {
+                Form box = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), f => f.Modal);
+                if (box != null) box.DialogResult = DialogResult.Yes;
+            };
+            timer.Start();
+            Assert.Equal(168, calendar.GetCalendar().GetWorkingHours());
+
+            // 4 January 2027 is a Monday.
+            Assert.True(calendar.ChangeDay(4));
+            Assert.Equal(160, calendar.GetCalendar().GetWorkingHours());
+            Assert.True(calendar.ChangeDay(4));
+            Assert.Equal(168, calendar.GetCalendar().GetWorkingHours());
+        }
     }
 
     [Fact]
