@@ -159,6 +159,18 @@ public class WindowTests
         }
     }
 
+    [Fact]
+    public void SetupConnectsAndShowsTheServer()
+    {
+        using (SetupDialog setup = new SetupDialog())
+        {
+            setup.Show();
+            Application.DoEvents();
+            Assert.True(setup.WasSuccessful());
+            Assert.Equal("127.0.0.1", Get<Label>(setup, "status").Text);
+        }
+    }
+
     /// <summary>
     /// The year list shows the database's years; the grid holds the chosen year's months, and a
     /// value typed in is saved (the save is confirmed with Yes).
