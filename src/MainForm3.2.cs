@@ -118,11 +118,11 @@ internal sealed partial class MainForm3 : Form {
 
                 // wymazanie karty
                 case Keys.Delete: {
-                    // Ctrl+Delete deletes even while a calendar view is open. Shift gives the
-                    // extended clear, except on an AugmentedDaySchedule, which falls back to the
-                    // plain clear.
+                    // Ctrl+Delete is left to deleteMenuItem, whose shortcut runs on key down
+                    // whether a calendar view is open or not. Shift gives the extended clear,
+                    // except on an AugmentedDaySchedule, which falls back to the plain clear.
                     if(e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // deleteMenuItem's shortcut runs DeleteClick on key down.
                     } else if(calendarView != null) {
                         if(e.Shift && !(calendarView.GetSchedule() is AugmentedDaySchedule)) {
                             calendarView.BlockRange();
@@ -200,7 +200,7 @@ internal sealed partial class MainForm3 : Form {
                 // kody 'O' opieka art.188 KP
                 case Keys.O: {
                     if(e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // openMenuItem's shortcut runs OpenDocumentClick on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift) {
@@ -227,7 +227,7 @@ internal sealed partial class MainForm3 : Form {
                 // nieobecność nieusprawiedliwiona
                 case Keys.N: {
                     if(e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // newMenuItem's shortcut runs NewDocumentClick on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift) {
@@ -241,12 +241,13 @@ internal sealed partial class MainForm3 : Form {
 
                 // wolne za sobotę | szkolenie, ew. z Control zapis grafiku
                 case Keys.S: {
-                    // Ctrl+Shift+S saves as and Ctrl+S saves. The code changes only when Control
-                    // is not held, so saving never alters the selection.
+                    // Ctrl+Shift+S and Ctrl+S are left to saveAsMenuItem and saveFileMenuItem,
+                    // whose shortcuts run on key down. The code changes only when Control is not
+                    // held, so saving never alters the selection.
                     if(e.Control && e.Shift) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // saveAsMenuItem's shortcut runs SaveAsClick on key down.
                     } else if(e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // saveFileMenuItem's shortcut runs SaveClick on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift && !e.Control) {
@@ -260,12 +261,13 @@ internal sealed partial class MainForm3 : Form {
 
                 // urlop na żądanie
                 case Keys.Z: {
-                    // Ctrl+Shift+Z redoes and Ctrl+Z undoes. Only a plain Z sets the leave kind;
-                    // Shift+Z alone does nothing.
+                    // Ctrl+Shift+Z and Ctrl+Z are left to redoMenuItem and undoMenuItem, whose
+                    // shortcuts run on key down. Only a plain Z sets the leave kind; Shift+Z alone
+                    // does nothing.
                     if(e.Control && e.Shift) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // redoMenuItem's shortcut runs RedoClick on key down.
                     } else if(e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // undoMenuItem's shortcut runs UndoClick on key down.
                     }
                     if(calendarView != null && !e.Shift && !e.Control) {
                         calendarView.SelectLeaveType(AbsenceKind.URLOP_NA_ŻĄDANIE);
@@ -562,9 +564,10 @@ internal sealed partial class MainForm3 : Form {
 
                 // eksport grafiku
                 case Keys.E: {
-                    // Ctrl+E exports only when no calendar view is open.
+                    // Ctrl+E is left to editMenuItem, whose shortcut runs on key down whether a
+                    // calendar view is open or not; nothing is done here.
                     if(calendarView == null && e.Control) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // editMenuItem's shortcut runs EditClick on key down.
                     }
                     break;
                 }
@@ -577,9 +580,10 @@ internal sealed partial class MainForm3 : Form {
 
                 // wyjście z programu
                 case Keys.F4: {
-                    // Only Alt+F4 exits. F4 without Alt does nothing.
+                    // Alt+F4 is left to exitMenuItem, whose shortcut runs on key down; nothing is
+                    // done here, with Alt or without.
                     if(e.Alt) {
-                        // The menu item\'s shortcut runs this command on key down.
+                        // exitMenuItem's shortcut runs ExitClick on key down.
                     }
                     break;
                 }
