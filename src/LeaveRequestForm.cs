@@ -353,8 +353,8 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				return (true);
 			}
 
-			// Every entry is cast to both ScheduleControl and ScheduleControl, so whatever goes into
-			// requests, whether passed in or added at step 2, must be both.
+			// Every entry is cast to ScheduleControl, so whatever goes into requests, whether passed
+			// in or added at step 2, must be one.
 			for (int count = requests.Count, index = 0; index < count; index++)
 			{
 				ScheduleControl item = (ScheduleControl) (requests[index]);

@@ -260,7 +260,7 @@ internal sealed class TimesheetReportForm : ReportBase {
         InitializeDefaults();
     }
     /// <summary>
-    /// Results are cleared and the form is marked initialized before validating, so later load
+    /// The progress is hidden and inputErrorsShown is set before validating, so later load
     /// failures in RefreshEmployees are reported.
     /// </summary>
     protected override void ReportInputErrors() {
