@@ -79,7 +79,7 @@ internal sealed class CalendarGrid : ScheduleControl
 			for (int i = 0; i < 3; i++)
 			{
 				// Row i sits i * (jha() + 2) cells on: one label, jha() slot cells and one
-				// trailing cell per row, as PaintGrid lays them out. Priority is 1-based.
+				// trailing cell per row, as BuildHeaderRows lays them out. Priority is 1-based.
 				int idx = 3 + i * (schedule.jha() + 2) + kom.Priority - 1;
 				switch (i)
 				{
@@ -167,7 +167,7 @@ internal sealed class CalendarGrid : ScheduleControl
 			}
 			else
 			{
-				// Unlike FillDayCells, a zero weight leaves the value cell untouched, and the
+				// Unlike RefreshDayCells, a zero weight leaves the value cell untouched, and the
 				// duration is written only when there is also a weight.
 				if (kom.Weight != 0)
 				{

@@ -3,7 +3,7 @@ using PdfSharp.Drawing;
 
 /// <summary>
 /// Monthly section whose title is the row limit between two fixed captions. Progress is reported at
-/// 10 after the title and at 15 after Begin.
+/// 10 after the title and at 15 after ApplySecurity.
 /// </summary>
 internal sealed class DefaultSection : PdfTableReport
 {

@@ -613,9 +613,8 @@ internal sealed partial class MainForm3 : Form {
     /// </summary>
     private void OnCommandRequested(object sender, ChangeArgs e) {
         // The type of sender depends on the kind. It is a ScheduleControl for Przywroc, Podmien,
-        // Wytnij and Ponow, a ScheduleControl for Wstaw, and a GridCell for WstawOstatnie; any other
-        // type makes the cast throw. UpdateMenuState runs after every kind, including kinds not
-        // listed.
+        // Wytnij, Ponow and Wstaw, and a GridCell for WstawOstatnie; any other type makes the cast
+        // throw. UpdateMenuState runs after every kind, including kinds not listed.
         switch (e.GetKind()) {
 
             // przywracanie karty

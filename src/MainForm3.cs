@@ -118,7 +118,7 @@ internal sealed partial class MainForm3 : Form
                 return;
             }
             this.Cursor = Cursors.WaitCursor;
-            // Editing stays locked only for the length of ReleaseLock.
+            // Editing stays locked only for the length of ReplaceEmployee.
             this.SetEditingLocked(true);
             w_Item.ReplaceEmployee(w_Form.GetPrimarySelection(), w_Form.GetSecondarySelection(), this.GetContext());
             this.SetEditingLocked(false);

@@ -514,7 +514,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         for (byte day = 1; day <= dayCount; day++)
         {
           int weekday = new MonthNames((ushort)schedule.GetYear(), (byte)schedule.GetMonth()).GetWeekday((int)day);
-          // GetDayOfWeek is used as 1-based, so ShortNames must hold an entry for every value it
+          // GetWeekday is used as 1-based, so ShortNames must hold an entry for every value it
           // returns.
           string weekdayName = WeekdayNames.ShortNames[weekday - 1];
           rect = new XRect(dayX, weekdayY, ColumnWidths[3], 15);

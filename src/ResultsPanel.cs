@@ -191,7 +191,7 @@ internal sealed class ResultsPanel : CustomPanelBase
         {
             throw new Exception(StringResources.GetString(563551121));
         }
-        // The title is read before SetTitle replaces it, so the comparison below detects a change
+        // The title is read before SetCaption replaces it, so the comparison below detects a change
         // in any of its parts.
         string previousTitle = GetCaption();
         StringBuilder text = new StringBuilder(256);

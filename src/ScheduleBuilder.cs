@@ -398,7 +398,7 @@ internal sealed class ScheduleBuilder
             }
 
             Int32 required = schedule.CountSlotsInRange(segment);
-            // A segment is overstaffed when more shifts overlap it than GetRequiredCount asks for.
+            // A segment is overstaffed when more shifts overlap it than CountSlotsInRange asks for.
             // Two shifts covering the same stretch with one person required put that stretch into
             // excess.
             if (segmentOverlaps.Count > required)
