@@ -1208,7 +1208,7 @@ internal sealed partial class MainForm3 : Form {
                         message.AppendLine("przydzielenia pracownikom miesięcznego wymiaru czasu pracy");
                     }
                     message.AppendLine();
-                    message.Append("Powód: ");
+                    message.Append("Powód: ").Append(reason);
 
                     MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                       message.ToString(), "Przydział wymiaru czasu pracy",
