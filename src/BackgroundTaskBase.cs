@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 
 /// <summary>
 /// Recalculates schedules in the background, each schedule on its own worker, and hands the
-/// results to OnProcess.
+/// results to OnProcess on the thread that started the job, as a BackgroundWorker hands over its
+/// completion.
 /// </summary>
 internal abstract class BackgroundTaskBase
 {
@@ -12,6 +14,8 @@ internal abstract class BackgroundTaskBase
     /// The jobs started and not yet completed; the main window waits for zero before closing.
     /// </summary>
     public static int InstanceCount;
+
+    private object results;
 
     protected abstract void OnProcess(List<ScheduleControl> schedules);
 
@@ -22,7 +26,12 @@ internal abstract class BackgroundTaskBase
         {
             schedule.SetBusy(true);
         }
-        new Thread(delegate () { OnProcess(copy); }) { IsBackground = true }.Start();
+        AsyncOperation operation = AsyncOperationManager.CreateOperation(null);
+        new Thread(delegate ()
+        {
+            results = Regenerate(copy);
+            operation.PostOperationCompleted(delegate { OnProcess(copy); }, null);
+        }) { IsBackground = true }.Start();
     }
 
     public void ProcessSingle(ScheduleControl schedule)
@@ -31,10 +40,18 @@ internal abstract class BackgroundTaskBase
     }
 
     /// <summary>
-    /// Regenerates every schedule against the others and returns one RecordEntry each: whether it
-    /// succeeded, the schedule, and its description.
+    /// The job's results, one RecordEntry a schedule: whether it succeeded, the schedule, and its
+    /// description.
     /// </summary>
     protected object ProcessParallel(List<ScheduleControl> schedules)
+    {
+        return results;
+    }
+
+    /// <summary>
+    /// Regenerates every schedule against the others, on the job's thread.
+    /// </summary>
+    private static RecordEntry[] Regenerate(List<ScheduleControl> schedules)
     {
         ScheduleControl[] all = schedules.ToArray();
         RecordEntry[] entries = new RecordEntry[all.Length];

@@ -37,7 +37,7 @@ public class WindowTests
         target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
     }
 
-    private static ScheduleGrid Document(string position)
+    internal static ScheduleGrid Document(string position)
     {
         List<TimeSlot> slots = new List<TimeSlot> { new TimeSlot(1, new TimeSpan(7, 0, 0), 480, 1), new TimeSlot(2, new TimeSpan(19, 0, 0), 720, 1) };
         CalendarData plan = new CalendarData(position, 2023, 4, 1, "Plan", ScheduleType.WSZYSTKIE_DNI, "", new List<SlotGroup> { new SlotGroup(1, slots) });
