@@ -154,10 +154,11 @@ internal sealed partial class MainForm3 : Form {
 
                 // urlop wypoczynkowy lub wychowawczy
                 case Keys.W: {
-                    // Ctrl+W opens the month view. Leave kinds are set only when Control is not
-                    // held: Shift gives URLOP and a plain W gives URLOP_WYCHOWAWCZY.
+                    // Ctrl+W is left to closeMenuItem, whose shortcut runs on key down. Leave kinds
+                    // are set only when Control is not held: Shift gives URLOP and a plain W gives
+                    // URLOP_WYCHOWAWCZY.
                     if(e.Control) {
-                        ApplyMonthView(this, new EventArgs());
+                        // closeMenuItem's shortcut runs ApplyMonthView on key down.
                     }
                     if(calendarView != null) {
                         if(e.Shift && !e.Control) {
@@ -574,7 +575,7 @@ internal sealed partial class MainForm3 : Form {
 
                 // pomoc
                 case Keys.F1: {
-                    ShowHelpTopics(this, new EventArgs());
+                    // helpTopicsMenuItem's shortcut runs ShowHelpTopics on key down.
                     break;
                 }
 
