@@ -91,7 +91,7 @@ public class ToolsTests
         calendar.SetStartDate(new DateTime(2024, 3, 1));
         int norm = calendar.GetCalendar().GetWorkingHours();
 
-        // 3 March 2024 is a Sunday: the next kind after a holiday is an ordinary day.
+        // 3 March 2024 is a Sunday: a click makes a holiday an ordinary day.
         Assert.True(calendar.ChangeDay(3));
 
         Assert.Equal(norm + 8, calendar.GetCalendar().GetWorkingHours());
