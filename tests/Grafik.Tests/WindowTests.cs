@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
@@ -42,7 +44,7 @@ public class WindowTests
         target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
     }
 
-    private static ScheduleGrid Document(string position)
+    internal static ScheduleGrid Document(string position)
     {
         List<TimeSlot> slots = new List<TimeSlot> { new TimeSlot(1, new TimeSpan(7, 0, 0), 480, 1), new TimeSlot(2, new TimeSpan(19, 0, 0), 720, 1) };
         CalendarData plan = new CalendarData(position, 2023, 4, 1, "Plan", ScheduleType.WSZYSTKIE_DNI, "", new List<SlotGroup> { new SlotGroup(1, slots) });
@@ -205,6 +207,54 @@ public class WindowTests
         Assert.True(tables.Pages[0].Width.Point < tables.Pages[0].Height.Point);
         Assert.Equal(1, sheet.PageCount);
         Assert.True(sheet.Pages[0].Width.Point > sheet.Pages[0].Height.Point);
+    }
+
+    [Fact]
+    public void SetupConnectsAndShowsTheServer()
+    {
+        using (SetupDialog setup = new SetupDialog())
+        {
+            setup.Show();
+            Application.DoEvents();
+            Assert.True(setup.WasSuccessful());
+            Assert.Equal("127.0.0.1", Get<Label>(setup, "status").Text);
+        }
+    }
+
+    /// <summary>
+    /// The year list shows the database's years; the grid holds the chosen year's months, and a
+    /// value typed in is saved (the save is confirmed with Yes).
+    /// </summary>
+    [Fact]
+    public void DutyRotationWindowListsTheYearsLoadsTheChosenYearsGridAndSavesIt()
+    {
+        string error;
+        Assert.True(EmployeeDataAccess.CreateYearData(2024, out error), error);
+        using (MainForm window = new MainForm())
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += delegate { Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal); if (box != null) box.DialogResult = DialogResult.Yes; };
+            timer.Start();
+            window.Show();
+            ComboBox years = Get<ComboBox>(window, "yearComboBox");
+            List<string> listed = new List<string>();
+            foreach (object item in years.Items) listed.Add(years.GetItemText(item));
+            Assert.Contains(DateTime.Today.Year.ToString(), listed);
+            Assert.Contains("2024", listed);
+
+            years.SelectedIndex = listed.IndexOf("2024");
+            DataGridView grid = Get<DataGridView>(window, "dutyGrid");
+            Assert.Equal(12, grid.Rows.Count);
+            foreach (DataGridViewRow row in grid.Rows)
+                Assert.Equal((short)2024, row.Cells[1].Value);
+
+            grid.CurrentCell = grid.Rows[1].Cells[2];
+            grid.BeginEdit(false);
+            grid.EditingControl.Text = "16";
+            Assert.True(grid.EndEdit());
+            Click(window, "saveButton_Click");
+        }
+        Assert.Equal((short)16, EmployeeDataAccess.LoadEmployeeUpdates(2024, out error).Rows[1][2]);
     }
 }
 
