@@ -76,19 +76,6 @@ public class DocumentTests
         Assert.True(second.CanAddShift(0, 5, 1, none, none, work, new ScheduleControl[] { first }));
     }
 
-    /// <summary>
-    /// The main window cannot open here (its save filter is a hidden string): its constructor runs
-    /// up to there, and the window is the MDI container InitializeComponent makes it.
-    /// </summary>
-    private static MainForm3 MainWindow()
-    {
-        MainForm3 main = (MainForm3)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm3));
-        try { typeof(MainForm3).GetConstructor(Type.EmptyTypes).Invoke(main, null); }
-        catch (System.Reflection.TargetInvocationException) { }
-        main.IsMdiContainer = true;
-        return main;
-    }
-
     private static void Call(MainForm3 main, string method, params object[] arguments)
     {
         typeof(MainForm3).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, arguments);
@@ -101,8 +88,9 @@ public class DocumentTests
     [Fact]
     public void EditInTheWindowIsUndoneAndRedone()
     {
-        using (MainForm3 main = MainWindow())
+        using (MainForm3 main = NewScheduleTests.MainWindow())
         {
+            main.IsMdiContainer = true;
             Call(main, "OpenChildWindow", new ScheduleGrid("Oddział A", Plan("Oddział A"), March, Names), false);
             MainForm4 window = (MainForm4)main.MdiChildren[0];
             byte[] days = { 4, 6, 8 };

@@ -51,7 +51,10 @@ public class NewScheduleTests
         target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
     }
 
-    private static MainForm3 MainWindow()
+    /// <summary>
+    /// The main window as far as its constructor runs (every control exists by then).
+    /// </summary>
+    internal static MainForm3 MainWindow()
     {
         MainForm3 main = (MainForm3)FormatterServices.GetUninitializedObject(typeof(MainForm3));
         TargetInvocationException stop = Assert.Throws<TargetInvocationException>(() => typeof(MainForm3).GetConstructor(Type.EmptyTypes).Invoke(main, null));
