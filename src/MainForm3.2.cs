@@ -613,8 +613,8 @@ internal sealed partial class MainForm3 : Form {
     ///   Obsługa poleceń zgłaszanych przez karty grafiku.
     /// </summary>
     private void OnCommandRequested(object sender, ChangeArgs e) {
-        // The type of sender depends on the kind. It is a ScheduleControl for Przywroc, Podmien,
-        // Wytnij, Ponow and Wstaw, and a GridCell for WstawOstatnie; any other type makes the cast
+        // The type of sender depends on the kind. It is a ScheduleControl for ZMIANA, Przywroc,
+        // Podmien, Wytnij, Ponow and Wstaw, and a GridCell for WstawOstatnie; any other type makes the cast
         // throw. UpdateMenuState runs after every kind, including kinds not listed.
         switch (e.GetKind()) {
 
