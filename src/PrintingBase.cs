@@ -134,15 +134,16 @@ internal abstract class PrintingBase : ComponentBase
             Graphics graphics = e.Graphics;
 
             // The bitmap size below is in inches (pixels over dpi) and the clip bounds are in
-            // display units. Scale keeps the aspect ratio: 2480 x 3508 px at 100 dpi is 24.8 x
-            // 35.08 in, and bounds of 827 x 1169 give min(33.35, 33.32) = 33.32.
+            // display units; where they are empty, as on Mono's printer, the page's bounds are
+            // used. Scale keeps the aspect ratio: 2480 x 3508 px at 100 dpi is 24.8 x 35.08 in,
+            // and bounds of 827 x 1169 give min(33.35, 33.32) = 33.32.
             if (graphics.PageUnit != GraphicsUnit.Display)
             {
                 graphics.PageUnit = GraphicsUnit.Display;
             }
 
             Bitmap page = pages[currentPage - 1];
-            RectangleF bounds = graphics.VisibleClipBounds;
+            RectangleF bounds = graphics.VisibleClipBounds.IsEmpty ? e.PageBounds : graphics.VisibleClipBounds;
             SizeF size = new SizeF(page.Width / page.HorizontalResolution, page.Height / page.VerticalResolution);
             float scale = Math.Min(bounds.Width / size.Width, bounds.Height / size.Height);
             size.Width *= scale;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using System.Drawing.Printing;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using PdfSharp;
@@ -146,12 +144,10 @@ public class PdfTests
 
     /// <summary>
     /// Prints as the main window's DocumentPrintClick and ReportPrintClick do (PrintWithDialog), with
-    /// the print dialog confirmed by its OK button, and returns the pages the PrintPage handler made.
+    /// the print dialog confirmed by its OK button, and returns the PDF that lands on the PDF printer.
     /// </summary>
-    private static int PrintedPages(PrintingBase printer)
+    private static PdfDocument Printed(PrintingBase printer)
     {
-        int pages = 0;
-        ((PrintDocument)typeof(ComponentBase).GetField("PrintDocument2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(printer)).PrintPage += delegate { pages++; };
         using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
         {
             timer.Interval = 50;
@@ -164,17 +160,30 @@ public class PdfTests
                 }
             };
             timer.Start();
-            printer.PrintWithDialog();
+            return WindowTests.PrintedPdf(printer.PrintWithDialog);
         }
-        return pages;
+    }
+
+    /// <summary>
+    /// Each printed page holds the drawn sheet: the page bitmap lands as one image on it.
+    /// </summary>
+    private static void AssertEachPageHoldsItsSheet(PdfDocument pdf, int pages)
+    {
+        Assert.Equal(pages, pdf.PageCount);
+        foreach (PdfPage page in pdf.Pages)
+        {
+            PdfDictionary images = page.Resources.Elements.GetDictionary("/XObject");
+            Assert.NotNull(images);
+            Assert.Single(images.Elements.Values.Cast<PdfItem>().Select(item => ((PdfSharp.Pdf.Advanced.PdfReference)item).Value).OfType<PdfDictionary>().Where(x => x.Elements.GetName("/Subtype") == "/Image"));
+        }
     }
 
     [Fact]
     public void ActiveSchedulePrintsTenEmployeesToASheetPageAndFiveToAResultPage()
     {
         ScheduleGrid document = Sheet("Oddział W", 11);
-        Assert.Equal(2, PrintedPages(new GridSheetPrinter(document)));
-        Assert.Equal(3, PrintedPages(new ResultSheetRenderer(document)));
+        AssertEachPageHoldsItsSheet(Printed(new GridSheetPrinter(document)), 2);
+        AssertEachPageHoldsItsSheet(Printed(new ResultSheetRenderer(document)), 3);
     }
 
     [Fact]

@@ -170,7 +170,7 @@ public class WindowTests
     /// Runs print and returns the one PDF that the PDF printer wrote to ~/PDF for it. The printer
     /// writes each job when its queue reaches it, so the queue is waited on before and after.
     /// </summary>
-    private static PdfDocument PrintedPdf(Action print)
+    internal static PdfDocument PrintedPdf(Action print)
     {
         string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
         Func<string[]> drained = delegate
