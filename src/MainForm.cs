@@ -400,6 +400,8 @@ public sealed partial class MainForm : Form
     {
         Clock.Start();
         yearAdapter.Fill(dsGrafik.ROK);
+        // Mono's combo box does not follow the binding source to its current row after the fill.
+        yearComboBox.SelectedIndex = yearBindingSource.Position;
 
         DateTime dt = DateTime.Now;
         var rd = new DateTime(dt.Year, 11, 1);

@@ -328,9 +328,9 @@ sealed partial class WorkTemplateForm : Form
    }
    if(result == DialogResult.No)
     return;
-   // Removing a bound grid row deletes the underlying DataRow, and that deletion is what
-   // SaveTemplateTable sends.
-   templatesGrid.Rows.Remove(selectedRow);
+   // Deleting the bound row's DataRow also removes its grid row (Mono's Rows.Remove leaves the
+   // DataRow as it was), and that deletion is what SaveTemplateTable sends.
+   ((DataRowView)selectedRow.DataBoundItem).Delete();
    string error = null;
    bool saved = false;
    try

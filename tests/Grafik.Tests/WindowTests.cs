@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Grafik;
 using Timer = System.Windows.Forms.Timer;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
@@ -222,25 +223,38 @@ public class WindowTests
     }
 
     /// <summary>
-    /// The year list shows the database's years; the grid holds the chosen year's months, and a
-    /// value typed in is saved (the save is confirmed with Yes).
+    /// With this year and the next already stored, the window opens on the first listed year; the
+    /// grid holds the chosen year's months, a negative value is refused with its message, and a
+    /// value typed in is saved (the save is confirmed with Yes) and reported once.
     /// </summary>
     [Fact]
     public void DutyRotationWindowListsTheYearsLoadsTheChosenYearsGridAndSavesIt()
     {
         string error;
-        Assert.True(EmployeeDataAccess.CreateYearData(2024, out error), error);
+        foreach (int year in new[] { 2024, DateTime.Today.Year, DateTime.Today.Year + 1 })
+            Assert.True(EmployeeDataAccess.CreateYearData((short)year, out error), error);
+        List<string> messages = new List<string>();
+        int saves = 0;
         using (MainForm window = new MainForm())
         using (Timer timer = new Timer { Interval = 50 })
         {
-            timer.Tick += delegate { Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal); if (box != null) box.DialogResult = DialogResult.Yes; };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal);
+                if (box == null) return;
+                messages.Add(string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text)));
+                box.DialogResult = DialogResult.Yes;
+            };
             timer.Start();
+            window.AddSaveRequestedHandler(delegate { saves++; });
             window.Show();
+            Assert.False(window.IsDisposed);
             ComboBox years = Get<ComboBox>(window, "yearComboBox");
+            Assert.Equal(0, years.SelectedIndex);
             List<string> listed = new List<string>();
             foreach (object item in years.Items) listed.Add(years.GetItemText(item));
             Assert.Contains(DateTime.Today.Year.ToString(), listed);
-            Assert.Contains("2024", listed);
+            Assert.Contains((DateTime.Today.Year + 1).ToString(), listed);
 
             years.SelectedIndex = listed.IndexOf("2024");
             DataGridView grid = Get<DataGridView>(window, "dutyGrid");
@@ -250,11 +264,64 @@ public class WindowTests
 
             grid.CurrentCell = grid.Rows[1].Cells[2];
             grid.BeginEdit(false);
+            grid.EditingControl.Text = "-3";
+            Assert.False(grid.EndEdit());
+            Assert.Contains("Tylko wartości ujemne.", messages);
             grid.EditingControl.Text = "16";
             Assert.True(grid.EndEdit());
             Click(window, "saveButton_Click");
         }
+        Assert.Equal(1, saves);
         Assert.Equal((short)16, EmployeeDataAccess.LoadEmployeeUpdates(2024, out error).Rows[1][2]);
+    }
+
+    /// <summary>
+    /// The positions window's Delete removes the selected position only when answered Yes: it is
+    /// then gone from the database and reported to the TemplateChanged listeners; No keeps it.
+    /// </summary>
+    [Fact]
+    public void PositionsWindowDeletesTheSelectedPositionOnYesOnly()
+    {
+        string error;
+        DSGrafik.TemplateTable table;
+        Assert.True(EmployeeDataAccess.LoadTemplateTable(out table, out error), error);
+        table.Rows.Add("Apteka", "Plan", "T", "", 7L);
+        table.Rows.Add("Kuchnia", "Plan", "T", "", 7L);
+        Assert.True(EmployeeDataAccess.SaveTemplateTable(table, out error), error);
+        Func<string[]> stored = delegate
+        {
+            Assert.True(EmployeeDataAccess.LoadTemplateTable(out table, out error), error);
+            return table.Select(row => row.NAZWA_STANOWISKA).ToArray();
+        };
+        List<string> removed = new List<string>();
+        DialogResult answer = DialogResult.No;
+        using (WorkTemplateForm window = new WorkTemplateForm())
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += delegate { Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal); if (box != null) box.DialogResult = answer; };
+            timer.Start();
+            window.AddTemplateChanged((sender, e) => removed.AddRange((e.GetRemovedNames() ?? new System.Collections.Specialized.StringCollection()).Cast<string>()));
+            window.Show();
+            DataGridView grid = Get<DataGridView>(window, "templatesGrid");
+            Action delete = delegate
+            {
+                grid.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells[0].Value == "Kuchnia").Selected = true;
+                Click(window, "OnDeleteClick");
+            };
+            delete();
+            Assert.Contains("Kuchnia", stored());
+            Assert.Empty(removed);
+
+            answer = DialogResult.Yes;
+            delete();
+            Assert.DoesNotContain("Kuchnia", stored());
+            Assert.Contains("Apteka", stored());
+            Assert.Equal(new[] { "Kuchnia" }, removed);
+            Assert.Equal(table.Rows.Count, grid.Rows.Count);
+        }
+        // The other tests' positions stay as they were.
+        table.Single(row => row.NAZWA_STANOWISKA == "Apteka").Delete();
+        Assert.True(EmployeeDataAccess.SaveTemplateTable(table, out error), error);
     }
 }
 
