@@ -110,11 +110,21 @@ public class Roster
     }
 
     /// <summary>
-    /// Puts the entry on the day in place of whatever it held.
+    /// Puts the entry on the day in place of whatever it held; a duty replaces only the day's duty
+    /// of its kind, as DutyStatistics keeps duties apart from the day's shift.
     /// </summary>
     public bool ReplaceEntry(int index, byte day, ScheduleEntry2 entry)
     {
-        employees[index].RemoveShift(day);
+        DutyStatistics duties = employees[index] as DutyStatistics;
+        AbsenceKind kind = entry.Detail.GetKind();
+        if (duties != null && (kind == AbsenceKind.OnCall || kind == AbsenceKind.DYZUR_PLATNY))
+        {
+            ScheduleEntry2 duty = kind == AbsenceKind.OnCall ? duties.GetDutyShift(day) : Array.Find(duties.GetPaidShifts(day) ?? new ScheduleEntry2[0], e => e.Detail.GetKind() == kind);
+            if (duty != null)
+                duties.RemovePaidShift(day, duty);
+        }
+        else
+            employees[index].RemoveShift(day);
         return employees[index].AddShift(day, entry);
     }
 

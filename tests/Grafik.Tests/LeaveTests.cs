@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -87,6 +88,34 @@ public class LeaveTests
             Assert.Equal(1, document.GetPaidCount(0));
             Assert.False(document.CanCreatePaidOnCall(0, 3));
             Assert.Equal(0, document.GetPaidCount(1));
+        }
+    }
+
+    /// <summary>
+    /// A duty reset into a cell that holds a shift joins the shift, in the window and in the saved
+    /// rows alike.
+    /// </summary>
+    [Fact]
+    public void DutyPutOnADayWithAShiftKeepsTheShiftInTheWindowAndTheSavedMonth()
+    {
+        using (Form owner = new Form { IsMdiContainer = true })
+        {
+            AugmentedDaySchedule document = new AugmentedDaySchedule("Oddział M", Plan(), April, Names);
+            new MainForm4 { MdiParent = owner }.SetDocument(document);
+            AddShift(document, 0, 5);
+            LeaveRequestForm2 window = ToolWindow(document, 0, 5, owner);
+            window.OnOwnerSwitch();
+            window.ResetSelectedCell();
+
+            Assert.Equal(1, document.GetEntry(0, 5).Weight);
+            Assert.Equal(1, document.GetDutyCount(0) + document.GetPaidCount(0));
+            Assert.True(document.SaveChanges());
+            string error;
+            ScheduleSheet sheet = new ScheduleSheet("Oddział M", 2024, 4);
+            Assert.True(sheet.TryLoad(out error), error);
+            Grafik.DSGrafik.GRAFIKRow[] day = sheet.GetDataCopy().Select("DZIEN = 5 AND IMIE_NAZWISKO = 'Sowa Marta'").Cast<Grafik.DSGrafik.GRAFIKRow>().OrderBy(row => row.NR_ZMIANY).ToArray();
+            Assert.Equal(new short[] { 0, 1 }, day.Select(row => row.NR_ZMIANY));
+            Assert.Equal(480, day[1].ILE_GODZ);
         }
     }
 }
