@@ -119,7 +119,7 @@ public class Roster
         AbsenceKind kind = entry.Detail.GetKind();
         if (duties != null && (kind == AbsenceKind.OnCall || kind == AbsenceKind.DYZUR_PLATNY))
         {
-            ScheduleEntry2 duty = kind == AbsenceKind.OnCall ? duties.GetDutyShift(day) : Array.Find(duties.GetPaidShifts(day) ?? new ScheduleEntry2[0], e => e.Detail.GetKind() == kind);
+            ScheduleEntry2 duty = kind == AbsenceKind.OnCall ? duties.GetDutyShift(day) : duties.GetPaidShifts(day)?[0];
             if (duty != null)
                 duties.RemovePaidShift(day, duty);
         }
