@@ -186,6 +186,12 @@ internal sealed class ScheduleSheet : ICloneable
 		stringBuilder.Append(entry.Priority);
 		stringBuilder.Append(" AND NR_ZMIANY = ");
 		stringBuilder.Append(entry.Weight);
+		// Both duty kinds have number 0: a duty replaces only the day's duty of its own kind.
+		if (entry.Detail.GetKind() == AbsenceKind.OnCall || entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
+		{
+			stringBuilder.Append(" AND RODZAJ_PRACY = ");
+			stringBuilder.Append((short)entry.Detail.GetKind());
+		}
 		string filterExpression = stringBuilder.ToString();
 		DataRow[] rows = this.current.Select(filterExpression);
 		this.DeleteRows(rows);

@@ -92,8 +92,8 @@ public class LeaveTests
     }
 
     /// <summary>
-    /// A duty reset into a cell that holds a shift joins the shift, in the window and in the saved
-    /// rows alike.
+    /// A duty reset into a cell that holds a shift joins the shift, and a second reset adds the
+    /// other kind of duty, in the window and in the saved rows alike.
     /// </summary>
     [Fact]
     public void DutyPutOnADayWithAShiftKeepsTheShiftInTheWindowAndTheSavedMonth()
@@ -106,16 +106,16 @@ public class LeaveTests
             LeaveRequestForm2 window = ToolWindow(document, 0, 5, owner);
             window.OnOwnerSwitch();
             window.ResetSelectedCell();
+            window.ResetSelectedCell();
 
             Assert.Equal(1, document.GetEntry(0, 5).Weight);
-            Assert.Equal(1, document.GetDutyCount(0) + document.GetPaidCount(0));
+            Assert.False(document.CanCreateOnCall(0, 5) || document.CanCreatePaidOnCall(0, 5));
             Assert.True(document.SaveChanges());
             string error;
             ScheduleSheet sheet = new ScheduleSheet("Oddział M", 2024, 4);
             Assert.True(sheet.TryLoad(out error), error);
-            Grafik.DSGrafik.GRAFIKRow[] day = sheet.GetDataCopy().Select("DZIEN = 5 AND IMIE_NAZWISKO = 'Sowa Marta'").Cast<Grafik.DSGrafik.GRAFIKRow>().OrderBy(row => row.NR_ZMIANY).ToArray();
-            Assert.Equal(new short[] { 0, 1 }, day.Select(row => row.NR_ZMIANY));
-            Assert.Equal(480, day[1].ILE_GODZ);
+            Grafik.DSGrafik.GRAFIKRow[] day = sheet.GetDataCopy().Select("DZIEN = 5 AND IMIE_NAZWISKO = 'Sowa Marta'").Cast<Grafik.DSGrafik.GRAFIKRow>().OrderBy(row => row.RODZAJ_PRACY).ToArray();
+            Assert.Equal(new[] { "1 1 480", "0 " + (int)AbsenceKind.OnCall + " 0", "0 " + (int)AbsenceKind.DYZUR_PLATNY + " 0" }, day.Select(row => row.NR_ZMIANY + " " + row.RODZAJ_PRACY + " " + row.ILE_GODZ));
         }
     }
 }
