@@ -142,7 +142,7 @@ internal sealed class AsyncRecipientWorker : Component
     if (Completed != null)
       Completed();
 
-    if (ResultReady != null && e.Result != null)
+    if (ResultReady != null && e.Error == null && !e.Cancelled && e.Result != null)
     {
       ResultReady(((ReportResult)e.Result).Message, ((ReportResult)e.Result).Severity);
     }
