@@ -138,6 +138,7 @@ public class BackgroundRefreshControl : UserControl
     /// <param name="disposing">Jeżeli false to wymuszone zamknięcie.</param>
     protected override void Dispose(bool disposing)
     {
+        wyswietlenie = false;
         if (disposing && components != null)
         {
             components.Dispose();
