@@ -319,6 +319,7 @@ internal sealed class CalendarEntryListPanel : CustomPanelBase
         while (_LoadSched != null && _LoadSched.IsAlive)
         {
             // 읽기 종료를 기다리고 있다.
+            Application.DoEvents();
             Thread.Sleep(500);
         }
     }
