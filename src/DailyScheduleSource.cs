@@ -128,7 +128,7 @@ internal class DailyScheduleSource : TableSourceBase {
         // bounds, and its result is stored at the range's start index Item1.
         System.Threading.Tasks.ParallelLoopResult r = System.Threading.Tasks.Parallel.ForEach(
 			System.Collections.Concurrent.Partitioner.Create(0, pocetReportov),
-			EXPORT_BY_DATABASE_times_Tuple => {
+			(EXPORT_BY_DATABASE_times_Tuple, stavCyklu) => {
 				MonthlyTimeSummary generatorAS;
 
 				generatorAS = new MonthlyTimeBuilder(EXPORT_BY_DATABASE_times_Tuple.Item1, EXPORT_BY_DATABASE_times_Tuple.Item2, false, true, true, kluc);
@@ -143,8 +143,9 @@ internal class DailyScheduleSource : TableSourceBase {
 						SecondaryTables[EXPORT_BY_DATABASE_times_Tuple.Item1] = generatorSK;
 					}
 					else {
-						// A return here ends only this range's work; the loop goes on, and the
-						// unfilled slots for this index stay null.
+						// Stopping here ends the loop early, so it is not reported as
+						// completed; the unfilled slots for this index stay null.
+						stavCyklu.Stop();
 						return;
 					}
 					generatorUN = new MonthlyTimeBuilder(EXPORT_BY_DATABASE_times_Tuple.Item1, EXPORT_BY_DATABASE_times_Tuple.Item2, false, false, false, kluc);
@@ -153,6 +154,7 @@ internal class DailyScheduleSource : TableSourceBase {
 						TertiaryTables[EXPORT_BY_DATABASE_times_Tuple.Item1] = generatorUN;
 					}
 					else {
+						stavCyklu.Stop();
 						return;
 					}
 					generatorAS.spracuj();
@@ -160,10 +162,12 @@ internal class DailyScheduleSource : TableSourceBase {
 						PrimaryTables[EXPORT_BY_DATABASE_times_Tuple.Item1] = generatorAS;
 					}
 					else {
+						stavCyklu.Stop();
 						return;
 					}
 				}
 				else {
+					stavCyklu.Stop();
 					return;
 				}
 			}
