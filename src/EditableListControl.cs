@@ -114,6 +114,12 @@ public class EditableListControl : UserControl
         }
 
         EditableItem obj = Items[index];
+        if (caret == null)
+        {
+            caret = new InputCaret(this);
+            caret.esd(new Size(1, obj.aix().Height));
+            caret.esd(new Point(0, 0));
+        }
         obj.aix(true);          // устанавливаем фокус на этот объект
         #region вызов метода, который перерасчитывает каретку
         // Must run before SelectCharacters, which takes the caret's X as its position.
