@@ -503,6 +503,7 @@ internal sealed partial class EmployeeDataAccess {
         DSGrafik.ScheduleRowsTable tabela;
         List<SlotGroup> grupy;
         if (LoadScheduleGroups(idPlanu, out tabela, out grupy, out blad) == true) {
+            if (tabela == null || tabela.Rows.Count == 0) return true;
             // Name, type and description come from the first row only. Every row of one plan is
             // taken to carry the same header values.
             string nazwa = tabela[0].NAZWA;
@@ -522,6 +523,7 @@ internal sealed partial class EmployeeDataAccess {
         DSGrafik.ScheduleRowsTable tabela;
         List<SlotGroup> grupy;
         if (LoadScheduleGroups(idPrac, out tabela, out grupy, out blad) == true) {
+            if (tabela == null || tabela.Rows.Count == 0) return true;
             // The header is built the same way as in LoadScheduleByCode. The groups are grouped by
             // day in row order.
             string nazwa = tabela[0].NAZWA;
@@ -543,6 +545,7 @@ internal sealed partial class EmployeeDataAccess {
         // The given idPlanu is used directly as the key for the rows. kod, rok and miesiac are
         // only copied into the result.
         if (LoadScheduleGroups(idPlanu, out tabela, out grupy, out blad) == true) {
+            if (tabela == null || tabela.Rows.Count == 0) return true;
             string nazwa = tabela[0].NAZWA;
             ScheduleType typ = ParseScheduleType(tabela[0].TYP);
             string opis = tabela[0].OPIS;

@@ -95,7 +95,7 @@ internal sealed class ToolWindow : Form
             return;
         }
         string error;
-        if (!EmployeeDataAccess.LoadSchedule(templateIds[templateList.SelectedIndex], out template, out error))
+        if (!EmployeeDataAccess.LoadSchedule(templateIds[templateList.SelectedIndex], out template, out error) || template == null)
         {
             messageLabel.Text = error;
             return;
