@@ -142,9 +142,9 @@ namespace Grafik
     /// </summary>
     public Interval GetLevel() {
         switch( this.Detail.GetKind() ) {
-            case AbsenceKind.OnCall:
+            case AbsenceKind.BADANIA:
                 return Interval.BADANIA;
-            case AbsenceKind.DYZUR_PLATNY:
+            case AbsenceKind.SZKOLENIE:
                 return Interval.SZKOLENIE;
             default:
                 return Interval.NORMALNY;
