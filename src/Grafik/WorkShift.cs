@@ -78,7 +78,7 @@ namespace Grafik
 
     public override Int32 GetHashCode()
     {
-        return base.GetHashCode();
+        return ( this.m_nazwa == null ? 0 : this.m_nazwa.GetHashCode() ) ^ this.m_status.GetHashCode();
     }
 
     public override Boolean Equals( Object obj )
