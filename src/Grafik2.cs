@@ -136,8 +136,9 @@ internal sealed class ProfileSettings : XmlSettingsStore
 	public bool SaveProfile()
 	{
 		System.Xml.XmlNodeList childNodes = XmlSettingsStore.document.DocumentElement.ChildNodes;
-		foreach (System.Xml.XmlNode xmlNode in childNodes)
+		for (int i = childNodes.Count - 1; i >= 0; i--)
 		{
+			System.Xml.XmlNode xmlNode = childNodes[i];
 			if (xmlNode.Name == StringResources.GetString(563354199))
 			{
 				XmlSettingsStore.document.DocumentElement.RemoveChild(xmlNode);
