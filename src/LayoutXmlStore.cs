@@ -55,6 +55,10 @@ internal sealed class LayoutXmlStore : XmlSettingsStore
         // Queried again so the list includes the element that may just have been created.
         xnlTarget = document.GetElementsByTagName("Preferences");
         XmlElement xeForm = CreateNewFormElement(Form);
+        if (xeForm == null)
+        {
+            return;
+        }
         // The same element is appended on every pass. AppendChild moves a node that already has a
         // parent, so with several Preferences elements it ends up only under the last one.
         foreach (XmlNode xnTarget in xnlTarget)
