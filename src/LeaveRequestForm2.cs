@@ -1109,7 +1109,10 @@ internal sealed class LeaveRequestForm2 : Form
     /// </summary>
     private void OnLayoutDisposed(object sender, EventArgs e)
     {
-        layout = null;
+        if ((object)layout == sender)
+        {
+            layout = null;
+        }
     }
 
     private void OnPreviewClick(object sender, EventArgs e)
@@ -1487,7 +1490,14 @@ internal sealed class LeaveRequestForm2 : Form
         decimal newFirstDay = firstDay <= dayCount ? firstDay : dayCount;
         decimal newLastDay = lastDay <= dayCount ? lastDay : dayCount;
 
+        if (layout != null)
+        {
+            layout.Disposed -= new EventHandler(this.OnLayoutDisposed);
+        }
+
         layout = model;
+        layout.Disposed -= new EventHandler(this.OnLayoutDisposed);
+        layout.Disposed += new EventHandler(this.OnLayoutDisposed);
         string description = model.BuildDescription();
 
         // The matching entry in layouts is replaced by the new model, so later lookups by
@@ -1671,8 +1681,17 @@ internal sealed class LeaveRequestForm2 : Form
     {
         // Both fields are replaced before the check, so with a null or empty list the form keeps
         // that schedule state and every control is disabled.
+        if (layout != null)
+        {
+            layout.Disposed -= new EventHandler(this.OnLayoutDisposed);
+        }
         layout = model;
         layouts = models;
+        if (model != null)
+        {
+            model.Disposed -= new EventHandler(this.OnLayoutDisposed);
+            model.Disposed += new EventHandler(this.OnLayoutDisposed);
+        }
 
         if ((model == null) || (layouts == null) || (layouts.Length == 0))
         {
