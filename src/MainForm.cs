@@ -115,7 +115,7 @@ public sealed partial class MainForm : Form
 
     /// <summary>
     /// The Enabled state of saveButton acts as the unsaved-changes flag. The button's DialogResult
-    /// of OK closes the form after this handler unless SaveChanges resets DialogResult to None.
+    /// of OK closes the form after this handler unless No resets DialogResult to None.
     /// </summary>
     private void closeButton_Click(object sender, EventArgs e)
     {
@@ -126,9 +126,9 @@ public sealed partial class MainForm : Form
                          "Naciśnij 'Tak' aby opuścić bieżące okno i utracić niezapisane zmiany.";
             DialogResult dr = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, mes,
                 "Zapytanie", MessageButtons.YesNo, MessageIcon.Warning);
-            if (dr == DialogResult.Yes)
+            if (dr == DialogResult.No)
             {
-                SaveChanges();
+                DialogResult = DialogResult.None;
             }
         }
     }
@@ -608,8 +608,8 @@ public sealed partial class MainForm : Form
     }
 
     /// <summary>
-    /// Returns the index of the first DBNull cell, checking from the first cell up to but not
-    /// including the last. Returns false with column -1 when the row is null or no empty cell is
+    /// Returns the index of the first DBNull cell, checking from the first cell through the last.
+    /// Returns false with column -1 when the row is null or no empty cell is
     /// found.
     /// </summary>
     private bool FindEmptyCell(DataGridViewRow row, out int column)
@@ -619,12 +619,9 @@ public sealed partial class MainForm : Form
         if (row == null)
             return false;
 
-        int cellCount = row.Cells.Count - 1;
+        int cellCount = row.Cells.Count;
         for (int i = 0; i < cellCount; i++)
         {
-            if (i == 6)
-                continue;
-
             if (row.Cells[i].Value is DBNull)
             {
                 column = i;
@@ -665,6 +662,11 @@ public sealed partial class MainForm : Form
                     "Błąd", MessageButtons.OK, MessageIcon.Error);
                 break;
             case 5:
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
+                    "Odstąpienie od wprowadzenia danych nie jest możliwe.",
+                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                break;
+            case 6:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
                     "Błąd", MessageButtons.OK, MessageIcon.Error);
@@ -733,8 +735,8 @@ public sealed partial class MainForm : Form
     }
 
     /// <summary>
-    /// Cancel also resets the form's DialogResult to None, which keeps the form open when this runs
-    /// from the close button. No returns false but leaves DialogResult alone, so closing goes on.
+    /// Cancel also resets the form's DialogResult to None. No returns false but leaves DialogResult
+    /// alone.
     /// </summary>
     private bool SaveChanges() // zapisz
     {

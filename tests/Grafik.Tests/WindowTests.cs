@@ -224,8 +224,9 @@ public class WindowTests
 
     /// <summary>
     /// With this year and the next already stored, the window opens on the first listed year; the
-    /// grid holds the chosen year's months, a negative value is refused with its message, and a
-    /// value typed in is saved (the save is confirmed with Yes) and reported once.
+    /// grid holds the chosen year's months, a negative value is refused with its message, Close
+    /// with unsaved edits stays on No and leaves unsaved on Yes, and a value typed in is saved (the
+    /// save is confirmed with Yes) and reported once.
     /// </summary>
     [Fact]
     public void DutyRotationWindowListsTheYearsLoadsTheChosenYearsGridAndSavesIt()
@@ -235,6 +236,7 @@ public class WindowTests
             Assert.True(EmployeeDataAccess.CreateYearData((short)year, out error), error);
         List<string> messages = new List<string>();
         int saves = 0;
+        DialogResult answer = DialogResult.Yes;
         using (MainForm window = new MainForm())
         using (Timer timer = new Timer { Interval = 50 })
         {
@@ -243,7 +245,7 @@ public class WindowTests
                 Form box = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal);
                 if (box == null) return;
                 messages.Add(string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text)));
-                box.DialogResult = DialogResult.Yes;
+                box.DialogResult = answer;
             };
             timer.Start();
             window.AddSaveRequestedHandler(delegate { saves++; });
@@ -269,6 +271,13 @@ public class WindowTests
             Assert.Contains("Tylko wartości ujemne.", messages);
             grid.EditingControl.Text = "16";
             Assert.True(grid.EndEdit());
+            answer = DialogResult.No;
+            Get<Button>(window, "closeButton").PerformClick();
+            Assert.Equal(DialogResult.None, window.DialogResult);
+            answer = DialogResult.Yes;
+            Get<Button>(window, "closeButton").PerformClick();
+            Assert.Equal(DialogResult.OK, window.DialogResult);
+            Assert.Equal(0, saves);
             Click(window, "saveButton_Click");
         }
         Assert.Equal(1, saves);
