@@ -125,7 +125,7 @@ internal sealed partial class MainForm3 : Form
                     // Several workers can fail at the same time. Whichever exchange runs last
                     // decides the message that is kept.
                     System.Threading.Interlocked.Exchange(ref Request.ErrorMessage, error);
-                    System.Threading.Interlocked.Exchange(ref Request.Failed, false);
+                    System.Threading.Interlocked.Exchange(ref Request.Failed, true);
                     // Stop tells the other partitions not to start new ranges. Ranges already
                     // running still need the IsStopped check below.
                     loopState.Stop();
