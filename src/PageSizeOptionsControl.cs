@@ -33,7 +33,7 @@ internal sealed class PageSizeOptionsControl : UserControl
         if (rbtnA4.Checked)
             return PageSize.A4;
         else
-            return PageSize.A3;
+            return PageSize.Letter;
     }
 
     /// <summary>
