@@ -37,7 +37,8 @@ internal sealed class PatchSetTwo : DatabaseTaskBase
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
             tranzakcja.Commit();
             ZakonczMechanizm();
+            return true;
         }
-        return true;
+        return false;
     }
 }
