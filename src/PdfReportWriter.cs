@@ -513,7 +513,7 @@ internal sealed class PdfReportWriter : PdfReportBase
                 ly += height_smena_mark;
                 g.DrawLine( thinPen, lx, ly, lx + width_table - width_column, ly );
 
-                DrawRow( g, ly, height_smena_mark, mes.Label7, mes.Days7, mes.Total6 );
+                DrawRow( g, ly, height_smena_mark, mes.Label7, mes.Days7, mes.Total7 );
 
                 // 8-я строка
 

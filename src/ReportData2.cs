@@ -16,7 +16,7 @@ internal sealed class ReportData2
 
     public TimeEntryList Days1, Days2, Days3, Days4, Days5, Days6, Days7, Days8, Days9, Days10;
     public TimeEntryList Days11, Days12, Days13, Days14, Days15, Days16, Days17, Days18, Days19, Days20;
-    public Shift2 Total1, Total2, Total3, Total4, Total5, Total6, Total8, Total9, Total10;
+    public Shift2 Total1, Total2, Total3, Total4, Total5, Total6, Total7, Total8, Total9, Total10;
     public Shift2 Total11, Total12, Total13, Total14, Total15, Total16, Total17, Total18, Total19, Total20;
     public Shift2 Label6, Label7, Label17, Label18, Label19, Label20;
 
