@@ -151,7 +151,8 @@ sealed class PrintPreviewForm2 : Form
 	/// </summary>
 	void RenderPages()
 	{
-		pageImages = new Bitmap[pageCount];
+		int totalPages = (schedule.GetRosterCount() + 9) / 10;
+		pageImages = new Bitmap[totalPages];
 		float unitX = 0f;
 		float unitY = 0f;
 		float thickWidthX = 0f;
@@ -183,7 +184,7 @@ sealed class PrintPreviewForm2 : Form
 		rightFormat.LineAlignment = StringAlignment.Center;
 
 		int pageIndex = -1;
-		for (int page = 0; page < pageCount; page++)
+		for (int page = 0; page < totalPages; page++)
 		{
 			pageIndex++;
 			// 2480 × 3508 pixels is A4 (210 × 297 mm) at 300 dpi; pageIndex always equals page.
@@ -228,7 +229,7 @@ sealed class PrintPreviewForm2 : Form
 			thickPenX.DashStyle = DashStyle.Dot;
 			graphics.DrawLine(thickPenX, x, y, x2, y);
 			string pageText = string.Concat(StringResources.GetString(563558346), (page + 1).ToString(),
-				StringResources.GetString(563558335), pageCount.ToString());
+				StringResources.GetString(563558335), totalPages.ToString());
 			PointF pageTextLocation = new PointF(x2 + columnWidths[0], y - smallFont.GetHeight(graphics) / 2f);
 			graphics.DrawString(pageText, smallFont, Brushes.Black, pageTextLocation);
 			y += 1f * unitY;
