@@ -21,6 +21,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	private System.Threading.Thread workerThread;
 	private System.Threading.CancellationTokenSource cancellationSource;
 	private System.Threading.CancellationToken cancellationToken;
+	private readonly object refreshLock = new object();
 
 	/// <summary>
 	/// ClearDocument needs the browser, so it must stay after InitializeComponent.
@@ -196,8 +197,9 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	/// </summary>
 	public void StartRefreshWorker()
 	{
-		// The previous worker is only signalled to stop, not awaited. It checks its token before
-		// each post back, so its late result is dropped rather than overwriting the new one.
+		// The previous worker is only signalled to stop, not awaited here; workers run one at a
+		// time through refreshLock. It checks its token before each post back, so its late result
+		// is dropped rather than overwriting the new one.
 		if (workerThread != null && workerThread.IsAlive && cancellationSource != null)
 		{
 			cancellationSource.Cancel();
@@ -333,7 +335,8 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	}
 
 	/// <summary>
-	/// Blocks the UI thread, polling every 500 ms, until the worker has exited after cancellation.
+	/// Waits on the UI thread, polling every 500 ms and processing pending UI messages so the
+	/// worker's posts can complete, until the worker has exited after cancellation.
 	/// </summary>
 	private void OnCloseRequested(object sender, FormCloseRequestArgs e)
 	{
@@ -343,6 +346,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		}
 		while (workerThread != null && workerThread.IsAlive)
 		{
+			Application.DoEvents();
 			System.Threading.Thread.Sleep(500);
 		}
 		// Unregister must come before the count check. The shared info window is closed only when
@@ -626,7 +630,7 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		// The in-place path is taken only when the entry count equals that of the data the page
 		// was built from. It reuses firstGroupIds and secondGroupIds from the last BuildHtml, so
 		// those ids must still name existing elements. Any other count rebuilds the whole page.
-		if (data.GetEntries().Length == source.GetEntries().Length)
+		if (data.IsValid() && data.GetEntries().Length == source.GetEntries().Length && SameRowCounts(source))
 		{
 			data = source;
 			string amountFormat = StringResources.Get(563597316);
@@ -943,6 +947,14 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		htmlDocument.Write(html);
 	}
 
+	private bool SameRowCounts(ReportData source)
+	{
+		string[] first = source.GetFirstGroupNames();
+		string[] second = source.GetSecondGroupNames();
+		return (first == null || (firstGroupIds != null && first.Length == firstGroupIds.GetLength(0)))
+			&& (second == null || (secondGroupIds != null && second.Length == secondGroupIds.GetLength(0)));
+	}
+
 	/// <summary>
 	/// Id is row index, then column digit, then a suffix: row 4 column 2 gives "42" plus suffix.
 	/// Because the column is a single digit 0 to 2, no two cells share an id. The second list uses
@@ -983,8 +995,10 @@ internal sealed partial class ReportPanel : CustomPanelBase
 	/// </summary>
 	private void RefreshWorker(object state)
 	{
+		bool lockTaken = false;
 		try
 		{
+			System.Threading.Monitor.Enter(refreshLock, ref lockTaken);
 			SyncState obj = state as SyncState;
 			System.Threading.CancellationToken token = obj.Token;
 			System.Windows.Forms.WindowsFormsSynchronizationContext syncCtx = obj.Context;
@@ -1017,6 +1031,13 @@ internal sealed partial class ReportPanel : CustomPanelBase
 		}
 		catch
 		{
+		}
+		finally
+		{
+			if (lockTaken)
+			{
+				System.Threading.Monitor.Exit(refreshLock);
+			}
 		}
 	}
 
