@@ -653,14 +653,17 @@ internal sealed class LeaveRequestForm2 : Form
 
         TimeSlot shift;
 
-        // An empty hour means nothing preset the cell, so the roster's default time slot fills
-        // hour, start time and length. The day text must hold a number for Convert.ToInt32.
+        // An empty hour means nothing preset the cell, so the roster's default time slot, if it has
+        // one, fills hour, start time and length. The day text must hold a number for Convert.ToInt32.
         if (chatStartCmb.Text == string.Empty)
         {
             shift = layout.GetCalendarData().GetEarliestSlot();
-            chatStartCmb.Text = shift.Code.ToString();
-            lenghtDayStart.Value = new DateTime(layout.GetYear(), layout.GetMonth(), Convert.ToInt32(chatLengthCmb.Text), shift.Duration.Hours, shift.Duration.Minutes, 0);
-            chatHoursCmb.Text = ((int)new TimeSpan(0, shift.Count, 0).TotalHours).ToString();
+            if (shift != null)
+            {
+                chatStartCmb.Text = shift.Code.ToString();
+                lenghtDayStart.Value = new DateTime(layout.GetYear(), layout.GetMonth(), Convert.ToInt32(chatLengthCmb.Text), shift.Duration.Hours, shift.Duration.Minutes, 0);
+                chatHoursCmb.Text = ((int)new TimeSpan(0, shift.Count, 0).TotalHours).ToString();
+            }
         }
 
         // created turns true only here, after the controls hold their initial values. Every

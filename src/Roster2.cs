@@ -259,7 +259,7 @@ internal class Roster2 : ICloneable
             }
         }
 
-        return (TimeSlot)r.Clone();
+        return r == null ? null : (TimeSlot)r.Clone();
     }
 
     public bool HasSlot(int dni)
