@@ -467,6 +467,7 @@ internal sealed class ScheduleBuilder
         for (Int32 index = count - 1; index > -1; index--)
         {
             if (currentInterval == null) return;
+            if (index >= allIntervals.Count) continue;
 
             DateRange2 overlap = TimeFormatter.Intersect(allIntervals[index], currentInterval);
             if (overlap != null)
