@@ -1000,15 +1000,22 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 	/// </summary>
 	public virtual bool RemoveDays(int indeksOs, byte odDnia, byte doDnia)
 	{
-		// Stops at the first day that cannot be cleared. Days before it stay cleared, but
-		// isModified and the event are left untouched.
+		// Stops at the first day that cannot be cleared. Days before it stay cleared, and are
+		// marked modified and announced.
 		ValidateEmployeeAndDay("odDnia", indeksOs, odDnia, doDnia);
+		bool wyczyszczono = false;
 		for (byte i = odDnia; i <= doDnia; i++)
 		{
 			if (this.ClearDay(indeksOs, i) == false)
 			{
+				if (wyczyszczono == true)
+				{
+					isModified = true;
+					RaiseChanged(this, new ChangeArgs(ChangeKind.ZMIANA));
+				}
 				return false;
 			}
+			wyczyszczono = true;
 		}
 		isModified = true;
 		RaiseChanged(this, new ChangeArgs(ChangeKind.ZMIANA));
@@ -1294,9 +1301,8 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 			// jeżeli ten sam dzień
 			if (odKiedy.Day == doKiedy.Day)
 			{
-				// A same-day trip is added only when the end hour is later than the start hour, so
-				// 10:00 to 10:45 adds no entry.
-				if (odKiedy.Hour < doKiedy.Hour)
+				// A same-day trip is added only when the end is later than the start.
+				if (odKiedy < doKiedy)
 				{
 					czasTP = doKiedy - odKiedy;
 					if (czasTP.TotalMinutes > 0)

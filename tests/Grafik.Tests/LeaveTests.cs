@@ -66,6 +66,15 @@ public class LeaveTests
                 Assert.Null(document.GetEntry(1, day));
             Assert.NotNull(document.GetEntry(1, 12));
             Assert.NotNull(document.GetEntry(0, 9));
+
+            // A range that ends on an empty day still reports the days it cleared.
+            int changes = 0;
+            document.AddChangeHandler(delegate { changes++; });
+            window = ToolWindow(document, 1, 12, owner);
+            window.IncrementStartDay();
+            window.BlockRange();
+            Assert.Null(document.GetEntry(1, 12));
+            Assert.Equal(1, changes);
         }
     }
 
