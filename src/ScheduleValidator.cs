@@ -68,11 +68,11 @@ internal sealed class ScheduleValidator
 					short idGrupaKalendarz = (short)EmployeeDataAccess.ggu(stanowiskoName,
 						etatDefinitions[iEtatDefinition].Start, (byte)etatDefinitions[iEtatDefinition].Finish, out error);
 
-					// This error is only shown, and the loop goes on with whatever group id was
-					// returned.
+					// This error is shown, and the run stops.
 					if (!String.IsNullOrEmpty(error))
 					{
 						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						return false;
 					}
 
 					// Suma delt dla etatu.
