@@ -20,7 +20,7 @@ internal sealed class ScheduleView : CustomPanelBase
   private EventHandler clickHandler;
   private ScheduleControl schedule;
   /// <summary>
-  /// These lists are replaced wholesale on the loader thread and read on the UI thread.
+  /// These lists are built on the loader thread, then replaced wholesale and read on the UI thread.
   /// </summary>
   private volatile List<DateRange2> allIntervals;
   private volatile List<DateRange2> freeIntervals;
@@ -321,7 +321,7 @@ internal sealed class ScheduleView : CustomPanelBase
   }
 
   /// <summary>
-  /// Runs on the UI thread through context.Send, and the argument is unused. The list is rebuilt
+  /// Runs on the UI thread through context.Post, and the argument is unused. The list is rebuilt
   /// from scratch, so rows from an earlier load never remain.
   /// </summary>
   private void IntroduceNewItems(object l)
@@ -558,7 +558,12 @@ internal sealed class ScheduleView : CustomPanelBase
       Cursor = Cursors.WaitCursor;
 
       ListViewItem listViewItem = selectedItems[0];
-      byte kind = byte.Parse(listViewItem.SubItems[0].Text);
+      byte kind;
+      if( !byte.TryParse(listViewItem.SubItems[0].Text, out kind) )
+      {
+        Cursor = Cursors.Default;
+        return;
+      }
       DateTime start = DateTime.Parse(listViewItem.SubItems[1].Text);
       DateTime end = DateTime.Parse(listViewItem.SubItems[2].Text);
       string title = listViewItem.SubItems[3].Text;
@@ -618,16 +623,23 @@ internal sealed class ScheduleView : CustomPanelBase
 
       ScheduleBuilder builder = new ScheduleBuilder(schedule, token);
 
-      allIntervals = new List<DateRange2>(builder.GetAllIntervals());
-      freeIntervals = new List<DateRange2>(builder.GetFreeIntervals());
-      matchedIntervals = new List<DateRange2>(builder.GetMatchedIntervals());
+      List<DateRange2> all = new List<DateRange2>(builder.GetAllIntervals());
+      List<DateRange2> free = new List<DateRange2>(builder.GetFreeIntervals());
+      List<DateRange2> matched = new List<DateRange2>(builder.GetMatchedIntervals());
 
-      allIntervals.Sort(DateRange2.CompareByStart);
-      freeIntervals.Sort(DateRange2.CompareByStart);
-      matchedIntervals.Sort(DateRange2.CompareByStart);
+      all.Sort(DateRange2.CompareByStart);
+      free.Sort(DateRange2.CompareByStart);
+      matched.Sort(DateRange2.CompareByStart);
 
       if( !token.IsCancellationRequested )
-        context.Send(IntroduceNewItems, builder);
+        context.Post(delegate(object o)
+        {
+          if( token.IsCancellationRequested ) return;
+          allIntervals = all;
+          freeIntervals = free;
+          matchedIntervals = matched;
+          IntroduceNewItems(o);
+        }, builder);
     }
     catch { }
   }
