@@ -369,7 +369,7 @@ internal sealed class SettingsForm : Form
         // An empty or unparsable box yields 3050, for example "" and "abc" both give 3050.
         // Convert.ToInt32 throws FormatException or OverflowException, and the catch absorbs
         // either. No range check is made here; ValidateServerData rejects out-of-range values, but
-        // only for the custom protocol.
+        // only for the custom and relay protocols.
         int desiredPort = 3050;
         string s = this.portTextBox.Text.Trim();
 
@@ -663,7 +663,7 @@ internal sealed class SettingsForm : Form
         }
 
         // Walidacja danych serwera.
-        if (this.customProtocolRadioButton.Checked && !this.ValidateServerData())
+        if ((this.customProtocolRadioButton.Checked || this.relayProtocolRadioButton.Checked) && !this.ValidateServerData())
         {
             this.DialogResult = System.Windows.Forms.DialogResult.None;
             return;
