@@ -86,11 +86,15 @@ public sealed class SettingsForm2 : Form
             String srcIndex = this.comboBox.Text;
             String errMsg = null;
             bool isGenerate = EmployeeDataAccess.TryGenerate(srcIndex, out errMsg);
-            // Listeners are notified and the list reloaded only when generation succeeded and a
-            // handler is attached.
-            if (isGenerate && this.itemChosen != null)
+            // After a successful generation listeners are notified when a handler is attached,
+            // and the list is reloaded.
+            if (isGenerate)
             {
-                this.itemChosen( this, new ErrorEventArgs(null, null, null, null, srcIndex));
+                ErrorHandler handler = this.itemChosen;
+                if (handler != null)
+                {
+                    handler( this, new ErrorEventArgs(null, null, null, null, srcIndex));
+                }
                 this.sessionHost.LoadTable(this.dataSet.GetReportTable());
             }
             else
