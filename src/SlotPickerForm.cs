@@ -293,80 +293,81 @@ internal sealed class SlotPickerForm : Form
             if (dialog.ShowDialog(this) == DialogResult.OK && dialog.WasSaved())
             {
                 shiftCatalog = new ShiftCatalog();
-                // Assigning DataSource resets the selection, so each slot's index is read first
-                // and restored afterwards. The selection is kept by position, not by name.
-                int selectedIndex = cboSlot1.SelectedIndex;
+                // Assigning DataSource resets the selection, so each slot's chosen name is read
+                // first and restored afterwards. The selection is kept by name, and a name that is
+                // no longer listed leaves the slot without a choice.
+                string selectedName = cboSlot1.SelectedIndex > -1 ? cboSlot1.Text : null;
                 cboSlot1.DataSource = shiftCatalog.GetNames(1);
-                cboSlot1.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot2.SelectedIndex;
+                cboSlot1.SelectedIndex = selectedName == null ? -1 : cboSlot1.FindStringExact(selectedName);
+                selectedName = cboSlot2.SelectedIndex > -1 ? cboSlot2.Text : null;
                 cboSlot2.DataSource = shiftCatalog.GetNames(2);
-                cboSlot2.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot3.SelectedIndex;
+                cboSlot2.SelectedIndex = selectedName == null ? -1 : cboSlot2.FindStringExact(selectedName);
+                selectedName = cboSlot3.SelectedIndex > -1 ? cboSlot3.Text : null;
                 cboSlot3.DataSource = shiftCatalog.GetNames(3);
-                cboSlot3.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot4.SelectedIndex;
+                cboSlot3.SelectedIndex = selectedName == null ? -1 : cboSlot3.FindStringExact(selectedName);
+                selectedName = cboSlot4.SelectedIndex > -1 ? cboSlot4.Text : null;
                 cboSlot4.DataSource = shiftCatalog.GetNames(4);
-                cboSlot4.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot5.SelectedIndex;
+                cboSlot4.SelectedIndex = selectedName == null ? -1 : cboSlot4.FindStringExact(selectedName);
+                selectedName = cboSlot5.SelectedIndex > -1 ? cboSlot5.Text : null;
                 cboSlot5.DataSource = shiftCatalog.GetNames(5);
-                cboSlot5.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot6.SelectedIndex;
+                cboSlot5.SelectedIndex = selectedName == null ? -1 : cboSlot5.FindStringExact(selectedName);
+                selectedName = cboSlot6.SelectedIndex > -1 ? cboSlot6.Text : null;
                 cboSlot6.DataSource = shiftCatalog.GetNames(6);
-                cboSlot6.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot7.SelectedIndex;
+                cboSlot6.SelectedIndex = selectedName == null ? -1 : cboSlot6.FindStringExact(selectedName);
+                selectedName = cboSlot7.SelectedIndex > -1 ? cboSlot7.Text : null;
                 cboSlot7.DataSource = shiftCatalog.GetNames(7);
-                cboSlot7.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot8.SelectedIndex;
+                cboSlot7.SelectedIndex = selectedName == null ? -1 : cboSlot7.FindStringExact(selectedName);
+                selectedName = cboSlot8.SelectedIndex > -1 ? cboSlot8.Text : null;
                 cboSlot8.DataSource = shiftCatalog.GetNames(8);
-                cboSlot8.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot9.SelectedIndex;
+                cboSlot8.SelectedIndex = selectedName == null ? -1 : cboSlot8.FindStringExact(selectedName);
+                selectedName = cboSlot9.SelectedIndex > -1 ? cboSlot9.Text : null;
                 cboSlot9.DataSource = shiftCatalog.GetNames(9);
-                cboSlot9.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot10.SelectedIndex;
+                cboSlot9.SelectedIndex = selectedName == null ? -1 : cboSlot9.FindStringExact(selectedName);
+                selectedName = cboSlot10.SelectedIndex > -1 ? cboSlot10.Text : null;
                 cboSlot10.DataSource = shiftCatalog.GetNames(10);
-                cboSlot10.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot11.SelectedIndex;
+                cboSlot10.SelectedIndex = selectedName == null ? -1 : cboSlot10.FindStringExact(selectedName);
+                selectedName = cboSlot11.SelectedIndex > -1 ? cboSlot11.Text : null;
                 cboSlot11.DataSource = shiftCatalog.GetNames(11);
-                cboSlot11.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot12.SelectedIndex;
+                cboSlot11.SelectedIndex = selectedName == null ? -1 : cboSlot11.FindStringExact(selectedName);
+                selectedName = cboSlot12.SelectedIndex > -1 ? cboSlot12.Text : null;
                 cboSlot12.DataSource = shiftCatalog.GetNames(12);
-                cboSlot12.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot13.SelectedIndex;
+                cboSlot12.SelectedIndex = selectedName == null ? -1 : cboSlot12.FindStringExact(selectedName);
+                selectedName = cboSlot13.SelectedIndex > -1 ? cboSlot13.Text : null;
                 cboSlot13.DataSource = shiftCatalog.GetNames(13);
-                cboSlot13.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot14.SelectedIndex;
+                cboSlot13.SelectedIndex = selectedName == null ? -1 : cboSlot13.FindStringExact(selectedName);
+                selectedName = cboSlot14.SelectedIndex > -1 ? cboSlot14.Text : null;
                 cboSlot14.DataSource = shiftCatalog.GetNames(14);
-                cboSlot14.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot15.SelectedIndex;
+                cboSlot14.SelectedIndex = selectedName == null ? -1 : cboSlot14.FindStringExact(selectedName);
+                selectedName = cboSlot15.SelectedIndex > -1 ? cboSlot15.Text : null;
                 cboSlot15.DataSource = shiftCatalog.GetNames(15);
-                cboSlot15.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot16.SelectedIndex;
+                cboSlot15.SelectedIndex = selectedName == null ? -1 : cboSlot15.FindStringExact(selectedName);
+                selectedName = cboSlot16.SelectedIndex > -1 ? cboSlot16.Text : null;
                 cboSlot16.DataSource = shiftCatalog.GetNames(16);
-                cboSlot16.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot17.SelectedIndex;
+                cboSlot16.SelectedIndex = selectedName == null ? -1 : cboSlot16.FindStringExact(selectedName);
+                selectedName = cboSlot17.SelectedIndex > -1 ? cboSlot17.Text : null;
                 cboSlot17.DataSource = shiftCatalog.GetNames(17);
-                cboSlot17.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot18.SelectedIndex;
+                cboSlot17.SelectedIndex = selectedName == null ? -1 : cboSlot17.FindStringExact(selectedName);
+                selectedName = cboSlot18.SelectedIndex > -1 ? cboSlot18.Text : null;
                 cboSlot18.DataSource = shiftCatalog.GetNames(18);
-                cboSlot18.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot19.SelectedIndex;
+                cboSlot18.SelectedIndex = selectedName == null ? -1 : cboSlot18.FindStringExact(selectedName);
+                selectedName = cboSlot19.SelectedIndex > -1 ? cboSlot19.Text : null;
                 cboSlot19.DataSource = shiftCatalog.GetNames(19);
-                cboSlot19.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot20.SelectedIndex;
+                cboSlot19.SelectedIndex = selectedName == null ? -1 : cboSlot19.FindStringExact(selectedName);
+                selectedName = cboSlot20.SelectedIndex > -1 ? cboSlot20.Text : null;
                 cboSlot20.DataSource = shiftCatalog.GetNames(20);
-                cboSlot20.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot21.SelectedIndex;
+                cboSlot20.SelectedIndex = selectedName == null ? -1 : cboSlot20.FindStringExact(selectedName);
+                selectedName = cboSlot21.SelectedIndex > -1 ? cboSlot21.Text : null;
                 cboSlot21.DataSource = shiftCatalog.GetNames(21);
-                cboSlot21.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot22.SelectedIndex;
+                cboSlot21.SelectedIndex = selectedName == null ? -1 : cboSlot21.FindStringExact(selectedName);
+                selectedName = cboSlot22.SelectedIndex > -1 ? cboSlot22.Text : null;
                 cboSlot22.DataSource = shiftCatalog.GetNames(22);
-                cboSlot22.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot23.SelectedIndex;
+                cboSlot22.SelectedIndex = selectedName == null ? -1 : cboSlot22.FindStringExact(selectedName);
+                selectedName = cboSlot23.SelectedIndex > -1 ? cboSlot23.Text : null;
                 cboSlot23.DataSource = shiftCatalog.GetNames(23);
-                cboSlot23.SelectedIndex = selectedIndex;
-                selectedIndex = cboSlot24.SelectedIndex;
+                cboSlot23.SelectedIndex = selectedName == null ? -1 : cboSlot23.FindStringExact(selectedName);
+                selectedName = cboSlot24.SelectedIndex > -1 ? cboSlot24.Text : null;
                 cboSlot24.DataSource = shiftCatalog.GetNames(24);
-                cboSlot24.SelectedIndex = selectedIndex;
+                cboSlot24.SelectedIndex = selectedName == null ? -1 : cboSlot24.FindStringExact(selectedName);
                 // This tells the caller that GetScheduleData now returns a new catalog and no
                 // longer the one passed to the constructor.
                 dataReplaced = true;
@@ -565,7 +566,7 @@ internal sealed class SlotPickerForm : Form
         }
         // Adds all 24 slots for every number, including slots with no selection, in which case the
         // entry gets whatever Text the unselected combo shows.
-        for (short num = first; num <= last; num += 1)
+        for (short num = first; num <= last && num >= first; num += 1)
         {
             entries.Add(new SlotEntry(num, 1, cboSlot1.Text));
             entries.Add(new SlotEntry(num, 2, cboSlot2.Text));
