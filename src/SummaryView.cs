@@ -266,13 +266,13 @@ internal sealed partial class SummaryView : ReportBase
 	}
 
 	/// <summary>
-	/// Spreads a yearly allowance evenly over the remaining months. For example, 160 hours over 4
-	/// months gives 40 hours.
+	/// Spreads a yearly allowance evenly over the remaining months, less the time used. For example,
+	/// 160 hours over 4 months with 8 hours used gives 32 hours; no allowance gives zero.
 	/// </summary>
 	private static TimeSpan MonthlyShare(TimeSpan yearly, TimeSpan used, int months)
 	{
 		TimeSpan share = yearly.Ticks <= 0L ? default(TimeSpan) : new TimeSpan(yearly.Ticks / months);
-		if (share.Ticks == 0L)
+		if (share.Ticks != 0L)
 		{
 			share -= used;
 		}
