@@ -18,7 +18,7 @@ internal sealed class ValidatedPatchSet : DatabaseTaskBase
     /// </summary>
     public override bool Execute()
     {
-        bool wynik = true;
+        bool wynik = false;
         if (ZainicjujMechanizm())
         {
             // Each step runs only if the previous one succeeded, and each commits in its own
