@@ -597,6 +597,8 @@ sealed partial class WorkTemplateForm : Form
   {
    foreach(DSGrafik.STANOWISKO_SZABLON_PRACYRow row in table)
    {
+    if(row.RowState == DataRowState.Deleted)
+     continue;
     foreach(DSGrafik.STANOWISKO_SZABLON_PRACYRow freshRow in freshTable)
     {
      // Several positions can share one template id. Each grid row takes the first fresh row with
