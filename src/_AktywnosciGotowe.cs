@@ -644,8 +644,8 @@ internal sealed class DutyCalendar : ICloneable
         gc r = days[day - 1];
         if (r == null)
         {
-            // A day with nothing recorded reports success.
-            return true;
+            // A day with nothing recorded has nothing to remove.
+            return false;
         }
 
         // Other kinds, or a day lacking the requested kind, fall through to false.
