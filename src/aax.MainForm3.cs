@@ -44,6 +44,7 @@ internal sealed partial class MainForm3 : Form
             if (result == DialogResult.Retry)
             {
                 e.Cancel = true;
+                return;
             }
         }
         if (e.CloseReason == CloseReason.UserClosing)
