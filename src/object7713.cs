@@ -42,13 +42,13 @@ internal sealed class HoursComparison : EmployeeLeaveBase {
     /// This returns the summary's logged worked time as is, or zero when the summary did not load.
     /// </summary>
     public System.TimeSpan GetWorkedDifference() {
-        if (!((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
+        if (hoursSummary == null || !((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
             return default(System.TimeSpan);
         }
         return hoursSummary.GetWorkedTime();
     }
     public System.TimeSpan GetSickDifference() {
-        if (!((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
+        if (hoursSummary == null || !((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
             return default(System.TimeSpan);
         }
         return hoursSummary.GetSickTime();
