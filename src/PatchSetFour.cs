@@ -34,7 +34,8 @@ internal sealed class PatchSetFour : DatabaseTaskBase
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
             tranzakcja.Commit();
             ZakonczMechanizm();
+            return true;
         }
-        return true;
+        return false;
     }
 }

@@ -46,7 +46,8 @@ internal sealed class PatchSetOne : DatabaseTaskBase
             }
             tranzakcja.Commit();
             ZakonczMechanizm();
+            return true;
         }
-        return true;
+        return false;
     }
 }

@@ -43,7 +43,8 @@ internal sealed class PatchSetThree : DatabaseTaskBase
             if (PorawTabeleSTATYSTYKI(aktalizacjeZapytan) == false) return false;
             tranzakcja.Commit();
             ZakonczMechanizm();
+            return true;
         }
-        return true;
+        return false;
     }
 }

@@ -1,7 +1,6 @@
 sealed class ScriptTransactionTask : DatabaseTaskBase {
     public ScriptTransactionTask() : base() {}
     public override bool Execute() {
-        // When no registration is chosen, nothing runs and true is still returned.
         if (ZainicjujMechanizm()) {
             string[] skladnik_sql = new string[] { 
                 StringResources.GetString(563473527),StringResources.GetString(563473842),StringResources.GetString(563473673),StringResources.GetString(563474063)
@@ -24,8 +23,10 @@ sealed class ScriptTransactionTask : DatabaseTaskBase {
             tranzakcja.Commit();
 
             ZakonczMechanizm();
+
+            return true;
         }
 
-        return true;
+        return false;
     }
 }

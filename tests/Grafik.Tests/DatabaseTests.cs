@@ -23,6 +23,13 @@ public class DatabaseTests
         string error;
         Assert.True(EmployeeDataAccess.YearExists((short)DateTime.Today.Year, out exists, out error), error);
         Assert.True(exists);
+        // A server that cannot be reached fails every update task.
+        db.UseServer(db.Password, 3051);
+        Assert.Equal(new bool[6], new[]
+        {
+            new PatchSetOne().Execute(), new PatchSetTwo().Execute(), new PatchSetThree().Execute(), new PatchSetFour().Execute(),
+            new ValidatedPatchSet().Execute(), new ScriptTransactionTask().Execute()
+        });
     }
 
     [Fact]
