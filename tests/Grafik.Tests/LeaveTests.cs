@@ -75,6 +75,14 @@ public class LeaveTests
             window.BlockRange();
             Assert.Null(document.GetEntry(1, 12));
             Assert.Equal(1, changes);
+
+            // Switched to another schedule, the window keeps it when the first one is closed.
+            ScheduleGrid next = new ScheduleGrid("Oddział L", Plan(), April, Names);
+            AddShift(next, 1, 12);
+            window.ChangeSchedule(next);
+            document.Dispose();
+            window.BlockRange();
+            Assert.Null(next.GetEntry(1, 12));
         }
     }
 
