@@ -31,7 +31,7 @@ internal sealed class AddRecipientForm : RecipientDialogBase
             return;
         }
 
-        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, "Błąd", MessageButtons.OK, MessageIcon.Error);
+        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
         errorLabel.Text = "Nie można dodać odbiorcy e-mail!";
         errorLabel.Visible = true;
         emailTextBox.Focus();

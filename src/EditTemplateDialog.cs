@@ -79,7 +79,7 @@ internal sealed class EditTemplateDialog : Form
         string error;
         if (!EmployeeDataAccess.LoadWorkTemplateNames(out names, out error))
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;
         }
         if (names == null)

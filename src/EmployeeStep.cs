@@ -151,7 +151,7 @@ internal sealed class EmployeeStep : UserControl
     /// </summary>
     private void Fail(string error)
     {
-        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
         if (failed != null)
             failed(this, new ErrorEventArgs(null, null, error, null, null));
     }

@@ -190,7 +190,7 @@ public sealed class EntryForm : Form
       if (string.IsNullOrEmpty(txNo))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563512938),
-                StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+                StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _TxNoBox.Focus();
         // DialogResult.None keeps the dialog open. Save stays disabled until a text change leaves
@@ -207,7 +207,7 @@ public sealed class EntryForm : Form
       if (adet < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513289),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _cemberBox.Focus();
         DialogResult = DialogResult.None;
@@ -219,7 +219,7 @@ public sealed class EntryForm : Form
       if (diger < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513170),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _hkBox.Focus();
         DialogResult = DialogResult.None;
@@ -230,7 +230,7 @@ public sealed class EntryForm : Form
       if (mamul < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511537),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _mamul14Box.Focus();
         DialogResult = DialogResult.None;
@@ -241,7 +241,7 @@ public sealed class EntryForm : Form
       if (hurda < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511458),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _hurda585Box.Focus();
         DialogResult = DialogResult.None;
@@ -252,7 +252,7 @@ public sealed class EntryForm : Form
       if (has < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511377),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _hasBox.Focus();
         DialogResult = DialogResult.None;
@@ -263,7 +263,7 @@ public sealed class EntryForm : Form
       if (metalFiyat < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511308),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _metalFiyatBox.Focus();
         DialogResult = DialogResult.None;
@@ -274,7 +274,7 @@ public sealed class EntryForm : Form
       if (fiyat < 0)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511681),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         saveButton.Enabled = false;
         _fiyatBox.Focus();
         DialogResult = DialogResult.None;
@@ -293,7 +293,7 @@ public sealed class EntryForm : Form
           MessageBoxHelper.Show(
               this, FormStartPosition.CenterParent,
               StringResources.GetString(563511582) + txNo + StringResources.GetString(563512017),
-              StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Exclamation);
+              StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           _TxNoBox.Focus();
           _TxNoBox.SelectAll();
           DialogResult = DialogResult.None;
@@ -314,7 +314,7 @@ public sealed class EntryForm : Form
           if (!EmployeeDataAccess.SaveEntry(txNo, _FormMinOpenDateTime, adet, diger, mamul, hurda, has, materialQuality, metalFiyat, fiyat, out errorMessage))
           {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent, errorMessage,
-                StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             DialogResult = DialogResult.None;
           }
@@ -335,7 +335,7 @@ public sealed class EntryForm : Form
       else
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, errorMessage,
-                StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
         DialogResult = DialogResult.None;
       }
@@ -413,49 +413,49 @@ public sealed class EntryForm : Form
       if (!AyarFormatException(_cemberBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513289),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _cemberBox.Focus();
       }
 
       if (!AyarFormatException(_hkBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513170),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hkBox.Focus();
       }
 
       if (!AyarFormatException(_mamul14Box))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511537),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _mamul14Box.Focus();
       }
 
       if (!AyarFormatException(_hurda585Box))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511458),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hurda585Box.Focus();
       }
 
       if (!AyarFormatException(_hasBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511377),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hasBox.Focus();
       }
 
       if (!AyarFormatException(_metalFiyatBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511308),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _metalFiyatBox.Focus();
       }
 
       if (!AyarFormatException(_fiyatBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511681),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _fiyatBox.Focus();
       }
     }
@@ -465,49 +465,49 @@ public sealed class EntryForm : Form
       if (!GoldFormatHanding(_cemberBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513289),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _cemberBox.Focus();
       }
 
       if (!GoldFormatHanding(_hkBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563513170),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hkBox.Focus();
       }
 
       if (!GoldFormatHanding(_mamul14Box))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511537),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _mamul14Box.Focus();
       }
 
       if (!GoldFormatHanding(_hurda585Box))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511458),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hurda585Box.Focus();
       }
 
       if (!GoldFormatHanding(_hasBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511377),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _hasBox.Focus();
       }
 
       if (!GoldFormatHanding(_metalFiyatBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511308),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _metalFiyatBox.Focus();
       }
 
       if (!GoldFormatHanding(_fiyatBox))
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511681),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         _fiyatBox.Focus();
       }
     }
@@ -647,7 +647,7 @@ public sealed class EntryForm : Form
         return;
       }
 
-      MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+      MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     private void MetalAyarBox_Validating(object sender, CancelEventArgs e)
@@ -661,7 +661,7 @@ public sealed class EntryForm : Form
       if (!string.IsNullOrEmpty(levelText) && levelText != formattedLevel)
       {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563511949),
-            StringResources.GetString(563513321), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563513321), MessageBoxButtons.OK, MessageBoxIcon.Error);
         e.Cancel = true;
         return;
       }

@@ -112,7 +112,7 @@ internal sealed class ExportDialog : Form
         // Dialog
         if (step.GetTitle() == string.Empty)
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563445413), StringResources.Get(563445334), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563445413), StringResources.Get(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
             // The OK button carries DialogResult.OK. Resetting it to None keeps the dialog open so
             // the user can correct the input. Without this reset the dialog would close anyway.
             DialogResult = DialogResult.None;
@@ -121,7 +121,7 @@ internal sealed class ExportDialog : Form
 
         if (step.GetRows().Count == 0)
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563445321), StringResources.Get(563445334), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563445321), StringResources.Get(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
             DialogResult = DialogResult.None;
             return;
         }
@@ -138,7 +138,7 @@ internal sealed class ExportDialog : Form
             sb.Append(StringResources.Get(563569888) + period.GetDate().Year.ToString());
             sb.AppendLine(StringResources.Get(563445665));
 
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.Get(563445334), MessageButtons.OK, MessageIcon.Information);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.Get(563445334), MessageBoxButtons.OK, MessageBoxIcon.Information);
             DialogResult = DialogResult.None;
         }
     }
@@ -218,7 +218,7 @@ internal sealed class ExportDialog : Form
         }
         else
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         return false;

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using System.Xml;
 
 /// <summary>
@@ -83,7 +84,7 @@ internal sealed class ProfileSettings : XmlSettingsStore
 			return num;
 		}
 
-		MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+		MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 		return -1;
     }
@@ -122,13 +123,13 @@ internal sealed class ProfileSettings : XmlSettingsStore
 				msg = null;
 				if (!EmployeeDataAccess.DeleteProfileId(out msg))
 				{
-					MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+					MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				return false;
 			}
 			else
 			{
-				MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		return false;

@@ -504,7 +504,7 @@ internal sealed class LeaveRequestForm2 : Form
             if (start == end && startHourUpDown.Value == endHourUpDown.Value)
             {
                 string message = StringResources.Get(563416223);
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.Get(563551584), MessageButtons.OK, MessageIcon.Exclamation);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.Get(563551584), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                 foreach (ScheduleEntry2 entry in entries)
                 {

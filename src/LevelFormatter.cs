@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 internal class LevelFormatter
 {
@@ -242,7 +243,7 @@ internal class LevelFormatter
 
 		if (!EmployeeDataAccess.GetAssignment(code, year, month, out result, out msg))
 		{
-			MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		return result;

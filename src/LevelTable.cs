@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 /// <summary>
 /// Assignments for a list of codes in one month, fetched once during construction.
@@ -41,7 +42,7 @@ internal sealed class LevelTable : LevelFormatter
 
 		if (!result)
 		{
-			MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		return result;

@@ -125,7 +125,7 @@ public sealed partial class MainForm : Form
                          "Naciśnij 'Nie' aby wrócić do tego okna i zapisać zmiany." + Environment.NewLine +
                          "Naciśnij 'Tak' aby opuścić bieżące okno i utracić niezapisane zmiany.";
             DialogResult dr = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, mes,
-                "Zapytanie", MessageButtons.YesNo, MessageIcon.Warning);
+                "Zapytanie", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             if (dr == DialogResult.No)
             {
                 DialogResult = DialogResult.None;
@@ -289,7 +289,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Wartość podana w komórce nie jest liczbą typu short.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
                 return;
             }
@@ -297,7 +297,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Format komórki jest nieprawidłowy.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
                 return;
             }
@@ -306,7 +306,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Tylko wartości ujemne.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
             }
         }
@@ -321,7 +321,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Wartość podana w komórce nie jest liczbą typu dowlne.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
                 return;
             }
@@ -329,7 +329,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Format komórki jest nieprawidłowy.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
                 return;
             }
@@ -338,7 +338,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Tylko wartości ujemne.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
                 return;
             }
@@ -349,7 +349,7 @@ public sealed partial class MainForm : Form
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Wartość podana w komórce nie jest liczbą typu short.",
-                    "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+                    "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.Cancel = true;
             }
         }
@@ -391,7 +391,7 @@ public sealed partial class MainForm : Form
     private void dutyGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
     {
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
-            e.Exception.Message, "Sprawdź", MessageButtons.OK, MessageIcon.Error);
+            e.Exception.Message, "Sprawdź", MessageBoxButtons.OK, MessageBoxIcon.Error);
         e.Cancel = true;
         saveButton.Enabled = false;
     }
@@ -423,7 +423,7 @@ public sealed partial class MainForm : Form
             else
             {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
-                    message, "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    message, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             if (yearFound)
@@ -457,7 +457,7 @@ public sealed partial class MainForm : Form
         if (!string.IsNullOrEmpty(mes))
         {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
-                mes, "Błąd", MessageButtons.OK, MessageIcon.Error);
+                mes, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         // A null table means the load failed; the grid keeps its previous source and the form's
@@ -639,37 +639,37 @@ public sealed partial class MainForm : Form
             case 0:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 1:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 2:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 3:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 4:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 5:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 6:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageButtons.OK, MessageIcon.Error);
+                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
         }
     }
@@ -744,7 +744,7 @@ public sealed partial class MainForm : Form
                      "Niezapisane dyżury na rok " + yearComboBox.Text + " zostaną wyzerowane." + Environment.NewLine +
                      "Pozostałe lata się nie zmienią.";
         DialogResult dr = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, mes,
-            "Zapytanie", MessageButtons.YesNoCancel, MessageIcon.Warning);
+            "Zapytanie", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 
         DSGrafik.EmployeeUpdates updates = CollectChanges();
 
@@ -766,7 +766,7 @@ public sealed partial class MainForm : Form
         {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                 "Zapisywanie zmian nie powiodło sie.",
-                "Błąd", MessageButtons.OK, MessageIcon.Error);
+                "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
             DialogResult = DialogResult.None;
         }
 
@@ -789,7 +789,7 @@ public sealed partial class MainForm : Form
         else
         {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
-                mes, "Błąd", MessageButtons.OK, MessageIcon.Error);
+                mes, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         return saved;
     }

@@ -191,21 +191,21 @@ internal sealed class MainForm2 : System.Windows.Forms.Form
     // Show message box form
     private void ShowMessage(string lkmessage, MessageSeverity lkic)
     {
-        MessageIcon icon;
+        System.Windows.Forms.MessageBoxIcon icon;
         switch (lkic)
         {
             // Error and Warning keep their own icon; every other severity shows as information.
             case MessageSeverity.Error:
-                icon = MessageIcon.Error;
+                icon = System.Windows.Forms.MessageBoxIcon.Error;
                 break;
             case MessageSeverity.Warning:
-                icon = MessageIcon.Warning;
+                icon = System.Windows.Forms.MessageBoxIcon.Warning;
                 break;
             default:
-                icon = MessageIcon.Information;
+                icon = System.Windows.Forms.MessageBoxIcon.Information;
                 break;
         }
-        MessageBoxHelper.Show(this, System.Windows.Forms.FormStartPosition.CenterParent, lkmessage, StringResources.Get(563432666), MessageButtons.OK, icon);
+        MessageBoxHelper.Show(this, System.Windows.Forms.FormStartPosition.CenterParent, lkmessage, StringResources.Get(563432666), System.Windows.Forms.MessageBoxButtons.OK, icon);
     }
 
     // Render pdf

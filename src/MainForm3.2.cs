@@ -891,27 +891,27 @@ internal sealed partial class MainForm3 : Form {
     ///   </list>
     /// </param>
     private void ShowMessage(string message, MessageSeverity severity) {
-        MessageIcon icon;
+        MessageBoxIcon icon;
 
         // Any severity other than Error or Warning shows the information icon.
         switch (severity) {
             case MessageSeverity.Error: {
-                icon = MessageIcon.Error;
+                icon = MessageBoxIcon.Error;
                 break;
             }
             case MessageSeverity.Warning: {
-                icon = MessageIcon.Warning;
+                icon = MessageBoxIcon.Warning;
                 break;
             }
             default: {
-                icon = MessageIcon.Information;
+                icon = MessageBoxIcon.Information;
                 break;
             }
         }
 
         MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
           message, "Zaaert kart imię i nazwisko",
-          MessageButtons.OK, icon
+          MessageBoxButtons.OK, icon
         );
     }
 
@@ -1218,7 +1218,7 @@ internal sealed partial class MainForm3 : Form {
 
                     MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                       message.ToString(), "Przydział wymiaru czasu pracy",
-                      MessageButtons.OK, MessageIcon.Error
+                      MessageBoxButtons.OK, MessageBoxIcon.Error
                     );
 
                     break;
@@ -1453,7 +1453,7 @@ internal sealed partial class MainForm3 : Form {
             } else {
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                   errorMessage, "Przeliczanie kart",
-                  MessageButtons.OK, MessageIcon.Error
+                  MessageBoxButtons.OK, MessageBoxIcon.Error
                 );
             }
         }

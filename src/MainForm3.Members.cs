@@ -639,12 +639,12 @@ internal sealed partial class MainForm3
         ScheduleControl document = GetActiveDocument();
         if (document == null)
             return;
-        if (MessageBoxHelper.Show(this, FormStartPosition.CenterParent, document.ToString(), StringResources.Get(563552177), MessageButtons.YesNo, MessageIcon.Question) != DialogResult.Yes)
+        if (MessageBoxHelper.Show(this, FormStartPosition.CenterParent, document.ToString(), StringResources.Get(563552177), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             return;
         string error;
         if (!EmployeeDataAccess.DeleteMonth(document.GetName(), (short)document.GetYear(), (byte)document.GetMonth(), out error))
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;
         }
         string name = document.GetName();
@@ -773,13 +773,13 @@ internal sealed partial class MainForm3
     {
         string error;
         if (!EmployeeDataAccess.CreateDatabaseFile(out error))
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     private void EditSecondClick(object sender, EventArgs e)
     {
         if (!UpdateDatabase())
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     private bool RunRelaySetup()

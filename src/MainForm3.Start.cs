@@ -113,6 +113,6 @@ internal sealed partial class MainForm3
         catch (Exception)
         {
         }
-        MessageBoxHelper.Show(exception == null ? text : exception.Message, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+        MessageBoxHelper.Show(exception == null ? text : exception.Message, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 }

@@ -19,7 +19,7 @@ internal sealed partial class MainForm3 : Form
             int w_iOwnerId = EmployeeDataAccess.GetLockOwnerId(w_Item.GetYear(), out w_bFound, out w_sError);
             if (!string.IsNullOrEmpty(w_sError))
             {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sError, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sError, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             if (!w_bFound)
             {
@@ -31,7 +31,7 @@ internal sealed partial class MainForm3 : Form
             if (((ScheduleControl)w_Item).GetLockInfo().GetUserId() == w_iOwnerId)
             {
                 this.Cursor = Cursors.Default;
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563433827), StringResources.Get(563515118), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563433827), StringResources.Get(563515118), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             ItemPickerDialog w_Picker = new ItemPickerDialog(w_aNames, (short)w_Item.GetYear());
@@ -113,7 +113,7 @@ internal sealed partial class MainForm3 : Form
             // nothing.
             if (string.IsNullOrEmpty(w_Form.GetSecondarySelection()))
             {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434176), StringResources.Get(563515308), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434176), StringResources.Get(563515308), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.Focus();
                 return;
             }
@@ -512,7 +512,7 @@ internal sealed partial class MainForm3 : Form
         // still updated.
         if (!EmployeeDataAccess.RefreshRoster(e.GetRosterName(), out w_sError))
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sError, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sError, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         UpdateMenuState();
         if (ActiveMdiChild != null)
@@ -609,7 +609,7 @@ internal sealed partial class MainForm3 : Form
             w_Dialog.ShowDialog(this);
         }
         else
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetSelectionText(), StringResources.Get(563434112), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetSelectionText(), StringResources.Get(563434112), MessageBoxButtons.OK, MessageBoxIcon.Error);
         this.Cursor = Cursors.Default;
     }
 
@@ -699,7 +699,7 @@ internal sealed partial class MainForm3 : Form
         // A dialog that is not ready shows its error text and is never shown.
         if (!w_Dialog.IsReady())
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetErrorText(), StringResources.Get(563518192), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_Dialog.GetErrorText(), StringResources.Get(563518192), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;
         }
         // The dialog is not disposed after ShowDialog. OpenSelectedDocument disposes it once a
@@ -1066,7 +1066,7 @@ internal sealed partial class MainForm3 : Form
                 }
                 else
                 {
-                    DialogResult w_Msg = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434311), StringResources.Get(563552177), MessageButtons.YesNoCancel, MessageIcon.Question);
+                    DialogResult w_Msg = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434311), StringResources.Get(563552177), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                     if (w_Msg == DialogResult.Yes)
                     {
                         this.SaveAllClick(null, null);
@@ -1100,7 +1100,7 @@ internal sealed partial class MainForm3 : Form
                 {
                     if (w_Item.IsModified())
                     {
-                        DialogResult w_Msg = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436740), StringResources.Get(563552177), MessageButtons.YesNoCancel, MessageIcon.Question);
+                        DialogResult w_Msg = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436740), StringResources.Get(563552177), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                         if (w_Msg == DialogResult.Yes)
                         {
                             // e.Cancel is left as it came in, so the window closes right after the
@@ -1122,13 +1122,13 @@ internal sealed partial class MainForm3 : Form
                                     w_sResult = null;
                                     if (!EmployeeDataAccess.CloseMonth(((ScheduleControl)w_Item).GetName(), (short)w_Item.GetYear(), (byte)w_Item.GetMonth(), out w_sResult))
                                     {
-                                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sResult, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+                                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sResult, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     }
                                 }
                             }
                             else
                             {
-                                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sResult, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+                                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, w_sResult, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 e.Cancel = true;
                             }
                             ReleaseDocument((ScheduleControl)w_Item);
@@ -1145,7 +1145,7 @@ internal sealed partial class MainForm3 : Form
                     if (w_Item.IsBusyFlag())
                     {
                         e.Cancel = true;
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436635), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436635), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
                         w_Item.SetBusyState(true);
                         // The loop only ends once IsBusyFlag returns false. DoEvents keeps
                         // messages pumping meanwhile, so other handlers, including this one, can

@@ -442,7 +442,7 @@ internal sealed class MainForm4 : Form
 		// Zero days left still passes; only a negative count fails.
 		if (SettingsHub.DaysUntilExpiry() < 0)
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			return false;
 		}
 		return true;
@@ -463,7 +463,7 @@ internal sealed class MainForm4 : Form
 			// session always passes.
 			if (sessionCount > 1 && sessionCount > SettingsHub.GetRetryCount())
 			{
-				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563414171), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563414171), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 			return true;
@@ -482,7 +482,7 @@ internal sealed class MainForm4 : Form
 		{
 			if (serverForm.ShowDialog(this) != DialogResult.OK)
 			{
-				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563414432), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563414432), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 		}
@@ -496,15 +496,15 @@ internal sealed class MainForm4 : Form
 				result = loginForm.ShowDialog(this);
 				if (result == DialogResult.OK)
 				{
-					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422209), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Information);
+					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422209), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				else if (result == DialogResult.Retry)
 				{
-					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422614), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Exclamation);
+					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422614), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 				else
 				{
-					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422959), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Error);
+					MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422959), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 			return result == DialogResult.OK;

@@ -116,20 +116,20 @@ internal sealed partial class MainForm5 : Form
 	/// </summary>
 	private void ShowMessage(string text, MessageSeverity severity)
 	{
-		MessageIcon icon;
+		MessageBoxIcon icon;
 		switch (severity)
 		{
 			case MessageSeverity.Error:
-				icon = MessageIcon.Error;
+				icon = MessageBoxIcon.Error;
 				break;
 			case MessageSeverity.Warning:
-				icon = MessageIcon.Warning;
+				icon = MessageBoxIcon.Warning;
 				break;
 			default:
-				icon = MessageIcon.Information;
+				icon = MessageBoxIcon.Information;
 				break;
 		}
-		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.Get(563523958), MessageButtons.OK, icon);
+		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.Get(563523958), MessageBoxButtons.OK, icon);
 	}
 
 	/// <summary>
@@ -154,7 +154,7 @@ internal sealed partial class MainForm5 : Form
 		this.buttonCollection1.SetCopyEnabled(true);
 		if (!page.HasAccess())
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 	}
 
@@ -178,7 +178,7 @@ internal sealed partial class MainForm5 : Form
 			// Nothing is selected, for example after collapse cleared the selection.
 			if (this.mainMenuStrip1.GetSelected() == null)
 			{
-				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563523944), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563523944), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else
 			{
@@ -427,7 +427,7 @@ internal sealed partial class MainForm5 : Form
 		{
 			if (this.mainMenuStrip1.GetSelected() == null)
 			{
-				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563523868), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563523868), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else
 			{
@@ -656,7 +656,7 @@ internal sealed partial class MainForm5 : Form
 		{
 			if (this.mainMenuStrip1.GetSelected() == null)
 			{
-				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526845), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526845), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else
 			{
@@ -871,7 +871,7 @@ internal sealed partial class MainForm5 : Form
 	/// </summary>
 	private void ShowWorkerMessage(string text, MessageSeverity severity)
 	{
-		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.Get(563523958), MessageButtons.OK, MessageIcon.Error);
+		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.Get(563523958), MessageBoxButtons.OK, MessageBoxIcon.Error);
 	}
 
 	/// <summary>
@@ -1048,7 +1048,7 @@ internal sealed partial class MainForm5 : Form
 		if (!page.HasAccess())
 		{
 			page.SetLocked(true);
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 	}
 
@@ -1408,7 +1408,7 @@ internal sealed partial class MainForm5 : Form
 	private void OnPageMessage(ReportBase page, string messageText)
 	{
 		page.SetLocked(true);
-		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, messageText, page.Caption, MessageButtons.OK, MessageIcon.Information);
+		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, messageText, page.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 	}
 
 	/// <summary>
@@ -1417,7 +1417,7 @@ internal sealed partial class MainForm5 : Form
 	private void OnPageFailed(ReportBase page)
 	{
 		page.SetLocked(true);
-		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageButtons.OK, MessageIcon.Error);
+		MessageBoxHelper.Show(this, FormStartPosition.CenterParent, page.GetAccessErrorText(), page.Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 	}
 
 	private void HelpForm_FormClosed(object sender, FormClosedEventArgs e)
@@ -1433,12 +1433,12 @@ internal sealed partial class MainForm5 : Form
 	{
 		if (data == null)
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526765), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526765), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return false;
 		}
 		if (!page.HasData())
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526696), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526696), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return false;
 		}
 		return true;
@@ -1452,12 +1452,12 @@ internal sealed partial class MainForm5 : Form
 	{
 		if (data == null)
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526845), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563526845), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return false;
 		}
 		if (!page.HasData())
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563527108), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563527108), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return false;
 		}
 		return true;

@@ -2,36 +2,18 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal enum MessageButtons
-{
-    OK,
-    OKCancel,
-    YesNo,
-    YesNoCancel,
-    AbortRetryIgnore
-}
-
-internal enum MessageIcon
-{
-    Error,
-    Exclamation,
-    Information,
-    Question,
-    Warning
-}
-
 /// <summary>
 /// Message box placed as its FormStartPosition says over its owner. Show, ShowMessage, dcw and
 /// jwi are one method under the names the callers use; each returns the button pressed.
 /// </summary>
 internal static class MessageBoxHelper
 {
-    public static DialogResult Show(string text, string caption, MessageButtons buttons, MessageIcon icon)
+    public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return Show(null, FormStartPosition.CenterScreen, text, caption, buttons, icon);
     }
 
-    public static DialogResult Show(Control owner, FormStartPosition position, string text, string caption, MessageButtons buttons, MessageIcon icon)
+    public static DialogResult Show(Control owner, FormStartPosition position, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         using (Form box = new Form())
         {
@@ -79,50 +61,48 @@ internal static class MessageBoxHelper
         }
     }
 
-    public static DialogResult ShowMessage(Control owner, FormStartPosition position, string text, string caption, MessageButtons buttons, MessageIcon icon)
+    public static DialogResult ShowMessage(Control owner, FormStartPosition position, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return Show(owner, position, text, caption, buttons, icon);
     }
 
-    public static DialogResult dcw(Control owner, FormStartPosition position, string text, string caption, MessageButtons buttons, MessageIcon icon)
+    public static DialogResult dcw(Control owner, FormStartPosition position, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return Show(owner, position, text, caption, buttons, icon);
     }
 
-    public static DialogResult jwi(string text, string caption, MessageButtons buttons, MessageIcon icon)
+    public static DialogResult jwi(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return Show(text, caption, buttons, icon);
     }
 
-    private static DialogResult[] GetResults(MessageButtons buttons)
+    private static DialogResult[] GetResults(MessageBoxButtons buttons)
     {
         switch (buttons)
         {
-            case MessageButtons.OKCancel:
+            case MessageBoxButtons.OKCancel:
                 return new DialogResult[] { DialogResult.OK, DialogResult.Cancel };
-            case MessageButtons.YesNo:
+            case MessageBoxButtons.YesNo:
                 return new DialogResult[] { DialogResult.Yes, DialogResult.No };
-            case MessageButtons.YesNoCancel:
+            case MessageBoxButtons.YesNoCancel:
                 return new DialogResult[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-            case MessageButtons.AbortRetryIgnore:
+            case MessageBoxButtons.AbortRetryIgnore:
                 return new DialogResult[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
             default:
                 return new DialogResult[] { DialogResult.OK };
         }
     }
 
-    private static Icon GetIcon(MessageIcon icon)
+    private static Icon GetIcon(MessageBoxIcon icon)
     {
         switch (icon)
         {
-            case MessageIcon.Error:
+            case MessageBoxIcon.Error:
                 return SystemIcons.Error;
-            case MessageIcon.Exclamation:
-                return SystemIcons.Exclamation;
-            case MessageIcon.Question:
-                return SystemIcons.Question;
-            case MessageIcon.Warning:
+            case MessageBoxIcon.Warning:
                 return SystemIcons.Warning;
+            case MessageBoxIcon.Question:
+                return SystemIcons.Question;
             default:
                 return SystemIcons.Information;
         }

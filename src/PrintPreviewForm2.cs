@@ -80,7 +80,7 @@ sealed class PrintPreviewForm2 : Form
 		if (!printDialog.PrinterSettings.IsValid)
 		{
 			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563545114),
-				StringResources.GetString(563547474), MessageButtons.OK, MessageIcon.Information);
+				StringResources.GetString(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return;
 		}
 		if (printDialog.ShowDialog() != DialogResult.OK)
@@ -111,14 +111,14 @@ sealed class PrintPreviewForm2 : Form
 		if (pageImages == null || firstPage < 1 || firstPage > pageImages.Length || pageCount < 1 || pageCount > pageImages.Length)
 		{
 			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563519335),
-				StringResources.GetString(563547474), MessageButtons.OK, MessageIcon.Exclamation);
+				StringResources.GetString(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return;
 		}
 		printPreviewDialog.Icon = UiResources.IconResource04();
 		if (printDocument.DefaultPageSettings.PaperSize.Kind != PaperKind.A4 || printDocument.DefaultPageSettings.Landscape)
 		{
 			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563547185),
-				StringResources.GetString(563547474), MessageButtons.OK, MessageIcon.Exclamation);
+				StringResources.GetString(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 		}
 		printPreviewDialog.ShowDialog(this);
 	}

@@ -58,7 +58,7 @@ internal sealed class RecipientEditForm : RecipientDialogBase
       return;
     }
 
-    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, "Błąd", MessageButtons.OK, MessageIcon.Error);
+    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
     errorLabel.Text = "Hasło dostępu do pisania listów e-mail jest niepoprawne!";
     errorLabel.Visible = true;
     emailTextBox.Focus();

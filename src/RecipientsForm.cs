@@ -115,7 +115,7 @@ internal sealed class RecipientsForm : RecipientListForm
     else
     {
       MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Wyst¹pi³ b³¹d przy próbie modyfikacji odbiorcy email!",
-        StringResources.GetString(563560716), MessageButtons.OK, MessageIcon.Error);
+        StringResources.GetString(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     this.Cursor = Cursors.Default;
@@ -129,7 +129,7 @@ internal sealed class RecipientsForm : RecipientListForm
     {
       //Potwierdzenie Czy faktycznie chcemy usunac adres z listy 
       DialogResult result = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Czy chcesz usun¹æ odbiorcê email?",
-        StringResources.GetString(563560716), MessageButtons.YesNo, MessageIcon.Warning);
+        StringResources.GetString(563560716), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
       if (result == DialogResult.Yes)
       {
@@ -144,13 +144,13 @@ internal sealed class RecipientsForm : RecipientListForm
           if (EmployeeDataAccess.DeleteRecipient(email, out wynik, out komunikat) == false)
           {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat,
-              "Błąd", MessageButtons.OK, MessageIcon.Error);
+              "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
           }
 
           if (wynik == 0)
           {
             MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Odbiorca email " + email + " u¿ywany jest w zadaniach! Nie mo¿na usun¹æ.",
-            StringResources.GetString(563560716), MessageButtons.OK, MessageIcon.Error);
+            StringResources.GetString(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;
           }
         }
@@ -272,7 +272,7 @@ internal sealed class RecipientsForm : RecipientListForm
     else
     {
       MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Wyst¹pi³ b³¹d przy próbie pobrania odbiorców email!",
-        StringResources.GetString(563560716), MessageButtons.OK, MessageIcon.Error);
+        StringResources.GetString(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
       return false;
     }
   }

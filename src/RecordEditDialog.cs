@@ -78,7 +78,7 @@ internal sealed class RecordEditDialog : BaseReportDialog
 		}
 		else
 		{
-			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, msg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, msg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			ErrorLabel.Text = StringResources.GetString(563574323);
 			ErrorLabel.Visible = true;
 			EmailTextBox.Focus();

@@ -1144,7 +1144,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		string niespojnosc = CheckSlotConsistency(norma, poczatek, dlugosc);
 		if (!string.IsNullOrEmpty(niespojnosc))
 		{
-			MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, niespojnosc, this.ToString(), MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, niespojnosc, this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			return false;
 		}
 		LookupResult informacja = null;
@@ -1152,7 +1152,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		{
 			if (informacja != null && !string.IsNullOrEmpty(informacja.GetAddress()))
 			{
-				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			return false;
 		}
@@ -1168,7 +1168,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		{
 			if (informacja != null && !string.IsNullOrEmpty(informacja.GetAddress()))
 			{
-				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			return false;
 		}
@@ -1224,7 +1224,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		DailyScheduleSource sasiedzi = new DailyScheduleSource(reszta, this);
 		if (sasiedzi.IsValid() == false)
 		{
-			MessageBoxHelper.Show("Błąd Klasy.", "Niepoprawnie przekazana struktura kaczek", MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show("Błąd Klasy.", "Niepoprawnie przekazana struktura kaczek", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			return false;
 		}
 		for (byte i = odDnia; i <= doDnia; i++)
@@ -1235,7 +1235,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 				{
 					if (!string.IsNullOrEmpty(informacja.GetAddress()))
 					{
-						MessageBoxHelper.ShowMessage(this.Parent.Parent, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.ShowMessage(this.Parent.Parent, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 				return false;
@@ -1314,7 +1314,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 							{
 								if (!string.IsNullOrEmpty(informacja.GetAddress()))
 								{
-									MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+									MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 								}
 							}
 							return false;
@@ -1361,7 +1361,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 						{
 							if (!string.IsNullOrEmpty(informacja.GetAddress()))
 							{
-								MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+								MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 							}
 						}
 						return false;
@@ -1463,7 +1463,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 			{
 				// A failed save keeps the unsaved marker.
 				SetModified(true);
-				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		return stan;
@@ -1520,7 +1520,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		string informacja = null;
 		if (EmployeeDataAccess.LoadAssignment(dajNazweOsoby, (short)schedule.GetWorkKindId(), schedule.GetPeriodIndex(), out noweDane, out informacja) == false)
 		{
-			MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 		else
 		{
@@ -1639,7 +1639,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 			}
 			else
 			{
-				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 		}
@@ -1661,7 +1661,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		DailyScheduleSource sprawdz = new DailyScheduleSource(reszta, cl);
 		if (sprawdz.IsValid() == false)
 		{
-			MessageBoxHelper.Show("Błąd Klasy.", "Niepoprawnie przekazana struktura kaczek", MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.Show("Błąd Klasy.", "Niepoprawnie przekazana struktura kaczek", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			return false;
 		}
 
@@ -1679,7 +1679,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 						{
 							if (!string.IsNullOrEmpty(informacja.GetAddress()))
 							{
-								MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageButtons.OK, MessageIcon.Error);
+								MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja.GetAddress(), this.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 							}
 						}
 						return false;
@@ -1794,7 +1794,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 			Assignment[] przydzialy;
 			if (EmployeeDataAccess.LoadAssignments(lista, (short)schedule.GetWorkKindId(), schedule.GetPeriodIndex(), out przydzialy, out informacja) == false)
 			{
-				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.ShowMessage(this, FormStartPosition.CenterParent, informacja, "Błąd aplikacji.", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 			int max = lista.Length;

@@ -61,14 +61,14 @@ internal sealed class ScheduleDialog : Form
     short count = 0;
     if (endMinutes == 0)
     {
-      MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372636), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Exclamation);
+      MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372636), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       DialogResult = DialogResult.None;
     }
     else
     {
       if (string.IsNullOrEmpty(text))
       {
-        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Exclamation);
+        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         DialogResult = DialogResult.None;
       }
       else
@@ -81,14 +81,14 @@ internal sealed class ScheduleDialog : Form
         }
         catch
         {
-          MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Exclamation);
+          MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           DialogResult = DialogResult.None;
           // Return here so the zero check below does not run on the unparsed default of 0.
           return;
         }
         if (count == 0)
         {
-          MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Exclamation);
+          MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372547), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
           DialogResult = DialogResult.None;
         }
         else
@@ -101,28 +101,28 @@ internal sealed class ScheduleDialog : Form
           {
             if (exists)
             {
-              MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372972), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Exclamation);
+              MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372972), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               DialogResult = DialogResult.None;
             }
             else
             {
               if (EmployeeDataAccess.ExecuteShiftCommand(day, startTime, endMinutes, count, out error))
               {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372899), StringResources.GetString(563451815), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563372899), StringResources.GetString(563451815), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 // DialogResult stays OK and the form closes. The caller reads this flag through
                 // WasSaved.
                 saved = true; // Flag - In Liste schreiben lassen
               }
               else
               {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 DialogResult = DialogResult.None;
               }
             }
           }
           else
           {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
             DialogResult = DialogResult.None;
           }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
@@ -67,7 +68,7 @@ internal abstract class ScheduleGenerator
     // A failed Prepare stops before any journal entry is written.
     if (!validator.Prepare())
     {
-      MessageBoxHelper.Show(errorPrefix + validator.GetDescription() + errorSuffix, errorCaption, MessageButtons.OK, MessageIcon.Error);
+      MessageBoxHelper.Show(errorPrefix + validator.GetDescription() + errorSuffix, errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
       return false;
     }
 
@@ -236,7 +237,7 @@ internal abstract class ScheduleGenerator
     // A load failure shows an error and returns null, the same result as no entry.
     if (!sheet.Load())
     {
-      MessageBoxHelper.Show(errorPrefix + validator.GetDescription() + errorSuffix, errorCaption, MessageButtons.OK, MessageIcon.Error);
+      MessageBoxHelper.Show(errorPrefix + validator.GetDescription() + errorSuffix, errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
       return null;
     }
 

@@ -137,7 +137,7 @@ public sealed class ScheduleSettingsPanel : UserControl, DataSourceBase
         // Undo runs only after the user answers Yes.
         if (_Calendar.IsChanged())
         {
-            DialogResult mm = MessageBoxHelper.Show(this.Parent, FormStartPosition.CenterParent, StringResources.GetString(563459765), StringResources.GetString(563570537), MessageButtons.YesNo, MessageIcon.Warning);
+            DialogResult mm = MessageBoxHelper.Show(this.Parent, FormStartPosition.CenterParent, StringResources.GetString(563459765), StringResources.GetString(563570537), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             if (mm == DialogResult.Yes)
             {
                 _Calendar.Undo();
@@ -167,11 +167,11 @@ public sealed class ScheduleSettingsPanel : UserControl, DataSourceBase
         DialogResult rr = System.Windows.Forms.DialogResult.No;
         if (e.GetTotal() != e.GetBalance())
         {
-            rr = MessageBoxHelper.Show(this.Parent, System.Windows.Forms.FormStartPosition.CenterParent, StringResources.GetString(563460035), StringResources.GetString(563570537), MessageButtons.YesNo, MessageIcon.Warning);
+            rr = MessageBoxHelper.Show(this.Parent, System.Windows.Forms.FormStartPosition.CenterParent, StringResources.GetString(563460035), StringResources.GetString(563570537), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
         }
         else
         {
-            MessageBoxHelper.Show(this.Parent, System.Windows.Forms.FormStartPosition.CenterParent, StringResources.GetString(563458266), StringResources.GetString(563570537), MessageButtons.OK, MessageIcon.Information);
+            MessageBoxHelper.Show(this.Parent, System.Windows.Forms.FormStartPosition.CenterParent, StringResources.GetString(563458266), StringResources.GetString(563570537), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         if (rr == DialogResult.No)

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 using static Grafik.DSGrafik;
 using Grafik;
@@ -34,7 +35,7 @@ internal sealed class ScheduleValidator
 		EmployeeDataAccess.ggu(this.stanowiska, out error);
 		if (!String.IsNullOrEmpty(error))
 		{
-			MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		// 2. Dla ka¿dego z nich pobiera listê etatów.
@@ -55,7 +56,7 @@ internal sealed class ScheduleValidator
 			if (!EmployeeDataAccess.ggu(stanowiskoName, out etatDefinitions, out error))
 			{
 				// Puste etatDefinitions jest mo¿liwe. Mo¿e istnieæ stanowisko bez etatów.
-				MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 
@@ -71,7 +72,7 @@ internal sealed class ScheduleValidator
 					// This error is shown, and the run stops.
 					if (!String.IsNullOrEmpty(error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -91,7 +92,7 @@ internal sealed class ScheduleValidator
 						// read the id. The day plan, month plan and shift record below repeat it.
 						if (!EmployeeDataAccess.ShiftExists(idTylDzien, start, delta, idGrupaKalendarz, out istniejeCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -100,7 +101,7 @@ internal sealed class ScheduleValidator
 							error = null;
 							if (!EmployeeDataAccess.ExecuteShiftCommand(idTylDzien, start, delta, idGrupaKalendarz, out error))
 							{
-								MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+								MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 								return false;
 							}
 						}
@@ -109,7 +110,7 @@ internal sealed class ScheduleValidator
 						long idCzas;
 						if (!EmployeeDataAccess.GetShiftId(idTylDzien, start, delta, idGrupaKalendarz, out idCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -129,7 +130,7 @@ internal sealed class ScheduleValidator
 					long idDeltaCzas;
 					if (!EmployeeDataAccess.InsertDayShifts((short)0, idEtaty, out idDeltaCzas, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -138,14 +139,14 @@ internal sealed class ScheduleValidator
 						error = null;
 						if (!EmployeeDataAccess.SaveDaySchedule((short)0, idEtaty, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
 						error = null;
 						if (!EmployeeDataAccess.InsertDayShifts((short)0, idEtaty, out idDeltaCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -163,7 +164,7 @@ internal sealed class ScheduleValidator
 					error = null;
 					if (!EmployeeDataAccess.InsertMonthShifts(idMiesiac, out idMiesiacCzas, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -172,14 +173,14 @@ internal sealed class ScheduleValidator
 						error = null;
 						if (!EmployeeDataAccess.ExecuteMonthShiftCommand(idMiesiac, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
 						error = null;
 						if (!EmployeeDataAccess.InsertMonthShifts(idMiesiac, out idMiesiacCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -196,7 +197,7 @@ internal sealed class ScheduleValidator
 					if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 						grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -206,7 +207,7 @@ internal sealed class ScheduleValidator
 						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, String.Empty, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -214,7 +215,7 @@ internal sealed class ScheduleValidator
 						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -229,7 +230,7 @@ internal sealed class ScheduleValidator
 					if (!EmployeeDataAccess.ggu(idEtat, stanowiskoName,
 						etatDefinitions[iEtatDefinition].Start, etatDefinitions[iEtatDefinition].Finish, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 				}

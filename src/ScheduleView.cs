@@ -394,7 +394,7 @@ internal sealed class ScheduleView : CustomPanelBase
       shiftNumber = schedule.GetFreeDay();
       if( shiftNumber < 0 || shiftNumber > 24 )
       {
-        MessageBoxHelper.Show(StringResources.esp(563596525), StringResources.esp(563596428), MessageButtons.OK, MessageIcon.Error);
+        MessageBoxHelper.Show(StringResources.esp(563596525), StringResources.esp(563596428), MessageBoxButtons.OK, MessageBoxIcon.Error);
         return;
       }
     }
@@ -416,7 +416,7 @@ internal sealed class ScheduleView : CustomPanelBase
       if( freeSlotHandler != null ) freeSlotHandler(this, new ShiftStatusEventArgs(day, shiftNumber, rosterName, start, duration, AbsenceKind.None2));
     }
     else
-      MessageBoxHelper.Show(StringResources.esp(563596399), StringResources.esp(563596428), MessageButtons.OK, MessageIcon.Error);
+      MessageBoxHelper.Show(StringResources.esp(563596399), StringResources.esp(563596428), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
   }
 

@@ -78,7 +78,7 @@ public sealed class SettingsForm2 : Form
     void okButton_Click( object a, EventArgs e )
     {
         String msg = StringResources.GetString(563513455);
-        DialogResult dr = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, msg, StringResources.GetString(563513706), MessageButtons.OKCancel, MessageIcon.Warning);
+        DialogResult dr = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, msg, StringResources.GetString(563513706), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
         if (dr == DialogResult.OK)
         {
             // DisplayMember and ValueMember use the same column, so the shown text is also the key
@@ -99,7 +99,7 @@ public sealed class SettingsForm2 : Form
             }
             else
             {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, errMsg, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, errMsg, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -191,7 +191,7 @@ internal sealed class SlotPickerForm : Form
                 }
                 else
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     // btnOk has DialogResult.OK, so clicking it would close the form. Setting None
                     // keeps the dialog open, and clearing entries drops the entries already built
                     // from earlier parts of the input.
@@ -207,7 +207,7 @@ internal sealed class SlotPickerForm : Form
                 // Trim.
                 if (!TryParseNumber(array2[array2.Length - 1], out num2))
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     base.DialogResult = DialogResult.None;
                     entries.Clear();
                     return;
@@ -215,7 +215,7 @@ internal sealed class SlotPickerForm : Form
             }
             else
             {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageButtons.OK, MessageIcon.Exclamation);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Bitte überprüfen Sie Ihre Angaben zum Thema Mitarbeiter.", "Gültigkeitsprüfung", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 base.DialogResult = DialogResult.None;
                 entries.Clear();
                 return;
@@ -228,7 +228,7 @@ internal sealed class SlotPickerForm : Form
         // the entries built so far are discarded.
         if (options == ScheduleOptions.LightbarFahrplan && !HasNoOverlaps())
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Überlappende Zeiten!", "Gültigkeitsprüfung", MessageButtons.OK, MessageIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, "Überlappende Zeiten!", "Gültigkeitsprüfung", MessageBoxButtons.OK, MessageBoxIcon.Error);
             base.DialogResult = DialogResult.None;
             entries.Clear();
         }

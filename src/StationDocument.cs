@@ -34,7 +34,7 @@ public sealed class StationDocument
 		// create dialog.
 		if (!EmployeeDataAccess.ggv(name, (short)idt, (byte)icl, out this.exists, out error))
 		{
-			MessageBoxHelper.jwi(error, "sh", MessageButtons.OK, MessageIcon.Error);
+			MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			this.exists = false;
 		}
 	}
@@ -98,7 +98,7 @@ public sealed class StationDocument
 				}
 				else
 				{
-					MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+					MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 		}
@@ -135,13 +135,13 @@ public sealed class StationDocument
 					}
 					else
 					{
-						MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+						MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 			}
 			else
 			{
-				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -162,7 +162,7 @@ public sealed class StationDocument
 
 		// Deletion needs confirmation, and Cancel returns false without touching the database.
 		DialogResult mb = MessageBoxHelper.jwi("Czy na pewno usun¹æ wszystkie wyst¹pienia w grafiku?" + System.Environment.NewLine
-			+ "Usuniêcie jest bezpowrotne.", StringResources.esp(563549708), MessageButtons.OKCancel, MessageIcon.Question);
+			+ "Usuniêcie jest bezpowrotne.", StringResources.esp(563549708), MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 		if (mb == DialogResult.OK)
 		{
 			string error = null;
@@ -173,7 +173,7 @@ public sealed class StationDocument
 			}
 			else
 			{
-				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageButtons.OK, MessageIcon.Error);
+				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 

@@ -256,12 +256,12 @@ sealed partial class WorkTemplateForm : Form
     }
     catch(OdbcException ex)
     {
-     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageButtons.OK,MessageIcon.Error);
+     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageBoxButtons.OK,MessageBoxIcon.Error);
      templatesGrid.Focus();
     }
     catch(SystemException ex)
     {
-     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageButtons.OK,MessageIcon.Error);
+     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageBoxButtons.OK,MessageBoxIcon.Error);
      templatesGrid.Focus();
     }
 
@@ -272,7 +272,7 @@ sealed partial class WorkTemplateForm : Form
     if(saved)
      ((DSGrafik.TemplateTable)templatesGrid.DataSource).AcceptChanges();
     else
-     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+     MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
     templatesGrid.ClearSelection();
     // Selects and scrolls to the last grid row, where an appended row appears while the view is
     // unsorted.
@@ -318,7 +318,7 @@ sealed partial class WorkTemplateForm : Form
   {
    string question = StringResources.Get(563413261);
    DialogResult result;
-   if((result = MessageBoxHelper.Show(this,FormStartPosition.CenterParent,question,StringResources.Get(563432724),MessageButtons.YesNoCancel,MessageIcon.Warning))
+   if((result = MessageBoxHelper.Show(this,FormStartPosition.CenterParent,question,StringResources.Get(563432724),MessageBoxButtons.YesNoCancel,MessageBoxIcon.Warning))
      == DialogResult.Cancel)
    {
     // Cancel also resets the form's DialogResult to None. Both Cancel and No leave the grid
@@ -339,12 +339,12 @@ sealed partial class WorkTemplateForm : Form
    }
    catch(OdbcException ex)
    {
-    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageButtons.OK,MessageIcon.Error);
+    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageBoxButtons.OK,MessageBoxIcon.Error);
     templatesGrid.Focus();
    }
    catch(SystemException ex)
    {
-    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageButtons.OK,MessageIcon.Error);
+    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),MessageBoxButtons.OK,MessageBoxIcon.Error);
     templatesGrid.Focus();
    }
 
@@ -355,7 +355,7 @@ sealed partial class WorkTemplateForm : Form
    if(saved)
     ((DSGrafik.TemplateTable)templatesGrid.DataSource).AcceptChanges();
    else
-    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
   }
  }
 
@@ -402,13 +402,13 @@ sealed partial class WorkTemplateForm : Form
      catch(OdbcException ex)
      {
       MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),
-        MessageButtons.OK,MessageIcon.Error);
+        MessageBoxButtons.OK,MessageBoxIcon.Error);
       templatesGrid.Focus();
      }
      catch(SystemException ex)
      {
       MessageBoxHelper.Show(this,FormStartPosition.CenterParent,ex.Message,StringResources.Get(563432724),
-        MessageButtons.OK,MessageIcon.Error);
+        MessageBoxButtons.OK,MessageBoxIcon.Error);
       templatesGrid.Focus();
      }
 
@@ -418,7 +418,7 @@ sealed partial class WorkTemplateForm : Form
      if(saved)
       ((DSGrafik.TemplateTable)templatesGrid.DataSource).AcceptChanges();
      else
-      MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+      MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
     }
     else
      RefreshTemplateDetails();
@@ -509,7 +509,7 @@ sealed partial class WorkTemplateForm : Form
   if(duplicate)
   {
    MessageBoxHelper.Show(this,FormStartPosition.CenterParent,
-     StringResources.Get(563432929),StringResources.Get(563432724),MessageButtons.OK,MessageIcon.Error);
+     StringResources.Get(563432929),StringResources.Get(563432724),MessageBoxButtons.OK,MessageBoxIcon.Error);
    // Cancelling keeps the user on the invalid row, and the position cell is made current.
    e.Cancel = true;
    templatesGrid.Focus();
@@ -520,7 +520,7 @@ sealed partial class WorkTemplateForm : Form
  private void GridDataError(object sender,DataGridViewDataErrorEventArgs e)
  {
   MessageBoxHelper.Show(this,FormStartPosition.CenterParent,e.Exception.Message,StringResources.Get(563432724),
-    MessageButtons.OK,MessageIcon.Error);
+    MessageBoxButtons.OK,MessageBoxIcon.Error);
   e.Cancel = true;
   templatesGrid.Focus();
  }
@@ -547,7 +547,7 @@ sealed partial class WorkTemplateForm : Form
   Roster2 template;
   if(EmployeeDataAccess.LoadSchedule(templateId,out template,out error))
    return template;
-  MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+  MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
   return null;
  }
 
@@ -584,7 +584,7 @@ sealed partial class WorkTemplateForm : Form
   }
   else
   {
-   MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+   MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
   }
  }
 
@@ -617,7 +617,7 @@ sealed partial class WorkTemplateForm : Form
   }
   else
   {
-   MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageButtons.OK,MessageIcon.Error);
+   MessageBoxHelper.Show(this,FormStartPosition.CenterParent,error,StringResources.Get(563574217),MessageBoxButtons.OK,MessageBoxIcon.Error);
   }
  }
 

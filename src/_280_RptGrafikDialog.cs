@@ -82,7 +82,7 @@ public sealed class PrintPreviewForm : Form
         // The warning does not stop the preview; it opens either way.
         if ((this.printDocument.DefaultPageSettings.PaperSize.Kind != PaperKind.A4) && this.printDocument.DefaultPageSettings.Landscape)
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563547185), StringResources.GetString(563519072), MessageButtons.OK, MessageIcon.Exclamation);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563547185), StringResources.GetString(563519072), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         this.printPreviewDialog.ShowDialog();
     }

@@ -18,7 +18,7 @@ internal sealed partial class MainForm3 : Form
         shutdownCoordinator.SaveLayout(this);
         if (ParallelProcessor.InstanceCount > 0)
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437054), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Information);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437054), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Information);
             base.Cursor = Cursors.WaitCursor;
             SetBusy(true);
             // This busy-waits on the UI thread. DoEvents keeps the form painting and lets workers
@@ -40,7 +40,7 @@ internal sealed partial class MainForm3 : Form
         // shutdown continue without a backup.
         if (!BackupDatabaseFile())
         {
-            DialogResult result = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434745), StringResources.Get(563432260), MessageButtons.AbortRetryIgnore, MessageIcon.Error);
+            DialogResult result = MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563434745), StringResources.Get(563432260), MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
             if (result == DialogResult.Retry)
             {
                 e.Cancel = true;
@@ -74,12 +74,12 @@ internal sealed partial class MainForm3 : Form
                         error = null;
                         if (!EmployeeDataAccess.DeleteMonth(document.GetName(), (short)document.GetYear(), (byte)document.GetMonth(), out error))
                         {
-                            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+                            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     else
                     {
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageButtons.OK, MessageIcon.Error);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.Get(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
@@ -420,13 +420,13 @@ internal sealed partial class MainForm3 : Form
                         DisplayDefaults.SetValue(14f);
                         editMenuItem2.Enabled = false;
                         RefreshConnectionState();
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436959), StringResources.Get(563436876), MessageButtons.OK, MessageIcon.Information);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436959), StringResources.Get(563436876), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else
                     {
                         ResetSettings();
                         editMenuItem2.Enabled = true;
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436805), StringResources.Get(563436876), MessageButtons.OK, MessageIcon.Error);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563436805), StringResources.Get(563436876), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 else
@@ -796,14 +796,14 @@ internal sealed partial class MainForm3 : Form
         // activation, clock. The first failure shows its message and closes.
         if (SettingsStore.GetIsAllowed() && !hasAcceptedTerms)
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437235), StringResources.Get(563552177), MessageButtons.OK, MessageIcon.Warning);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437235), StringResources.Get(563552177), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             CloseApplication();
             return;
         }
         if (!isDatabaseReady)
         {
             SetBusy(false);
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563437329), MessageButtons.OK, MessageIcon.Warning);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563437329), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             CloseApplication();
             return;
         }
@@ -815,7 +815,7 @@ internal sealed partial class MainForm3 : Form
         }
         else
         {
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435736), MessageButtons.OK, MessageIcon.Warning);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435736), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             CloseApplication();
             return;
         }
@@ -824,7 +824,7 @@ internal sealed partial class MainForm3 : Form
         if (!isSchemaValid)
         {
             SetBusy(false);
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435665), MessageButtons.OK, MessageIcon.Warning);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435665), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             CloseApplication();
         }
         else
@@ -832,7 +832,7 @@ internal sealed partial class MainForm3 : Form
             if (!isConfigLoaded)
             {
                 SetBusy(false);
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435608), MessageButtons.OK, MessageIcon.Warning);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435608), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CloseApplication();
                 return;
             }
@@ -846,7 +846,7 @@ internal sealed partial class MainForm3 : Form
             if (!CheckActivation())
             {
                 SetBusy(false);
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435535), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563437534), StringResources.Get(563435535), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 CloseApplication();
                 return;
             }
@@ -864,7 +864,7 @@ internal sealed partial class MainForm3 : Form
             {
                 base.Cursor = Cursors.Default;
                 SetBusy(false);
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563435958), StringResources.Get(563436275), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.Get(563435958), StringResources.Get(563436275), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 CloseApplication();
                 return;
             }

@@ -75,7 +75,7 @@ using Grafik;
                 }
                 else
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -176,7 +176,7 @@ using Grafik;
                 }
                 else
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             if (numOpen > 0)
@@ -482,7 +482,7 @@ using Grafik;
                 {
                     return new AugmentedDaySchedule(loader);
                 }
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
 
@@ -492,7 +492,7 @@ using Grafik;
 
                 if (!builder.TryBuild(out error))
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return null;
                 }
 
@@ -601,7 +601,7 @@ using Grafik;
                     sb.Append(StringResources.GetString(563436334));
                 }
 
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.GetString(563422441), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.GetString(563422441), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
@@ -645,7 +645,7 @@ using Grafik;
                     sb.Append(StringResources.GetString(563436334));
                 }
 
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.GetString(563422378), MessageButtons.OK, MessageIcon.Information);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.GetString(563422378), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -673,7 +673,7 @@ using Grafik;
             {
                 if (preview.ShowDialog(this) != DialogResult.OK)
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422346), StringResources.GetString(563422231), MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422346), StringResources.GetString(563422231), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                     return false;
                 }
@@ -689,11 +689,11 @@ using Grafik;
 
                     if (result == DialogResult.OK)
                     {
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422209), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Information);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422209), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else if (result == DialogResult.Retry)
                     {
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422614), StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Exclamation);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422614), StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
                     else
                     {
@@ -701,7 +701,7 @@ using Grafik;
                         // days left.
                         string tx = SettingsHub.DaysUntilExpiry() >= 0 ? StringResources.GetString(563422804) : StringResources.GetString(563422959);
 
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, tx, StringResources.GetString(563422664), MessageButtons.OK, MessageIcon.Error);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, tx, StringResources.GetString(563422664), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
 
@@ -737,7 +737,7 @@ using Grafik;
                         SettingsHub.ResetToDefaults();
                         return true;
                     }
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422723), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Error);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422723), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
             }
@@ -750,7 +750,7 @@ using Grafik;
 
                 if (daysLeft < 0)
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Exclamation);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                     return RunRegistrationFlow();
                 }
@@ -771,11 +771,11 @@ using Grafik;
 
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                         StringResources.GetString(563421397) + SettingsHub.DaysUntilExpiry() + tx + StringResources.GetString(563421258),
-                        StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Exclamation);
+                        StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                 return true;
             }
-            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Exclamation);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563423086), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
             return RunRegistrationFlow();
         }
@@ -799,7 +799,7 @@ using Grafik;
 
                 if (userCount > 1 && userCount > SettingsHub.GetRetryCount())
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563421695), StringResources.GetString(563519375), MessageButtons.OK, MessageIcon.Error);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563421695), StringResources.GetString(563519375), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
                 return true;
@@ -1023,7 +1023,7 @@ using Grafik;
 
             if (!EmployeeDataAccess.IsDatabaseEmpty(out isEmpty, out error))
             {
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             if (isEmpty)
@@ -1043,7 +1043,7 @@ using Grafik;
 
                     if (!EmployeeDataAccess.CreateYearData(year, out error))
                     {
-                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                        MessageBoxHelper.Show(this, FormStartPosition.CenterParent, error, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
 
                     // The id check result is also stored in isConfigLoaded, but only on this
@@ -1227,7 +1227,7 @@ using Grafik;
                         }
                         else
                         {
-                            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageButtons.OK, MessageIcon.Error);
+                            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.GetString(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
@@ -1242,7 +1242,7 @@ using Grafik;
 
                     string str = sb.ToString();
 
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, str, StringResources.GetString(563546007), MessageButtons.OK, MessageIcon.Information);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, str, StringResources.GetString(563546007), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
 
@@ -1381,10 +1381,10 @@ using Grafik;
 
                 if (setup.WasSuccessful())
                 {
-                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422085), StringResources.GetString(563443709), MessageButtons.OK, MessageIcon.Information);
+                    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422085), StringResources.GetString(563443709), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return true;
                 }
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422018), StringResources.GetString(563443709), MessageButtons.OK, MessageIcon.Error);
+                MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.GetString(563422018), StringResources.GetString(563443709), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
         }

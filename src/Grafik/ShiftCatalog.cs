@@ -114,7 +114,7 @@ namespace Grafik {
                 return true;
             }
 
-            MessageBoxHelper.Show( komunikat, "Odczytu definicji dostepnych zmian", MessageButtons.OK, MessageIcon.Error );
+            MessageBoxHelper.Show( komunikat, "Odczytu definicji dostepnych zmian", MessageBoxButtons.OK, MessageBoxIcon.Error );
             return false;
         }
         #endregion Metody prywatne
