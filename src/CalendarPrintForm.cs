@@ -355,7 +355,7 @@ internal partial class CalendarPrintForm : Form
    
    if (!EmployeeDataAccess.ggu(chartTitle, year, month, out list, out text))
    {
-    MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, text, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+    MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     return null;
    }
    if (list != null && list.Count > 0)

@@ -109,7 +109,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 			}
 			else
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563555790), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563555790), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			Cursor = Cursors.Default;
 		}
@@ -125,7 +125,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 			ListView.SelectedListViewItemCollection poleZaznaczoneKolekcjaElementow = recipientList.SelectedItems;
 			if (poleZaznaczoneKolekcjaElementow.Count > 0)
 			{
-				if (MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563555693), StringResources.esp(563560716), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+				if (MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563555693), StringResources.esp(563560716), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
 				{
 					foreach (ListViewItem poleZaznaczone in poleZaznaczoneKolekcjaElementow)
 					{
@@ -134,13 +134,13 @@ internal sealed class EmailSenderForm : RecipientListForm
 						string komunikat = null;
 						if (!EmployeeDataAccess.ggv(adresEMail, out iloscUsunietychWierszy, out komunikat))
 						{
-							MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, komunikat, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 						// Zero removed rows counts as an error even when the call itself
 						// succeeded.
 						if (iloscUsunietychWierszy == 0)
 						{
-							MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563556048) + adresEMail + StringResources.esp(563553152), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563556048) + adresEMail + StringResources.esp(563553152), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 						}
 					}
@@ -265,7 +265,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 			}
 			else
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563556027), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563556027), StringResources.esp(563560716), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			return false;
 		}

@@ -366,7 +366,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		}
 		else
 		{
-			MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		return (false);
@@ -480,13 +480,13 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			LockButtons(true);
 			if (employeeStep.GetTitle() == string.Empty)
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563445413), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563445413), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				LockButtons(false);
 				return;
 			}
 			if (employeeStep.GetRows().Count == 0)
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563445321), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563445321), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				LockButtons(false);
 				return;
 			}
@@ -510,7 +510,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				ShowWaitDialog(false);
 				this.Cursor = Cursors.Default;
 				LockButtons(false);
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message.ToString(), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message.ToString(), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 
@@ -675,7 +675,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 
 			if (text == string.Empty)
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563459383), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563459383), StringResources.esp(563445334), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else
 			{
@@ -705,13 +705,13 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 					message = null;
 					if (!EmployeeDataAccess.kiv(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out message))
 					{
-						MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 			}
 			else
 			{
-				MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 	}

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// Message box placed as its FormStartPosition says over its owner. Show, ShowMessage, dcw and
-/// jwi are one method under the names the callers use; each returns the button pressed.
+/// Message box placed as its FormStartPosition says over its owner. Show and ShowMessage are one
+/// method under the names the callers use; each returns the button pressed.
 /// </summary>
 internal static class MessageBoxHelper
 {
@@ -64,16 +64,6 @@ internal static class MessageBoxHelper
     public static DialogResult ShowMessage(Control owner, FormStartPosition position, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
     {
         return Show(owner, position, text, caption, buttons, icon);
-    }
-
-    public static DialogResult dcw(Control owner, FormStartPosition position, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-    {
-        return Show(owner, position, text, caption, buttons, icon);
-    }
-
-    public static DialogResult jwi(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-    {
-        return Show(text, caption, buttons, icon);
     }
 
     private static DialogResult[] GetResults(MessageBoxButtons buttons)

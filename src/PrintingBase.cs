@@ -50,7 +50,7 @@ internal abstract class PrintingBase : ComponentBase
 
                     if (!IsA4Portrait())
                     {
-                        MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBoxHelper.Show(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
 
                     PreviewDialog.ShowDialog();
@@ -58,7 +58,7 @@ internal abstract class PrintingBase : ComponentBase
             }
             else
             {
-                MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxHelper.Show(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
         else
@@ -73,14 +73,14 @@ internal abstract class PrintingBase : ComponentBase
 
                 if (!IsA4Portrait())
                 {
-                    MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBoxHelper.Show(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
 
                 PreviewDialog.ShowDialog();
             }
             else
             {
-                MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBoxHelper.Show(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
     }
@@ -97,7 +97,7 @@ internal abstract class PrintingBase : ComponentBase
 
                 if (!IsA4Portrait())
                 {
-                    MessageBoxHelper.jwi(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBoxHelper.Show(StringResources.esp(563547185), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
 
                 PrintDocument2.Print();
@@ -105,7 +105,7 @@ internal abstract class PrintingBase : ComponentBase
         }
         else
         {
-            MessageBoxHelper.jwi(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBoxHelper.Show(StringResources.esp(563545114), StringResources.esp(563547474), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 

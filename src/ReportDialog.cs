@@ -64,7 +64,7 @@ sealed class ReportDialog : BaseReportDialog
         {
             // Shows the message returned by the call, then marks the form with the resource
             // warning.
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, mesajSysEroare, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, mesajSysEroare, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             //setam mesajul de alerta    
             ErrorLabel.Text = StringResources.esp(563574183);

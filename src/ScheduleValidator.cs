@@ -35,7 +35,7 @@ internal sealed class ScheduleValidator
 		EmployeeDataAccess.ggu(this.stanowiska, out error);
 		if (!String.IsNullOrEmpty(error))
 		{
-			MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		// 2. Dla ka¿dego z nich pobiera listê etatów.
@@ -56,7 +56,7 @@ internal sealed class ScheduleValidator
 			if (!EmployeeDataAccess.ggu(stanowiskoName, out etatDefinitions, out error))
 			{
 				// Puste etatDefinitions jest mo¿liwe. Mo¿e istnieæ stanowisko bez etatów.
-				MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 
@@ -72,7 +72,7 @@ internal sealed class ScheduleValidator
 					// This error is shown, and the run stops.
 					if (!String.IsNullOrEmpty(error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -92,7 +92,7 @@ internal sealed class ScheduleValidator
 						// read the id. The day plan, month plan and shift record below repeat it.
 						if (!EmployeeDataAccess.ShiftExists(idTylDzien, start, delta, idGrupaKalendarz, out istniejeCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -101,7 +101,7 @@ internal sealed class ScheduleValidator
 							error = null;
 							if (!EmployeeDataAccess.ExecuteShiftCommand(idTylDzien, start, delta, idGrupaKalendarz, out error))
 							{
-								MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+								MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 								return false;
 							}
 						}
@@ -110,7 +110,7 @@ internal sealed class ScheduleValidator
 						long idCzas;
 						if (!EmployeeDataAccess.GetShiftId(idTylDzien, start, delta, idGrupaKalendarz, out idCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -130,7 +130,7 @@ internal sealed class ScheduleValidator
 					long idDeltaCzas;
 					if (!EmployeeDataAccess.InsertDayShifts((short)0, idEtaty, out idDeltaCzas, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -139,14 +139,14 @@ internal sealed class ScheduleValidator
 						error = null;
 						if (!EmployeeDataAccess.SaveDaySchedule((short)0, idEtaty, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
 						error = null;
 						if (!EmployeeDataAccess.InsertDayShifts((short)0, idEtaty, out idDeltaCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -164,7 +164,7 @@ internal sealed class ScheduleValidator
 					error = null;
 					if (!EmployeeDataAccess.InsertMonthShifts(idMiesiac, out idMiesiacCzas, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -173,14 +173,14 @@ internal sealed class ScheduleValidator
 						error = null;
 						if (!EmployeeDataAccess.ExecuteMonthShiftCommand(idMiesiac, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
 						error = null;
 						if (!EmployeeDataAccess.InsertMonthShifts(idMiesiac, out idMiesiacCzas, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -197,7 +197,7 @@ internal sealed class ScheduleValidator
 					if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 						grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 
@@ -207,7 +207,7 @@ internal sealed class ScheduleValidator
 						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, String.Empty, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 
@@ -215,7 +215,7 @@ internal sealed class ScheduleValidator
 						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 						{
-							MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return false;
 						}
 					}
@@ -230,7 +230,7 @@ internal sealed class ScheduleValidator
 					if (!EmployeeDataAccess.ggu(idEtat, stanowiskoName,
 						etatDefinitions[iEtatDefinition].Start, etatDefinitions[iEtatDefinition].Finish, out error))
 					{
-						MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return false;
 					}
 				}

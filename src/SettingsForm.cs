@@ -657,7 +657,7 @@ internal sealed class SettingsForm : Form
             sb.Append(errorMessage);
             sb.AppendLine(StringResources.esp(563437596));
             sb.AppendLine(StringResources.esp(563438059));
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, sb.ToString(), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             this.DialogResult = System.Windows.Forms.DialogResult.None;
             return;
         }
@@ -862,7 +862,7 @@ internal sealed class SettingsForm : Form
             serverPanel.Enabled = false;
 
             string message = StringResources.esp(563437964);
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, message, StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 
@@ -940,17 +940,17 @@ internal sealed class SettingsForm : Form
     {
         if (string.IsNullOrEmpty(this.addressTextBox.Text.Trim()))
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563438176), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563438176), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         if (string.IsNullOrEmpty(this.hostTextBox.Text.Trim()))
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563438105), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563438105), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         if (string.IsNullOrEmpty(this.portTextBox.Text.Trim()))
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563438518), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563438518), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         int port = -1;
@@ -963,17 +963,17 @@ internal sealed class SettingsForm : Form
         }
         if (port < 0 || port > 65535)
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563438449), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563438449), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         if (string.IsNullOrEmpty(this.userTextBox.Text.Trim()))
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563438368), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563438368), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         if (string.IsNullOrEmpty(this.passwordTextBox.Text.Trim()))
         {
-            MessageBoxHelper.dcw(this, FormStartPosition.CenterParent, StringResources.esp(563440833), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBoxHelper.Show(this, FormStartPosition.CenterParent, StringResources.esp(563440833), StringResources.esp(563437974), MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
         }
         return true;

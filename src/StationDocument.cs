@@ -34,7 +34,7 @@ public sealed class StationDocument
 		// create dialog.
 		if (!EmployeeDataAccess.ggv(name, (short)idt, (byte)icl, out this.exists, out error))
 		{
-			MessageBoxHelper.jwi(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			this.exists = false;
 		}
 	}
@@ -98,7 +98,7 @@ public sealed class StationDocument
 				}
 				else
 				{
-					MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBoxHelper.Show(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 		}
@@ -135,13 +135,13 @@ public sealed class StationDocument
 					}
 					else
 					{
-						MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBoxHelper.Show(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 			}
 			else
 			{
-				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -161,7 +161,7 @@ public sealed class StationDocument
 		}
 
 		// Deletion needs confirmation, and Cancel returns false without touching the database.
-		DialogResult mb = MessageBoxHelper.jwi("Czy na pewno usun¹æ wszystkie wyst¹pienia w grafiku?" + System.Environment.NewLine
+		DialogResult mb = MessageBoxHelper.Show("Czy na pewno usun¹æ wszystkie wyst¹pienia w grafiku?" + System.Environment.NewLine
 			+ "Usuniêcie jest bezpowrotne.", StringResources.esp(563549708), MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 		if (mb == DialogResult.OK)
 		{
@@ -173,7 +173,7 @@ public sealed class StationDocument
 			}
 			else
 			{
-				MessageBoxHelper.jwi(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBoxHelper.Show(error, StringResources.esp(563549708), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
