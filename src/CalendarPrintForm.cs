@@ -353,7 +353,7 @@ internal partial class CalendarPrintForm : Form
    List<string> list;
    string text;
    
-   if (!EmployeeDataAccess.ggu(chartTitle, year, month, out list, out text))
+   if (!EmployeeDataAccess.LoadMonthEmployees(chartTitle, year, month, out list, out text))
    {
     MessageBoxHelper.Show(this, FormStartPosition.CenterParent, text, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
     return null;

@@ -77,7 +77,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 
 			DSGrafik.SenderTable daneEMail_NadawcaGridaZBazyDanych = null;
 			string komunikat = null;
-			if (EmployeeDataAccess.ggu(out daneEMail_NadawcaGridaZBazyDanych, adresEMail, out komunikat))
+			if (EmployeeDataAccess.LoadSenderByEmail(out daneEMail_NadawcaGridaZBazyDanych, adresEMail, out komunikat))
 			{
 				// An address with no stored row opens no dialog and shows no message.
 				if (daneEMail_NadawcaGridaZBazyDanych.Rows.Count > 0)
@@ -132,7 +132,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 						string adresEMail = poleZaznaczone.SubItems[1].Text;
 						int iloscUsunietychWierszy;
 						string komunikat = null;
-						if (!EmployeeDataAccess.ggv(adresEMail, out iloscUsunietychWierszy, out komunikat))
+						if (!EmployeeDataAccess.DeleteSender(adresEMail, out iloscUsunietychWierszy, out komunikat))
 						{
 							MessageBoxHelper.Show(this, FormStartPosition.CenterParent, komunikat, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
@@ -231,7 +231,7 @@ internal sealed class EmailSenderForm : RecipientListForm
 		{
 			senders = null;
 			string komunikat = null;
-			if (EmployeeDataAccess.ggu(out senders, out komunikat))
+			if (EmployeeDataAccess.LoadSenders(out senders, out komunikat))
 			{
 				foreach (DSGrafik.EMAIL_NADAWCARow email_Nadawca in senders)
 				{

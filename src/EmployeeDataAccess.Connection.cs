@@ -60,11 +60,6 @@ internal sealed partial class EmployeeDataAccess
         return sharedConnection;
     }
 
-    public static FbConnection kir()
-    {
-        return GetConnection();
-    }
-
     public static void CloseConnection()
     {
         if (sharedConnection != null)
@@ -317,44 +312,39 @@ internal sealed partial class EmployeeDataAccess
     /// Logged time (HOURS_NEW) of a year, a month or a range of months, for everyone or for one
     /// account (IMIE_NAZWISKO).
     /// </summary>
-    public static bool ggw(short rok, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
         tabela = new DSGrafik.HoursTable();
         return FillTable(tabela, GodzinySql + "ROK = @p0", "godziny", out blad, rok);
     }
 
-    public static bool ggw(string konto, short rok, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(string konto, short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
         tabela = new DSGrafik.HoursTable();
         return FillTable(tabela, GodzinySql + "ROK = @p0 AND IMIE_NAZWISKO = @p1", "godziny", out blad, rok, konto);
     }
 
-    public static bool ggu(short rok, byte miesiac, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(short rok, byte miesiac, out DSGrafik.HoursTable tabela, out string blad)
     {
         tabela = new DSGrafik.HoursTable();
         return FillTable(tabela, GodzinySql + "ROK = @p0 AND MIESIAC = @p1", "godziny", out blad, rok, (short)miesiac);
     }
 
-    public static bool ggv(short rok, byte miesiac, out DSGrafik.HoursTable tabela, out string blad)
-    {
-        return ggu(rok, miesiac, out tabela, out blad);
-    }
-
-    public static bool ggu(string konto, short rok, byte miesiac, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(string konto, short rok, byte miesiac, out DSGrafik.HoursTable tabela, out string blad)
     {
         tabela = new DSGrafik.HoursTable();
         return FillTable(tabela, GodzinySql + "ROK = @p0 AND MIESIAC = @p1 AND IMIE_NAZWISKO = @p2", "godziny", out blad, rok, (short)miesiac, konto);
     }
 
-    public static bool ggu(short rok, byte miesiac, short rok2, byte miesiac2, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(short rok, byte miesiac, short rok2, byte miesiac2, out DSGrafik.HoursTable tabela, out string blad)
     {
-        return ggu(null, rok, miesiac, rok2, miesiac2, out tabela, out blad);
+        return LoadHours(null, rok, miesiac, rok2, miesiac2, out tabela, out blad);
     }
 
     /// <summary>
     /// Months from rok/miesiac to rok2/miesiac2, both included; a null account means everyone.
     /// </summary>
-    public static bool ggu(string konto, short rok, byte miesiac, short rok2, byte miesiac2, out DSGrafik.HoursTable tabela, out string blad)
+    public static bool LoadHours(string konto, short rok, byte miesiac, short rok2, byte miesiac2, out DSGrafik.HoursTable tabela, out string blad)
     {
         tabela = new DSGrafik.HoursTable();
         return FillTable(tabela, GodzinySql + "ROK * 12 + MIESIAC BETWEEN @p0 AND @p1 AND (CAST(@p2 AS VARCHAR(100)) IS NULL OR IMIE_NAZWISKO = @p2)", "godziny", out blad,

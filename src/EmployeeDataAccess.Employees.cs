@@ -76,11 +76,6 @@ internal sealed partial class EmployeeDataAccess
             "statystyki okresu", out blad, rok * 12 + miesiac, rok2 * 12 + miesiac2, osoba);
     }
 
-    public static bool ggv(short rok, out DSGrafik.ChartTable tabela, out string blad)
-    {
-        return TryGetEmployees(rok, out tabela, out blad);
-    }
-
     /// <summary>
     /// Month totals (STATYSTYKI, in minutes) of each named employee, in the order of the names; a
     /// name without totals gets null.
@@ -119,22 +114,22 @@ internal sealed partial class EmployeeDataAccess
 
     public static bool LoadYearHours(short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
-        return ggw(rok, out tabela, out blad);
+        return LoadHours(rok, out tabela, out blad);
     }
 
     public static bool LoadYearHours(string konto, short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
-        return ggw(konto, rok, out tabela, out blad);
+        return LoadHours(konto, rok, out tabela, out blad);
     }
 
     public static bool TryReadHours(short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
-        return ggw(rok, out tabela, out blad);
+        return LoadHours(rok, out tabela, out blad);
     }
 
     public static bool TryReadHours(string konto, short rok, out DSGrafik.HoursTable tabela, out string blad)
     {
-        return ggw(konto, rok, out tabela, out blad);
+        return LoadHours(konto, rok, out tabela, out blad);
     }
 
     #endregion
@@ -363,19 +358,19 @@ internal sealed partial class EmployeeDataAccess
             adres, imie, nazwisko, wyswietlJako, staryAdres, stareImie, stareNazwisko, stareWyswietlJako);
     }
 
-    public static bool ggu(out DSGrafik.SenderTable tabela, out string blad)
+    public static bool LoadSenders(out DSGrafik.SenderTable tabela, out string blad)
     {
         tabela = new DSGrafik.SenderTable();
         return FillTable(tabela, NadawcySql + " ORDER BY NAZWISKO, IMIE, ADRES_EMAIL", "nadawcy e-mail", out blad);
     }
 
-    public static bool ggu(out DSGrafik.SenderTable tabela, string adres, out string blad)
+    public static bool LoadSenderByEmail(out DSGrafik.SenderTable tabela, string adres, out string blad)
     {
         tabela = new DSGrafik.SenderTable();
         return FillTable(tabela, NadawcySql + " WHERE ADRES_EMAIL = @p0", "nadawca e-mail", out blad, adres);
     }
 
-    public static bool ggv(string adres, out int ile, out string blad)
+    public static bool DeleteSender(string adres, out int ile, out string blad)
     {
         return ExecuteNonQuery("DELETE FROM EMAIL_NADAWCA WHERE ADRES_EMAIL = @p0", "usuń nadawcę e-mail", out ile, out blad, adres);
     }
@@ -383,7 +378,7 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// A new sender; a port of 0 or less is stored as none.
     /// </summary>
-    public static bool ggu(string adres, string imie, string nazwisko, string wyswietlJako, string serwer, string login, string haslo, int port, string ssl, out int ile, out string blad)
+    public static bool AddSender(string adres, string imie, string nazwisko, string wyswietlJako, string serwer, string login, string haslo, int port, string ssl, out int ile, out string blad)
     {
         return ExecuteNonQuery("INSERT INTO EMAIL_NADAWCA (ADRES_EMAIL, IMIE, NAZWISKO, WYSWIETL_JAKO, SERWER_SMTP, PORT, LOGIN, HASLO, SSL_TYPE) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)",
             "dodaj nadawcę e-mail", out ile, out blad, adres, imie, nazwisko, wyswietlJako, serwer, port > 0 ? (object)port : null, login, haslo, ssl);

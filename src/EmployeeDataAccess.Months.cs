@@ -70,7 +70,7 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// Whether the position has schedule rows in the month.
     /// </summary>
-    public static bool ggu(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
+    public static bool ScheduleExists(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
     {
         object ile;
         bool ret = ExecuteScalar("SELECT COUNT(*) FROM GRAFIK" + MonthWhere, "grafik - sprawdzenie istnienia", out ile, out blad, stanowisko, rok, (short)miesiac);
@@ -78,20 +78,15 @@ internal sealed partial class EmployeeDataAccess
         return ret;
     }
 
-    public static bool ScheduleExists(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
-    {
-        return ggu(stanowisko, rok, miesiac, out istnieje, out blad);
-    }
-
     public static bool HasMonthEntries(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
     {
-        return ggu(stanowisko, rok, miesiac, out istnieje, out blad);
+        return ScheduleExists(stanowisko, rok, miesiac, out istnieje, out blad);
     }
 
     /// <summary>
     /// Deletes every row of the position's month and the month's record (note, kind, state).
     /// </summary>
-    public static bool kiv(string stanowisko, short rok, byte miesiac, out string blad)
+    public static bool DeleteMonth(string stanowisko, short rok, byte miesiac, out string blad)
     {
         return RunInTransaction("usuń grafik miesiąca", out blad, delegate (FbConnection c, FbTransaction t)
         {
@@ -100,15 +95,10 @@ internal sealed partial class EmployeeDataAccess
         });
     }
 
-    public static bool DeleteMonth(string stanowisko, short rok, byte miesiac, out string blad)
-    {
-        return kiv(stanowisko, rok, miesiac, out blad);
-    }
-
     /// <summary>
     /// The month's note (GRAFIK_MIESIAC.OPIS): whether one is stored, and its reading and writing.
     /// </summary>
-    public static bool ggv(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
+    public static bool MonthNoteExists(string stanowisko, short rok, byte miesiac, out bool istnieje, out string blad)
     {
         object ile;
         bool ret = ExecuteScalar("SELECT COUNT(*) FROM GRAFIK_MIESIAC" + MonthWhere + " AND OPIS IS NOT NULL", "opis miesiąca", out ile, out blad, stanowisko, rok, (short)miesiac);
@@ -116,7 +106,7 @@ internal sealed partial class EmployeeDataAccess
         return ret;
     }
 
-    public static bool ggu(string stanowisko, short rok, byte miesiac, out string opis, out string blad)
+    public static bool LoadMonthNote(string stanowisko, short rok, byte miesiac, out string opis, out string blad)
     {
         object wynik;
         bool ret = ExecuteScalar("SELECT OPIS FROM GRAFIK_MIESIAC" + MonthWhere, "opis miesiąca", out wynik, out blad, stanowisko, rok, (short)miesiac);
@@ -124,14 +114,14 @@ internal sealed partial class EmployeeDataAccess
         return ret;
     }
 
-    public static bool ggu(string stanowisko, short rok, byte miesiac, string opis, out string blad)
+    public static bool AddMonthNote(string stanowisko, short rok, byte miesiac, string opis, out string blad)
     {
         int ile;
         return ExecuteNonQuery("UPDATE OR INSERT INTO GRAFIK_MIESIAC (STANOWISKO, ROK, MIESIAC, OPIS) VALUES (@p0, @p1, @p2, @p3) MATCHING (STANOWISKO, ROK, MIESIAC)",
             "dodaj opis miesiąca", out ile, out blad, stanowisko, rok, (short)miesiac, opis);
     }
 
-    public static bool ggv(string stanowisko, short rok, byte miesiac, string opis, out string blad)
+    public static bool UpdateMonthNote(string stanowisko, short rok, byte miesiac, string opis, out string blad)
     {
         int ile;
         return ExecuteNonQuery("UPDATE GRAFIK_MIESIAC SET OPIS = @p3" + MonthWhere, "zmień opis miesiąca", out ile, out blad, stanowisko, rok, (short)miesiac, opis);
@@ -155,13 +145,13 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// The position's rows of the month, all of them or one employee's.
     /// </summary>
-    public static bool ggu(string stanowisko, short rok, short miesiac, out DSGrafik.EmployeeTable tabela, out string blad)
+    public static bool LoadMonthRows(string stanowisko, short rok, short miesiac, out DSGrafik.EmployeeTable tabela, out string blad)
     {
         tabela = new DSGrafik.EmployeeTable();
         return FillTable(tabela, GrafikSql + MonthWhere + " ORDER BY IMIE_NAZWISKO, DZIEN, NR_ZMIANY", "grafik miesiąca", out blad, stanowisko, rok, miesiac);
     }
 
-    public static bool ggu(string stanowisko, string osoba, short rok, short miesiac, out DSGrafik.EmployeeTable tabela, out string blad)
+    public static bool LoadMonthRows(string stanowisko, string osoba, short rok, short miesiac, out DSGrafik.EmployeeTable tabela, out string blad)
     {
         tabela = new DSGrafik.EmployeeTable();
         return FillTable(tabela, GrafikSql + MonthWhere + " AND IMIE_NAZWISKO = @p3 ORDER BY DZIEN, NR_ZMIANY", "grafik miesiąca", out blad, stanowisko, rok, miesiac, osoba);
@@ -170,7 +160,7 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// The employees in the position's schedule of the month.
     /// </summary>
-    public static bool ggu(string stanowisko, short rok, byte miesiac, out List<string> osoby, out string blad)
+    public static bool LoadMonthEmployees(string stanowisko, short rok, byte miesiac, out List<string> osoby, out string blad)
     {
         return ReadNames("SELECT DISTINCT IMIE_NAZWISKO FROM GRAFIK" + MonthWhere + " AND IMIE_NAZWISKO <> @p3 ORDER BY 1", "pracownicy grafiku", out osoby, out blad,
             stanowisko, rok, (short)miesiac, NoEmployee);
@@ -180,7 +170,7 @@ internal sealed partial class EmployeeDataAccess
     /// Replaces the position's month by the rows kept (unchanged) and added, and records the
     /// month's kind and work plan, all in one transaction.
     /// </summary>
-    public static bool ggu(string stanowisko, short rok, short miesiac, DataTable dodane, DataTable niezmienione, Department rodzaj, Roster2 plan, out string blad)
+    public static bool ReplaceMonthRows(string stanowisko, short rok, short miesiac, DataTable dodane, DataTable niezmienione, Department rodzaj, Roster2 plan, out string blad)
     {
         return RunInTransaction("zapisz grafik miesiąca", out blad, delegate (FbConnection c, FbTransaction t)
         {
@@ -204,31 +194,16 @@ internal sealed partial class EmployeeDataAccess
 
     #region STANOWISKA I SZABLONY
 
-    public static bool ggu(DSGrafik.ScheduleDataSet tabela, out string blad)
+    public static bool LoadPositions(DSGrafik.ScheduleDataSet tabela, out string blad)
     {
         return FillTable(tabela, "SELECT NAZWA FROM STANOWISKA ORDER BY NAZWA", "stanowiska", out blad);
-    }
-
-    public static bool ggu(string nazwa, ScheduleType typ, long idZmianMiesiaca, out long id, out string blad)
-    {
-        return GetScheduleId(nazwa, typ, idZmianMiesiaca, out id, out blad);
-    }
-
-    public static bool ggu(string nazwa, ScheduleType typ, long idZmianMiesiaca, string opis, out string blad)
-    {
-        return InsertSchedule(nazwa, typ, idZmianMiesiaca, opis, out blad);
-    }
-
-    public static bool ggu(long id, string nazwa, short pierwszy, short drugi, out string blad)
-    {
-        return InsertEntry(id, nazwa, pierwszy, drugi, out blad);
     }
 
     /// <summary>
     /// The position's work shift: its template's shifts (at most 24, by shift number) as slots;
     /// enabled when the template covers working days only. Without a template it has no slots.
     /// </summary>
-    public static WorkShift ggu(DSGrafik.STANOWISKARow stanowisko)
+    public static WorkShift LoadPositionShift(DSGrafik.STANOWISKARow stanowisko)
     {
         DataTable tabela = new DataTable();
         string blad;
@@ -255,7 +230,7 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// The months (year in Start, month in Finish) the position has a schedule for.
     /// </summary>
-    public static bool ggu(string stanowisko, out NameRecord[] okresy, out string blad)
+    public static bool LoadPositionMonths(string stanowisko, out NameRecord[] okresy, out string blad)
     {
         okresy = null;
         DataTable tabela = new DataTable();
@@ -268,7 +243,7 @@ internal sealed partial class EmployeeDataAccess
     /// <summary>
     /// The template the position's month was saved with, or 0.
     /// </summary>
-    public static long ggu(string stanowisko, short rok, byte miesiac, out string blad)
+    public static long GetMonthTemplateId(string stanowisko, short rok, byte miesiac, out string blad)
     {
         DataTable tabela = new DataTable();
         if (!FillTable(tabela, "SELECT ID_SZABLONU FROM GRAFIK_MIESIAC" + MonthWhere, "szablon miesiąca", out blad, stanowisko, rok, (short)miesiac) || tabela.Rows.Count == 0 || tabela.Rows[0][0] is DBNull) return 0;

@@ -68,7 +68,7 @@ internal sealed class HoursCalculator : WorkHoursCalculator
 		}
 		Report(1, 2);
 		DSGrafik.HoursTable logged;
-		if (!(isLoaded = EmployeeDataAccess.ggu(employeeCode, yearFrom, monthFrom, yearTo, monthTo, out logged, out errorMessage)))
+		if (!(isLoaded = EmployeeDataAccess.LoadHours(employeeCode, yearFrom, monthFrom, yearTo, monthTo, out logged, out errorMessage)))
 			return;
 		recordCount = logged.Rows.Count;
 		HashSet<DateTime> days = new HashSet<DateTime>();

@@ -346,7 +346,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 		string message = null;
 		bool exists;
 
-		if (EmployeeDataAccess.ggu(name, (short) year, (byte) month, out exists, out message))
+		if (EmployeeDataAccess.ScheduleExists(name, (short) year, (byte) month, out exists, out message))
 		{
 			if (exists)
 			{
@@ -688,7 +688,7 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 
 	/// <summary>
 	/// Cancel still closes the dialog through its DialogResult. If a request was created and the
-	/// data access reports that its schedule does not exist, kiv is called for the same name, year
+	/// data access reports that its schedule does not exist, DeleteMonth is called for the same name, year
 	/// and month. An error from either call is only shown.
 	/// </summary>
 	private void OnCancelClick(object sender, EventArgs e)
@@ -698,12 +698,12 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 			bool exists;
 			string message = null;
 
-			if (EmployeeDataAccess.ggu(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out exists, out message))
+			if (EmployeeDataAccess.ScheduleExists(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out exists, out message))
 			{
 				if (!exists)
 				{
 					message = null;
-					if (!EmployeeDataAccess.kiv(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out message))
+					if (!EmployeeDataAccess.DeleteMonth(((ScheduleControl) currentRequest).GetName(), (short) currentRequest.GetCalendarYear(), (byte) currentRequest.GetCalendarMonth(), out message))
 					{
 						MessageBoxHelper.Show(this, FormStartPosition.CenterParent, message, StringResources.esp(563574217), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}

@@ -51,7 +51,7 @@ internal sealed class OpenDocumentDialog : Form
         AcceptButton = okButton;
         CancelButton = cancelButton;
         DSGrafik.ScheduleDataSet positions = new DSGrafik.ScheduleDataSet();
-        ready = EmployeeDataAccess.ggu(positions, out errorText);
+        ready = EmployeeDataAccess.LoadPositions(positions, out errorText);
         if (ready)
         {
             foreach (DSGrafik.STANOWISKARow row in positions.Rows)
@@ -106,7 +106,7 @@ internal sealed class OpenDocumentDialog : Form
         monthList.Items.Clear();
         messageLabel.Text = string.Empty;
         string error;
-        if (!EmployeeDataAccess.ggu(GetRosterName(), out months, out error))
+        if (!EmployeeDataAccess.LoadPositionMonths(GetRosterName(), out months, out error))
         {
             months = new NameRecord[0];
             messageLabel.Text = error;

@@ -43,7 +43,7 @@ internal sealed class ProjectWindow : Form
         grid.Columns.Add("total", "Razem");
         DSGrafik.EmployeeTable table;
         string error;
-        if (!EmployeeDataAccess.ggu(rosterName, (short)year, (short)month, out table, out error))
+        if (!EmployeeDataAccess.LoadMonthRows(rosterName, (short)year, (short)month, out table, out error))
         {
             messageLabel.Text = error;
             return;

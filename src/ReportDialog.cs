@@ -51,7 +51,7 @@ sealed class ReportDialog : BaseReportDialog
 
         // Success needs both a true result and at least one affected record. A true result with 0
         // records takes the error path.
-        if (EmployeeDataAccess.ggu(EmailTextBox.Text.Trim(), TitleTextBox.Text.Trim(),
+        if (EmployeeDataAccess.AddSender(EmailTextBox.Text.Trim(), TitleTextBox.Text.Trim(),
                                         DescriptionTextBox.Text.Trim(), SubjectTextBox.Text.Trim(),
                                         AuthorTextBox.Text.Trim(),
                                         PathTextBox.Text.Trim(), PasswordTextBox.Text.Trim(),

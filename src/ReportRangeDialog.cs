@@ -57,7 +57,7 @@ internal sealed class ReportRangeDialog : Form
         CancelButton = cancelButton;
         string error;
         DSGrafik.ScheduleDataSet positions = new DSGrafik.ScheduleDataSet();
-        if (!EmployeeDataAccess.ggu(positions, out error))
+        if (!EmployeeDataAccess.LoadPositions(positions, out error))
         {
             messageLabel.Text = error;
             return;

@@ -257,7 +257,7 @@ internal sealed class ScheduleSheet : ICloneable
 		// Taken while pending row states still exist, so they can be restored if saving fails.
 		EmployeeTable backup = (EmployeeTable)this.current.Copy();
 		this.current.AcceptChanges();
-		if (EmployeeDataAccess.ggu(this.Position, this.Year, this.Month, added, unchanged, department, roster, out error))
+		if (EmployeeDataAccess.ReplaceMonthRows(this.Position, this.Year, this.Month, added, unchanged, department, roster, out error))
 		{
 			this.saved = (EmployeeTable)this.current.Copy();
 			return true;
@@ -290,7 +290,7 @@ internal sealed class ScheduleSheet : ICloneable
 	{
 		error = null;
 		this.current.Rows.Clear();
-		if (EmployeeDataAccess.ggu(this.Position, this.Year, this.Month, out this.current, out error))
+		if (EmployeeDataAccess.LoadMonthRows(this.Position, this.Year, this.Month, out this.current, out error))
 		{
 			// Loaded rows become Unchanged, so they are not counted as added.
 			this.current.AcceptChanges();
@@ -302,7 +302,7 @@ internal sealed class ScheduleSheet : ICloneable
 	{
 		error = null;
 		this.current.Rows.Clear();
-		if (EmployeeDataAccess.ggu(this.Position, filter, this.Year, this.Month, out this.current, out error))
+		if (EmployeeDataAccess.LoadMonthRows(this.Position, filter, this.Year, this.Month, out this.current, out error))
 		{
 			this.current.AcceptChanges();
 			return this.current.Rows.Count;

@@ -32,7 +32,7 @@ internal sealed class ScheduleValidator
 		string error = null;
 
 		// 1. Pobiera stanowiska.
-		EmployeeDataAccess.ggu(this.stanowiska, out error);
+		EmployeeDataAccess.LoadPositions(this.stanowiska, out error);
 		if (!String.IsNullOrEmpty(error))
 		{
 			MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -41,7 +41,7 @@ internal sealed class ScheduleValidator
 		// 2. Dla ka¿dego z nich pobiera listê etatów.
 		foreach (STANOWISKARow stanowisko in this.stanowiska)
 		{
-			this.etat = EmployeeDataAccess.ggu(stanowisko);
+			this.etat = EmployeeDataAccess.LoadPositionShift(stanowisko);
 			// There is one slot per index, so the shift must have at most 24 slots or the
 			// assignment below throws. Unused entries stay 0.
 			long[] idEtaty = new long[24];
@@ -53,7 +53,7 @@ internal sealed class ScheduleValidator
 			error = null;
 			// A failure here aborts the whole run. Every early return leaves the rows written so
 			// far in place, since no transaction wraps them.
-			if (!EmployeeDataAccess.ggu(stanowiskoName, out etatDefinitions, out error))
+			if (!EmployeeDataAccess.LoadPositionMonths(stanowiskoName, out etatDefinitions, out error))
 			{
 				// Puste etatDefinitions jest mo¿liwe. Mo¿e istnieæ stanowisko bez etatów.
 				MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -66,7 +66,7 @@ internal sealed class ScheduleValidator
 				for (int iEtatDefinition = 0; iEtatDefinition < etatDefinitions.Length; ++iEtatDefinition)
 				{
 					error = null;
-					short idGrupaKalendarz = (short)EmployeeDataAccess.ggu(stanowiskoName,
+					short idGrupaKalendarz = (short)EmployeeDataAccess.GetMonthTemplateId(stanowiskoName,
 						etatDefinitions[iEtatDefinition].Start, (byte)etatDefinitions[iEtatDefinition].Finish, out error);
 
 					// This error is shown, and the run stops.
@@ -194,7 +194,7 @@ internal sealed class ScheduleValidator
 					ScheduleType grafikDefinitionID = (ScheduleType)(this.etat.IsEnabled() ? 1 : 0);
 					long idEtat;
 					error = null;
-					if (!EmployeeDataAccess.ggu(this.etat.GetName(),
+					if (!EmployeeDataAccess.GetScheduleId(this.etat.GetName(),
 						grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 					{
 						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -204,7 +204,7 @@ internal sealed class ScheduleValidator
 					if (idEtat < 1)
 					{
 						error = null;
-						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
+						if (!EmployeeDataAccess.InsertSchedule(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, String.Empty, out error))
 						{
 							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -212,7 +212,7 @@ internal sealed class ScheduleValidator
 						}
 
 						error = null;
-						if (!EmployeeDataAccess.ggu(this.etat.GetName(),
+						if (!EmployeeDataAccess.GetScheduleId(this.etat.GetName(),
 							grafikDefinitionID, idMiesiacCzas, out idEtat, out error))
 						{
 							MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -227,7 +227,7 @@ internal sealed class ScheduleValidator
 
 					error = null;
 					// This links the shift record to the station and this definition's range.
-					if (!EmployeeDataAccess.ggu(idEtat, stanowiskoName,
+					if (!EmployeeDataAccess.InsertEntry(idEtat, stanowiskoName,
 						etatDefinitions[iEtatDefinition].Start, etatDefinitions[iEtatDefinition].Finish, out error))
 					{
 						MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);

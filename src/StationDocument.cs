@@ -32,7 +32,7 @@ public sealed class StationDocument
 		string error = null;
 		// If the lookup fails the record counts as missing, so a later CreateRecord opens the
 		// create dialog.
-		if (!EmployeeDataAccess.ggv(name, (short)idt, (byte)icl, out this.exists, out error))
+		if (!EmployeeDataAccess.MonthNoteExists(name, (short)idt, (byte)icl, out this.exists, out error))
 		{
 			MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			this.exists = false;
@@ -91,7 +91,7 @@ public sealed class StationDocument
 			if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 			{
 				string error = null;
-				if (EmployeeDataAccess.ggu(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+				if (EmployeeDataAccess.AddMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
 				{
 					this.exists = true;
 					ret = true;
@@ -123,13 +123,13 @@ public sealed class StationDocument
 			string error = null;
 			// The stored value is loaded into the dialog first. If loading fails, the error is
 			// shown and the dialog never opens.
-			if (EmployeeDataAccess.ggu(this.name, (short)this.idt, (byte)this.icl, out value, out error))
+			if (EmployeeDataAccess.LoadMonthNote(this.name, (short)this.idt, (byte)this.icl, out value, out error))
 			{
 				dialog.gsd(value);
 				if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 				{
 					error = null;
-					if (EmployeeDataAccess.ggv(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+					if (EmployeeDataAccess.UpdateMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
 					{
 						ret = true;
 					}
@@ -166,7 +166,7 @@ public sealed class StationDocument
 		if (mb == DialogResult.OK)
 		{
 			string error = null;
-			if (EmployeeDataAccess.kiv(this.name, (short)this.idt, (byte)this.icl, out error))
+			if (EmployeeDataAccess.DeleteMonth(this.name, (short)this.idt, (byte)this.icl, out error))
 			{
 				this.exists = false;
 				ret = true;

@@ -153,7 +153,7 @@ internal sealed partial class SummaryView : ReportBase
 		}
 		// Loads the chart table that lists the rows to report. An empty table ends the run early,
 		// and the finish path then raises the error for that case.
-		this.succeeded = EmployeeDataAccess.ggv(this.GetYearFrom(), out this.chartTable, out this.errorMessage);
+		this.succeeded = EmployeeDataAccess.TryGetEmployees(this.GetYearFrom(), out this.chartTable, out this.errorMessage);
 		if (!this.succeeded)
 		{
 			this.ReportInputErrors();

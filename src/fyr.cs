@@ -191,7 +191,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 				// The assignment inside the condition stores the query result in isLoaded. After a
 				// failed query, every getter returns zero and errorMessage holds the query's
 				// message.
-				if (isLoaded = EmployeeDataAccess.ggw(year, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(year, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -201,7 +201,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 			if (isLoaded)
 			{
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
-				if (isLoaded = EmployeeDataAccess.ggu(year, month, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(year, month, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -213,7 +213,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
 				// The ushort month is cast to byte without a range check, so a value above 255
 				// wraps: 257 becomes 1.
-				if (isLoaded = EmployeeDataAccess.ggv(year, (byte)month, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(year, (byte)month, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -223,7 +223,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 			if (isLoaded)
 			{
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
-				if (isLoaded = EmployeeDataAccess.ggw(nazwaKonta, year, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(nazwaKonta, year, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -233,7 +233,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 			if (isLoaded)
 			{
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
-				if (isLoaded = EmployeeDataAccess.ggu(nazwaKonta, year, month, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(nazwaKonta, year, month, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -243,7 +243,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 			if (isLoaded)
 			{
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
-				if (isLoaded = EmployeeDataAccess.ggu(year, month, year2, month2, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(year, month, year2, month2, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}
@@ -253,7 +253,7 @@ internal class WorkHoursCalculator : EmployeeLeaveBase
 			if (isLoaded)
 			{
 				DSGrafik.HoursTable dzienGodzinyNowyDataTable;
-				if (isLoaded = EmployeeDataAccess.ggu(nazwaKonta, year, month, year2, month2, out dzienGodzinyNowyDataTable, out errorMessage))
+				if (isLoaded = EmployeeDataAccess.LoadHours(nazwaKonta, year, month, year2, month2, out dzienGodzinyNowyDataTable, out errorMessage))
 					SumHours(dzienGodzinyNowyDataTable);
 			}
 		}

@@ -139,13 +139,13 @@ public class DatabaseTests
         {
             rows.Rows.Add("Kasa", "Anna Nowak", 2024, 5, day, new TimeSpan(7, 0, 0), 480, "/", 1, 1);
         }
-        Assert.True(EmployeeDataAccess.ggu("Kasa", 2024, 5, rows, null, Department.Regular, null, out error), error);
+        Assert.True(EmployeeDataAccess.ReplaceMonthRows("Kasa", 2024, 5, rows, null, Department.Regular, null, out error), error);
         // A second save replaces the month: only the rows given then remain.
         rows.Rows.RemoveAt(0);
-        Assert.True(EmployeeDataAccess.ggu("Kasa", 2024, 5, null, rows, Department.Regular, null, out error), error);
+        Assert.True(EmployeeDataAccess.ReplaceMonthRows("Kasa", 2024, 5, null, rows, Department.Regular, null, out error), error);
 
         DSGrafik.EmployeeTable read;
-        Assert.True(EmployeeDataAccess.ggu("Kasa", (short)2024, (short)5, out read, out error), error);
+        Assert.True(EmployeeDataAccess.LoadMonthRows("Kasa", (short)2024, (short)5, out read, out error), error);
         Assert.Equal(1, read.Rows.Count);
         Assert.Equal(new TimeSpan(7, 0, 0), read[0].POCZ_PRACY);
         Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 5, out exists, out error), error);
@@ -153,7 +153,7 @@ public class DatabaseTests
         Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 6, out exists, out error), error);
         Assert.False(exists);
 
-        Assert.True(EmployeeDataAccess.kiv("Kasa", 2024, 5, out error), error);
+        Assert.True(EmployeeDataAccess.DeleteMonth("Kasa", 2024, 5, out error), error);
         Assert.True(EmployeeDataAccess.ScheduleExists("Kasa", 2024, 5, out exists, out error), error);
         Assert.False(exists);
     }
@@ -210,7 +210,7 @@ public class DatabaseTests
         Assert.Equal("Portiernia", read[0].NAZWA_STANOWISKA);
         Assert.Equal(7L, read[0].ID_SZABLONU);
         DSGrafik.ScheduleDataSet positions = new DSGrafik.ScheduleDataSet();
-        Assert.True(EmployeeDataAccess.ggu(positions, out error), error);
+        Assert.True(EmployeeDataAccess.LoadPositions(positions, out error), error);
         Assert.Contains(positions, p => p.NAZWA == "Portiernia");
 
         read[0].Delete();

@@ -142,7 +142,7 @@ public class NewScheduleTests
         DSGrafik.EmployeeTable rows = new DSGrafik.EmployeeTable();
         rows.Rows.Add("Recepcja", Names[0], Month.Year, Month.Month, 1, new TimeSpan(7, 0, 0), 480, "/", 1, 1);
         string error;
-        Assert.True(EmployeeDataAccess.ggu("Recepcja", (short)Month.Year, (byte)Month.Month, rows, null, Department.Regular, null, out error), error);
+        Assert.True(EmployeeDataAccess.ReplaceMonthRows("Recepcja", (short)Month.Year, (byte)Month.Month, rows, null, Department.Regular, null, out error), error);
 
         MainForm3 main = MainWindow();
         List<string> seen = NewSchedule(main, "Recepcja");
