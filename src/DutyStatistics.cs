@@ -357,7 +357,7 @@ internal sealed class DutyCalendar : ICloneable
     private int year;
     private int month;
     private byte dayCount;
-    private gc[] days;
+    private DutyDay[] days;
 
     private byte paidDutyCount;
     private byte dutyCount;
@@ -373,7 +373,7 @@ internal sealed class DutyCalendar : ICloneable
         this.dayCount = dayCount;
 
         // Every slot starts null; a day object is made only when a shift is first accepted.
-        days = new gc[(int)dayCount];
+        days = new DutyDay[(int)dayCount];
     }
     public DutyCalendar(DutyCalendar other)
     {
@@ -389,13 +389,13 @@ internal sealed class DutyCalendar : ICloneable
 
         dayCount = other.dayCount;
         int i = other.days.Length;
-        days = new gc[i];
+        days = new DutyDay[i];
         // Each day object is copied through its own copy constructor, and empty days stay null.
         for (int e = 0; e < i; e++)
         {
             if (other.days[e] != null)
             {
-                days[e] = new gc(other.days[e]);
+                days[e] = new DutyDay(other.days[e]);
             }
         }
     }
@@ -418,10 +418,10 @@ internal sealed class DutyCalendar : ICloneable
         TimeSpan r = new TimeSpan();
         for (int i = 0; i < dayCount; i++)
         {
-            gc e = days[i];
+            DutyDay e = days[i];
             if (e != null)
             {
-                r = r + e.cvq();
+                r = r + e.GetPaidTime();
             }
         }
 
@@ -433,10 +433,10 @@ internal sealed class DutyCalendar : ICloneable
         TimeSpan r = new TimeSpan();
         for (int i = 0; i < dayCount; i++)
         {
-            gc e = days[i];
+            DutyDay e = days[i];
             if (e != null)
             {
-                r = r + e.cvr();
+                r = r + e.GetDutyTime();
             }
         }
 
@@ -448,10 +448,10 @@ internal sealed class DutyCalendar : ICloneable
         TimeSpan r = new TimeSpan();
         for (int i = 0; i < dayCount; i++)
         {
-            gc e = days[i];
+            DutyDay e = days[i];
             if (e != null)
             {
-                r = r + e.cvs();
+                r = r + e.GetExtraTime();
             }
         }
 
@@ -473,13 +473,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563590762));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             return false;
         }
 
-        return r.jtr();
+        return r.HasPaidDuty();
     }
 
     public bool IsDuty(byte day)
@@ -489,13 +489,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563591147));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             return false;
         }
 
-        return r.jtv();
+        return r.HasDuty();
     }
 
     public ScheduleEntry2 GetFirstShift(byte day)
@@ -505,13 +505,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563590998));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             return null;
         }
 
-        return r.jts();
+        return r.GetFirstShift();
     }
 
     /// <summary>
@@ -524,13 +524,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563589333));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             return null;
         }
 
-        ScheduleEntry2[] rt = r.jtt();
+        ScheduleEntry2[] rt = r.GetPaidShifts();
         if (rt == null || rt.Length == 0)
         {
             return null;
@@ -546,13 +546,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563589214));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             return null;
         }
 
-        return r.jtw();
+        return r.GetDuty();
     }
 
     /// <summary>
@@ -611,13 +611,13 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563589583));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             // The new day object is stored only if it accepts the entry, so a rejected first shift
             // leaves the slot null.
-            r = new gc(year, month);
-            if (r.cvq(entry))
+            r = new DutyDay(year, month);
+            if (r.Add(entry))
             {
                 days[day - 1] = r;
                 // Only DYZUR_PLATNY and OnCall move a counter; other kinds are stored uncounted.
@@ -625,7 +625,7 @@ internal sealed class DutyCalendar : ICloneable
                 return true;
             }
         }
-        else if (r.cvq(entry))
+        else if (r.Add(entry))
         {
             IncrementCount(entry.Detail.GetKind());
             return true;
@@ -641,7 +641,7 @@ internal sealed class DutyCalendar : ICloneable
             throw new Exception(StringResources.esp(563589466));
         }
 
-        gc r = days[day - 1];
+        DutyDay r = days[day - 1];
         if (r == null)
         {
             // A day with nothing recorded has nothing to remove.
@@ -651,14 +651,14 @@ internal sealed class DutyCalendar : ICloneable
         // Other kinds, or a day lacking the requested kind, fall through to false.
         if (kind == AbsenceKind.DYZUR_PLATNY)
         {
-            if (r.jtr())
+            if (r.HasPaidDuty())
             {
-                if (r.cvq(kind))
+                if (r.Remove(kind))
                 {
                     paidDutyCount--;
                     // Once neither kind remains, the slot goes back to null, so empty days stay
                     // null.
-                    if (!r.jtr() && !r.jtv())
+                    if (!r.HasPaidDuty() && !r.HasDuty())
                     {
                         days[day - 1] = null;
                     }
@@ -671,12 +671,12 @@ internal sealed class DutyCalendar : ICloneable
         }
         else if (kind == AbsenceKind.OnCall)
         {
-            if (r.jtv())
+            if (r.HasDuty())
             {
-                if (r.cvq(kind))
+                if (r.Remove(kind))
                 {
                     dutyCount--;
-                    if (!r.jtr() && !r.jtv())
+                    if (!r.HasPaidDuty() && !r.HasDuty())
                     {
                         days[day - 1] = null;
                     }
@@ -716,10 +716,10 @@ internal sealed class DutyCalendar : ICloneable
     {
         for (int i = 0; i < dayCount; i++)
         {
-            gc r = days[i];
+            DutyDay r = days[i];
             if (r != null)
             {
-                r.jtu();
+                r.Recalculate();
             }
         }
     }

@@ -84,14 +84,14 @@ public sealed class StationDocument
 			return this.EditRecord();
 		}
 
-		using (sm dialog = new sm())
+		using (MonthNoteDialog dialog = new MonthNoteDialog())
 		{
 			// Cancelling the dialog writes nothing and returns false. The using block disposes the
 			// dialog either way.
 			if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 			{
 				string error = null;
-				if (EmployeeDataAccess.AddMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+				if (EmployeeDataAccess.AddMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.GetText(), out error))
 				{
 					this.exists = true;
 					ret = true;
@@ -117,7 +117,7 @@ public sealed class StationDocument
 			return this.CreateRecord();
 		}
 
-		using (sm dialog = new sm())
+		using (MonthNoteDialog dialog = new MonthNoteDialog())
 		{
 			string value;
 			string error = null;
@@ -125,11 +125,11 @@ public sealed class StationDocument
 			// shown and the dialog never opens.
 			if (EmployeeDataAccess.LoadMonthNote(this.name, (short)this.idt, (byte)this.icl, out value, out error))
 			{
-				dialog.gsd(value);
+				dialog.SetText(value);
 				if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 				{
 					error = null;
-					if (EmployeeDataAccess.UpdateMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.gsd(), out error))
+					if (EmployeeDataAccess.UpdateMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.GetText(), out error))
 					{
 						ret = true;
 					}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// One day of a DutyCalendar: the paid shifts (and other kinds stored with them) and the on-call
 /// duty, with their times.
 /// </summary>
-internal sealed class gc
+internal sealed class DutyDay
 {
     private int year;
 
@@ -21,13 +21,13 @@ internal sealed class gc
 
     private TimeSpan extraTime;
 
-    public gc(int year, int month)
+    public DutyDay(int year, int month)
     {
         this.year = year;
         this.month = month;
     }
 
-    public gc(gc other)
+    public DutyDay(DutyDay other)
     {
         year = other.year;
         month = other.month;
@@ -40,19 +40,19 @@ internal sealed class gc
     }
 
     /// <summary>The time of the paid shifts.</summary>
-    public TimeSpan cvq()
+    public TimeSpan GetPaidTime()
     {
         return paidTime;
     }
 
     /// <summary>The time of the on-call duty.</summary>
-    public TimeSpan cvr()
+    public TimeSpan GetDutyTime()
     {
         return dutyTime;
     }
 
     /// <summary>The part of the paid shifts on Saturdays, Sundays and holidays.</summary>
-    public TimeSpan cvs()
+    public TimeSpan GetExtraTime()
     {
         return extraTime;
     }
@@ -60,7 +60,7 @@ internal sealed class gc
     /// <summary>
     /// Takes an entry: one on-call duty a day, and paid shifts that do not overlap each other.
     /// </summary>
-    public bool cvq(ScheduleEntry2 entry)
+    public bool Add(ScheduleEntry2 entry)
     {
         if (entry.Detail.GetKind() == AbsenceKind.OnCall)
         {
@@ -77,14 +77,14 @@ internal sealed class gc
             }
             paid.Add(new ScheduleEntry2(entry));
         }
-        jtu();
+        Recalculate();
         return true;
     }
 
     /// <summary>
     /// Removes the day's entry of the kind (the first paid one, or the duty).
     /// </summary>
-    public bool cvq(AbsenceKind kind)
+    public bool Remove(AbsenceKind kind)
     {
         if (kind == AbsenceKind.OnCall)
         {
@@ -99,34 +99,34 @@ internal sealed class gc
                 return false;
             paid.RemoveAt(index);
         }
-        jtu();
+        Recalculate();
         return true;
     }
 
     /// <summary>Has a paid duty.</summary>
-    public bool jtr()
+    public bool HasPaidDuty()
     {
         return paid.Exists(delegate (ScheduleEntry2 e) { return e.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY; });
     }
 
     /// <summary>Has an on-call duty.</summary>
-    public bool jtv()
+    public bool HasDuty()
     {
         return duty != null;
     }
 
     /// <summary>The first shift of the day: a paid one, else the duty.</summary>
-    public ScheduleEntry2 jts()
+    public ScheduleEntry2 GetFirstShift()
     {
         return paid.Count > 0 ? paid[0] : duty;
     }
 
-    public ScheduleEntry2[] jtt()
+    public ScheduleEntry2[] GetPaidShifts()
     {
         return paid.ToArray();
     }
 
-    public ScheduleEntry2 jtw()
+    public ScheduleEntry2 GetDuty()
     {
         return duty;
     }
@@ -134,7 +134,7 @@ internal sealed class gc
     /// <summary>
     /// Works the day's times out again.
     /// </summary>
-    public void jtu()
+    public void Recalculate()
     {
         Calendar calendar = Calendar.Create((ushort)year, (byte)month);
         paidTime = TimeSpan.Zero;
