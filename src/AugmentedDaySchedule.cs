@@ -128,7 +128,7 @@ internal sealed class AugmentedDaySchedule : ScheduleControl
         column++;
         for (int line = 0; line < 2; line++)
         {
-            for (int day = 1; day <= schedule.jha(); day++)
+            for (int day = 1; day <= schedule.GetDaysInMonth(); day++)
             {
                 GridCell cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, row, day, line + 1);
                 fnu.eqg(row, column++, cell);
@@ -148,7 +148,7 @@ internal sealed class AugmentedDaySchedule : ScheduleControl
         if (duty == null && row < GetEmployeeCount())
             duty = GetStatistics(row).GetFirstShift(day);
         if (duty != null)
-            fnu.eqg(row, 2 + schedule.jha() + day).__n70ec9fc0527d8cd32aa5189b(duty.Detail.GetCode());
+            fnu.eqg(row, 2 + schedule.GetDaysInMonth() + day).__n70ec9fc0527d8cd32aa5189b(duty.Detail.GetCode());
     }
 
     protected override void RefreshDayCells(int row, ScheduleEntry2 entry)

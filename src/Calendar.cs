@@ -41,19 +41,9 @@ public sealed class Calendar
         return date;
     }
 
-    public DateTime ahl()
-    {
-        return date;
-    }
-
     public int GetYear()
     {
         return date.Year;
-    }
-
-    public ushort jhb()
-    {
-        return (ushort)date.Year;
     }
 
     public int GetWorkKindId()
@@ -62,11 +52,6 @@ public sealed class Calendar
     }
 
     public byte GetMonth()
-    {
-        return (byte)date.Month;
-    }
-
-    public byte ahm()
     {
         return (byte)date.Month;
     }
@@ -84,11 +69,6 @@ public sealed class Calendar
     public int GetDaysInMonth()
     {
         return days.Length;
-    }
-
-    public byte jha()
-    {
-        return (byte)days.Length;
     }
 
     public string GetKindName()
@@ -166,22 +146,12 @@ public sealed class Calendar
         return Sum(start, length, delegate (DateTime day) { return GetState(day) == PageState.Normal; });
     }
 
-    public TimeSpan byu(DateTime start, TimeSpan length)
-    {
-        return ComputeWorkTime(start, length);
-    }
-
     /// <summary>
     /// The part of a shift that falls on Saturdays, Sundays, free days and holidays.
     /// </summary>
     public TimeSpan ComputeExtraTime(DateTime start, TimeSpan length)
     {
         return Sum(start, length, delegate (DateTime day) { return GetState(day) != PageState.Normal; });
-    }
-
-    public TimeSpan byx(DateTime start, TimeSpan length)
-    {
-        return ComputeExtraTime(start, length);
     }
 
     public TimeSpan ComputeSaturdayTime(DateTime start, TimeSpan length)

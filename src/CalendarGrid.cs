@@ -69,18 +69,18 @@ internal sealed class CalendarGrid : ScheduleControl
 	{
 		if (kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (kom.Detail.GetKind() == AbsenceKind.WYLOT && kom.Weight == 0))
 		{
-			// Only the description row is filled here. With rows spaced jha() + 2 cells apart and
-			// jha() = 4, Priority 1 lands at 3 + 2 * 6 + 0 = 15.
-			int idx = 3 + 2 * (schedule.jha() + 2) + kom.Priority - 1;
+			// Only the description row is filled here. With rows spaced GetDaysInMonth() + 2 cells apart and
+			// GetDaysInMonth() = 4, Priority 1 lands at 3 + 2 * 6 + 0 = 15.
+			int idx = 3 + 2 * (schedule.GetDaysInMonth() + 2) + kom.Priority - 1;
 			fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
 		}
 		else
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				// Row i sits i * (jha() + 2) cells on: one label, jha() slot cells and one
+				// Row i sits i * (GetDaysInMonth() + 2) cells on: one label, GetDaysInMonth() slot cells and one
 				// trailing cell per row, as BuildHeaderRows lays them out. Priority is 1-based.
-				int idx = 3 + i * (schedule.jha() + 2) + kom.Priority - 1;
+				int idx = 3 + i * (schedule.GetDaysInMonth() + 2) + kom.Priority - 1;
 				switch (i)
 				{
 				case 0:
@@ -110,7 +110,7 @@ internal sealed class CalendarGrid : ScheduleControl
 			GridCell cell = foi(Labels[i], fnn[2], fnr, new Point(fnl, fnm), false, fnx, 0, string.Empty);
 			fnu.eqg(key, wid++, cell);
 			fnl += cell.kal() + 2;
-			for (int j = 1; j <= schedule.jha(); j++)
+			for (int j = 1; j <= schedule.GetDaysInMonth(); j++)
 			{
 				switch (i)
 				{
@@ -157,7 +157,7 @@ internal sealed class CalendarGrid : ScheduleControl
 	{
 		ScheduleEntry2 kom = fqd(rowIndex, koll);
 		int idx;
-		int count = schedule.jha();
+		int count = schedule.GetDaysInMonth();
 		if (kom != null)
 		{
 			if ((kom.Detail.GetKind() == AbsenceKind.WYLOT && kom.Weight == 0) || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE)

@@ -66,8 +66,8 @@ internal sealed class DutyStatistics : Employee
     public DutyStatistics(string name, Calendar calendar, Assignment assignment)
         : base(name, calendar, assignment)
     {
-        // The duty calendar accepts days 1 to jha() only, for year jhb() and month ahm().
-        dutyCalendar = new DutyCalendar(calendar.jha(), (int)calendar.jhb(), (int)calendar.ahm());
+        // The duty calendar accepts days 1 to GetDaysInMonth() only, for year GetYear() and month GetMonth().
+        dutyCalendar = new DutyCalendar((byte)calendar.GetDaysInMonth(), calendar.GetYear(), calendar.GetMonth());
     }
 
     public DutyStatistics(DutyStatistics c)
@@ -108,7 +108,7 @@ internal sealed class DutyStatistics : Employee
     }
 
     /// <summary>
-    /// After the base recomputes, the paid-duty byu share is added to both cst and csu. These are
+    /// After the base recomputes, the paid-duty ComputeWorkTime share is added to both cst and csu. These are
     /// the same two fields RecordPaidShift raises for each such shift.
     /// </summary>
     public override void RecalculatePrimaryTimes()
@@ -122,7 +122,7 @@ internal sealed class DutyStatistics : Employee
     }
 
     /// <summary>
-    /// Likewise, the byx share is added to csv and csw after the base recomputes.
+    /// Likewise, the ComputeExtraTime share is added to csv and csw after the base recomputes.
     /// </summary>
     public override void RecalculateSecondaryTimes()
     {
@@ -214,15 +214,15 @@ internal sealed class DutyStatistics : Employee
             {
                 // entry.Priority serves as the day of month. DateTime throws if it, or the start
                 // hour or minute, is out of range.
-                DateTime rt = new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
+                DateTime rt = new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
                 csp++;
                 csq++;
                 csr = csr + entry.Duration;
                 css = css + entry.Duration;
-                cst = cst + cso.byu(rt, entry.Duration);
-                csu = csu + cso.byu(rt, entry.Duration);
-                csv = csv + cso.byx(rt, entry.Duration);
-                csw = csw + cso.byx(rt, entry.Duration);
+                cst = cst + cso.ComputeWorkTime(rt, entry.Duration);
+                csu = csu + cso.ComputeWorkTime(rt, entry.Duration);
+                csv = csv + cso.ComputeExtraTime(rt, entry.Duration);
+                csw = csw + cso.ComputeExtraTime(rt, entry.Duration);
             }
 
             return true;
@@ -243,15 +243,15 @@ internal sealed class DutyStatistics : Employee
         {
             if (entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
             {
-                DateTime e = new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
+                DateTime e = new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
                 csp--;
                 csq--;
                 csr = csr - entry.Duration;
                 css = css - entry.Duration;
-                cst = cst - cso.byu(e, entry.Duration);
-                csu = csu - cso.byu(e, entry.Duration);
-                csv = csv - cso.byx(e, entry.Duration);
-                csw = csw - cso.byx(e, entry.Duration);
+                cst = cst - cso.ComputeWorkTime(e, entry.Duration);
+                csu = csu - cso.ComputeWorkTime(e, entry.Duration);
+                csv = csv - cso.ComputeExtraTime(e, entry.Duration);
+                csw = csw - cso.ComputeExtraTime(e, entry.Duration);
             }
 
             return true;
@@ -306,7 +306,7 @@ internal sealed class DutyStatistics : Employee
                 entry = r[i];
                 if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
-                    rt += cso.byu(new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority,
+                    rt += cso.ComputeWorkTime(new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
                 }
             }
@@ -326,7 +326,7 @@ internal sealed class DutyStatistics : Employee
                 entry = r[i];
                 if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
-                    rt += cso.byx(new DateTime((int)cso.jhb(), (int)cso.ahm(), entry.Priority,
+                    rt += cso.ComputeExtraTime(new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
                 }
             }

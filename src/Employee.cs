@@ -23,11 +23,11 @@ public class Employee : ICloneable
     protected TimeSpan csr;
     protected TimeSpan css;
 
-    /// <summary>The part on ordinary days (Calendar.byu), of all entries and of work entries.</summary>
+    /// <summary>The part on ordinary days (Calendar.ComputeWorkTime), of all entries and of work entries.</summary>
     protected TimeSpan cst;
     protected TimeSpan csu;
 
-    /// <summary>The part on Saturdays, Sundays and holidays (Calendar.byx), likewise.</summary>
+    /// <summary>The part on Saturdays, Sundays and holidays (Calendar.ComputeExtraTime), likewise.</summary>
     protected TimeSpan csv;
     protected TimeSpan csw;
 
@@ -180,7 +180,7 @@ public class Employee : ICloneable
             ScheduleEntry2 entry = entries[i];
             if (entry == null)
                 continue;
-            TimeSpan part = cso.byu(GetStart(entry, (byte)(i + 1)), entry.Duration);
+            TimeSpan part = cso.ComputeWorkTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
             cst += part;
             if (entry.IsExempt())
                 csu += part;
@@ -195,7 +195,7 @@ public class Employee : ICloneable
             ScheduleEntry2 entry = entries[i];
             if (entry == null)
                 continue;
-            TimeSpan part = cso.byx(GetStart(entry, (byte)(i + 1)), entry.Duration);
+            TimeSpan part = cso.ComputeExtraTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
             csv += part;
             if (entry.IsExempt())
                 csw += part;
@@ -215,8 +215,8 @@ public class Employee : ICloneable
     private void Count(ScheduleEntry2 entry, byte day, int sign)
     {
         DateTime start = GetStart(entry, day);
-        TimeSpan ordinary = cso.byu(start, entry.Duration);
-        TimeSpan other = cso.byx(start, entry.Duration);
+        TimeSpan ordinary = cso.ComputeWorkTime(start, entry.Duration);
+        TimeSpan other = cso.ComputeExtraTime(start, entry.Duration);
         csp = (byte)(csp + sign);
         csr += sign > 0 ? entry.Duration : -entry.Duration;
         cst += sign > 0 ? ordinary : -ordinary;

@@ -167,7 +167,7 @@ internal sealed class GridSheetPrinter : PrintingBase
             // This skips the 60-unit header band where the names are drawn rotated.
             y += rowHeights[0];
 
-            int dayCount = document.GetSchedule().jha();
+            int dayCount = document.GetSchedule().GetDaysInMonth();
 
             graphics.DrawLine(rowPen, topLeft.X, y, bottomRight.X, y);
 

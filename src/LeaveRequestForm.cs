@@ -341,8 +341,8 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 	private bool ScheduleExists()
 	{
 		string name = employeeStep.GetTitle();
-		int year = calendar.ahl().Year;
-		int month = calendar.ahl().Month;
+		int year = calendar.GetMonthStart().Year;
+		int month = calendar.GetMonthStart().Month;
 		string message = null;
 		bool exists;
 
@@ -447,8 +447,8 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				settingsPanel.Visible = false;
 				this.Controls.Add(employeeStep);
 			}
-			else if (employeeStep.GetYear() == (short) settingsPanel.GetScheduleData().jhb()
-			         && employeeStep.GetMonth() == settingsPanel.GetScheduleData().ahm())
+			else if (employeeStep.GetYear() == (short) settingsPanel.GetScheduleData().GetYear()
+			         && employeeStep.GetMonth() == settingsPanel.GetScheduleData().GetMonth())
 			{
 				PlaceStep(employeeStep);
 				settingsPanel.Visible = false;
@@ -503,8 +503,8 @@ internal sealed class LeaveRequestForm : Form, DataSourceBase
 				message.Append(employeeStep.GetTitle());
 				message.Append(StringResources.esp(563445692));
 				// Month runs 1 to 12 and the names array starts at 0.
-				message.Append(MonthNames.Names[calendar.ahl().Month - 1].ToLower());
-				message.Append(StringResources.esp(563569888) + calendar.ahl().Year.ToString());
+				message.Append(MonthNames.Names[calendar.GetMonthStart().Month - 1].ToLower());
+				message.Append(StringResources.esp(563569888) + calendar.GetMonthStart().Year.ToString());
 				message.AppendLine(StringResources.esp(563445665));
 
 				ShowWaitDialog(false);

@@ -453,7 +453,7 @@ internal sealed class PdfScheduleDocument : TimesheetPageBase
         graphics.DrawString(StringResources.GetString(563545376), HeaderBoldFont, XBrushes.Black, rect, CenterFormat);
 
         // окна дней:
-        byte dayCount = schedule.GetSchedule().jha();
+        byte dayCount = (byte)schedule.GetSchedule().GetDaysInMonth();
         double dayX = x;
         for (byte day = 1; day <= dayCount; day++)
         {

@@ -61,17 +61,17 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
     // end cells keep their old text.
     if (entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE || (entry.Detail.GetKind() == AbsenceKind.WYLOT && entry.Weight == 0))
     {
-      // Each header block spans jha() + 2 columns (label, jha() hour cells, trailing cell) after
+      // Each header block spans GetDaysInMonth() + 2 columns (label, GetDaysInMonth() hour cells, trailing cell) after
       // an offset of 3, and Priority counts from 1. Block 0 is start, 1 is end and 2 is code. With
-      // jha() = 7 and Priority 1: start 3, end 12, code 21.
-      int clm = 3 + (2 * (schedule.jha() + 2)) + entry.Priority - 1;
+      // GetDaysInMonth() = 7 and Priority 1: start 3, end 12, code 21.
+      int clm = 3 + (2 * (schedule.GetDaysInMonth() + 2)) + entry.Priority - 1;
       fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
     }
     else
     {
       for (int i = 0; i < 3; i++)
       {
-        int lrs = 3 + i * (schedule.jha() + 2) + entry.Priority - 1;
+        int lrs = 3 + i * (schedule.GetDaysInMonth() + 2) + entry.Priority - 1;
         if (i == 0)
           fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.Start.Ticks).ToShortTimeString());
         else if (i == 1)
@@ -100,7 +100,7 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
       fnl += cell.kal() + 2;
 
       //Rysowanie godzin natywnie
-      for (int j = 1; j <= schedule.jha(); j++)
+      for (int j = 1; j <= schedule.GetDaysInMonth(); j++)
 			{
         if (i < 2)
         {
@@ -156,7 +156,7 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
     if (entry != null)
     {
       int clm;
-      int snm = schedule.jha();
+      int snm = schedule.GetDaysInMonth();
       if (entry.Detail.GetKind() == AbsenceKind.WYLOT && entry.Weight == 0 || (entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE))
       {
         clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;

@@ -291,7 +291,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
             x += ColumnWidths[2];
             xgr.DrawLine(MediumPen, x, y, x, y + rect.Height);
             xgr.DrawString("Kat.", HeaderBoldFont, XBrushes.Black, rc, CenterFormat);
-            byte cl = dutyCycle.GetSchedule().jha();
+            byte cl = (byte)dutyCycle.GetSchedule().GetDaysInMonth();
             // Remembers where the day columns begin, for the weekday row drawn below.
             double _ry = x;
             for (byte _cl = 1; _cl <= cl; _cl++)
