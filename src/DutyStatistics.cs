@@ -57,7 +57,7 @@ internal sealed class ShiftTotals
 
 /// <summary>
 /// Employee whose month also holds on-call shifts in a DutyCalendar. Only DYZUR_PLATNY shifts also
-/// feed the base counters csp to csw.
+/// feed the base counters entryCount to otherWorkTime.
 /// </summary>
 internal sealed class DutyStatistics : Employee
 {
@@ -108,30 +108,30 @@ internal sealed class DutyStatistics : Employee
     }
 
     /// <summary>
-    /// After the base recomputes, the paid-duty ComputeWorkTime share is added to both cst and csu. These are
-    /// the same two fields RecordPaidShift raises for each such shift.
+    /// After the base recomputes, the paid-duty ComputeWorkTime share is added to both ordinaryTime
+    /// and ordinaryWorkTime. These are the same two fields RecordPaidShift raises for each such
+    /// shift.
     /// </summary>
     public override void RecalculatePrimaryTimes()
     {
         base.RecalculatePrimaryTimes();
 
-        TimeSpan returning = SumPaidDutyPrimaryTime();
-        TimeSpan returnin0 = SumPaidDutyPrimaryTime();
-        cst += returning;
-        csu += returnin0;
+        TimeSpan share = SumPaidDutyPrimaryTime();
+        ordinaryTime += share;
+        ordinaryWorkTime += share;
     }
 
     /// <summary>
-    /// Likewise, the ComputeExtraTime share is added to csv and csw after the base recomputes.
+    /// Likewise, the ComputeExtraTime share is added to otherTime and otherWorkTime after the base
+    /// recomputes.
     /// </summary>
     public override void RecalculateSecondaryTimes()
     {
         base.RecalculateSecondaryTimes();
 
-        TimeSpan returnin = SumPaidDutySecondaryTime();
-        TimeSpan returnin0 = SumPaidDutySecondaryTime();
-        csv += returnin;
-        csw += returnin0;
+        TimeSpan share = SumPaidDutySecondaryTime();
+        otherTime += share;
+        otherWorkTime += share;
     }
 
     public override bool Reset()
@@ -214,15 +214,15 @@ internal sealed class DutyStatistics : Employee
             {
                 // entry.Priority serves as the day of month. DateTime throws if it, or the start
                 // hour or minute, is out of range.
-                DateTime rt = new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
-                csp++;
-                csq++;
-                csr = csr + entry.Duration;
-                css = css + entry.Duration;
-                cst = cst + cso.ComputeWorkTime(rt, entry.Duration);
-                csu = csu + cso.ComputeWorkTime(rt, entry.Duration);
-                csv = csv + cso.ComputeExtraTime(rt, entry.Duration);
-                csw = csw + cso.ComputeExtraTime(rt, entry.Duration);
+                DateTime rt = new DateTime(calendar.GetYear(), calendar.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
+                entryCount++;
+                workCount++;
+                entryTime = entryTime + entry.Duration;
+                workTime = workTime + entry.Duration;
+                ordinaryTime = ordinaryTime + calendar.ComputeWorkTime(rt, entry.Duration);
+                ordinaryWorkTime = ordinaryWorkTime + calendar.ComputeWorkTime(rt, entry.Duration);
+                otherTime = otherTime + calendar.ComputeExtraTime(rt, entry.Duration);
+                otherWorkTime = otherWorkTime + calendar.ComputeExtraTime(rt, entry.Duration);
             }
 
             return true;
@@ -243,15 +243,15 @@ internal sealed class DutyStatistics : Employee
         {
             if (entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY)
             {
-                DateTime e = new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
-                csp--;
-                csq--;
-                csr = csr - entry.Duration;
-                css = css - entry.Duration;
-                cst = cst - cso.ComputeWorkTime(e, entry.Duration);
-                csu = csu - cso.ComputeWorkTime(e, entry.Duration);
-                csv = csv - cso.ComputeExtraTime(e, entry.Duration);
-                csw = csw - cso.ComputeExtraTime(e, entry.Duration);
+                DateTime e = new DateTime(calendar.GetYear(), calendar.GetMonth(), entry.Priority, entry.Start.Hours, entry.Start.Minutes, 0);
+                entryCount--;
+                workCount--;
+                entryTime = entryTime - entry.Duration;
+                workTime = workTime - entry.Duration;
+                ordinaryTime = ordinaryTime - calendar.ComputeWorkTime(e, entry.Duration);
+                ordinaryWorkTime = ordinaryWorkTime - calendar.ComputeWorkTime(e, entry.Duration);
+                otherTime = otherTime - calendar.ComputeExtraTime(e, entry.Duration);
+                otherWorkTime = otherWorkTime - calendar.ComputeExtraTime(e, entry.Duration);
             }
 
             return true;
@@ -306,7 +306,7 @@ internal sealed class DutyStatistics : Employee
                 entry = r[i];
                 if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
-                    rt += cso.ComputeWorkTime(new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority,
+                    rt += calendar.ComputeWorkTime(new DateTime(calendar.GetYear(), calendar.GetMonth(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
                 }
             }
@@ -326,7 +326,7 @@ internal sealed class DutyStatistics : Employee
                 entry = r[i];
                 if (entry != null && entry.Detail.GetKind() == AbsenceKind.DYZUR_PLATNY && entry.Duration.Ticks > 0)
                 {
-                    rt += cso.ComputeExtraTime(new DateTime(cso.GetYear(), cso.GetMonth(), entry.Priority,
+                    rt += calendar.ComputeExtraTime(new DateTime(calendar.GetYear(), calendar.GetMonth(), entry.Priority,
                                   entry.Start.Hours, entry.Start.Minutes, 0), entry.Duration);
                 }
             }

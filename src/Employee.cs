@@ -13,28 +13,28 @@ public class Employee : ICloneable
 
     private ScheduleEntry2[] entries;
 
-    protected Calendar cso;
+    protected Calendar calendar;
 
     /// <summary>Entries, and work entries.</summary>
-    protected byte csp;
-    protected byte csq;
+    protected byte entryCount;
+    protected byte workCount;
 
     /// <summary>Time of all entries, and of work entries.</summary>
-    protected TimeSpan csr;
-    protected TimeSpan css;
+    protected TimeSpan entryTime;
+    protected TimeSpan workTime;
 
     /// <summary>The part on ordinary days (Calendar.ComputeWorkTime), of all entries and of work entries.</summary>
-    protected TimeSpan cst;
-    protected TimeSpan csu;
+    protected TimeSpan ordinaryTime;
+    protected TimeSpan ordinaryWorkTime;
 
     /// <summary>The part on Saturdays, Sundays and holidays (Calendar.ComputeExtraTime), likewise.</summary>
-    protected TimeSpan csv;
-    protected TimeSpan csw;
+    protected TimeSpan otherTime;
+    protected TimeSpan otherWorkTime;
 
     public Employee(string name, Calendar calendar, Assignment assignment)
     {
         this.name = name;
-        this.cso = calendar;
+        this.calendar = calendar;
         this.assignment = assignment;
         entries = new ScheduleEntry2[calendar.GetDayCount()];
     }
@@ -42,7 +42,7 @@ public class Employee : ICloneable
     public Employee(Employee other)
     {
         name = other.name;
-        cso = other.cso;
+        calendar = other.calendar;
         assignment = other.assignment;
         entries = new ScheduleEntry2[other.entries.Length];
         for (int i = 0; i < entries.Length; i++)
@@ -50,14 +50,14 @@ public class Employee : ICloneable
             if (other.entries[i] != null)
                 entries[i] = new ScheduleEntry2(other.entries[i]);
         }
-        csp = other.csp;
-        csq = other.csq;
-        csr = other.csr;
-        css = other.css;
-        cst = other.cst;
-        csu = other.csu;
-        csv = other.csv;
-        csw = other.csw;
+        entryCount = other.entryCount;
+        workCount = other.workCount;
+        entryTime = other.entryTime;
+        workTime = other.workTime;
+        ordinaryTime = other.ordinaryTime;
+        ordinaryWorkTime = other.ordinaryWorkTime;
+        otherTime = other.otherTime;
+        otherWorkTime = other.otherWorkTime;
     }
 
     public virtual object Clone()
@@ -92,37 +92,37 @@ public class Employee : ICloneable
 
     public byte GetEntryCount()
     {
-        return csp;
+        return entryCount;
     }
 
     public byte GetWorkCount()
     {
-        return csq;
+        return workCount;
     }
 
     public TimeSpan GetEntryTime()
     {
-        return csr;
+        return entryTime;
     }
 
     public TimeSpan GetWorkTime()
     {
-        return css;
+        return workTime;
     }
 
     public TimeSpan GetOrdinaryTime()
     {
-        return cst;
+        return ordinaryTime;
     }
 
     public TimeSpan GetOtherTime()
     {
-        return csv;
+        return otherTime;
     }
 
     public TimeSpan GetOtherWorkTime()
     {
-        return csw;
+        return otherWorkTime;
     }
 
     /// <summary>
@@ -153,8 +153,8 @@ public class Employee : ICloneable
     public virtual bool Reset()
     {
         Array.Clear(entries, 0, entries.Length);
-        csp = csq = 0;
-        csr = css = cst = csu = csv = csw = TimeSpan.Zero;
+        entryCount = workCount = 0;
+        entryTime = workTime = ordinaryTime = ordinaryWorkTime = otherTime = otherWorkTime = TimeSpan.Zero;
         return true;
     }
 
@@ -163,8 +163,8 @@ public class Employee : ICloneable
     /// </summary>
     public virtual void Refresh()
     {
-        csp = csq = 0;
-        csr = css = cst = csu = csv = csw = TimeSpan.Zero;
+        entryCount = workCount = 0;
+        entryTime = workTime = ordinaryTime = ordinaryWorkTime = otherTime = otherWorkTime = TimeSpan.Zero;
         for (int i = 0; i < entries.Length; i++)
         {
             if (entries[i] != null)
@@ -174,37 +174,37 @@ public class Employee : ICloneable
 
     public virtual void RecalculatePrimaryTimes()
     {
-        cst = csu = TimeSpan.Zero;
+        ordinaryTime = ordinaryWorkTime = TimeSpan.Zero;
         for (int i = 0; i < entries.Length; i++)
         {
             ScheduleEntry2 entry = entries[i];
             if (entry == null)
                 continue;
-            TimeSpan part = cso.ComputeWorkTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
-            cst += part;
+            TimeSpan part = calendar.ComputeWorkTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
+            ordinaryTime += part;
             if (entry.IsExempt())
-                csu += part;
+                ordinaryWorkTime += part;
         }
     }
 
     public virtual void RecalculateSecondaryTimes()
     {
-        csv = csw = TimeSpan.Zero;
+        otherTime = otherWorkTime = TimeSpan.Zero;
         for (int i = 0; i < entries.Length; i++)
         {
             ScheduleEntry2 entry = entries[i];
             if (entry == null)
                 continue;
-            TimeSpan part = cso.ComputeExtraTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
-            csv += part;
+            TimeSpan part = calendar.ComputeExtraTime(GetStart(entry, (byte)(i + 1)), entry.Duration);
+            otherTime += part;
             if (entry.IsExempt())
-                csw += part;
+                otherWorkTime += part;
         }
     }
 
     protected virtual bool IsEmpty()
     {
-        return csp == 0;
+        return entryCount == 0;
     }
 
     public bool HasEntries()
@@ -215,23 +215,23 @@ public class Employee : ICloneable
     private void Count(ScheduleEntry2 entry, byte day, int sign)
     {
         DateTime start = GetStart(entry, day);
-        TimeSpan ordinary = cso.ComputeWorkTime(start, entry.Duration);
-        TimeSpan other = cso.ComputeExtraTime(start, entry.Duration);
-        csp = (byte)(csp + sign);
-        csr += sign > 0 ? entry.Duration : -entry.Duration;
-        cst += sign > 0 ? ordinary : -ordinary;
-        csv += sign > 0 ? other : -other;
+        TimeSpan ordinary = calendar.ComputeWorkTime(start, entry.Duration);
+        TimeSpan other = calendar.ComputeExtraTime(start, entry.Duration);
+        entryCount = (byte)(entryCount + sign);
+        entryTime += sign > 0 ? entry.Duration : -entry.Duration;
+        ordinaryTime += sign > 0 ? ordinary : -ordinary;
+        otherTime += sign > 0 ? other : -other;
         if (entry.IsExempt())
         {
-            csq = (byte)(csq + sign);
-            css += sign > 0 ? entry.Duration : -entry.Duration;
-            csu += sign > 0 ? ordinary : -ordinary;
-            csw += sign > 0 ? other : -other;
+            workCount = (byte)(workCount + sign);
+            workTime += sign > 0 ? entry.Duration : -entry.Duration;
+            ordinaryWorkTime += sign > 0 ? ordinary : -ordinary;
+            otherWorkTime += sign > 0 ? other : -other;
         }
     }
 
     private DateTime GetStart(ScheduleEntry2 entry, byte day)
     {
-        return cso.GetDate().AddDays(day - 1).Add(entry.Start);
+        return calendar.GetDate().AddDays(day - 1).Add(entry.Start);
     }
 }
