@@ -3,9 +3,7 @@ using System.Drawing;
 /// <summary>
 /// One text field that EditableListControl draws and edits itself: its bounds, colours, font and
 /// text, whether it has the focus, and its selection. The selection has two ends, each kept both as
-/// a character index and as a pixel x: the caret (index jhr, x aiy) and the anchor (index jhz,
-/// x jhq). Setters are the overloads aix(int) caret index, aix(float) anchor x, aiy(int) anchor
-/// index and aiy(float) caret x.
+/// a character index and as a pixel x: the caret and the anchor.
 /// </summary>
 public class EditableItem
 {
@@ -38,63 +36,63 @@ public class EditableItem
     }
 
     /// <summary>Text.</summary>
-    public string __n261196dfec4c7ff132f7059e() { return text; }
+    public string GetText() { return text; }
 
     /// <summary>Sets the text; the control moves the caret itself afterwards.</summary>
-    public void __n261196dfec4c7ff132f7059e(string value) { text = value ?? string.Empty; }
+    public void SetText(string value) { text = value ?? string.Empty; }
 
     /// <summary>Font.</summary>
-    public Font aix() { return font; }
+    public Font GetFont() { return font; }
 
     /// <summary>Gives or takes the focus.</summary>
-    public void aix(bool value) { focused = value; }
+    public void SetFocused(bool value) { focused = value; }
 
     /// <summary>Caret index, kept within 0 and the text length.</summary>
-    public void aix(int index) { caretIndex = Clamp(index); }
+    public void SetCaretIndex(int index) { caretIndex = Clamp(index); }
 
     /// <summary>Anchor x in pixels.</summary>
-    public void aix(float x) { anchorX = x; }
+    public void SetAnchorX(float x) { anchorX = x; }
 
     /// <summary>Anchor index, kept within 0 and the text length.</summary>
-    public void aiy(int index) { anchorIndex = Clamp(index); }
+    public void SetAnchorIndex(int index) { anchorIndex = Clamp(index); }
 
     /// <summary>Caret x in pixels.</summary>
-    public void aiy(float x) { caretX = x; }
+    public void SetCaretX(float x) { caretX = x; }
 
-    public float aiy() { return caretX; }
+    public float GetCaretX() { return caretX; }
 
-    public float jhq() { return anchorX; }
+    public float GetAnchorX() { return anchorX; }
 
-    public int jhr() { return caretIndex; }
+    public int GetCaretIndex() { return caretIndex; }
 
-    public int jhz() { return anchorIndex; }
+    public int GetAnchorIndex() { return anchorIndex; }
 
-    public bool jhs() { return focused; }
+    public bool IsFocused() { return focused; }
 
-    public Rectangle jhw() { return bounds; }
+    public Rectangle GetBounds() { return bounds; }
 
     /// <summary>The rectangle the text is laid out in: the bounds inside the border.</summary>
-    public RectangleF jhy()
+    public RectangleF GetTextBounds()
     {
         RectangleF r = bounds;
         r.Inflate(-(borderWidth + 1), -(borderWidth + 1));
         return r;
     }
 
-    public StringFormat jhx() { return format; }
+    public StringFormat GetFormat() { return format; }
 
-    public Color aiz() { return backColor; }
+    public Color GetBackColor() { return backColor; }
 
-    public Color aja() { return borderColor; }
+    public Color GetBorderColor() { return borderColor; }
 
-    public int ajb() { return borderWidth; }
+    public int GetBorderWidth() { return borderWidth; }
 
-    public Color jht() { return foreColor; }
+    public Color GetForeColor() { return foreColor; }
 
-    public Color jia() { return selectionColor; }
+    public Color GetSelectionColor() { return selectionColor; }
 
     /// <summary>Whether the point lies in the field.</summary>
-    public bool jid(Point point) { return bounds.Contains(point); }
+    public bool Contains(Point point) { return bounds.Contains(point); }
 
     private int Clamp(int index)
     {

@@ -110,23 +110,23 @@ public class EditableListControl : UserControl
         EditableItem active = GetFocusedItem();
         if (active != null)
         {
-            active.aix(false);
+            active.SetFocused(false);
         }
 
         EditableItem obj = Items[index];
         if (caret == null)
         {
             caret = new InputCaret(this);
-            caret.esd(new Size(1, obj.aix().Height));
-            caret.esd(new Point(0, 0));
+            caret.SetSize(new Size(1, obj.GetFont().Height));
+            caret.SetPosition(new Point(0, 0));
         }
-        obj.aix(true);          // устанавливаем фокус на этот объект
+        obj.SetFocused(true);          // устанавливаем фокус на этот объект
         #region вызов метода, который перерасчитывает каретку
         // Must run before SelectCharacters, which takes the caret's X as its position.
         UpdateCaret(obj);
         #endregion
         #region меняем выделение
-        SelectCharacters(obj, (float)caret.kbs().X);
+        SelectCharacters(obj, (float)caret.GetPosition().X);
         #endregion
 
         this.Refresh();
@@ -181,48 +181,48 @@ public class EditableListControl : UserControl
         Pen pen;
         float start, end;
         PointF point;
-        Rectangle RECTANGLE = Obj.jhw();
+        Rectangle RECTANGLE = Obj.GetBounds();
         // An item with zero or negative width or height is not drawn at all.
         if (RECTANGLE.Width <= 0) { return; }
-        else if (Obj.jhw().Height <= 0) { return; }
+        else if (Obj.GetBounds().Height <= 0) { return; }
         // рисуем объект, сразу будет нарисован и фон
-        Graph.FillRectangle(new SolidBrush(Obj.aiz()), Obj.jhw());
+        Graph.FillRectangle(new SolidBrush(Obj.GetBackColor()), Obj.GetBounds());
         // если есть граница, то рисуем и её
-        if (Obj.ajb() > 0)
+        if (Obj.GetBorderWidth() > 0)
         {
-            pen = new Pen(Obj.aja(), Obj.ajb());
-            Graph.DrawRectangle(pen, Obj.jhw());
+            pen = new Pen(Obj.GetBorderColor(), Obj.GetBorderWidth());
+            Graph.DrawRectangle(pen, Obj.GetBounds());
         }
         // рисуем выделение
-        if (Obj.jhs())
+        if (Obj.IsFocused())
         {
-            // jhq() and aiy() can come in either order. Ordering them keeps the fill width
+            // GetAnchorX() and GetCaretX() can come in either order. Ordering them keeps the fill width
             // non-negative.
-            if (Obj.jhq() != Obj.aiy())
+            if (Obj.GetAnchorX() != Obj.GetCaretX())
             {
-                if (Obj.jhq() < Obj.aiy())
+                if (Obj.GetAnchorX() < Obj.GetCaretX())
                 {
-                    start = Obj.jhq();
-                    end = Obj.aiy();
+                    start = Obj.GetAnchorX();
+                    end = Obj.GetCaretX();
                 }
                 else
                 {
-                    start = Obj.aiy();
-                    end = Obj.jhq();
+                    start = Obj.GetCaretX();
+                    end = Obj.GetAnchorX();
                 }
-                Graph.FillRectangle(new SolidBrush(Obj.jia()),
-                    new RectangleF(start, GetTextOrigin(Obj).Y, end - start, (float)Obj.aix().Height));
+                Graph.FillRectangle(new SolidBrush(Obj.GetSelectionColor()),
+                    new RectangleF(start, GetTextOrigin(Obj).Y, end - start, (float)Obj.GetFont().Height));
             }
         }
         // выводим текст объекта, нельзя выводить, пока объект не получит метод FillRectangle
         // иначе объект будет закрашен поверх текста
-        if (Obj.__n261196dfec4c7ff132f7059e() != null)
+        if (Obj.GetText() != null)
         {
-            if (Obj.__n261196dfec4c7ff132f7059e().Length > 0)
+            if (Obj.GetText().Length > 0)
             {
                 point = GetTextOrigin(Obj);
-                Graph.DrawString(Obj.__n261196dfec4c7ff132f7059e(), Obj.aix(),
-                    new SolidBrush(Obj.jht()), point, stringFormat);
+                Graph.DrawString(Obj.GetText(), Obj.GetFont(),
+                    new SolidBrush(Obj.GetForeColor()), point, stringFormat);
             }
         }
 
@@ -288,13 +288,13 @@ public class EditableListControl : UserControl
                 break;
             case (Keys.Left):
             {
-                if (obj.jhr() > 0)
+                if (obj.GetCaretIndex() > 0)
                 {
                     #region установка каретки в позицию >
                     // Ctrl+Left goes straight to index 0, not one word back. Ctrl+Right goes to
                     // the end in the same way.
-                    if (e.Control) { obj.aix(0); }
-                    else { obj.aix(obj.jhr() - 1); }
+                    if (e.Control) { obj.SetCaretIndex(0); }
+                    else { obj.SetCaretIndex(obj.GetCaretIndex() - 1); }
                     #endregion
                     #region выделение
                     // shiftSelecting has to be set before the SelectCharacters call at the end of
@@ -307,11 +307,11 @@ public class EditableListControl : UserControl
             }
             case (Keys.Right):
             {
-                if (obj.jhr() < obj.__n261196dfec4c7ff132f7059e().Length)
+                if (obj.GetCaretIndex() < obj.GetText().Length)
                 {
                     #region установка каретки в позицию <
-                    if (e.Control) { obj.aix(obj.__n261196dfec4c7ff132f7059e().Length); }
-                    else { obj.aix(obj.jhr() + 1); }
+                    if (e.Control) { obj.SetCaretIndex(obj.GetText().Length); }
+                    else { obj.SetCaretIndex(obj.GetCaretIndex() + 1); }
                     #endregion
                     #region выделение
                     if (e.Shift) { shiftSelecting = true; }
@@ -325,7 +325,7 @@ public class EditableListControl : UserControl
                 #region установка каретки в позицию |<
                 // Home and End set the index without a range check, because 0 and Length are
                 // always valid.
-                obj.aix(0);
+                obj.SetCaretIndex(0);
                 #endregion
                 #region выделение
                 if (e.Shift) { shiftSelecting = true; }
@@ -336,7 +336,7 @@ public class EditableListControl : UserControl
             case (Keys.End):
             {
                 #region установка каретки в позицию >|
-                obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+                obj.SetCaretIndex(obj.GetText().Length);
                 #endregion
                 #region выделение
                 if (e.Shift) { shiftSelecting = true; }
@@ -346,7 +346,7 @@ public class EditableListControl : UserControl
             }
             case (Keys.Delete):
             {
-                if (obj.jhr() != obj.jhz())
+                if (obj.GetCaretIndex() != obj.GetAnchorIndex())
                 {
                     #region удаление выделенной последовательности
                     // With a selection, Delete reuses the backspace path in OnKeyPress, which
@@ -354,13 +354,13 @@ public class EditableListControl : UserControl
                     OnKeyPress(new KeyPressEventArgs((char)8));
                     #endregion
                 }
-                else if (obj.jhr() < obj.__n261196dfec4c7ff132f7059e().Length)
+                else if (obj.GetCaretIndex() < obj.GetText().Length)
                 {
                     #region установка каретки в позицию >
-                    // Delete with no selection calls aix with jhr() + 1 and then sends backspace,
-                    // which cuts the character before jhr(). Nothing happens at the end of the
+                    // Delete with no selection calls SetCaretIndex with GetCaretIndex() + 1 and then sends backspace,
+                    // which cuts the character before GetCaretIndex(). Nothing happens at the end of the
                     // text.
-                    obj.aix(obj.jhr() + 1);
+                    obj.SetCaretIndex(obj.GetCaretIndex() + 1);
                     #endregion
                     #region удаление
                     OnKeyPress(new KeyPressEventArgs((char)8));
@@ -378,7 +378,7 @@ public class EditableListControl : UserControl
         #region меняем выделение
         // The caret's X is passed as if it were a mouse position, so keyboard moves go through the
         // same selection code as the mouse.
-        SelectCharacters(obj, (float)caret.kbs().X);
+        SelectCharacters(obj, (float)caret.GetPosition().X);
         #endregion
         this.Refresh();
     }
@@ -393,7 +393,7 @@ public class EditableListControl : UserControl
         if (obj == null) { return; }
         if (caret == null) { return; }
         // убираем каретку
-        caret.ese();
+        caret.Hide();
         // выполняем операцию
         switch (e.KeyChar)
         {
@@ -401,21 +401,21 @@ public class EditableListControl : UserControl
             // 8 is backspace.
             case (char)8:
             {
-                if (obj.jhr() != obj.jhz())
+                if (obj.GetCaretIndex() != obj.GetAnchorIndex())
                 {
                     #region Удаляем последовательность
                     DeleteSelection(obj);
                     #endregion
                 }
-                else if (obj.jhr() > 0)
+                else if (obj.GetCaretIndex() > 0)
                 {
                     #region обычное удаление
-                    // Removes the one character before jhr(); at index 0 the branch is skipped and
+                    // Removes the one character before GetCaretIndex(); at index 0 the branch is skipped and
                     // the text stays unchanged.
-                    obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr() - 1) + obj.__n261196dfec4c7ff132f7059e().Substring(obj.jhr()));
+                    obj.SetText(obj.GetText().Substring(0, obj.GetCaretIndex() - 1) + obj.GetText().Substring(obj.GetCaretIndex()));
                     #endregion
                     #region установка каретки влево
-                    obj.aix(obj.jhr() - 1);
+                    obj.SetCaretIndex(obj.GetCaretIndex() - 1);
                     #endregion
                 }
                 break;
@@ -448,10 +448,10 @@ public class EditableListControl : UserControl
                             UpdateCaret(obj);
                             this.Refresh();
                             #endregion
-                            caret.kbu();              // ставим каретку
+                            caret.Show();              // ставим каретку
                             // Returning here skips the SelectCharacters call at the end. With
                             // neither mousePressed nor shiftSelecting set, that call passes the
-                            // same values to aiy and aix and would cancel the select-all.
+                            // same values to SetCaretX and SetAnchorX and would cancel the select-all.
                             return;
                         }
                     }
@@ -459,22 +459,22 @@ public class EditableListControl : UserControl
                     {
                         #region удаляем выделение, если есть
                         // A typed character replaces the selection before it is inserted.
-                        if (obj.jhr() != obj.jhz()) { DeleteSelection(obj); }
+                        if (obj.GetCaretIndex() != obj.GetAnchorIndex()) { DeleteSelection(obj); }
                         #endregion
                         #region добавление символа
                         // если каретка в конце текста
-                        if (obj.jhr() == obj.__n261196dfec4c7ff132f7059e().Length)
+                        if (obj.GetCaretIndex() == obj.GetText().Length)
                             // просто добавляем символы
-                            obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e() + e.KeyChar);
+                            obj.SetText(obj.GetText() + e.KeyChar);
                         // если каретка в любом другом случае
                         else
                         {
                             // добавляем символ
-                            obj.__n261196dfec4c7ff132f7059e(obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr()) + e.KeyChar + obj.__n261196dfec4c7ff132f7059e().Substring(obj.jhr()));
+                            obj.SetText(obj.GetText().Substring(0, obj.GetCaretIndex()) + e.KeyChar + obj.GetText().Substring(obj.GetCaretIndex()));
                         }
-                        // The character goes in at index jhr(). For "ac" at index 1, typing b
-                        // gives "abc", then aix is called with 2.
-                        obj.aix(obj.jhr() + 1);
+                        // The character goes in at index GetCaretIndex(). For "ac" at index 1, typing b
+                        // gives "abc", then SetCaretIndex is called with 2.
+                        obj.SetCaretIndex(obj.GetCaretIndex() + 1);
                         #endregion
                     }
                 }
@@ -485,9 +485,9 @@ public class EditableListControl : UserControl
         // перерасчет каретки
         UpdateCaret(obj);
         // изменяем выделение
-        SelectCharacters(obj, (float)caret.kbs().X);
+        SelectCharacters(obj, (float)caret.GetPosition().X);
         this.Refresh();
-        caret.kbu();              // ставим каретку
+        caret.Show();              // ставим каретку
     }
 
     /// <summary>
@@ -534,15 +534,15 @@ public class EditableListControl : UserControl
         if (mouseItem != null)
         {
             // The caret is created on the first click on an item: 1 pixel wide and as tall as that
-            // item's aix() font.
+            // item's GetFont().
             if (caret == null)
             {
                 caret = new InputCaret(this);
-                caret.esd(new Size(1, mouseItem.aix().Height));
-                caret.esd(new Point(0, 0));
+                caret.SetSize(new Size(1, mouseItem.GetFont().Height));
+                caret.SetPosition(new Point(0, 0));
             }
             ClearFocus();          // убираем выделение с активных объектов
-            mouseItem.aix(true);
+            mouseItem.SetFocused(true);
             // This runs while mousePressed is still false, so the click itself sets both ends at
             // the click point. A later drag then moves only one end.
             SelectCharacters(mouseItem, (float)e.X);
@@ -562,7 +562,7 @@ public class EditableListControl : UserControl
             // an item is clicked again.
             if (caret != null)
             {
-                caret.esf();
+                caret.Destroy();
                 caret = null;
             }
             ClearFocus();          // убираем выделение с активных объектов
@@ -629,40 +629,40 @@ public class EditableListControl : UserControl
     /// <param name="obj">Объект для прорисовки</param>
     private Point GetTextOrigin(EditableItem obj)
     {
-        RectangleF RECTANGLE = obj.jhy();
+        RectangleF RECTANGLE = obj.GetTextBounds();
         System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
-        SizeF COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(), PointF.Empty);
+        SizeF COORD = MeasureText(Graph, obj.GetFont(), obj.GetText(), PointF.Empty);
         Graph.Dispose();
         #region задание коорд.
         float X = RECTANGLE.X, Y = RECTANGLE.Y;
         // по X
-        if ((int)obj.jhx().Alignment == (int)StringAlignment.Near) { X = RECTANGLE.X; }
-        else if (obj.jhx().Alignment == StringAlignment.Far)
+        if ((int)obj.GetFormat().Alignment == (int)StringAlignment.Near) { X = RECTANGLE.X; }
+        else if (obj.GetFormat().Alignment == StringAlignment.Far)
         {
             float x = RECTANGLE.X + RECTANGLE.Width - COORD.Width;
             // Text wider than the rectangle stays on the left edge. With X 10, width 100 and text
             // 120 wide, x would be -10, so X stays 10.
             if (x > RECTANGLE.X) { X = x; }
         }
-        else if (obj.jhx().Alignment == StringAlignment.Center)
+        else if (obj.GetFormat().Alignment == StringAlignment.Center)
         {
             // With X 10, width 100 and text 40 wide: Far gives 70 and Center gives 40.
             float x = RECTANGLE.X + (RECTANGLE.Width - COORD.Width) / 2;
             if (x > RECTANGLE.X) { X = x; }
         }
         // по Y
-        if ((int)obj.jhx().LineAlignment == (int)StringAlignment.Near) { Y = RECTANGLE.Y; }
-        else if (obj.jhx().LineAlignment == StringAlignment.Far)
+        if ((int)obj.GetFormat().LineAlignment == (int)StringAlignment.Near) { Y = RECTANGLE.Y; }
+        else if (obj.GetFormat().LineAlignment == StringAlignment.Far)
         {
             // Empty text measures zero height, so the font height is used instead. This keeps the
             // caret of an empty field at the same vertical spot as typed text.
-            if (COORD.Height == 0) { COORD.Height = (float)obj.aix().Height; }
+            if (COORD.Height == 0) { COORD.Height = (float)obj.GetFont().Height; }
             float y = RECTANGLE.Y + RECTANGLE.Height - COORD.Height;
             if (y > RECTANGLE.Y) { Y = y; }
         }
-        else if (obj.jhx().LineAlignment == StringAlignment.Center)
+        else if (obj.GetFormat().LineAlignment == StringAlignment.Center)
         {
-            if (COORD.Height == 0) { COORD.Height = (float)obj.aix().Height; }
+            if (COORD.Height == 0) { COORD.Height = (float)obj.GetFont().Height; }
             float y = RECTANGLE.Y + (RECTANGLE.Height - COORD.Height) / 2;
             if (y > RECTANGLE.Y) { Y = y; }
         }
@@ -678,21 +678,21 @@ public class EditableListControl : UserControl
     private void SelectAll(EditableItem obj)
     {
         if (obj == null) { return; }
-        if (obj.__n261196dfec4c7ff132f7059e() == null) { return; }
-        if (obj.__n261196dfec4c7ff132f7059e().Length <= 0) { return; }
+        if (obj.GetText() == null) { return; }
+        if (obj.GetText().Length <= 0) { return; }
         // выделяем все
         System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
-        SizeF COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(),
+        SizeF COORD = MeasureText(Graph, obj.GetFont(), obj.GetText(),
             (PointF)GetTextOrigin(obj));
         Graph.Dispose();
         // The float calls get pixel positions: the text origin X, and origin plus the full text
         // width. The int calls get character indexes 0 and Length.
-        obj.aix((float)GetTextOrigin(obj).X);
-        obj.aiy(obj.jhq() + COORD.Width);
+        obj.SetAnchorX((float)GetTextOrigin(obj).X);
+        obj.SetCaretX(obj.GetAnchorX() + COORD.Width);
         // начало выделения в позицию |<
-        obj.aiy(0);
+        obj.SetAnchorIndex(0);
         // каретка в позицию >|
-        obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+        obj.SetCaretIndex(obj.GetText().Length);
     }
     #region вспомогательные методы для работы с кареткой
     /// <summary>
@@ -703,24 +703,24 @@ public class EditableListControl : UserControl
     {
         if ((caret == null) || (obj == null)) { return; }
         Point pointOnStart = GetTextOrigin(obj);
-        if (obj.__n261196dfec4c7ff132f7059e() != null)
+        if (obj.GetText() != null)
         {
-            if (obj.__n261196dfec4c7ff132f7059e().Length > 0)
+            if (obj.GetText().Length > 0)
             {
-                // jhr() must lie between 0 and Length, or Substring throws.
-                string str = obj.__n261196dfec4c7ff132f7059e().Substring(0, obj.jhr());
+                // GetCaretIndex() must lie between 0 and Length, or Substring throws.
+                string str = obj.GetText().Substring(0, obj.GetCaretIndex());
                 System.Drawing.Graphics Graph = this.CreateGraphics();           // контекст Graphics
-                SizeF COORD = MeasureText(Graph, obj.aix(), str, (PointF)GetTextOrigin(obj));
+                SizeF COORD = MeasureText(Graph, obj.GetFont(), str, (PointF)GetTextOrigin(obj));
                 Graph.Dispose();
                 // With origin X 10 and the prefix measuring 23.6 wide, the caret goes to
                 // Math.Round(33.6) = 34.
-                caret.esd(new Point((int)Math.Round(pointOnStart.X + COORD.Width),
+                caret.SetPosition(new Point((int)Math.Round(pointOnStart.X + COORD.Width),
                     pointOnStart.Y));
                 return;
             }
         }
         // Null or empty text puts the caret at the text origin.
-        caret.esd(new Point(pointOnStart.X, pointOnStart.Y));
+        caret.SetPosition(new Point(pointOnStart.X, pointOnStart.Y));
     }
     #endregion
 
@@ -749,41 +749,41 @@ public class EditableListControl : UserControl
         // каретка с левой позиции
         if (mouse <= start)
         {
-            // While dragging or extending with Shift, only aiy(float) and aix(int) are called. The
-            // aix(float) and aiy(int) values from before are left untouched.
+            // While dragging or extending with Shift, only SetCaretX and SetCaretIndex are called. The
+            // SetAnchorX and SetAnchorIndex values from before are left untouched.
             if ((mousePressed == true) || (shiftSelecting == true))
             {
-                obj.aiy((float)start);     // начало выделения
-                obj.aix(0);           // каретка в позицию |<
+                obj.SetCaretX((float)start);     // начало выделения
+                obj.SetCaretIndex(0);           // каретка в позицию |<
             }
             else
             {
-                // Otherwise the float and int forms of aiy and aix all get the same values, which
+                // Otherwise the caret and anchor setters all get the same values, which
                 // leaves no range between them.
-                obj.aiy((float)start);     // начало выделения
-                obj.aix((float)start);
-                obj.aiy(0);           // каретка в позицию |<
-                obj.aix(0);
+                obj.SetCaretX((float)start);     // начало выделения
+                obj.SetAnchorX((float)start);
+                obj.SetAnchorIndex(0);           // каретка в позицию |<
+                obj.SetCaretIndex(0);
             }
         }
         else
         {
             SizeF COORD;
-            COORD = MeasureText(Graph, obj.aix(), obj.__n261196dfec4c7ff132f7059e(), (PointF)GetTextOrigin(obj));
+            COORD = MeasureText(Graph, obj.GetFont(), obj.GetText(), (PointF)GetTextOrigin(obj));
             #region каретка с правой позиции
             if (mouse > start + COORD.Width)
             {
                 if ((mousePressed == true) || (shiftSelecting == true))
                 {
-                    obj.aiy(start + COORD.Width);       // начало выделения
-                    obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);               // каретка в позицию >|
+                    obj.SetCaretX(start + COORD.Width);       // начало выделения
+                    obj.SetCaretIndex(obj.GetText().Length);               // каретка в позицию >|
                 }
                 else
                 {
-                    obj.aiy(start + COORD.Width); // начало выделения
-                    obj.aix(start + COORD.Width);
-                    obj.aiy(obj.__n261196dfec4c7ff132f7059e().Length);   // каретка в позицию >|
-                    obj.aix(obj.__n261196dfec4c7ff132f7059e().Length);
+                    obj.SetCaretX(start + COORD.Width); // начало выделения
+                    obj.SetAnchorX(start + COORD.Width);
+                    obj.SetAnchorIndex(obj.GetText().Length);   // каретка в позицию >|
+                    obj.SetCaretIndex(obj.GetText().Length);
                 }
             }
             #endregion
@@ -795,34 +795,34 @@ public class EditableListControl : UserControl
                 // Widens the prefix one character at a time until it reaches the mouse, then takes
                 // the nearer boundary. Example: start 10, "a" ends at 17, "ab" at 25, mouse at 20.
                 // Left is 3 and right is 5, so index 1 is chosen.
-                for (int i = 1, j = obj.__n261196dfec4c7ff132f7059e().Length; i <= j; i++)
+                for (int i = 1, j = obj.GetText().Length; i <= j; i++)
                 {
-                    string str = obj.__n261196dfec4c7ff132f7059e().Substring(0, i);
-                    COORD = MeasureText(Graph, obj.aix(), str, (PointF)GetTextOrigin(obj));
+                    string str = obj.GetText().Substring(0, i);
+                    COORD = MeasureText(Graph, obj.GetFont(), str, (PointF)GetTextOrigin(obj));
                     end = start + COORD.Width;
                     if (end < mouse)  { position = end; }
                     else
                     {
                         float left = mouse - position;   // отрезок от начала к курсору
                         float right = end - mouse;              // отрезок от курсора к концу
-                        // On an exact tie, the result depends on direction. To the right of jhq(),
+                        // On an exact tie, the result depends on direction. To the right of GetAnchorX(),
                         // the earlier boundary wins. Otherwise, and when not dragging, the later
                         // one wins.
                         if ((mousePressed == true) || (shiftSelecting == true))            // если нажата левая клавиша
                         {
                             // если мышь спереди, а не сзади выделяемого объекта
-                            if (mouse > obj.jhq())
+                            if (mouse > obj.GetAnchorX())
                             {
                                 if (left > right)
                                 {
-                                    obj.aiy(end);     // начало выделения
-                                    obj.aix(i);           // каретка в позиции >
+                                    obj.SetCaretX(end);     // начало выделения
+                                    obj.SetCaretIndex(i);           // каретка в позиции >
                                     break;
                                 }
                                 else
                                 {
-                                    obj.aiy(position);     // начало выделения
-                                    obj.aix(i - 1);           // каретка в позиции >
+                                    obj.SetCaretX(position);     // начало выделения
+                                    obj.SetCaretIndex(i - 1);           // каретка в позиции >
                                     break;
                                 }
                             }
@@ -830,14 +830,14 @@ public class EditableListControl : UserControl
                             {
                                 if (right > left)
                                 {
-                                    obj.aiy(position);     // начало выделения
-                                    obj.aix(i - 1);           // каретка в позиции >
+                                    obj.SetCaretX(position);     // начало выделения
+                                    obj.SetCaretIndex(i - 1);           // каретка в позиции >
                                     break;
                                 }
                                 else
                                 {
-                                    obj.aiy(end);     // начало выделения
-                                    obj.aix(i);           // каретка в позиции >
+                                    obj.SetCaretX(end);     // начало выделения
+                                    obj.SetCaretIndex(i);           // каретка в позиции >
                                     break;
                                 }
                             }
@@ -846,18 +846,18 @@ public class EditableListControl : UserControl
                         {
                             if (left < right)
                             {
-                                obj.aiy(position);     // начало выделения
-                                obj.aix(position);
-                                obj.aiy(i - 1);           // каретка в позиции >
-                                obj.aix(i - 1);
+                                obj.SetCaretX(position);     // начало выделения
+                                obj.SetAnchorX(position);
+                                obj.SetAnchorIndex(i - 1);           // каретка в позиции >
+                                obj.SetCaretIndex(i - 1);
                                 break;
                             }
                             else
                             {
-                                obj.aiy(end);     // начало выделения
-                                obj.aix(end);
-                                obj.aiy(i);           // каретка в позиции >
-                                obj.aix(i);
+                                obj.SetCaretX(end);     // начало выделения
+                                obj.SetAnchorX(end);
+                                obj.SetAnchorIndex(i);           // каретка в позиции >
+                                obj.SetCaretIndex(i);
                                 break;
                             }
                         }
@@ -878,27 +878,27 @@ public class EditableListControl : UserControl
         // узнаем точки пересечения
         int start;
         int end;
-        // jhz() and jhr() can come in either order. Ordering them keeps both Substring calls
+        // GetAnchorIndex() and GetCaretIndex() can come in either order. Ordering them keeps both Substring calls
         // valid.
-        if (obj.jhz() < obj.jhr())
+        if (obj.GetAnchorIndex() < obj.GetCaretIndex())
         {
-            start = obj.jhz();
-            end = obj.jhr();
+            start = obj.GetAnchorIndex();
+            end = obj.GetCaretIndex();
         }
         else
         {
-            start = obj.jhr();
-            end = obj.jhz();
+            start = obj.GetCaretIndex();
+            end = obj.GetAnchorIndex();
         }
-        // For "hello" with 1 and 4 this keeps "h" + "o" = "ho", then calls aix with 1.
-        string str1 = obj.__n261196dfec4c7ff132f7059e().Substring(0, start);
-        string str2 = obj.__n261196dfec4c7ff132f7059e().Substring(end);
-        obj.__n261196dfec4c7ff132f7059e(str1 + str2);
+        // For "hello" with 1 and 4 this keeps "h" + "o" = "ho", then calls SetCaretIndex with 1.
+        string str1 = obj.GetText().Substring(0, start);
+        string str2 = obj.GetText().Substring(end);
+        obj.SetText(str1 + str2);
         // перемещаем каретку в ее новое положение
-        obj.aix(start);
+        obj.SetCaretIndex(start);
         // убираем выделение
-        obj.aiy(0f);
-        obj.aix(0f);
+        obj.SetCaretX(0f);
+        obj.SetAnchorX(0f);
     }
 
     /// <summary>
@@ -913,7 +913,7 @@ public class EditableListControl : UserControl
         {
             // When items overlap, the first match in list order wins, which is the one painted
             // underneath.
-            if (Items[i].jid(point)) { return Items[i]; }
+            if (Items[i].Contains(point)) { return Items[i]; }
         }
         return null;
     }
@@ -927,8 +927,8 @@ public class EditableListControl : UserControl
         int count = Items.Count;
         for (int i = 0; i < count; i++)
         {
-            // Only the first item with jhs() true counts, even if several report it.
-            if (Items[i].jhs()) { return Items[i]; }
+            // Only the first item with IsFocused() true counts, even if several report it.
+            if (Items[i].IsFocused()) { return Items[i]; }
         }
         return null;
     }
@@ -941,7 +941,7 @@ public class EditableListControl : UserControl
         int count = Items.Count;
         for (int i = 0; i < count; i++)
         {
-            Items[i].aix(false);                                         // объект без фокуса
+            Items[i].SetFocused(false);                                         // объект без фокуса
         }
     }
 
@@ -956,11 +956,11 @@ public class EditableListControl : UserControl
         int index = GetFocusedIndex();
         if (index < 0) { return null; }
         #endregion
-        Items[index].aix(false);
+        Items[index].SetFocused(false);
         if (index < Items.Count - 1) { index++; }
         else { index = 0; }
         #region выделяем нужный объект
-        Items[index].aix(true);
+        Items[index].SetFocused(true);
         #endregion
         return Items[index];
     }
@@ -974,11 +974,11 @@ public class EditableListControl : UserControl
         int index = GetFocusedIndex();
         if (index < 0) { return null; }
         #endregion
-        Items[index].aix(false);
+        Items[index].SetFocused(false);
         if (index > 0) { index--; }
         else { index = Items.Count - 1; }
         #region выделяем нужный объект
-        Items[index].aix(true);
+        Items[index].SetFocused(true);
         #endregion
         return Items[index];
     }
@@ -993,7 +993,7 @@ public class EditableListControl : UserControl
         int count = Items.Count;
         for (int i = 0; i < count; i++)
         {
-            if (Items[i].jhs()) { return i; }
+            if (Items[i].IsFocused()) { return i; }
         }
         return 0;
     }

@@ -20,22 +20,22 @@ internal sealed class InputCaret
     }
 
     /// <summary>Position in the owner.</summary>
-    public Point kbs() { return bar == null ? Point.Empty : bar.Location; }
+    public Point GetPosition() { return bar == null ? Point.Empty : bar.Location; }
 
     /// <summary>Sets the size.</summary>
-    public void esd(Size size) { if (bar != null) bar.Size = size; }
+    public void SetSize(Size size) { if (bar != null) bar.Size = size; }
 
     /// <summary>Moves the caret.</summary>
-    public void esd(Point position) { if (bar != null) bar.Location = position; }
+    public void SetPosition(Point position) { if (bar != null) bar.Location = position; }
 
     /// <summary>Hides the caret.</summary>
-    public void ese() { if (bar != null) bar.Visible = false; }
+    public void Hide() { if (bar != null) bar.Visible = false; }
 
     /// <summary>Shows the caret.</summary>
-    public void kbu() { if (bar != null) { bar.Visible = true; bar.BringToFront(); } }
+    public void Show() { if (bar != null) { bar.Visible = true; bar.BringToFront(); } }
 
     /// <summary>Removes the caret from its owner.</summary>
-    public void esf()
+    public void Destroy()
     {
         if (bar == null) return;
         if (bar.Parent != null) bar.Parent.Controls.Remove(bar);

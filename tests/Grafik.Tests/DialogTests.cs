@@ -376,17 +376,17 @@ public class DialogTests
 
             MouseDown(list, 150, 15);
             Call(list, "OnKeyPress", new KeyPressEventArgs('d'));
-            Assert.Equal("abcd", first.__n261196dfec4c7ff132f7059e());
+            Assert.Equal("abcd", first.GetText());
             Call(list, "OnKeyPress", new KeyPressEventArgs((char)8));
             Call(list, "OnKeyPress", new KeyPressEventArgs((char)8));
-            Assert.Equal("ab", first.__n261196dfec4c7ff132f7059e());
+            Assert.Equal("ab", first.GetText());
 
             MouseDown(list, 20, 50);
-            Assert.False(first.jhs());
+            Assert.False(first.IsFocused());
             Call(list, "OnDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 20, 50, 0));
             Call(list, "OnKeyPress", new KeyPressEventArgs('q'));
-            Assert.Equal("q", second.__n261196dfec4c7ff132f7059e());
-            Assert.Equal("ab", first.__n261196dfec4c7ff132f7059e());
+            Assert.Equal("q", second.GetText());
+            Assert.Equal("ab", first.GetText());
             host.Close();
         }
     }
