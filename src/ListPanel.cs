@@ -122,15 +122,15 @@ internal sealed class ListPanel : ReportBase
 	}
 
 	/// <summary>
-	/// The hours/days choice is saved in this page's slot, dss.
+	/// The hours/days choice is saved in this page's slot, ListShowsHours.
 	/// </summary>
 	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		RadioButton button = (RadioButton)sender;
 		if (button.Name == StringResources.esp(563524956) && button.Checked)
-			SettingsStore2.dss(true);
+			SettingsStore2.ListShowsHours(true);
 		else if (button.Name == StringResources.esp(563524943) && button.Checked)
-			SettingsStore2.dss(false);
+			SettingsStore2.ListShowsHours(false);
 		base.OnModeChanged(sender, e);
 		this.HighlightTotals();
 	}
@@ -161,7 +161,7 @@ internal sealed class ListPanel : ReportBase
 
 	protected override void RestoreOptions()
 	{
-		this.ApplyLayout(SettingsStore2.dss());
+		this.ApplyLayout(SettingsStore2.ListShowsHours());
 	}
 
 	protected override void ReportInputErrors()

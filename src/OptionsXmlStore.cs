@@ -41,45 +41,45 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
         {
             AppendElement(StringResources.esp(563406318), SettingsStore2.dsr(), ref xnOptions);
         }
-        if (!SettingsStore2.dss())
+        if (!SettingsStore2.ListShowsHours())
         {
-            AppendElement(StringResources.esp(563406282), SettingsStore2.dss(), ref xnOptions);
+            AppendElement(StringResources.esp(563406282), SettingsStore2.ListShowsHours(), ref xnOptions);
         }
-        if (!SettingsStore2.dst())
+        if (!SettingsStore2.GetOvertimeClassicView())
         {
-            AppendElement(StringResources.esp(563406226), SettingsStore2.dst(), ref xnOptions);
+            AppendElement(StringResources.esp(563406226), SettingsStore2.GetOvertimeClassicView(), ref xnOptions);
         }
-        if (!SettingsStore2.dsu())
+        if (!SettingsStore2.GetSummaryClassicView())
         {
-            AppendElement(StringResources.esp(563406182), SettingsStore2.dsu(), ref xnOptions);
+            AppendElement(StringResources.esp(563406182), SettingsStore2.GetSummaryClassicView(), ref xnOptions);
         }
-        if (!SettingsStore2.dsv())
+        if (!SettingsStore2.TimesheetShowsHours())
         {
-            AppendElement(StringResources.esp(563406153), SettingsStore2.dsv(), ref xnOptions);
+            AppendElement(StringResources.esp(563406153), SettingsStore2.TimesheetShowsHours(), ref xnOptions);
         }
-        if (!SettingsStore2.dsw())
+        if (!SettingsStore2.ScheduleFormShowsHours())
         {
-            AppendElement(StringResources.esp(563406096), SettingsStore2.dsw(), ref xnOptions);
+            AppendElement(StringResources.esp(563406096), SettingsStore2.ScheduleFormShowsHours(), ref xnOptions);
         }
-        if (!SettingsStore2.dsx())
+        if (!SettingsStore2.SummaryShowsHours())
         {
-            AppendElement(StringResources.esp(563406563), SettingsStore2.dsx(), ref xnOptions);
+            AppendElement(StringResources.esp(563406563), SettingsStore2.SummaryShowsHours(), ref xnOptions);
         }
-        if (!SettingsStore2.dsy())
+        if (!SettingsStore2.czy_pokazac_szczegoly_kz())
         {
-            AppendElement(StringResources.esp(563406517), SettingsStore2.dsy(), ref xnOptions);
+            AppendElement(StringResources.esp(563406517), SettingsStore2.czy_pokazac_szczegoly_kz(), ref xnOptions);
         }
-        if (!SettingsStore2.dsz())
+        if (!SettingsStore2.czy_pokazac_szczegoly_kp())
         {
-            AppendElement(StringResources.esp(563406491), SettingsStore2.dsz(), ref xnOptions);
+            AppendElement(StringResources.esp(563406491), SettingsStore2.czy_pokazac_szczegoly_kp(), ref xnOptions);
         }
-        if (!SettingsStore2.dta())
+        if (!SettingsStore2.TableShowsHours())
         {
-            AppendElement(StringResources.esp(563406445), SettingsStore2.dta(), ref xnOptions);
+            AppendElement(StringResources.esp(563406445), SettingsStore2.TableShowsHours(), ref xnOptions);
         }
-        if (!SettingsStore2.dtb())
+        if (!SettingsStore2.GetShowHours())
         {
-            AppendElement(StringResources.esp(563406398), SettingsStore2.dtb(), ref xnOptions);
+            AppendElement(StringResources.esp(563406398), SettingsStore2.GetShowHours(), ref xnOptions);
         }
         // When nothing was written, no options element is added. The old one is still removed and
         // the file is still saved.
@@ -136,7 +136,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dss(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.ListShowsHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -146,7 +146,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dst(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.SetOvertimeClassicView(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -156,7 +156,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsu(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.SetSummaryClassicView(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -166,7 +166,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsv(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.TimesheetShowsHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -176,7 +176,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsw(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.ScheduleFormShowsHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -186,7 +186,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsx(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.SummaryShowsHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -196,7 +196,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsy(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.czy_pokazac_szczegoly_kz(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -206,7 +206,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dsz(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.czy_pokazac_szczegoly_kp(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -216,7 +216,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dta(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.TableShowsHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {
@@ -226,7 +226,7 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
                 {
                     try
                     {
-                        SettingsStore2.dtb(System.Convert.ToBoolean(xnNode.InnerText));
+                        SettingsStore2.SetShowHours(System.Convert.ToBoolean(xnNode.InnerText));
                     }
                     catch
                     {

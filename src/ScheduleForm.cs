@@ -234,13 +234,13 @@ internal sealed class ScheduleForm : ReportBase
 		// The chosen radio is persisted, and RestoreOptions reads it back on the next start.
 		if (radioButton.Name == StringResources.GetString(563524956) && radioButton.Checked)
 		{
-			SettingsStore2.dsw(true);
+			SettingsStore2.ScheduleFormShowsHours(true);
 		}
 		else
 		{
 			if (radioButton.Name == StringResources.GetString(563524943) && radioButton.Checked)
 			{
-				SettingsStore2.dsw(false);
+				SettingsStore2.ScheduleFormShowsHours(false);
 			}
 		}
 		base.OnModeChanged(sender, e);
@@ -322,7 +322,7 @@ internal sealed class ScheduleForm : ReportBase
 	}
 	protected override void RestoreOptions()
 	{
-		bool flag = SettingsStore2.dsw();
+		bool flag = SettingsStore2.ScheduleFormShowsHours();
 		this.ApplyLayout(flag);
 	}
 	protected override void OnSourceChanged()

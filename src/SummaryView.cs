@@ -321,13 +321,13 @@ internal sealed partial class SummaryView : ReportBase
 		var button = (RadioButton)sender;
 		if (button.Name == StringResources.esp(563524956) && button.Checked)
 		{
-			// Uses dsx, a different setting from the dsv used by TimesheetView, so each view keeps
-			// its own hours/days choice.
-			SettingsStore2.dsx(true);
+			// Uses SummaryShowsHours, a different setting from the TimesheetShowsHours used by
+			// TimesheetView, so each view keeps its own hours/days choice.
+			SettingsStore2.SummaryShowsHours(true);
 		}
 		else if (button.Name == StringResources.esp(563524943) && button.Checked)
 		{
-			SettingsStore2.dsx(false);
+			SettingsStore2.SummaryShowsHours(false);
 		}
 		base.OnModeChanged(sender, e);
 		// Before the first load there is no column to sort by.
@@ -359,8 +359,8 @@ internal sealed partial class SummaryView : ReportBase
 
 	protected override void RestoreOptions()
 	{
-		bool showDays = SettingsStore2.dsx();
-		this.ApplyLayout(showDays);
+		bool showHours = SettingsStore2.SummaryShowsHours();
+		this.ApplyLayout(showHours);
 	}
 
 	protected override void ReportInputErrors()

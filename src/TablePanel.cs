@@ -161,15 +161,15 @@ internal sealed class TablePanel : ReportBase
 	}
 
 	/// <summary>
-	/// The hours/days choice is saved in this page's slot, dta.
+	/// The hours/days choice is saved in this page's slot, TableShowsHours.
 	/// </summary>
 	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		RadioButton button = (RadioButton)sender;
 		if (button.Name == StringResources.esp(563524956) && button.Checked)
-			SettingsStore2.dta(true);
+			SettingsStore2.TableShowsHours(true);
 		else if (button.Name == StringResources.esp(563524943) && button.Checked)
-			SettingsStore2.dta(false);
+			SettingsStore2.TableShowsHours(false);
 		base.OnModeChanged(sender, e);
 		if (this.resultGrid.Columns.Count > 0)
 			this.resultGrid.Sort(this.resultGrid.Columns[this.sortColumn], this.sortDirection);
@@ -199,7 +199,7 @@ internal sealed class TablePanel : ReportBase
 
 	protected override void RestoreOptions()
 	{
-		this.ApplyLayout(SettingsStore2.dta());
+		this.ApplyLayout(SettingsStore2.TableShowsHours());
 	}
 
 	protected override void ReportInputErrors()

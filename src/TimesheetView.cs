@@ -251,14 +251,14 @@ internal sealed class TimesheetView : ReportBase
 	protected override void OnModeChanged(object sender, EventArgs e)
 	{
 		var button = (RadioButton)sender;
-		// The hours/days choice is saved through dsv before the base handler runs.
+		// The hours/days choice is saved through TimesheetShowsHours before the base handler runs.
 		if (button.Name == StringResources.esp(563524956) && button.Checked)
 		{
-			SettingsStore2.dsv(true);
+			SettingsStore2.TimesheetShowsHours(true);
 		}
 		else if (button.Name == StringResources.esp(563524943) && button.Checked)
 		{
-			SettingsStore2.dsv(false);
+			SettingsStore2.TimesheetShowsHours(false);
 		}
 		base.OnModeChanged(sender, e);
 		this.HighlightTotals();
@@ -339,8 +339,8 @@ internal sealed class TimesheetView : ReportBase
 
 	protected override void RestoreOptions()
 	{
-		bool showDays = SettingsStore2.dsv();
-		this.ApplyLayout(showDays);
+		bool showHours = SettingsStore2.TimesheetShowsHours();
+		this.ApplyLayout(showHours);
 	}
 
 	protected override void ReportInputErrors()

@@ -27,7 +27,7 @@ public class SettingsTests : IDisposable
         SettingsStore.SetPort(3050);
         SettingsStore.SetNightStart(new TimeSpan(22, 0, 0));
         SettingsStore2.IntegerValues(false);
-        SettingsStore2.dsv(true);
+        SettingsStore2.TimesheetShowsHours(true);
         Clock.SetNow(DateTime.MinValue);
     }
 
@@ -45,13 +45,13 @@ public class SettingsTests : IDisposable
         new HistoryQueue(4, true).AddEntry(new DateTime(2024, 5, 17), "A");
         OptionsXmlStore options = new OptionsXmlStore(true);
         SettingsStore2.IntegerValues(true);
-        SettingsStore2.dsv(false);
+        SettingsStore2.TimesheetShowsHours(false);
         options.SaveOptions();
         SettingsStore2.IntegerValues(false);
-        SettingsStore2.dsv(true);
+        SettingsStore2.TimesheetShowsHours(true);
         new OptionsXmlStore(true);
         Assert.True(SettingsStore2.IntegerValues());
-        Assert.False(SettingsStore2.dsv());
+        Assert.False(SettingsStore2.TimesheetShowsHours());
 
         SettingsStore.SetLevel(10);
         SettingsStore.SetMode(ActivityMode.Simple);
