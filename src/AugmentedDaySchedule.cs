@@ -123,38 +123,38 @@ internal sealed class AugmentedDaySchedule : ScheduleControl
     /// </summary>
     protected override void BuildHeaderRows(byte row, ref int column)
     {
-        int startX = fnl;
+        int startX = cellLeft;
         // Column 2 stays empty, as the label column of the other sheets: day d is column 2 + d.
         column++;
         for (int line = 0; line < 2; line++)
         {
             for (int day = 1; day <= schedule.GetDaysInMonth(); day++)
             {
-                GridCell cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, row, day, line + 1);
-                fnu.eqg(row, column++, cell);
-                fnl += cell.kal() + 1;
+                GridCell cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, row, day, line + 1);
+                cells.SetCell(row, column++, cell);
+                cellLeft += cell.GetWidth() + 1;
             }
-            fnl = startX;
-            fnm += fnr.Height + 1;
+            cellLeft = startX;
+            cellTop += dayCellSize.Height + 1;
         }
     }
 
     protected override void FillEntryCells(int row, byte day)
     {
-        ScheduleEntry2 entry = fqd(row, day);
+        ScheduleEntry2 entry = FindEntry(row, day);
         if (entry != null)
-            fnu.eqg(row, 2 + day).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+            cells.GetCell(row, 2 + day).SetText(entry.Detail.GetCode());
         ScheduleEntry2 duty = row < GetEmployeeCount() ? GetStatistics(row).GetDutyShift(day) : null;
         if (duty == null && row < GetEmployeeCount())
             duty = GetStatistics(row).GetFirstShift(day);
         if (duty != null)
-            fnu.eqg(row, 2 + schedule.GetDaysInMonth() + day).__n70ec9fc0527d8cd32aa5189b(duty.Detail.GetCode());
+            cells.GetCell(row, 2 + schedule.GetDaysInMonth() + day).SetText(duty.Detail.GetCode());
     }
 
     protected override void RefreshDayCells(int row, ScheduleEntry2 entry)
     {
         FillEntryCells(row, entry.Priority);
-        __n9136da7627fed2fbfff03820();
+        WritePlannedTimes();
         Invalidate();
     }
 

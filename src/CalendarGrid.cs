@@ -72,7 +72,7 @@ internal sealed class CalendarGrid : ScheduleControl
 			// Only the description row is filled here. With rows spaced GetDaysInMonth() + 2 cells apart and
 			// GetDaysInMonth() = 4, Priority 1 lands at 3 + 2 * 6 + 0 = 15.
 			int idx = 3 + 2 * (schedule.GetDaysInMonth() + 2) + kom.Priority - 1;
-			fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
+			cells.GetCell(screenIndex, idx).SetText(kom.Detail.GetCode());
 		}
 		else
 		{
@@ -84,53 +84,53 @@ internal sealed class CalendarGrid : ScheduleControl
 				switch (i)
 				{
 				case 0:
-					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Weight.ToString());
+					cells.GetCell(screenIndex, idx).SetText(kom.Weight.ToString());
 					break;
 				case 1:
 					// Ticks become a time of day, so a duration of 24 hours or more wraps and a
 					// negative one throws.
-					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(new DateTime(kom.Duration.Ticks).ToShortTimeString());
+					cells.GetCell(screenIndex, idx).SetText(new DateTime(kom.Duration.Ticks).ToShortTimeString());
 					break;
 				default:
-					fnu.eqg(screenIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
+					cells.GetCell(screenIndex, idx).SetText(kom.Detail.GetCode());
 					break;
 				}
 			}
 		}
-		__n9136da7627fed2fbfff03820();
+		WritePlannedTimes();
 		Invalidate();
 	}
 
 	protected override void BuildHeaderRows(byte key, ref int wid)
 	{
-		int startX = fnl;
+		int startX = cellLeft;
 		// Five rows, one per entry in Labels; both must change together.
 		for (int i = 0; i < 5; i++)
 		{
-			GridCell cell = foi(Labels[i], fnn[2], fnr, new Point(fnl, fnm), false, fnx, 0, string.Empty);
-			fnu.eqg(key, wid++, cell);
-			fnl += cell.kal() + 2;
+			GridCell cell = CreateCell(Labels[i], fonts[2], dayCellSize, new Point(cellLeft, cellTop), false, labelBrush, 0, string.Empty);
+			cells.SetCell(key, wid++, cell);
+			cellLeft += cell.GetWidth() + 2;
 			for (int j = 1; j <= schedule.GetDaysInMonth(); j++)
 			{
 				switch (i)
 				{
 				case 0:
-					cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, key, j, i + 1, string.Empty);
+					cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, key, j, i + 1, string.Empty);
 					break;
 				case 1:
-					cell = foi(new TimeSpan(-1000L), fnn[3], fnr, new Point(fnl, fnm), true, null, 0, key, j, i + 1, string.Empty);
+					cell = CreateCell(new TimeSpan(-1000L), fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, key, j, i + 1, string.Empty);
 					break;
 				case 2:
-					cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, key, j, i + 1, string.Empty);
+					cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, key, j, i + 1, string.Empty);
 					break;
 				default:
-					cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), false, null, 0, key, j, i + 1, string.Empty);
+					cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), false, null, 0, key, j, i + 1, string.Empty);
 					break;
 				}
-				fnu.eqg(key, wid++, cell);
-				fnl += cell.kal() + 1;
+				cells.SetCell(key, wid++, cell);
+				cellLeft += cell.GetWidth() + 1;
 			}
-			fnl++;
+			cellLeft++;
 			string value = string.Empty;
 			switch (i)
 			{
@@ -144,18 +144,18 @@ internal sealed class CalendarGrid : ScheduleControl
 				value = StringResources.esp(563420615);
 				break;
 			}
-			cell = foi(null, fnn[4], fnr, new Point(fnl, fnm), false, null, 0, value);
-			cell.eop(fng);
-			fnu.eqg(key, wid++, cell);
+			cell = CreateCell(null, fonts[4], dayCellSize, new Point(cellLeft, cellTop), false, null, 0, value);
+			cell.SetBackground(trailingBrush);
+			cells.SetCell(key, wid++, cell);
 			// Each row starts again at the left edge, one pixel below the previous row.
-			fnl = startX;
-			fnm += cell.enk() + 1;
+			cellLeft = startX;
+			cellTop += cell.GetHeight() + 1;
 		}
 	}
 
 	protected override void FillEntryCells(int rowIndex, byte koll)
 	{
-		ScheduleEntry2 kom = fqd(rowIndex, koll);
+		ScheduleEntry2 kom = FindEntry(rowIndex, koll);
 		int idx;
 		int count = schedule.GetDaysInMonth();
 		if (kom != null)
@@ -163,7 +163,7 @@ internal sealed class CalendarGrid : ScheduleControl
 			if ((kom.Detail.GetKind() == AbsenceKind.WYLOT && kom.Weight == 0) || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || kom.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE)
 			{
 				idx = 3 + 2 * (count + 2) + kom.Priority - 1;
-				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
+				cells.GetCell(rowIndex, idx).SetText(kom.Detail.GetCode());
 			}
 			else
 			{
@@ -172,15 +172,15 @@ internal sealed class CalendarGrid : ScheduleControl
 				if (kom.Weight != 0)
 				{
 					idx = 3 + kom.Priority - 1;
-					fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Weight.ToString());
+					cells.GetCell(rowIndex, idx).SetText(kom.Weight.ToString());
 				}
 				if (kom.Weight != 0 && kom.HasDuration())
 				{
 					idx = 3 + (count + 2) + kom.Priority - 1;
-					fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(new DateTime(kom.Duration.Ticks).ToShortTimeString());
+					cells.GetCell(rowIndex, idx).SetText(new DateTime(kom.Duration.Ticks).ToShortTimeString());
 				}
 				idx = 3 + 2 * (count + 2) + kom.Priority - 1;
-				fnu.eqg(rowIndex, idx).__n70ec9fc0527d8cd32aa5189b(kom.Detail.GetCode());
+				cells.GetCell(rowIndex, idx).SetText(kom.Detail.GetCode());
 			}
 		}
 	}

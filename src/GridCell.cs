@@ -51,12 +51,12 @@ internal class GridCell
         return location;
     }
 
-    public int kal()
+    public int GetWidth()
     {
         return size.Width;
     }
 
-    public int enk()
+    public int GetHeight()
     {
         return size.Height;
     }
@@ -99,7 +99,7 @@ internal class GridCell
     /// <summary>
     /// Sets the cell's background.
     /// </summary>
-    public void eop(Brush value)
+    public void SetBackground(Brush value)
     {
         background = value;
     }
@@ -107,7 +107,7 @@ internal class GridCell
     /// <summary>
     /// Sets the cell's text.
     /// </summary>
-    public void __n70ec9fc0527d8cd32aa5189b(string value)
+    public void SetText(string value)
     {
         text = value ?? string.Empty;
     }
@@ -138,14 +138,14 @@ internal sealed class CellTable
 {
     private System.Collections.Generic.Dictionary<long, GridCell> cells = new System.Collections.Generic.Dictionary<long, GridCell>();
 
-    public GridCell eqg(int row, int column)
+    public GridCell GetCell(int row, int column)
     {
         GridCell cell;
         cells.TryGetValue(Key(row, column), out cell);
         return cell ?? Empty;
     }
 
-    public void eqg(int row, int column, GridCell cell)
+    public void SetCell(int row, int column, GridCell cell)
     {
         cells[Key(row, column)] = cell;
     }

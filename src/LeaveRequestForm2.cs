@@ -1260,7 +1260,7 @@ internal sealed class LeaveRequestForm2 : Form
             {
                 GridCell d = layout.GetRowCell(employeeIndex);
                 posY = layout.PointToScreen(d.GetLocation()).Y;
-                height = d.enk();
+                height = d.GetHeight();
             }
 
             // The window goes below the row when it fits with a 10 px gap, otherwise above it.
@@ -2198,7 +2198,7 @@ internal sealed class LeaveRequestForm2 : Form
         GridCell rec = layout.GetRowCell(this.employeeIndex);
         Point recLocation = layout.PointToScreen(rec.GetLocation());
         int up = recLocation.Y;
-        int down = up + rec.enk();
+        int down = up + rec.GetHeight();
         Point panelLocation = panel.PointToScreen(panel.Location);
         Size panelSize = panel.GetViewportSize();
         int bottom = panelLocation.Y + panelSize.Height;
@@ -2212,7 +2212,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int place = 0;
 
-            if (height > rec.enk())
+            if (height > rec.GetHeight())
             {
                 if (up < min)
                 {
@@ -2245,7 +2245,7 @@ internal sealed class LeaveRequestForm2 : Form
 
                 if (bottom < dispMax)
                 {
-                    place = up + rec.enk() - bottom;
+                    place = up + rec.GetHeight() - bottom;
 
                     if (place != 0)
                     {
@@ -2306,7 +2306,7 @@ internal sealed class LeaveRequestForm2 : Form
         int right = panelLocation.X + panelSize.Width;
         Point recLocation = layout.PointToScreen(rec.GetLocation());
         int posX = recLocation.X;
-        int posEnd = posX + rec.kal();
+        int posEnd = posX + rec.GetWidth();
         int space = max - min;
         int g = 4;
 
@@ -2315,7 +2315,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int place = 0;
 
-            if (space > rec.kal())
+            if (space > rec.GetWidth())
             {
                 if (posX < min)
                 {
@@ -2345,7 +2345,7 @@ internal sealed class LeaveRequestForm2 : Form
 
                 if (right < dispMax)
                 {
-                    place = posX + rec.kal() - right;
+                    place = posX + rec.GetWidth() - right;
 
                     if (place != 0)
                     {
@@ -2374,7 +2374,7 @@ internal sealed class LeaveRequestForm2 : Form
         Point recStart = layout.PointToScreen(rec.GetLocation());
         Point recEnd = layout.PointToScreen(end.GetLocation());
         int posX = recStart.X;
-        int posEnd = recEnd.X + end.kal();
+        int posEnd = recEnd.X + end.GetWidth();
         Point panelLocation = panel.PointToScreen(panel.Location);
         Size panelSize = panel.GetViewportSize();
         int right = panelLocation.X + panelSize.Width;
@@ -2588,7 +2588,7 @@ internal sealed class LeaveRequestForm2 : Form
         GridCell d = layout.GetRowCell(this.employeeIndex);
         Point p = layout.PointToScreen(d.GetLocation());
         int top = p.Y;
-        int bottom = top + d.enk();
+        int bottom = top + d.GetHeight();
         int space = max - min;
         int m = 4;
 
@@ -2604,7 +2604,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int placement = 0;
 
-            if (space > d.enk())
+            if (space > d.GetHeight())
             {
                 if (top < min)
                 {
@@ -2684,7 +2684,7 @@ internal sealed class LeaveRequestForm2 : Form
 
         Point p = layout.PointToScreen(rec.GetLocation());
         int left = p.X;
-        int right = left + rec.kal();
+        int right = left + rec.GetWidth();
         int space = max - min;
         // Horizontal moves use a 40 px margin, so a cell whose left edge is at 30 with min 50
         // moves the window right by 60.
@@ -2699,7 +2699,7 @@ internal sealed class LeaveRequestForm2 : Form
         {
             int placement = 0;
 
-            if (space > rec.kal())
+            if (space > rec.GetWidth())
             {
                 if (left < min)
                 {
@@ -2752,7 +2752,7 @@ internal sealed class LeaveRequestForm2 : Form
         Point recStart = layout.PointToScreen(first.GetLocation());
         Point recEnd = layout.PointToScreen(last.GetLocation());
         int left = recStart.X;
-        int right = recEnd.X + last.kal();
+        int right = recEnd.X + last.GetWidth();
         int space = max - min;
         int m = 40;
 

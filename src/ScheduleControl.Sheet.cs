@@ -10,14 +10,14 @@ using System.Windows.Forms;
 internal partial class ScheduleControl
 {
     /// <summary>The cells by employee row and column.</summary>
-    protected CellTable fnu = new CellTable();
+    protected CellTable cells = new CellTable();
 
     /// <summary>The place of the next cell (left, top).</summary>
-    protected int fnl;
-    protected int fnm;
+    protected int cellLeft;
+    protected int cellTop;
 
     /// <summary>Fonts: names, totals, block labels, day cells, trailing cells.</summary>
-    protected Font[] fnn = new Font[]
+    protected Font[] fonts = new Font[]
     {
         new Font("Calibri", 9F, FontStyle.Bold),
         new Font("Calibri", 8F),
@@ -27,11 +27,11 @@ internal partial class ScheduleControl
     };
 
     /// <summary>The size of a day cell.</summary>
-    protected Size fnr = new Size(34, 16);
+    protected Size dayCellSize = new Size(34, 16);
 
     /// <summary>The background of block labels, and of the trailing cell of a block.</summary>
-    protected Brush fnx = Brushes.LightSteelBlue;
-    protected Brush fng = Brushes.Gainsboro;
+    protected Brush labelBrush = Brushes.LightSteelBlue;
+    protected Brush trailingBrush = Brushes.Gainsboro;
 
     private static readonly StringFormat cellFormat = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
 
@@ -39,22 +39,22 @@ internal partial class ScheduleControl
 
     private const int NameWidth = 150;
 
-    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background)
+    protected GridCell CreateCell(object value, Font font, Size size, Point location, bool editable, Brush background)
     {
-        return foi(value, font, size, location, editable, background, 0, string.Empty);
+        return CreateCell(value, font, size, location, editable, background, 0, string.Empty);
     }
 
-    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, string tip)
+    protected GridCell CreateCell(object value, Font font, Size size, Point location, bool editable, Brush background, int span, string tip)
     {
         return new GridCell(value, font, Widen(size, font, value, span), location, editable, background, tip);
     }
 
-    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block)
+    protected GridCell CreateCell(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block)
     {
-        return foi(value, font, size, location, editable, background, span, row, day, block, string.Empty);
+        return CreateCell(value, font, size, location, editable, background, span, row, day, block, string.Empty);
     }
 
-    protected GridCell foi(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block, string tip)
+    protected GridCell CreateCell(object value, Font font, Size size, Point location, bool editable, Brush background, int span, int row, int day, int block, string tip)
     {
         return new ScheduleEntry3(value, font, size, location, editable, background, row, day, block, tip);
     }
@@ -62,7 +62,7 @@ internal partial class ScheduleControl
     /// <summary>
     /// The entry of the employee row on the day, or null.
     /// </summary>
-    protected ScheduleEntry2 fqd(int row, byte day)
+    protected ScheduleEntry2 FindEntry(int row, byte day)
     {
         if (roster == null || row < 0 || row >= roster.GetCount() || day < 1 || day > schedule.GetDayCount())
             return null;
@@ -72,10 +72,10 @@ internal partial class ScheduleControl
     /// <summary>
     /// Writes each employee's planned time into the row's total cell.
     /// </summary>
-    protected void __n9136da7627fed2fbfff03820()
+    protected void WritePlannedTimes()
     {
         for (int row = 0; row < GetEmployeeCount(); row++)
-            fnu.eqg(row, 1).__n70ec9fc0527d8cd32aa5189b(TimeFormatter.Format(GetPlannedTime(row)));
+            cells.GetCell(row, 1).SetText(TimeFormatter.Format(GetPlannedTime(row)));
     }
 
     /// <summary>
@@ -83,37 +83,37 @@ internal partial class ScheduleControl
     /// </summary>
     public void BuildSheet()
     {
-        fnu = new CellTable();
-        fnm = SheetMargin;
+        cells = new CellTable();
+        cellTop = SheetMargin;
         int width = 0;
         for (int row = 0; roster != null && row < roster.GetCount(); row++)
         {
             int column = 0;
-            int top = fnm;
-            fnl = SheetMargin;
-            fnu.eqg(row, column++, new GridCell(roster.GetName(row), fnn[0], new Size(NameWidth, fnr.Height), new Point(fnl, top), false, null, null));
-            fnu.eqg(row, column++, new GridCell(null, fnn[1], new Size(NameWidth, fnr.Height), new Point(fnl, top + fnr.Height + 1), false, null, null));
-            fnl += NameWidth + 2;
+            int top = cellTop;
+            cellLeft = SheetMargin;
+            cells.SetCell(row, column++, new GridCell(roster.GetName(row), fonts[0], new Size(NameWidth, dayCellSize.Height), new Point(cellLeft, top), false, null, null));
+            cells.SetCell(row, column++, new GridCell(null, fonts[1], new Size(NameWidth, dayCellSize.Height), new Point(cellLeft, top + dayCellSize.Height + 1), false, null, null));
+            cellLeft += NameWidth + 2;
             BuildHeaderRows((byte)row, ref column);
-            foreach (GridCell cell in fnu.GetCells())
+            foreach (GridCell cell in cells.GetCells())
                 width = Math.Max(width, cell.GetBounds().Right);
             for (byte day = 1; day <= schedule.GetDayCount(); day++)
                 FillEntryCells(row, day);
-            fnm += SheetMargin;
+            cellTop += SheetMargin;
         }
-        __n9136da7627fed2fbfff03820();
-        Size = new Size(Math.Max(width + SheetMargin, 200), Math.Max(fnm, 200));
+        WritePlannedTimes();
+        Size = new Size(Math.Max(width + SheetMargin, 200), Math.Max(cellTop, 200));
         Invalidate();
     }
 
     public GridCell GetRowCell(int row)
     {
-        return fnu.eqg(row, 0);
+        return cells.GetCell(row, 0);
     }
 
     public GridCell GetCell(int row, int day)
     {
-        return fnu.eqg(row, 2 + day);
+        return cells.GetCell(row, 2 + day);
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ internal partial class ScheduleControl
 
     public GridCell GetCellAt(Point point)
     {
-        return fnu.Find(point);
+        return cells.Find(point);
     }
 
     /// <summary>The day cells the leave window highlights.</summary>
@@ -174,14 +174,14 @@ internal partial class ScheduleControl
     public void ClearHighlight()
     {
         foreach (GridCell cell in highlighted)
-            cell.eop(null);
+            cell.SetBackground(null);
         highlighted.Clear();
         Invalidate();
     }
 
     private void Highlight(GridCell cell, Brush brush)
     {
-        cell.eop(brush);
+        cell.SetBackground(brush);
         highlighted.Add(cell);
     }
 
@@ -220,7 +220,7 @@ internal partial class ScheduleControl
     protected override void OnPaint(PaintEventArgs e)
     {
         Brush background = new SolidBrush(BackColor);
-        foreach (GridCell cell in fnu.GetCells())
+        foreach (GridCell cell in cells.GetCells())
         {
             if (e.ClipRectangle.IntersectsWith(cell.GetBounds()))
                 cell.Paint(e.Graphics, background, cellFormat);

@@ -65,7 +65,7 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
       // an offset of 3, and Priority counts from 1. Block 0 is start, 1 is end and 2 is code. With
       // GetDaysInMonth() = 7 and Priority 1: start 3, end 12, code 21.
       int clm = 3 + (2 * (schedule.GetDaysInMonth() + 2)) + entry.Priority - 1;
-      fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+      cells.GetCell(row, clm).SetText(entry.Detail.GetCode());
     }
     else
     {
@@ -73,14 +73,14 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
       {
         int lrs = 3 + i * (schedule.GetDaysInMonth() + 2) + entry.Priority - 1;
         if (i == 0)
-          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.Start.Ticks).ToShortTimeString());
+          cells.GetCell(row, lrs).SetText(new DateTime(entry.Start.Ticks).ToShortTimeString());
         else if (i == 1)
-          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
+          cells.GetCell(row, lrs).SetText(new DateTime(entry.End().Ticks).ToShortTimeString());
         else
-          fnu.eqg(row, lrs).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+          cells.GetCell(row, lrs).SetText(entry.Detail.GetCode());
       }
     }
-    __n9136da7627fed2fbfff03820();
+    WritePlannedTimes();
     Invalidate();
   }
 
@@ -89,38 +89,38 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
   /// </summary>
 	protected override void BuildHeaderRows(byte row, ref int column)
 	{
-    int startX = fnl;
+    int startX = cellLeft;
 
     for (int i = 0; i < 5; i++)
     {
 			//Opis kolumny
-      GridCell cell = foi(headerLabels[i], fnn[2], fnr, new Point(fnl, fnm), false, fnx);
-      fnu.eqg(row, column++, cell);
+      GridCell cell = CreateCell(headerLabels[i], fonts[2], dayCellSize, new Point(cellLeft, cellTop), false, labelBrush);
+      cells.SetCell(row, column++, cell);
       //Posuniêcie w prawo
-      fnl += cell.kal() + 2;
+      cellLeft += cell.GetWidth() + 2;
 
       //Rysowanie godzin natywnie
       for (int j = 1; j <= schedule.GetDaysInMonth(); j++)
 			{
         if (i < 2)
         {
-          cell = foi(new TimeSpan(-1000), fnn[3], fnr, new Point(fnl, fnm), true, null, 0, (int)row, j, i + 1);
+          cell = CreateCell(new TimeSpan(-1000), fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, (int)row, j, i + 1);
         }
         else if (i == 2)
         {
-          cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), true, null, 0, (int)row, j, i + 1);
+          cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), true, null, 0, (int)row, j, i + 1);
         }
         else
         {
-          cell = foi(null, fnn[3], fnr, new Point(fnl, fnm), false, null, 0, (int)row, j, i + 1);
+          cell = CreateCell(null, fonts[3], dayCellSize, new Point(cellLeft, cellTop), false, null, 0, (int)row, j, i + 1);
         }
 
-        fnu.eqg(row, column++, cell);
+        cells.SetCell(row, column++, cell);
 
-        fnl += cell.kal() + 1;
+        cellLeft += cell.GetWidth() + 1;
 			}
       //Odstêp pomiêdzy komórkami z danych
-      fnl += 1;
+      cellLeft += 1;
 
       string czyWolne = String.Empty;
       if (i == 0)
@@ -137,14 +137,14 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
       }
 
       ///Uzupe³niona kolumna bez warto¶ci
-      cell = foi(null, fnn[4], fnr, new Point(fnl, fnm), false, null, 0, czyWolne);
-      cell.eop(fng);
-      fnu.eqg(row, column++, cell);
+      cell = CreateCell(null, fonts[4], dayCellSize, new Point(cellLeft, cellTop), false, null, 0, czyWolne);
+      cell.SetBackground(trailingBrush);
+      cells.SetCell(row, column++, cell);
 
       // Each block returns to the left edge and moves down by the cell height plus one, so the
       // five blocks stack vertically.
-      fnl = startX;
-      fnm += cell.enk() + 1;
+      cellLeft = startX;
+      cellTop += cell.GetHeight() + 1;
     }
 	}
 
@@ -152,7 +152,7 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
   protected override void FillEntryCells(int row, byte slot)
   {
     // With no entry for this row and slot, the cells are left untouched.
-    ScheduleEntry2 entry = fqd(row, slot);
+    ScheduleEntry2 entry = FindEntry(row, slot);
     if (entry != null)
     {
       int clm;
@@ -160,7 +160,7 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
       if (entry.Detail.GetKind() == AbsenceKind.WYLOT && entry.Weight == 0 || (entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_SOBOTE || entry.Detail.GetKind() == AbsenceKind.WOLNE_ZA_NIEDZIELE))
       {
         clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
-        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+        cells.GetCell(row, clm).SetText(entry.Detail.GetCode());
       }
       else
       {
@@ -169,15 +169,15 @@ class ScheduleGrid : ScheduleControl { protected string[] headerLabels = new str
         if (entry.Weight != 0)
         {
           clm = 3 + entry.Priority - 1;
-          fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.Start.Ticks).ToShortTimeString());
+          cells.GetCell(row, clm).SetText(new DateTime(entry.Start.Ticks).ToShortTimeString());
         }
         if (entry.Weight != 0 && entry.HasDuration())
         {
           clm = 3 + (snm + 2) + entry.Priority - 1;
-          fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(new DateTime(entry.End().Ticks).ToShortTimeString());
+          cells.GetCell(row, clm).SetText(new DateTime(entry.End().Ticks).ToShortTimeString());
         }
         clm = 3 + (2 * (snm + 2)) + entry.Priority - 1;
-        fnu.eqg(row, clm).__n70ec9fc0527d8cd32aa5189b(entry.Detail.GetCode());
+        cells.GetCell(row, clm).SetText(entry.Detail.GetCode());
       }
     }
   }
