@@ -1,7 +1,7 @@
 /// <summary>
-/// A record ordered by its sort key fsy (SortKeyComparer).
+/// A record ordered by its sort key SortKey (SortKeyComparer).
 /// </summary>
 internal sealed class EntryRecord
 {
-    public int fsy;
+    public int SortKey;
 }

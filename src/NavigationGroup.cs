@@ -35,7 +35,7 @@ public class NavigationGroup : UserControl
 	/// <summary>
 	/// Clears the highlight of a selected entry; a header has none.
 	/// </summary>
-	public virtual void __ne62c92298135d7fa342c7442()
+	public virtual void Deselect()
 	{
 	}
 

@@ -29,7 +29,7 @@ public sealed class NavigationItem : NavigationGroup
 		this.RaiseSelected(e);
 	}
 
-	public override void __ne62c92298135d7fa342c7442()
+	public override void Deselect()
 	{
 		this.selected = false;
 		this.BackColor = PageStrip.WhiteColor;

@@ -44,7 +44,7 @@ public sealed class PageStrip : UserControl
     {
         if (selectedItem != null)
         {
-            selectedItem.__ne62c92298135d7fa342c7442();
+            selectedItem.Deselect();
             selectedItem = null;
         }
     }
@@ -78,7 +78,7 @@ public sealed class PageStrip : UserControl
             NavigationGroup group = (NavigationGroup)itemsPanel.Controls[i];
             if ((object)group != (object)(NavigationGroup)a)
             {
-                group.__ne62c92298135d7fa342c7442();
+                group.Deselect();
             }
         }
 

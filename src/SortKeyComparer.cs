@@ -7,7 +7,7 @@ using Grafik;
 using Microsoft.Win32;
 
 /// <summary>
-/// Orders EntryRecord values by fsy, ascending. Both arguments must be EntryRecord, or the cast
+/// Orders EntryRecord values by SortKey, ascending. Both arguments must be EntryRecord, or the cast
 /// throws.
 /// </summary>
 internal sealed class SortKeyComparer : IComparer
@@ -20,12 +20,12 @@ internal sealed class SortKeyComparer : IComparer
 	{
 		var left = (EntryRecord)x;
 		var right = (EntryRecord)y;
-		if (left.fsy < right.fsy)
+		if (left.SortKey < right.SortKey)
 		{
 			return -1;
 		}
 
-		if (left.fsy > right.fsy)
+		if (left.SortKey > right.SortKey)
 		{
 			return 1;
 		}

@@ -9,9 +9,9 @@ public sealed class StationDocument
 	//------------------------------------------------------------------------------------------
 
 	public StationDocument
-		(string name, int idt, int icl, Control parent)
+		(string name, int year, int month, Control parent)
 	{
-		Initialize(name, idt, icl, parent);
+		Initialize(name, year, month, parent);
 	}
 
 	//------------------------------------------------------------------------------------------
@@ -20,19 +20,19 @@ public sealed class StationDocument
 	//----------------------------------------------------------------
 
 	private void Initialize
-		(string name, int idt, int icl, Control parent)
+		(string name, int year, int month, Control parent)
 	{
 		this.name = name;
-		this.idt = idt;
-		// idt is later cast to short and icl to byte. In an unchecked context an icl of 300
+		this.year = year;
+		// The year is later cast to short and the month to byte. In an unchecked context a month of 300
 		// becomes 44, so both values must fit those types.
-		this.icl = icl;
+		this.month = month;
 		this.parent = parent;
 
 		string error = null;
 		// If the lookup fails the record counts as missing, so a later CreateRecord opens the
 		// create dialog.
-		if (!EmployeeDataAccess.MonthNoteExists(name, (short)idt, (byte)icl, out this.exists, out error))
+		if (!EmployeeDataAccess.MonthNoteExists(name, (short)year, (byte)month, out this.exists, out error))
 		{
 			MessageBoxHelper.Show(error, "sh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			this.exists = false;
@@ -67,8 +67,8 @@ public sealed class StationDocument
 
 	private bool exists;
 	private string name;
-	private int idt;
-	private int icl;
+	private int year;
+	private int month;
 	private System.Windows.Forms.Control parent;
 
 	//----------------------------------------------------------------
@@ -91,7 +91,7 @@ public sealed class StationDocument
 			if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 			{
 				string error = null;
-				if (EmployeeDataAccess.AddMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.GetText(), out error))
+				if (EmployeeDataAccess.AddMonthNote(this.name, (short)this.year, (byte)this.month, dialog.GetText(), out error))
 				{
 					this.exists = true;
 					ret = true;
@@ -123,13 +123,13 @@ public sealed class StationDocument
 			string error = null;
 			// The stored value is loaded into the dialog first. If loading fails, the error is
 			// shown and the dialog never opens.
-			if (EmployeeDataAccess.LoadMonthNote(this.name, (short)this.idt, (byte)this.icl, out value, out error))
+			if (EmployeeDataAccess.LoadMonthNote(this.name, (short)this.year, (byte)this.month, out value, out error))
 			{
 				dialog.SetText(value);
 				if (dialog.ShowDialog(this.parent) == DialogResult.OK)
 				{
 					error = null;
-					if (EmployeeDataAccess.UpdateMonthNote(this.name, (short)this.idt, (byte)this.icl, dialog.GetText(), out error))
+					if (EmployeeDataAccess.UpdateMonthNote(this.name, (short)this.year, (byte)this.month, dialog.GetText(), out error))
 					{
 						ret = true;
 					}
@@ -166,7 +166,7 @@ public sealed class StationDocument
 		if (mb == DialogResult.OK)
 		{
 			string error = null;
-			if (EmployeeDataAccess.DeleteMonth(this.name, (short)this.idt, (byte)this.icl, out error))
+			if (EmployeeDataAccess.DeleteMonth(this.name, (short)this.year, (byte)this.month, out error))
 			{
 				this.exists = false;
 				ret = true;
