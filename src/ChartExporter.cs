@@ -21,7 +21,7 @@ internal sealed class ChartExporter : MonthlyPrinterBase
 
     protected override void PrintHeader(PrintPageEventArgs e, int left)
     {
-        string header = StringResources.esp(563557308) + chx + StringResources.esp(563556770);
-        e.Graphics.DrawString(header, chi, Brushes.Black, left, e.MarginBounds.Top);
+        string header = StringResources.esp(563557308) + reportPeriod + StringResources.esp(563556770);
+        e.Graphics.DrawString(header, titleFont, Brushes.Black, left, e.MarginBounds.Top);
     }
 }

@@ -3,22 +3,22 @@
 /// </summary>
 internal sealed class DayEntry
 {
-    public readonly short ceb;
+    public readonly short RowId;
 
     /// <summary>The day; 0 holds the row's default.</summary>
-    public readonly short cec;
+    public readonly short Day;
 
     /// <summary>The value.</summary>
-    public readonly string ced;
+    public readonly string Value;
 
     /// <summary>The remark.</summary>
-    public readonly string cee;
+    public readonly string Remark;
 
     public DayEntry(short rowId, short day, string value, string remark)
     {
-        ceb = rowId;
-        cec = day;
-        ced = value;
-        cee = remark;
+        RowId = rowId;
+        Day = day;
+        Value = value;
+        Remark = remark;
     }
 }

@@ -65,7 +65,7 @@ sealed class MonthRangeTitlePrinter : MonthlyPrinterBase
 
 
         string header = text.ToString();
-        e.Graphics.DrawString(header, chi, Brushes.Black,
+        e.Graphics.DrawString(header, titleFont, Brushes.Black,
             left, e.MarginBounds.Top);
     }
 }

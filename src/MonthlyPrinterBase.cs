@@ -19,13 +19,13 @@ internal abstract class MonthlyPrinterBase : ComponentBase
     /// <summary>
     /// The year or period the report covers, shown in the header.
     /// </summary>
-    protected short chx;
+    protected short reportPeriod;
 
-    protected Font chi = new Font("Arial", 12, FontStyle.Bold | FontStyle.Underline);
+    protected Font titleFont = new Font("Arial", 12, FontStyle.Bold | FontStyle.Underline);
 
-    protected Font chl = new Font("Arial", 8, FontStyle.Regular);
+    protected Font textFont = new Font("Arial", 8, FontStyle.Regular);
 
-    protected Font chm = new Font("Arial", 8, FontStyle.Bold);
+    protected Font boldFont = new Font("Arial", 8, FontStyle.Bold);
 
     private ErrorHandler2 errorHandler;
 
@@ -37,7 +37,7 @@ internal abstract class MonthlyPrinterBase : ComponentBase
     {
         this.table = table;
         this.context = context;
-        this.chx = period;
+        this.reportPeriod = period;
         PrintDocument2.DefaultPageSettings.Landscape = true;
     }
 
@@ -103,7 +103,7 @@ internal abstract class MonthlyPrinterBase : ComponentBase
 
     protected virtual void PrintCell(PrintPageEventArgs e, string text, Rectangle bounds, StringFormat format, int column)
     {
-        e.Graphics.DrawString(text, chl, Brushes.Black, bounds, format);
+        e.Graphics.DrawString(text, textFont, Brushes.Black, bounds, format);
     }
 
     protected override void HandleBeginPrint(object sender, PrintEventArgs e)
@@ -117,11 +117,11 @@ internal abstract class MonthlyPrinterBase : ComponentBase
         int left = margins.Left;
         PrintHeader(e, left);
 
-        int rowHeight = chl.Height + 6;
+        int rowHeight = textFont.Height + 6;
         int columns = table.Columns.Count;
         int labelWidth = margins.Width / 6;
         int valueWidth = columns > 1 ? (margins.Width - labelWidth) / (columns - 1) : 0;
-        int y = margins.Top + chi.Height + rowHeight;
+        int y = margins.Top + titleFont.Height + rowHeight;
 
         StringFormat center = new StringFormat();
         center.Alignment = StringAlignment.Center;
@@ -134,7 +134,7 @@ internal abstract class MonthlyPrinterBase : ComponentBase
         {
             Rectangle cell = CellBounds(left, y, j, labelWidth, valueWidth, rowHeight * 2);
             e.Graphics.DrawRectangle(Pens.Black, cell);
-            e.Graphics.DrawString(table.Columns[j].Caption, chm, Brushes.Black, cell, center);
+            e.Graphics.DrawString(table.Columns[j].Caption, boldFont, Brushes.Black, cell, center);
         }
         y += rowHeight * 2;
 

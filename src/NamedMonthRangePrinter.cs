@@ -83,7 +83,7 @@ sealed class NamedMonthRangePrinter : MonthlyPrinterBase
         }
 
         string header = text.ToString();
-        e.Graphics.DrawString(header, chi, Brushes.Black,
+        e.Graphics.DrawString(header, titleFont, Brushes.Black,
             left, e.MarginBounds.Top);
     }
 }

@@ -4,13 +4,13 @@ using System.Windows.Forms;
 
 /// <summary>
 /// A caption in the PageStrip. A group header only shows its text; NavigationItem adds the
-/// selectable entries, which raise bzt when clicked.
+/// selectable entries, which raise ItemSelected when clicked.
 /// </summary>
 public class NavigationGroup : UserControl
 {
 	public delegate void ThumbnailEventHandler(object sender, EventArgs e);
 
-	public event ThumbnailEventHandler bzt;
+	public event ThumbnailEventHandler ItemSelected;
 
 	protected Label caption;
 
@@ -41,9 +41,9 @@ public class NavigationGroup : UserControl
 
 	protected void RaiseSelected(EventArgs e)
 	{
-		if (this.bzt != null)
+		if (this.ItemSelected != null)
 		{
-			this.bzt(this, e);
+			this.ItemSelected(this, e);
 		}
 	}
 }

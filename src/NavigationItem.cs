@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 /// <summary>
 /// A selectable entry of the PageStrip: hover shows it tan, a click selects it (yellow-green) and
-/// raises bzt, so the strip deselects the others and reports the selection.
+/// raises ItemSelected, so the strip deselects the others and reports the selection.
 /// </summary>
 public sealed class NavigationItem : NavigationGroup
 {

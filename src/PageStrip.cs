@@ -36,7 +36,7 @@ public sealed class PageStrip : UserControl
     {
         // Each added group reports its selection to OnItemSelected, which is what keeps only one
         // item selected.
-        a.bzt += new NavigationGroup.ThumbnailEventHandler(OnItemSelected);
+        a.ItemSelected += new NavigationGroup.ThumbnailEventHandler(OnItemSelected);
         itemsPanel.Controls.Add(a);
     }
 

@@ -56,9 +56,9 @@ sealed class ScheduleDayCache
         {
             for (int i = 0; i < entries.Count; ++i)
             {
-                if (entries[i].cec == 0)
+                if (entries[i].Day == 0)
                 {
-                    return entries[i].ced;
+                    return entries[i].Value;
                 }
             }
 
@@ -81,9 +81,9 @@ sealed class ScheduleDayCache
         {
             for (int i = 0; i < entries.Count; ++i)
             {
-                if (entries[i].cec == day)
+                if (entries[i].Day == day)
                 {
-                    return entries[i].ced;
+                    return entries[i].Value;
                 }
             }
 
@@ -103,9 +103,9 @@ sealed class ScheduleDayCache
         {
             for (int i = 0; i < entries.Count; ++i)
             {
-                if (entries[i].cec == day)
+                if (entries[i].Day == day)
                 {
-                    return entries[i].cee;
+                    return entries[i].Remark;
                 }
             }
 

@@ -30,7 +30,7 @@ internal sealed class SortExporter : MonthlyPrinterBase
     {
         // month runs from 1 to 12, so month 3 reads Names[2].
         string header = Resx.PDFNaslov_Podacitabele + label + Resx.PDFNaslov_PodacitabeleOd + MonthNames.Names[month - 1].ToLower()
-            + Resx.PDFNaslov_PodacitabeleZap + chx;
-        e.Graphics.DrawString(header, chi, Brushes.Black, left, e.MarginBounds.Top);
+            + Resx.PDFNaslov_PodacitabeleZap + reportPeriod;
+        e.Graphics.DrawString(header, titleFont, Brushes.Black, left, e.MarginBounds.Top);
     }
 }

@@ -30,6 +30,6 @@ internal sealed class SummaryExporter : MonthlyPrinterBase
 
     protected override void PrintHeader(PrintPageEventArgs e, int left)
     {
-        e.Graphics.DrawString(SummaryQuery.BuildTitle(name, start, end), chi, Brushes.Black, left, e.MarginBounds.Top);
+        e.Graphics.DrawString(SummaryQuery.BuildTitle(name, start, end), titleFont, Brushes.Black, left, e.MarginBounds.Top);
     }
 }

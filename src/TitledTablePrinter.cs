@@ -3,8 +3,8 @@ using System.Drawing.Printing;
 using System.Drawing;
 
 /// <summary>
-/// Prints a table with a titled page header. Columns 2 and 4 are drawn in the chm font and every
-/// other column in chl.
+/// Prints a table with a titled page header. Columns 2 and 4 are drawn in the boldFont font and every
+/// other column in textFont.
 /// </summary>
 internal sealed class TitledTablePrinter : MonthlyPrinterBase
 {
@@ -30,18 +30,18 @@ internal sealed class TitledTablePrinter : MonthlyPrinterBase
     protected override void PrintHeader(PrintPageEventArgs e, int left)
     {
         string header = null;
-        // The header is two resource strings around Heading, followed by chx. It is drawn in chi
+        // The header is two resource strings around Heading, followed by reportPeriod. It is drawn in titleFont
         // at the top margin, starting at the given left offset.
-        header = StringResources.esp(563557251) + this.Heading + StringResources.esp(563557229) + chx;
-        e.Graphics.DrawString(header, chi, Brushes.Black, left, e.MarginBounds.Top);
+        header = StringResources.esp(563557251) + this.Heading + StringResources.esp(563557229) + reportPeriod;
+        e.Graphics.DrawString(header, titleFont, Brushes.Black, left, e.MarginBounds.Top);
     }
 
     protected override void PrintCell(PrintPageEventArgs e, string text, Rectangle bounds, StringFormat format, int column)
     {
         if ((column == 2) || (column == 4))
-            e.Graphics.DrawString(text, chm, Brushes.Black, bounds, format);
+            e.Graphics.DrawString(text, boldFont, Brushes.Black, bounds, format);
         else
-            e.Graphics.DrawString(text, chl, Brushes.Black, bounds, format);
+            e.Graphics.DrawString(text, textFont, Brushes.Black, bounds, format);
     }
     #endregion
 }

@@ -24,6 +24,6 @@ internal sealed class ViewExporter : MonthlyPrinterBase
 
     protected override void PrintHeader(PrintPageEventArgs e, int left)
     {
-        e.Graphics.DrawString(ViewQuery.BuildTitle(month, chx), chi, Brushes.Black, left, e.MarginBounds.Top);
+        e.Graphics.DrawString(ViewQuery.BuildTitle(month, reportPeriod), titleFont, Brushes.Black, left, e.MarginBounds.Top);
     }
 }
