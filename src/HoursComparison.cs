@@ -7,12 +7,12 @@ internal sealed class HoursComparison : EmployeeLeaveBase {
         // loaded.
         if (isLoaded) {
             leaveLoader = new EmployeeLeaveLoader(year);
-            isLoaded = ((EmployeeLeaveBase)leaveLoader).IsLoaded();
-            errorMessage = ((EmployeeLeaveBase)leaveLoader).GetErrorMessage();
+            isLoaded = leaveLoader.IsLoaded();
+            errorMessage = leaveLoader.GetErrorMessage();
             if (isLoaded) {
                 hoursSummary = new HoursSummary(year);
-                isLoaded = ((EmployeeLeaveBase)hoursSummary).IsLoaded();
-                errorMessage = ((EmployeeLeaveBase)hoursSummary).GetErrorMessage();
+                isLoaded = hoursSummary.IsLoaded();
+                errorMessage = hoursSummary.GetErrorMessage();
                 if (isLoaded) {
                     CalculateDifferences(leaveLoader, hoursSummary);
                 }
@@ -26,12 +26,12 @@ internal sealed class HoursComparison : EmployeeLeaveBase {
     public HoursComparison(string employeeCode, short year) {
         if (isLoaded) {
             leaveLoader = new EmployeeLeaveLoader(employeeCode, year);
-            isLoaded = ((EmployeeLeaveBase)leaveLoader).IsLoaded();
-            errorMessage = ((EmployeeLeaveBase)leaveLoader).GetErrorMessage();
+            isLoaded = leaveLoader.IsLoaded();
+            errorMessage = leaveLoader.GetErrorMessage();
             if (isLoaded) {
                 hoursSummary = new HoursSummary(employeeCode, year);
-                isLoaded = ((EmployeeLeaveBase)hoursSummary).IsLoaded();
-                errorMessage = ((EmployeeLeaveBase)hoursSummary).GetErrorMessage();
+                isLoaded = hoursSummary.IsLoaded();
+                errorMessage = hoursSummary.GetErrorMessage();
                 if (isLoaded) {
                     CalculateDifferences(leaveLoader, hoursSummary);
                 }
@@ -42,13 +42,13 @@ internal sealed class HoursComparison : EmployeeLeaveBase {
     /// This returns the summary's logged worked time as is, or zero when the summary did not load.
     /// </summary>
     public System.TimeSpan GetWorkedDifference() {
-        if (hoursSummary == null || !((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
+        if (hoursSummary == null || !hoursSummary.IsLoaded()) {
             return default(System.TimeSpan);
         }
         return hoursSummary.GetWorkedTime();
     }
     public System.TimeSpan GetSickDifference() {
-        if (hoursSummary == null || !((EmployeeLeaveBase)hoursSummary).IsLoaded()) {
+        if (hoursSummary == null || !hoursSummary.IsLoaded()) {
             return default(System.TimeSpan);
         }
         return hoursSummary.GetSickTime();

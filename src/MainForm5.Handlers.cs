@@ -208,7 +208,7 @@ internal sealed partial class MainForm5 : Form
 							// other context leaves table null, which CheckExportData reports
 							// before stopping.
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.listPanel).BuildSecondaryTable();
+								table = this.listPanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.listPanel.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.listPanel))
@@ -225,7 +225,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.timesheetView.GetLevel();
 							period = this.timesheetView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetView).BuildSecondaryTable();
+								table = this.timesheetView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetView.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetView))
@@ -241,7 +241,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.reportPageController.GetLevel();
 							text = this.reportPageController.LastInput();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.reportPageController).BuildSecondaryTable();
+								table = this.reportPageController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.reportPageController.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.reportPageController))
@@ -258,7 +258,7 @@ internal sealed partial class MainForm5 : Form
 							period = this.scheduleForm.GetLastLevel();
 							text = this.scheduleForm.GetLastText();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
+								table = this.scheduleForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.scheduleForm))
@@ -273,7 +273,7 @@ internal sealed partial class MainForm5 : Form
 							table = null;
 							level = this.summaryController.GetLevel();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryController).BuildSecondaryTable();
+								table = this.summaryController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryController.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.summaryController))
@@ -289,7 +289,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.summaryView.GetLevel();
 							period = this.summaryView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryView).BuildSecondaryTable();
+								table = this.summaryView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryView.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.summaryView))
@@ -307,7 +307,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.shiftSummaryForm.GetYearValue();
 							group = this.shiftSummaryForm.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftSummaryForm).BuildSecondaryTable();
+								table = this.shiftSummaryForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftSummaryForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.shiftSummaryForm))
@@ -326,7 +326,7 @@ internal sealed partial class MainForm5 : Form
 							group = this.shiftReportForm.GetGroupIndex();
 							text = this.shiftReportForm.GetSelectedName();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftReportForm).BuildSecondaryTable();
+								table = this.shiftReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.shiftReportForm))
@@ -344,7 +344,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.tablePanel.GetYearValue();
 							group = this.tablePanel.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.tablePanel).BuildSecondaryTable();
+								table = this.tablePanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.tablePanel.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.tablePanel))
@@ -365,7 +365,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.timesheetReportForm.GetEmployeeId();
 							group = this.timesheetReportForm.GetSelectedYear();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
+								table = this.timesheetReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetReportForm))
@@ -449,7 +449,7 @@ internal sealed partial class MainForm5 : Form
 							table = null;
 							level = this.listPanel.GetLevel();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.listPanel).BuildSecondaryTable();
+								table = this.listPanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.listPanel.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.listPanel))
@@ -465,7 +465,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.timesheetView.GetLevel();
 							period = this.timesheetView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetView).BuildSecondaryTable();
+								table = this.timesheetView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetView.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetView))
@@ -481,7 +481,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.reportPageController.GetLevel();
 							text = this.reportPageController.LastInput();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.reportPageController).BuildSecondaryTable();
+								table = this.reportPageController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.reportPageController.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.reportPageController))
@@ -498,7 +498,7 @@ internal sealed partial class MainForm5 : Form
 							period = this.scheduleForm.GetLastLevel();
 							text = this.scheduleForm.GetLastText();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
+								table = this.scheduleForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.scheduleForm))
@@ -513,7 +513,7 @@ internal sealed partial class MainForm5 : Form
 							table = null;
 							level = this.summaryController.GetLevel();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryController).BuildSecondaryTable();
+								table = this.summaryController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryController.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.summaryController))
@@ -529,7 +529,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.summaryView.GetLevel();
 							period = this.summaryView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryView).BuildSecondaryTable();
+								table = this.summaryView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryView.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.summaryView))
@@ -547,7 +547,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.shiftSummaryForm.GetYearValue();
 							group = this.shiftSummaryForm.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftSummaryForm).BuildSecondaryTable();
+								table = this.shiftSummaryForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftSummaryForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.shiftSummaryForm))
@@ -566,7 +566,7 @@ internal sealed partial class MainForm5 : Form
 							group = this.shiftReportForm.GetGroupIndex();
 							text = this.shiftReportForm.GetSelectedName();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftReportForm).BuildSecondaryTable();
+								table = this.shiftReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.shiftReportForm))
@@ -584,7 +584,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.tablePanel.GetYearValue();
 							group = this.tablePanel.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.tablePanel).BuildSecondaryTable();
+								table = this.tablePanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.tablePanel.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.tablePanel))
@@ -602,7 +602,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.timesheetReportForm.GetEmployeeId();
 							group = this.timesheetReportForm.GetSelectedYear();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
+								table = this.timesheetReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckExportData(table, this.timesheetReportForm))
@@ -684,7 +684,7 @@ internal sealed partial class MainForm5 : Form
 							table = null;
 							level = this.listPanel.GetLevel();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.listPanel).BuildSecondaryTable();
+								table = this.listPanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.listPanel.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.listPanel))
@@ -702,7 +702,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.timesheetView.GetLevel();
 							period = this.timesheetView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetView).BuildSecondaryTable();
+								table = this.timesheetView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetView.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.timesheetView))
@@ -720,7 +720,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.reportPageController.GetLevel();
 							text = this.reportPageController.LastInput();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.reportPageController).BuildSecondaryTable();
+								table = this.reportPageController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.reportPageController.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.reportPageController))
@@ -737,7 +737,7 @@ internal sealed partial class MainForm5 : Form
 							period = this.scheduleForm.GetLastLevel();
 							text = this.scheduleForm.GetLastText();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.scheduleForm).BuildSecondaryTable();
+								table = this.scheduleForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.scheduleForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.scheduleForm))
@@ -754,7 +754,7 @@ internal sealed partial class MainForm5 : Form
 							table = null;
 							level = this.summaryController.GetLevel();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryController).BuildSecondaryTable();
+								table = this.summaryController.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryController.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.summaryController))
@@ -770,7 +770,7 @@ internal sealed partial class MainForm5 : Form
 							level = this.summaryView.GetLevel();
 							period = this.summaryView.GetSelectedPeriod();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.summaryView).BuildSecondaryTable();
+								table = this.summaryView.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.summaryView.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.summaryView))
@@ -788,7 +788,7 @@ internal sealed partial class MainForm5 : Form
 							period = this.shiftSummaryForm.GetPeriodIndex();
 							group = this.shiftSummaryForm.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftSummaryForm).BuildSecondaryTable();
+								table = this.shiftSummaryForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftSummaryForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.shiftSummaryForm))
@@ -810,7 +810,7 @@ internal sealed partial class MainForm5 : Form
 							group = this.shiftReportForm.GetGroupIndex();
 							text = this.shiftReportForm.GetSelectedName();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.shiftReportForm).BuildSecondaryTable();
+								table = this.shiftReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.shiftReportForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.shiftReportForm))
@@ -828,7 +828,7 @@ internal sealed partial class MainForm5 : Form
 							period = this.tablePanel.GetPeriodIndex();
 							group = this.tablePanel.GetGroupIndex();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.tablePanel).BuildSecondaryTable();
+								table = this.tablePanel.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.tablePanel.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.tablePanel))
@@ -846,7 +846,7 @@ internal sealed partial class MainForm5 : Form
 							value = this.timesheetReportForm.GetEmployeeId();
 							group = this.timesheetReportForm.GetSelectedYear();
 							if (context == ReportContext.All)
-								table = ((ReportBase) this.timesheetReportForm).BuildSecondaryTable();
+								table = this.timesheetReportForm.BuildSecondaryTable();
 							else if (context == ReportContext.Selected)
 								table = this.timesheetReportForm.BuildPrimaryTable();
 							if (!this.CheckPdfData(table, this.timesheetReportForm))

@@ -295,8 +295,8 @@ internal sealed class ScheduleForm : ReportBase
 		row[0] = "SUMA PIENIĘDZY";
 		secondaryRow[0] = "SUMA PIENIĘDZY";
 		AttendanceSummary2 summary = new AttendanceSummary2(this.GetEmployeeCode(), this.GetYearFrom());
-		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
-		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
+		this.succeeded = summary.IsLoaded();
+		this.errorMessage = summary.GetErrorMessage();
 		if (!this.succeeded)
 		{
 			return;
@@ -311,8 +311,8 @@ internal sealed class ScheduleForm : ReportBase
 		// The time sheet reports its own progress through ShowProgress while it runs.
 		timeSheet.AddProgressHandler(new ProgressCallback(this.ShowProgress));
 		timeSheet.RunWork(worker, e);
-		this.succeeded = ((EmployeeLeaveBase)timeSheet).IsLoaded();
-		this.errorMessage = ((EmployeeLeaveBase)timeSheet).GetErrorMessage();
+		this.succeeded = timeSheet.IsLoaded();
+		this.errorMessage = timeSheet.GetErrorMessage();
 		if (!this.succeeded)
 		{
 			e.Cancel = true;

@@ -224,16 +224,16 @@ internal sealed partial class SummaryView : ReportBase
 			TimeSheetWorker sheet = result.TimeSheet;
 			// The first failed result stops the whole build and its message goes into errorMessage. Rows
 			// already added stay in the table.
-			if (!((EmployeeLeaveBase)sheet).IsLoaded())
+			if (!sheet.IsLoaded())
 			{
 				this.succeeded = false;
-				this.errorMessage = ((EmployeeLeaveBase)sheet).GetErrorMessage();
+				this.errorMessage = sheet.GetErrorMessage();
 				return;
 			}
-			if (!((EmployeeLeaveBase)summary).IsLoaded())
+			if (!summary.IsLoaded())
 			{
 				this.succeeded = false;
-				this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
+				this.errorMessage = summary.GetErrorMessage();
 				return;
 			}
 			DataRow hoursRow = this.hoursTable.NewRow();

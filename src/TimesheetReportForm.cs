@@ -458,11 +458,11 @@ internal sealed class TimesheetReportForm : ReportBase {
         calculator = new HoursCalculator(employeeCode, yearFrom, monthFrom, yearTo, monthTo);
         calculator.SetProgressCallback(new ProgressCallback(ShowProgress));
         calculator.Calculate();
-        succeeded = ((EmployeeLeaveBase)calculator).IsLoaded();
-        errorMessage = ((EmployeeLeaveBase)calculator).GetErrorMessage();
+        succeeded = calculator.IsLoaded();
+        errorMessage = calculator.GetErrorMessage();
         scheduleRecord = new ScheduleRecord(employeeCode, yearFrom, monthFrom, yearTo, monthTo);
-        succeeded = ((EmployeeLeaveBase)scheduleRecord).IsLoaded();
-        errorMessage = ((EmployeeLeaveBase)scheduleRecord).GetErrorMessage();
+        succeeded = scheduleRecord.IsLoaded();
+        errorMessage = scheduleRecord.GetErrorMessage();
         ShowProgress(progressValue = progressValue + 5);
     }
     /// <summary>

@@ -308,8 +308,8 @@ internal sealed class TimesheetView : ReportBase
 		hoursRow[0] = StringResources.esp(563544065);
 		daysRow[0] = StringResources.esp(563544065);
 		var summary = new AttendanceSummary2(code);
-		this.succeeded = ((EmployeeLeaveBase)summary).IsLoaded();
-		this.errorMessage = ((EmployeeLeaveBase)summary).GetErrorMessage();
+		this.succeeded = summary.IsLoaded();
+		this.errorMessage = summary.GetErrorMessage();
 		if (!this.succeeded)
 		{
 			return;
@@ -327,8 +327,8 @@ internal sealed class TimesheetView : ReportBase
 		var sheet = new TimeSheetWorker(this.GetYearFrom(), this.GetMonthFrom());
 		sheet.AddProgressHandler(new ProgressCallback(this.ShowProgress));
 		sheet.RunWork(worker, args);
-		this.succeeded = ((EmployeeLeaveBase)sheet).IsLoaded();
-		this.errorMessage = ((EmployeeLeaveBase)sheet).GetErrorMessage();
+		this.succeeded = sheet.IsLoaded();
+		this.errorMessage = sheet.GetErrorMessage();
 		if (!this.succeeded)
 		{
 			args.Cancel = true;
