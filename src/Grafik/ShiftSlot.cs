@@ -202,7 +202,8 @@ namespace Grafik
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        // Hashes what == compares, so equal slots hash alike.
+        return ( Start.Hours * 60 + Start.Minutes ) ^ Duration.GetHashCode() ^ ( Detail == null ? 0 : Detail.GetHashCode() );
     }
 
     public override bool Equals(object obj)
