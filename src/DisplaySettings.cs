@@ -18,8 +18,9 @@ internal sealed class DisplaySettings : XmlSettingsStore
 		// The old display element is removed before a new one is built from the current
 		// DisplayDefaults.
 		XmlNodeList childNodes = XmlSettingsStore.document.DocumentElement.ChildNodes;
-		foreach (XmlNode xmlNode in childNodes)
+		for (int i = childNodes.Count - 1; i >= 0; i--)
 		{
+			XmlNode xmlNode = childNodes[i];
 			if (xmlNode.Name == StringResources.GetString(563354158))
 			{
 				XmlSettingsStore.document.DocumentElement.RemoveChild(xmlNode);

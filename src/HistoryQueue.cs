@@ -222,8 +222,9 @@ internal sealed class HistoryQueue : XmlSettingsStore
 	private void Save()
 	{
 		XmlNodeList childNodes = XmlSettingsStore.document.DocumentElement.ChildNodes;
-		foreach (XmlNode xmlNode in childNodes)
+		for (int i = childNodes.Count - 1; i >= 0; i--)
 		{
+			XmlNode xmlNode = childNodes[i];
 			if (xmlNode.Name == StringResources.GetString(563354607))
 			{
 				XmlSettingsStore.document.DocumentElement.RemoveChild(xmlNode);

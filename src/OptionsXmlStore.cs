@@ -20,8 +20,9 @@ internal sealed class OptionsXmlStore : XmlSettingsStore
     public void SaveOptions()
     {
         XmlNodeList xnl = document.DocumentElement.ChildNodes;
-        foreach (XmlNode xn in xnl)
+        for (int i = xnl.Count - 1; i >= 0; i--)
         {
+            XmlNode xn = xnl[i];
             // Every direct child of the root with the options name is removed, so the new element
             // replaces the old one.
             if (xn.Name == StringResources.esp(563405865))

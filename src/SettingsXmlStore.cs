@@ -27,8 +27,9 @@ sealed internal class SettingsXmlStore : XmlSettingsStore
         // Earlier settings sections are taken out first, so repeated saves do not pile up extra
         // sections.
         XmlNodeList managerList = document.DocumentElement.ChildNodes;
-        foreach (XmlNode manager in managerList)
+        for (int i = managerList.Count - 1; i >= 0; i--)
         {
+            XmlNode manager = managerList[i];
             if (manager.Name == StringResources.Get(563355561))
                 document.DocumentElement.RemoveChild(manager);
         }
