@@ -662,10 +662,6 @@ public sealed partial class MainForm : Form
                     "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 break;
             case 5:
-                MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
-                    "Odstąpienie od wprowadzenia danych nie jest możliwe.",
-                    "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                break;
             case 6:
                 MessageBoxHelper.Show(this, FormStartPosition.CenterParent,
                     "Odstąpienie od wprowadzenia danych nie jest możliwe.",
