@@ -181,7 +181,7 @@ sealed partial class EmployeeDataAccess
     {
         int affected;
         String sql = StringResources.GetString(563523269)
-            + argument
+            + EscapeLiteral(argument)
             + StringResources.GetString(563563727);
         return ExecuteNonQuery(sql, StringResources.GetString(563523250), out affected, out error);
     }
@@ -190,7 +190,7 @@ sealed partial class EmployeeDataAccess
     {
         int affected;
         String sql = StringResources.GetString(563523240)
-            + argument
+            + EscapeLiteral(argument)
             + StringResources.GetString(563523227)
             + SettingsStore.GetFooter()
             + StringResources.GetString(563563727);
