@@ -45,11 +45,13 @@ using Grafik;
                         if (existing == null)
                         {
                             // A row whose department is neither Vacation nor Regular returns null
-                            // with message still null, so it is skipped without stopping the loop.
-                            builders[i] = OpenDocumentForLoad(row.IMIE_NAZWISKO, (ushort)row.DATA.Year, (byte)row.DATA.Month, out message);
+                            // with no error, so it is skipped without stopping the loop.
+                            string error;
+                            builders[i] = OpenDocumentForLoad(row.IMIE_NAZWISKO, (ushort)row.DATA.Year, (byte)row.DATA.Month, out error);
 
-                            if (message != null)
+                            if (error != null)
                             {
+                                message = error;
                                 // Break stops iterations with higher indices from starting and
                                 // makes result.IsCompleted false, so the error branch below runs
                                 // and none of the builders already finished get a window.
@@ -145,9 +147,11 @@ using Grafik;
                         if (!proceed)
                             return;
 
-                        ScheduleBuilder2 builder = OpenDocumentWithKey(pages[i].GetName(), pages[i].GetKey(), pages[i].GetYear(), pages[i].GetMonth(), out message);
-                        if (message != null)
+                        string error;
+                        ScheduleBuilder2 builder = OpenDocumentWithKey(pages[i].GetName(), pages[i].GetKey(), pages[i].GetYear(), pages[i].GetMonth(), out error);
+                        if (error != null)
                         {
+                            message = error;
                             loopState.Break();
                         }
                         else
@@ -1202,10 +1206,12 @@ using Grafik;
                                     return;
 
                                 CalendarPage page = missing[i];
-                                workArray[i] = OpenDocumentWithKey(page.GetName(), page.GetKey(), page.GetYear(), page.GetMonth(), out message);
+                                string error;
+                                workArray[i] = OpenDocumentWithKey(page.GetName(), page.GetKey(), page.GetYear(), page.GetMonth(), out error);
 
-                                if (message != null)
+                                if (error != null)
                                 {
+                                    message = error;
                                     // After Break the loop result is not completed, so nothing
                                     // loaded is added and only the error is shown.
                                     loopState.Break();
