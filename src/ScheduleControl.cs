@@ -1443,10 +1443,15 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 
 			string informacja = null;
 			Department wariant = this.GetScheduleKind();
-			// calendarData must be a Roster2, otherwise the cast throws.
-			stan = storage.Save(wariant, (Roster2)calendarData, out informacja);
-
-			isBusy = false;
+			try
+			{
+				// calendarData must be a Roster2, otherwise the cast throws.
+				stan = storage.Save(wariant, (Roster2)calendarData, out informacja);
+			}
+			finally
+			{
+				isBusy = false;
+			}
 
 			if (stan == true)
 			{
