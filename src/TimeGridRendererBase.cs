@@ -87,7 +87,7 @@ internal abstract class TimeGridRendererBase : ComponentBase
             case PaperKind.A3Transverse:
             case PaperKind.A3ExtraTransverse:
             case PaperKind.A4Rotated:
-                if (!PageSetupDialog2.PageSettings.Landscape)
+                if (PageSetupDialog2.PageSettings.Landscape)
                     return true;
                 break;
             case PaperKind.A3Rotated:
@@ -96,7 +96,7 @@ internal abstract class TimeGridRendererBase : ComponentBase
             case PaperKind.A4Extra:
             case PaperKind.A4Transverse:
             case PaperKind.A4Plus:
-                if (PageSetupDialog2.PageSettings.Landscape)
+                if (!PageSetupDialog2.PageSettings.Landscape)
                     return true;
                 break;
         }
