@@ -124,10 +124,10 @@ internal class DailyScheduleSource : TableSourceBase {
             return;
         }
 
-        // Partitioner.Create(0, n) yields index ranges [Item1, Item2); each builder gets both
-        // bounds, and its result is stored at the range's start index Item1.
+        // Partitioner.Create(0, n, 1) yields one-index ranges [Item1, Item1 + 1); each builder
+        // gets both bounds, and its result is stored at the range's index Item1.
         System.Threading.Tasks.ParallelLoopResult r = System.Threading.Tasks.Parallel.ForEach(
-			System.Collections.Concurrent.Partitioner.Create(0, pocetReportov),
+			System.Collections.Concurrent.Partitioner.Create(0, pocetReportov, 1),
 			(EXPORT_BY_DATABASE_times_Tuple, stavCyklu) => {
 				MonthlyTimeSummary generatorAS;
 
