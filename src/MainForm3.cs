@@ -331,7 +331,8 @@ internal sealed partial class MainForm3 : Form
                 string w_sOldName = e.GetRenamedEntries()[i].OldName;
                 string w_sNewName = e.GetRenamedEntries()[i].NewName;
                 // Every open window is visited for each rename. Only the window whose roster key
-                // matches gets the new key and title.
+                // matches gets the new key, title and path and is announced as renamed; the recent
+                // list's entries are renamed by their old label.
                 foreach (Form w_Form in MdiChildren)
                 {
                     ScheduleControl w_Item = ((MainForm4)w_Form).GetDocument();
@@ -339,10 +340,10 @@ internal sealed partial class MainForm3 : Form
                     {
                         w_Item.SetName(w_sNewName);
                         w_Form.Text = w_Item.ToString();
+                        w_Item.GetMonthView().SetFilePath(w_sNewName);
+                        this.OnCommandRequested(w_Item, new ChangeArgs(ChangeKind.Renamed));
                     }
                     this.AddLeaveByLabel(w_sOldName, w_sNewName);
-                    w_Item.GetMonthView().SetFilePath(w_sNewName);
-                    this.OnCommandRequested(w_Item, new ChangeArgs(ChangeKind.Renamed));
                 }
             }
             RefreshActiveChild();
