@@ -619,9 +619,9 @@ internal sealed class TimesheetReportForm : ReportBase {
         return hoursUnit;
     }
     private void UpdateSummary() {
-        // The full HTML is written only for the first result. Later results keep that page and
-        // only patch element texts in RefreshSummaryValues. Without a result the empty page is
-        // written instead.
+        // The full HTML is written for the first result after the empty page. Later results keep
+        // that page and only patch element texts in RefreshSummaryValues. Without a result the
+        // empty page is written instead, and the next result writes the full page again.
         string html = null;
         if (resultReady) {
             if (isFirstSummary) {
@@ -630,6 +630,7 @@ internal sealed class TimesheetReportForm : ReportBase {
             }
         } else {
             html = BuildEmptyHtml();
+            isFirstSummary = true;
         }
         if (html != null) {
             System.Windows.Forms.HtmlDocument document = summaryBrowser.Document.OpenNew(false);
