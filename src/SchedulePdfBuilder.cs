@@ -398,7 +398,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                 {
                     ScheduleEntry2 entry;
                     if (bShowCriticalDays)
-                        entry = ((AugmentedDaySchedule)dutyCycle).GetEntry(_cl, (byte)(_rd + 1));
+                        entry = ((AugmentedDaySchedule)dutyCycle).GetEntry(nr - 1, (byte)(_rd + 1));
                     else
                         entry = dutyCycle.GetEntry(nr - 1, (byte)(_rd + 1));
                     if (entry != null)
@@ -412,7 +412,7 @@ internal sealed class SchedulePdfBuilder : TimesheetPageBase
                     }
                     if (bShowCriticalDays)
                     {
-                        entry = ((AugmentedDaySchedule)dutyCycle).GetDutyEntry(_cl, (byte)(_rd + 1));
+                        entry = ((AugmentedDaySchedule)dutyCycle).GetDutyEntry(nr - 1, (byte)(_rd + 1));
                         if (entry != null)
                         {
                             // Secondary entries go in the fourth sub-line, 3 * ColumnWidths[3]
