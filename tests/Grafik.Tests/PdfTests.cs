@@ -34,13 +34,13 @@ public class PdfTests
         seeded = true;
     }
 
-    private static ScheduleGrid Sheet(string position, int employees)
+    private static ScheduleControl Sheet(string position, int employees, bool onCall = false)
     {
         List<TimeSlot> slots = new List<TimeSlot> { new TimeSlot(1, new TimeSpan(7, 0, 0), 480, 1) };
         CalendarData plan = new CalendarData(position, 2024, 3, 1, "Plan", ScheduleType.WSZYSTKIE_DNI, "", new List<SlotGroup> { new SlotGroup(1, slots) });
         string[] names = new string[employees];
         Array.Copy(Names, names, employees);
-        ScheduleGrid document = new ScheduleGrid(position, plan, March, names);
+        ScheduleControl document = onCall ? new AugmentedDaySchedule(position, plan, March, names) : new ScheduleGrid(position, plan, March, names);
         TimeSpan start = TimeSpan.Zero, length = TimeSpan.Zero;
         Assert.True(document.AddShift(0, 4, 1, ref start, ref length, new Recurrence(AbsenceKind.None2), new ScheduleControl[0]));
         return document;
@@ -111,12 +111,25 @@ public class PdfTests
     [Fact]
     public void SchedulePagesHoldFiveEmployeesOnA4AndThirteenOnA3()
     {
-        ScheduleGrid document = Sheet("Oddział Q", 6);
+        ScheduleControl document = Sheet("Oddział Q", 6);
         string a4 = TempPdf(), a3 = TempPdf();
         Assert.Null(new SchedulePdfBuilder(document, PageSize.A4, false).CreatePdf(a4));
         Assert.Null(new SchedulePdfBuilder(document, PageSize.A3, false).CreatePdf(a3));
         Assert.Equal(2, Read(a4).PageCount);
         Assert.Equal(1, Read(a3).PageCount);
+
+        // On-call layout: the second page's row shows the sixth employee's shift, not the first's.
+        ScheduleControl onCall = Sheet("Oddział Q", 6, true);
+        Func<int> secondPageTexts = delegate
+        {
+            string path = TempPdf();
+            Assert.Null(new SchedulePdfBuilder(onCall, PageSize.A4, false).CreatePdf(path));
+            return PdfSharp.Pdf.Content.ContentReader.ReadContent(Read(path).Pages[1]).OfType<PdfSharp.Pdf.Content.Objects.COperator>().Count(op => op.OpCode.OpCodeName == PdfSharp.Pdf.Content.Objects.OpCodeName.Tj);
+        };
+        int withoutShift = secondPageTexts();
+        TimeSpan start = TimeSpan.Zero, length = TimeSpan.Zero;
+        Assert.True(onCall.AddShift(5, 4, 1, ref start, ref length, new Recurrence(AbsenceKind.None2), new ScheduleControl[0]));
+        Assert.True(secondPageTexts() > withoutShift);
     }
 
     [Fact]
@@ -181,7 +194,7 @@ public class PdfTests
     [Fact]
     public void ActiveSchedulePrintsTenEmployeesToASheetPageAndFiveToAResultPage()
     {
-        ScheduleGrid document = Sheet("Oddział W", 11);
+        ScheduleControl document = Sheet("Oddział W", 11);
         AssertEachPageHoldsItsSheet(Printed(new GridSheetPrinter(document)), 2);
         AssertEachPageHoldsItsSheet(Printed(new ResultSheetRenderer(document)), 3);
     }
