@@ -271,12 +271,12 @@ internal sealed partial class MainForm3 : Form
         WorkTemplateForm w_Templates = new WorkTemplateForm();
         try
         {
-            // A cancel from the template dialog goes to OnChildSettingChanged, which copies the
-            // event's name and text into the active document. Confirmation is routed to the empty
+            // A confirmation from the template dialog goes to OnChildSettingChanged, which copies
+            // the event's name and text into the active document. A cancel is routed to the empty
             // handler.
             w_Templates.AddTemplateChanged(new WorkTemplateForm.TemplateChangedHandler(this.OnFilesSelected));
-            w_Templates.AddCancelled(new DataChangedHandler(this.OnChildSettingChanged));
-            w_Templates.AddConfirmed(new DataChangedHandler(this.OnSettingsChangedEmpty));
+            w_Templates.AddCancelled(new DataChangedHandler(this.OnSettingsChangedEmpty));
+            w_Templates.AddConfirmed(new DataChangedHandler(this.OnChildSettingChanged));
             w_Templates.FormClosing += new FormClosingEventHandler(this.OnDialogClosing);
             w_Templates.ShowDialog(this);
         }
