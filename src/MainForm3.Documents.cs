@@ -976,7 +976,7 @@ using Grafik;
 
             for (int i = 0; i < MdiChildren.Length; i++)
             {
-                if (((MainForm4)MdiChildren[i]).GetDocument().GetName() == name && ((MainForm4)MdiChildren[i]).GetDocument().GetSchedule().GetDate() == date)
+                if (((MainForm4)MdiChildren[i]).GetDocument() != null && ((MainForm4)MdiChildren[i]).GetDocument().GetName() == name && ((MainForm4)MdiChildren[i]).GetDocument().GetSchedule().GetDate() == date)
                 {
                     return i;
                 }
