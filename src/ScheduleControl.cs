@@ -1000,14 +1000,17 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 	/// </summary>
 	public virtual bool RemoveDays(int indeksOs, byte odDnia, byte doDnia)
 	{
-		// Stops at the first day that cannot be cleared. Days before it stay cleared, and are
-		// marked modified and announced.
+		// Empty days are passed over. Stops at the first day that cannot be cleared. Days before
+		// it stay cleared, and are marked modified and announced. A range of empty days changes
+		// nothing.
 		ValidateEmployeeAndDay("odDnia", indeksOs, odDnia, doDnia);
 		bool wyczyszczono = false;
 		for (byte i = odDnia; i <= doDnia; i++)
 		{
 			if (this.ClearDay(indeksOs, i) == false)
 			{
+				if (this.GetEntry(indeksOs, i) == null)
+					continue;
 				if (wyczyszczono == true)
 				{
 					isModified = true;
@@ -1017,6 +1020,8 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 			}
 			wyczyszczono = true;
 		}
+		if (wyczyszczono == false)
+			return false;
 		isModified = true;
 		RaiseChanged(this, new ChangeArgs(ChangeKind.ZMIANA));
 		return true;
@@ -1045,7 +1050,7 @@ internal partial class ScheduleControl : System.Windows.Forms.UserControl, IClon
 		ValidateEmployeeAndDay("dzien", indeksOs, odDnia, doDnia);
 		for (byte i = odDnia; i <= doDnia; i++)
 		{
-			if (this.ClearDay(indeksOs, i) == false)
+			if (this.ClearDay(indeksOs, i) == false && this.GetEntry(indeksOs, i) != null)
 			{
 				return false;
 			}
