@@ -83,6 +83,15 @@ public class LeaveTests
             document.Dispose();
             window.BlockRange();
             Assert.Null(next.GetEntry(1, 12));
+
+            // An empty day inside the range does not stop it.
+            AddShift(next, 1, 14);
+            AddShift(next, 1, 16);
+            window = ToolWindow(next, 1, 14, owner);
+            window.IncrementStartDay();
+            window.IncrementStartDay();
+            window.BlockRange();
+            Assert.Null(next.GetEntry(1, 16));
         }
     }
 
